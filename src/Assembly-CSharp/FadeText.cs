@@ -1,0 +1,61 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class FadeText : MonoBehaviour
+{
+	private void Start()
+	{
+		if (this.MyText == null)
+		{
+			this.MyText = base.GetComponent<TextMesh>();
+			this.MySprite = base.transform.GetChild(0).GetComponent<SpriteRenderer>();
+			this.StartC1 = this.MyText.color;
+			this.StartC2 = this.MySprite.color;
+		}
+	}
+
+	private void OnEnable()
+	{
+		if (this.MyText != null)
+		{
+			this.MyText.color = this.StartC1;
+			this.MySprite.color = this.StartC2;
+		}
+	}
+
+	private void Update()
+	{
+		base.transform.Translate(0f, this.SpeedMoveUp * Time.deltaTime, 0f);
+		base.transform.rotation = Quaternion.Euler(0f, H_camera.CurCamera.Rot_Z, 0f);
+		Color color = this.MyText.color;
+		color.a -= this.FadeSpeed * Time.deltaTime;
+		this.MyText.color = color;
+		Color color2 = this.MySprite.color;
+		color2.a -= this.FadeSpeed * 0.8f * Time.deltaTime;
+		this.MySprite.color = color2;
+		if (color.a <= 0f && color2.a <= 0f)
+		{
+			if (this.OwnedByDrone)
+			{
+				base.gameObject.SetActive(false);
+				return;
+			}
+			UnityEngine.Object.DestroyImmediate(base.gameObject);
+		}
+	}
+
+	private TextMesh MyText;
+
+	private SpriteRenderer MySprite;
+
+	private Color StartC1;
+
+	private Color StartC2;
+
+	public float SpeedMoveUp;
+
+	public float FadeSpeed;
+
+	public bool OwnedByDrone = true;
+}

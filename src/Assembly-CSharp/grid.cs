@@ -1,0 +1,53 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+public class grid : MonoBehaviour
+{
+	private void Start()
+	{
+		EventTrigger component = base.GetComponent<EventTrigger>();
+		EventTrigger.Entry entry = new EventTrigger.Entry();
+		EventTrigger.Entry entry2 = new EventTrigger.Entry();
+		entry.eventID = EventTriggerType.PointerUp;
+		entry.callback.AddListener(delegate(BaseEventData eventData)
+		{
+			if (USER_UI.singletone.gameObject.activeSelf && (Input.GetMouseButton(1) || Input.GetMouseButtonUp(1)) && !H.Input_Moving[1] && this.BuildHere != null)
+			{
+				USER_UI.singletone.BuildSleepToggle(this.BuildHere);
+			}
+		});
+		component.triggers.Add(entry);
+		entry2.eventID = EventTriggerType.PointerEnter;
+		entry2.callback.AddListener(delegate(BaseEventData eventData)
+		{
+			if (this.BuildHere != null)
+			{
+				USER_UI.singletone.BldHint.SetActive(true);
+				if (this.BuildHere.BuildIt != -1)
+				{
+					USER_UI.singletone.BldHintName.text = (H_Localization.GetTextLang("Name" + this.BuildHere.BuildIt.ToString(), "") + H_Localization.GetTextLang("UnderConstructShort", ""));
+					return;
+				}
+				USER_UI.singletone.BldHintName.text = H_Localization.GetTextLang("Name" + this.BuildHere.BuildID.ToString(), "");
+				if (this.BuildHere.BuildWas >= 0)
+				{
+					Text bldHintName = USER_UI.singletone.BldHintName;
+					bldHintName.text = bldHintName.text + " (" + H_Localization.GetTextLang("Name" + this.BuildHere.BuildWas.ToString(), "") + ")";
+				}
+			}
+			else
+			{
+				USER_UI.singletone.BldHint.SetActive(false);
+			}
+		});
+		component.triggers.Add(entry2);
+	}
+
+	public int sizeX = 1;
+
+	public int sizeY = 1;
+
+	public BLD BuildHere;
+}
