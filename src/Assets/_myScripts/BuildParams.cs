@@ -28,7 +28,7 @@ public class BuildParams : MonoBehaviour {
 	public bool Prod_AffectUran;
 	public bool Prod_AffectMatter;
 	public BuildSize BldSize;
-	public enum BuildSize {triangle,Sidewall, G_1x05, G_2x05, G_1x1, G_2x1, G_2x2, G_3x2, G_6x2}
+	public enum BuildSize {triangle,Sidewall, G_1x05, G_2x05, G_1x1, G_2x1, G_2x2, G_3x2, G_6x2, Gates}
 	public Sprite MyBldIcon;
 	public AudioSource MyWorkSound;
 	public bool Agrar;

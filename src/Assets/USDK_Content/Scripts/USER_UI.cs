@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Facepunch.Steamworks; 
 using EntroPi;
 
 public partial class USER_UI : MonoBehaviour {

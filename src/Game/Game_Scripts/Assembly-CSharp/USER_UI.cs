@@ -285,13 +285,13 @@ public void RunCinematic (int ID)
             H.SetSlowMo(1f);
             H.SystemSlowMo = 1f;
             Time.timeScale = 1f;
-            this.SpeedUp = false;
+            USER_UI.SpeedUp = false;
             this.SpeedUpStatus.text = H_Localization.GetTextLang("Normal", "Normal");
             this.SpeedON.SetActive(false);
             this.PauseON.SetActive(false);
             H.Pause = false;
             this.CINEMATIC.cullingMask = (int)this.CamDefault;
-            this.Cinema.ID = ID;
+            Cinema.ID = ID;
             H_camera.ChangeCamera("H_Camera_Cinematic");
             H.Hide_Cursor();
             singletone.transform.GetChild(0).gameObject.SetActive(false);

@@ -1,0 +1,48 @@
+// The start: does the Unity player's part for the game's main scene (Scene.Build), then plays as the menu's Play
+// button does: a new game on an empty save slot, OK on the mode window, and a number of in-game days.
+using System;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		int days = args.Length > 0 ? int.Parse(args[0]) : 3;
+		Scene.Build();
+		NewGame();
+		RunDays(days, Console.WriteLine);
+		return 0;
+	}
+
+	// The menu's Play: ShowSaveGames.CLickOnSlot on the first empty slot, the black screen's fade, then OK on the mode window.
+	public static void NewGame()
+	{
+		ShowSaveGames menu = UnityEngine.Object.FindObjectOfType<ShowSaveGames>();
+		int slot = Array.FindIndex(menu.SaveBtnWhole, b => !b.activeSelf);
+		menu.CLickOnSlot(slot);
+		for (int i = 0; i < 500 && !H.Main_Gameplay; i++)
+			EngineLoop.Frame();
+		USER_UI.singletone.OkMode();
+		EngineLoop.Frame();
+	}
+
+	// Runs frames until the given number of in-game days have begun, telling one line a day:
+	// the date that USER_UI.DateOut shows and each inhabited colony's money and population.
+	public static void RunDays(int days, Action<string> tell)
+	{
+		string date = USER_UI.singletone.DateOut.text;
+		while (days > 0 && !EngineLoop.Quit)
+		{
+			EngineLoop.Frame();
+			if (USER_UI.singletone.DateOut.text == date)
+				continue;
+			date = USER_UI.singletone.DateOut.text;
+			days--;
+			string line = date;
+			foreach (TERRA t in USER_UI.singletone.AllTERRA)
+				if (t != null && t.PopulationCount > 0)
+					line += " | " + t.name + ": money " + t.ICmoney + ", population " + t.PopulationCount;
+			tell(line);
+		}
+	}
+}

@@ -1,0 +1,513 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+// The game's main scene as the Unity player loads it: the objects, their components and the inspector values the jobs read.
+public static class Scene
+{
+	public static void Build()
+	{
+		EngineLoop.BeginScene();
+
+		// H: menu, settings, dialogs
+		GameObject hObj = Obj("H", null);
+		H h = hObj.AddComponent<H>();
+		Transform canvas = Obj("Canvas", null).transform;
+		h.Menu = Obj("Menu", canvas);
+		h.Menu_Play = Obj("Menu_Play", h.Menu.transform);
+		h.Menu_Resume = Obj("Menu_Resume", h.Menu.transform, false);
+		h.Menu_ExitGame = Obj("Menu_ExitGame", h.Menu.transform);
+		h.Menu_ExitToMenu = Obj("Menu_ExitToMenu", h.Menu.transform, false);
+		h.Menu_BG_3D = Obj("Menu_BG_3D", null);
+		h.PeopVirtualPoint = Obj("PeopVirtualPoint", null);
+		h.Settings_AddDepth = Slide("Settings_AddDepth", h.Menu.transform, 0f);
+		h.Settings_CamSens = Slide("Settings_CamSens", h.Menu.transform, 0.5f);
+		h.Settings_EyeDst = Slide("Settings_EyeDst", h.Menu.transform, 0.05f);
+		h.Settings_UIsize = Slide("Settings_UIsize", h.Menu.transform, 1f);
+		h.Settings_Cutscenes = Tog("Settings_Cutscenes", h.Menu.transform, false);
+		h.Settings_DetailRender = Tog("Settings_DetailRender", h.Menu.transform, true);
+		h.Settings_EdgeMove = Tog("Settings_EdgeMove", h.Menu.transform, false);
+		h.Settings_GridInSett = Tog("Settings_GridInSett", h.Menu.transform, true);
+		h.Settings_InvX = Tog("Settings_InvX", h.Menu.transform, false);
+		h.Settings_InvY = Tog("Settings_InvY", h.Menu.transform, false);
+		h.Settings_InvZoom = Tog("Settings_InvZoom", h.Menu.transform, false);
+		h.Settings_LockCursorInWindow = Tog("Settings_LockCursorInWindow", h.Menu.transform, false);
+		h.Settings_Narrat = Tog("Settings_Narrat", h.Menu.transform, true);
+		h.Settings_PauseOnTask = Tog("Settings_PauseOnTask", h.Menu.transform, false);
+		h.Settings_TV3D = Tog("Settings_TV3D", h.Menu.transform, false);
+		h.Achieve_Btn = Many<Button>("Achieve_Btn", 10, h.Menu.transform);
+		foreach (Button b in h.Achieve_Btn) b.interactable = false;
+		h.NotifyPrefab = Obj("NotifyPrefab", hObj.transform, false);
+		Add<Image>("Icon", h.NotifyPrefab.transform);
+		Add<Text>("Msg", h.NotifyPrefab.transform);
+		h.BlackScreenImg = Add<Image>("BlackScreen", canvas, false);
+		h.BlackScreenImg.color = new Color(0f, 0f, 0f, 0f);
+
+		// UI canvas and cameras
+		H_UI_resizer resizer = canvas.gameObject.AddComponent<H_UI_resizer>();
+		canvas.gameObject.AddComponent<Canvas>();
+		canvas.gameObject.AddComponent<RectTransform>();
+		resizer.CameraUI = Add<Camera>("CameraUI", null);
+		resizer.CameraUI_3D = Add<Camera>("CameraUI_3D", null, false);
+		Cam("H_Camera_Menu", new Vector3(0f, 120f, -250f), true);
+		H_camera normal = Cam("H_Camera_Main", new Vector3(0f, 120f, -250f), false);
+		H_camera isometric = Cam("H_Camera_Isometric", new Vector3(0f, 300f, -300f), false);
+		H_camera turist = Cam("H_Camera_Turist", new Vector3(0f, 10f, -50f), false);
+		H_camera cinematic = Cam("H_Camera_Cinematic", new Vector3(0f, 100f, -200f), false);
+		resizer.MainCamera = normal.GetComponent<Camera>();
+		resizer.MainCameraISOMETRIC = isometric.GetComponent<Camera>();
+		foreach (H_camera c in new H_camera[] { normal, isometric, turist })
+		{
+			c.Pan_By_LMB_or_Finger = c.Pan_By_Keyboard = c.Rot_By_RMB_or_TwoFingers = c.Zoom_By_Keyboard = c.Pan_Limit = true;
+			c.Pan_Limit_X_min_max = c.Pan_Limit_Z_min_max = new Vector2(-500f, 500f);
+			c.Pan_Limit_Y_min_max = new Vector2(0f, 300f);
+			c.Zoom = 150f;
+			c.Zoom_min = 20f;
+			c.Zoom_max = 400f;
+		}
+
+		// sound, platform, localization
+		H_Sound_Music music = Obj("H_Sound_Music", null).AddComponent<H_Sound_Music>();
+		music.Music = music.gameObject.AddComponent<AudioSource>();
+		music.Tracks = Clips("Track", 20);
+		Obj("Img2Sprite", null).AddComponent<Img2Sprite>();
+		Obj("SteamTest", null).AddComponent<SteamTest>();
+		H_Localization loca = Obj("H_Localization", null).AddComponent<H_Localization>();
+		loca.LocalizationFilenames = new string[] { "Loca" };
+		loca.LangList = Add<Dropdown>("LangList", h.Menu.transform);
+		foreach (string lang in new string[] { "ENG", "UKR", "RUS", "CHI", "GER", "FRA", "ITA", "JAP", "CZE", "TRA", "POL", "KOR", "SPA", "SPA2", "TUR", "POR" })
+		{
+			loca.LangList.options.Add(new Dropdown.OptionData(lang));
+		}
+
+		// save slots
+		ShowSaveGames slots = Obj("SlotsWindow", h.Menu.transform).AddComponent<ShowSaveGames>();
+		slots.SlotsWindow = slots.gameObject;
+		slots.SaveIcons = new Image[9];
+		slots.SaveDeleteBtns = new GameObject[9];
+		slots.SaveBtnWhole = new GameObject[9];
+		slots.SaveTime = new Text[9];
+		for (int i = 0; i < 9; i++)
+		{
+			slots.SaveBtnWhole[i] = Obj("Slot" + i, slots.transform, false);
+			slots.SaveIcons[i] = Add<Image>("SaveIcon", slots.SaveBtnWhole[i].transform);
+			slots.SaveTime[i] = Add<Text>("SaveTime", slots.SaveBtnWhole[i].transform);
+			slots.SaveDeleteBtns[i] = Obj("SaveDelete" + i, slots.transform, false);
+		}
+
+		// colonies
+		TERRA[] terra = new TERRA[13];
+		GameObject[] cliff = new GameObject[13];
+		for (int i = 0; i < 13; i++)
+		{
+			cliff[i] = Obj("Terra" + i, null);
+			cliff[i].tag = "Terra" + i;
+			cliff[i].transform.position = i == 10 ? new Vector3(-1000f, 0f, 0f) : i == 11 ? new Vector3(1000f, 0f, 0f) : new Vector3(i * 200f - 900f, -0.5f, 400f);
+			cliff[i].AddComponent<MeshRenderer>();
+			Add<AudioSource>("CitySound", cliff[i].transform);
+			terra[i] = cliff[i].AddComponent<TERRA>();
+			terra[i].ID = i;
+			terra[i].LActive = new bool[15];
+			terra[i].LSignDateY = new int[15];
+			terra[i].LSignDateM = new int[15];
+			terra[i].LSignDateD = new int[15];
+			terra[i].AllStrg = new BLD[40];
+			terra[i].AllStrgBOOL = new bool[40];
+			Wire(terra[i], cliff[i].transform);
+			if (i <= 8)
+			{
+				ConnectZoneList zones = cliff[i].AddComponent<ConnectZoneList>();
+				zones.Wlist = new Transform[] { Obj("W", cliff[i].transform, true, new Vector3(-85f, 0f, 0f)).transform };
+				zones.Alist = new Transform[] { Obj("A", cliff[i].transform, true, new Vector3(0f, 0f, -85f)).transform };
+				zones.Slist = new Transform[] { Obj("S", cliff[i].transform, true, new Vector3(85f, 0f, 0f)).transform };
+				zones.Dlist = new Transform[] { Obj("D", cliff[i].transform, true, new Vector3(0f, 0f, 85f)).transform };
+			}
+		}
+
+		// building prefabs (assets: under an inactive holder, they never run)
+		Transform prefabs = Obj("Prefabs", null, false).transform;
+		GameObject[] bld = new GameObject[262];
+		for (int i = 0; i < bld.Length; i++)
+		{
+			bld[i] = Obj("Bld" + i, prefabs);
+			Obj("Model", bld[i].transform);
+			Obj("Sub", Obj("Part", bld[i].transform).transform);
+			BLD b = bld[i].AddComponent<BLD>();
+			b.BuildID = i;
+			b.BuildPrice_ICmoney = 100;
+			b.BuildPrice_Metal = 5;
+			b.BldSizeID = i == 24 || i == 62 ? 2 : 1;
+			b.TakePartInDelivery = true;
+			b.AllowSleep = true;
+			b.ParkingPlace = Obj("ParkingPlace", bld[i].transform, true, new Vector3(0f, 0f, -3f)).transform;
+			b.Grid = Obj("Grid", bld[i].transform, false);
+			b.Grid.AddComponent<SpriteRenderer>();
+			b.MyZZZAsAllowSleep = Obj("ZZZ", bld[i].transform, false);
+		}
+		Storage(bld[0], 100);
+		Storage(bld[216], 200);
+		Storage(bld[217], 300);
+		Storage(bld[218], 400);
+		Storage(bld[254], 100);
+		bld[0].AddComponent<firstStorage>();
+		foreach (int i in new int[] { 16, 17, 18, 19, 20, 21, 189 })
+		{
+			bld[i].GetComponent<BLD>().Humans = 20;
+			bld[i].GetComponent<BLD>().TakePartInDelivery = false;
+		}
+		foreach (int i in new int[] { 1, 9, 3 })
+		{
+			BLD b = bld[i].GetComponent<BLD>();
+			b.Humans = -10;
+			b.Energy = -5;
+			b.Tov_PROD[i == 1 ? 0 : i == 9 ? 2 : 1] = 1;
+			b.TovMax[i == 1 ? 0 : i == 9 ? 2 : 1] = 10;
+			b.Prod_REQ_Seconds = 10;
+		}
+		BLD sun = bld[4].GetComponent<BLD>();
+		sun.Energy = 10;
+		sun.WorkAsSolarPanel = true;
+		Storage(bld[40], 50);
+		bld[40].GetComponent<BLD>().Storage = false;
+		Portal portal = bld[40].AddComponent<Portal>();
+		portal.PortalSound = bld[40].AddComponent<AudioSource>();
+		portal.Barge = Obj("Barge", bld[40].transform);
+		portal.BargeFade = Add<MeshRenderer>("BargeFade", portal.Barge.transform);
+		portal.BargeAppearFx = Many<ParticleSystem>("BargeAppearFx", 1, bld[40].transform);
+		portal.BargeFX = Many<ParticleSystem>("BargeFX", 6, portal.Barge.transform);
+		Wire(portal, bld[40].transform);
+		Storage(bld[153], 50);
+		bld[153].GetComponent<BLD>().Storage = false;
+		Wire(bld[153].AddComponent<Shuttle>(), bld[153].transform);
+		Enemy ship = bld[102].transform.GetChild(0).gameObject.AddComponent<Enemy>();
+		ship.MyRig = ship.gameObject.AddComponent<Rigidbody>();
+		ship.MyDestrFX = new GameObject[0];
+		for (int i = 109; i <= 114; i++) bld[i].transform.GetChild(1).gameObject.AddComponent<AutoBrdg>();
+		GameObject[] underConstruct = new GameObject[28];
+		for (int i = 0; i < underConstruct.Length; i++)
+		{
+			underConstruct[i] = Obj("UnderConstruct" + i, prefabs);
+			BLD b = underConstruct[i].AddComponent<BLD>();
+			b.BuildID = 300 + i;
+			b.ImUndeConstruct = true;
+			b.TakePartInDelivery = true;
+			for (int t = 0; t < 15; t++) b.TovMax[t] = 100;
+			b.ParkingPlace = underConstruct[i].transform;
+		}
+
+		// USER_UI (inactive until a game starts)
+		GameObject uiObj = Obj("UserUI", canvas, false);
+		Obj("GameUI", uiObj.transform, false);
+		Transform panels = Obj("Panels", uiObj.transform).transform;
+		USER_UI ui = uiObj.AddComponent<USER_UI>();
+		h.UserUI = uiObj;
+		h.SetSingletone = ui;
+		Wire(h, canvas);
+		ui.NewCliff = cliff;
+		ui.AllTERRA = terra;
+		ui.TerraFuncLink = new TERRA[] { null, null, null, terra[10], terra[11] };
+		ui.BuildPrefabs = bld;
+		ui.BuildUnderConstructPrefab = underConstruct;
+		ui.AviationPrefab = new GameObject[] { Drone("Agrar", 2, prefabs), Drone("Drone", 1, prefabs) };
+		ui.OblomokPrefab = new GameObject[] { Obj("Oblomok0", prefabs), Obj("Oblomok1", prefabs), Obj("Oblomok2", prefabs) };
+		ui.NORMAL = normal.GetComponent<Camera>();
+		ui.ISOMETRIC = isometric.GetComponent<Camera>();
+		ui.TURIST = turist.GetComponent<Camera>();
+		ui.CINEMATIC = cinematic.GetComponent<Camera>();
+		ui.UIcamera = resizer.CameraUI.gameObject;
+		ui.SunLight = Add<Light>("SunLight", null);
+		ui.SunLight.gameObject.AddComponent<H_Weather>().enabled = false;
+		Add<Light>("H_light", null);
+		hObj.AddComponent<H_light>();
+		bloomControl bloom = normal.gameObject.AddComponent<bloomControl>();
+		bloom.CtrlIt = normal.gameObject.AddComponent<UnityStandardAssets.ImageEffects.Bloom>();
+		bloom.MyCam = normal.GetComponent<Camera>();
+		ui.CameraLight = Add<Light>("CameraLight", normal.transform);
+		Set(ui, "SelectCliffForGen", Many<Toggle>("SelectCliffForGen", 9, panels));
+		foreach (Toggle t in (Toggle[])Get(ui, "SelectCliffForGen")) t.isOn = true;
+		Set(ui, "MegapRefl", Add<ReflectionProbe>("MegapRefl", null));
+		ui.ModeParams = Many<Toggle>("ModeParams", 9, panels);
+		ui.UnivDone = new bool[74];
+		ui.UnivT3 = new bool[74];
+		ui.UniveStartEnable = new bool[74];
+		ui.UnivIcons = new GameObject[74];
+		for (int i = 0; i < 74; i++)
+		{
+			ui.UnivIcons[i] = Obj("UnivIcon" + i, panels);
+			Add<Image>("Fill", ui.UnivIcons[i].transform).fillAmount = 0f;
+		}
+		ui.GammaFog = Colors(5, new Color(0.5f, 0.6f, 0.7f));
+		ui.GammaLight = Colors(5, new Color(1f, 0.95f, 0.9f));
+		ui.GammaShadow = Colors(5, new Color(0.4f, 0.4f, 0.45f));
+		ui.GammaOfficeEmmision = Colors(5, Color.white);
+		ui.GammaCloudsEmmision = Colors(5, Color.white);
+		ui.GammaReflectIntens = new float[] { 0.3f, 1f, 1f, 0.6f, 0.3f };
+		ui.SunFlares = Many<SpriteRenderer>("SunFlare", 1, ui.SunLight.transform);
+		ui.StartColorSun = Colors(1, Color.white);
+		ui.LightCustom = Many<Slider>("LightCustom", 12, panels);
+		ui.WaetherFX = Many<ParticleSystem>("WaetherFX", 10, null);
+		ui.WaetherFX[1].gameObject.AddComponent<AudioSource>();
+		ui.SpeechWoman = Clips("SpeechWoman", 7);
+		ui.SpeecHwomanQueue = new int[] { -1, -1, -1, -1, -1 };
+		ui.OtherSound = Clips("OtherSound", 2);
+		ui.FlashSound = Clips("FlashSound", 2);
+		ui.TerrasName = new Text[5];
+		for (int i = 0; i < 5; i++) ui.TerrasName[i] = Add<Text>("TerraName", Obj("TerraBtn" + i, panels).transform);
+		ui.TerrasMoney = Many<Text>("TerrasMoney", 5, panels);
+		ui.TerrasPrestige = Many<Image>("TerrasPrestige", 5, panels);
+		ui.TerrasSelected = Objs("TerrasSelected", 5, panels);
+		ui.TerraCustomName = Many<InputField>("TerraCustomName", 3, panels);
+		ui.TerraNamesAdminList = Many<Text>("TerraNamesAdminList", 5, panels);
+		ui.Spec_CreditValue = Many<Text>("Spec_CreditValue", 5, panels);
+		ui.Spec_CreditIt = Many<Button>("Spec_CreditIt", 5, panels);
+		ui.Spec_AdminLimitGained = Many<Image>("Spec_AdminLimitGained", 5, panels);
+		ui.AdminFade = new float[5];
+		ui.IncCredit = Wired<FadeTextUI>("IncCredit", 5, panels);
+		ui.DecCredit = Wired<FadeTextUI>("DecCredit", 5, panels);
+		ui.DecSteal = Wired<FadeTextUI>("DecSteal", 5, panels);
+		ui.UnderAttCliff = Objs("UnderAttCliff", 5, panels);
+		ui.Admin_OnFlag = Objs("Admin_OnFlag", 10, panels);
+		ui.SellMore = Many<InputField>("SellMore", 15, panels);
+		ui.BuyLess = Many<InputField>("BuyLess", 15, panels);
+		ui.OnceSell = Many<InputField>("OnceSell", 15, panels);
+		ui.OnceBuy = Many<InputField>("OnceBuy", 15, panels);
+		ui.BtnSelectShuttleTarg = new Transform[] { Obj("ShuttleTarg0", panels).transform, Obj("ShuttleTarg1", panels).transform, Obj("ShuttleTarg2", panels).transform, Obj("ShuttleTarg3", panels).transform };
+		ui.BuildListHIDE_ORB = Objs("BuildListHIDE_ORB", 15, panels);
+		ui.Prestige = Many<Image>("Prestige", 20, panels);
+		ui.Grid = Objs("Grid", 13, panels);
+		ui.ReourceBarText = Many<Text>("ReourceBarText", 15, panels);
+		ui.TovIcon = new Sprite[30];
+		ui.Spec_GradeID = new int[4];
+		ui.Spec_DomeTOGL = Toggler("Spec_DomeTOGL", panels);
+		ui.Spec_NorteDameTOGL = Toggler("Spec_NorteDameTOGL", panels);
+		ui.Spec_DronesStationTOGL = Toggler("Spec_DronesStationTOGL", panels);
+		ui.Signal = Obj("Signal", panels, false).AddComponent<LostSignal>();
+		ui.LocBldAntene = Add<Button>("LocBldAntene", panels).gameObject;
+		ui.StartInIceCitadelDown = false;
+		Wire(ui, panels, "GhostOfPrebuild");
+
+		// campaign and special tasks (part of the game UI)
+		Campain campain = Obj("Campain", uiObj.transform).AddComponent<Campain>();
+		campain.TASKS = new Task[41];
+		for (int i = 0; i < 41; i++)
+		{
+			Task t = Obj("Task" + i, campain.transform).AddComponent<Task>();
+			Wire(t, t.transform);
+			t.TITLE = "TaskTitle" + i;
+			t.PROGNOSE_TEXT = "TaskPrognose" + i;
+			t.TASK_TEXT = "TaskText" + i;
+			t.REVARD_COINS = 300;
+			t.REVARD_HONOR = i == 2 || i == 23;
+			t.WAIT_DAY_START = i >= 24;
+			t.WAIT_DAYS = 3;
+			t.ORBITAL_ORDER = i >= 35;
+			if (i == 0) t.BuildStorageCnt = 1;
+			else if (i == 1) t.BuildWaterCnt = 1;
+			else if (i == 2) t.GainPopulation = 20;
+			else t.GainPopulation = 50 * i;
+			campain.TASKS[i] = t;
+		}
+		campain.TutorsBlocks = Objs("TutorBlock", 39, campain.transform);
+		campain.Taskbar = Obj("Taskbar", Obj("TaskbarHolder", campain.transform).transform, false);
+		campain.Taskbar.transform.parent.gameObject.AddComponent<Animation>();
+		campain.TaskLine = Objs("TaskLine", 3, campain.transform);
+		campain.TaskDone = Objs("TaskDone", 3, campain.transform);
+		campain.TaskFail = Objs("TaskFail", 3, campain.transform);
+		campain.TaskText = Many<Text>("TaskText", 3, campain.transform);
+		campain.TaskProgress = Many<Image>("TaskProgress", 3, campain.transform);
+		campain.TaskProgressText = Many<Text>("TaskProgressText", 3, campain.transform);
+		Wire(campain, campain.transform);
+		SpecTaskManage spec = Obj("SpecTaskManage", uiObj.transform).AddComponent<SpecTaskManage>();
+		spec.ReqCnt1 = new int[15];
+		spec.ReqCnt2 = new int[15];
+		spec.ReqCnt3 = new int[15];
+		for (int i = 0; i < 15; i++)
+		{
+			spec.ReqCnt1[i] = 100;
+			spec.ReqCnt2[i] = i == 3 || i == 5 || i == 9 || i == 13 ? 10 : 0;
+			spec.ReqCnt3[i] = i == 3 || i == 5 ? 10 : 0;
+		}
+		spec.FillCnt1 = new int[15];
+		spec.FillCnt2 = new int[15];
+		spec.FillCnt3 = new int[15];
+		spec.FillIcn1 = new Sprite[15];
+		spec.FillIcn2 = new Sprite[15];
+		spec.FillIcn3 = new Sprite[15];
+		spec.Fill2 = Objs("Fill2", 2, spec.transform);
+		spec.Fill3 = Objs("Fill3", 3, spec.transform);
+		spec.FillLine2 = Many<Image>("FillLine2", 2, spec.transform);
+		spec.FillLine3 = Many<Image>("FillLine3", 3, spec.transform);
+		spec.FillTxt2 = Many<Text>("FillTxt2", 2, spec.transform);
+		spec.FillTxt3 = Many<Text>("FillTxt3", 3, spec.transform);
+		spec.FillIcons2 = Many<Image>("FillIcons2", 2, spec.transform);
+		spec.FillIcons3 = Many<Image>("FillIcons3", 3, spec.transform);
+		Wire(spec, spec.transform);
+		ui.SpecTaskLink = spec;
+
+		// cinematics (on the cinematic camera, off until RunCinematic)
+		Cinema cinema = cinematic.gameObject.AddComponent<Cinema>();
+		cinema.enabled = false;
+		cinema.CinemCamera = cinematic.transform;
+		cinema.From = new Transform[50];
+		cinema.To = new Transform[50];
+		for (int i = 0; i < 50; i++)
+		{
+			cinema.From[i] = Obj("ShotFrom" + i, null, true, new Vector3(i * 10f, 60f, -200f)).transform;
+			cinema.To[i] = Obj("ShotTo" + i, null, true, new Vector3(i * 10f + 50f, 40f, -150f)).transform;
+		}
+		cinema.TimeFly = Floats(50, 5f);
+		cinema.FogDens = Floats(50, 0.0019f);
+		cinema.RegularShake = Floats(50, 0f);
+		cinema.PFXfrom = new int[50];
+		cinema.PFXto = new int[50];
+		cinema.Subtitles = new string[50];
+		for (int i = 0; i < 50; i++) cinema.Subtitles[i] = "Subtitle" + i;
+		cinema.PFCcam = Objs("PFCcam", 1, cinematic.transform);
+		Wire(cinema, cinematic.transform);
+		ui.EnablerCinemLink = cinema;
+
+		EngineLoop.EndScene();
+	}
+
+	static GameObject Obj(string name, Transform parent, bool active = true, Vector3 local = default(Vector3))
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) go.transform.SetParent(parent);
+		go.transform.localPosition = local;
+		go.SetActive(active);
+		return go;
+	}
+
+	static T Add<T>(string name, Transform parent, bool active = true) where T : Component
+	{
+		return Obj(name, parent, active).AddComponent<T>();
+	}
+
+	static T[] Many<T>(string name, int n, Transform parent) where T : Component
+	{
+		T[] a = new T[n];
+		for (int i = 0; i < n; i++) a[i] = Add<T>(name + i, parent);
+		return a;
+	}
+
+	static T[] Wired<T>(string name, int n, Transform parent) where T : Component
+	{
+		T[] a = Many<T>(name, n, parent);
+		foreach (T c in a) Wire(c, c.transform);
+		return a;
+	}
+
+	static GameObject[] Objs(string name, int n, Transform parent)
+	{
+		GameObject[] a = new GameObject[n];
+		for (int i = 0; i < n; i++) a[i] = Obj(name + i, parent, false);
+		return a;
+	}
+
+	static Slider Slide(string name, Transform parent, float value)
+	{
+		Slider s = Add<Slider>(name, parent);
+		s.value = value;
+		return s;
+	}
+
+	static Toggle Tog(string name, Transform parent, bool on)
+	{
+		Toggle t = Add<Toggle>(name, parent);
+		t.isOn = on;
+		return t;
+	}
+
+	// a toggle button whose child 1 is its "off" mark
+	static Button Toggler(string name, Transform parent)
+	{
+		Button b = Add<Button>(name, parent);
+		Obj("On", b.transform);
+		Obj("Off", b.transform, false);
+		return b;
+	}
+
+	static H_camera Cam(string name, Vector3 pos, bool initial)
+	{
+		GameObject go = Obj(name, null, true, pos);
+		go.AddComponent<Camera>();
+		go.AddComponent<AudioListener>();
+		H_camera c = go.AddComponent<H_camera>();
+		c.InitialCamera = initial;
+		return c;
+	}
+
+	static GameObject Drone(string name, int capacity, Transform parent)
+	{
+		GameObject go = Obj(name, parent);
+		TECH t = go.AddComponent<TECH>();
+		t.Capacity = t.CurrCapacity = capacity;
+		t.Agrar = capacity == 2;
+		t.TovVis = Objs("TovVis", 30, go.transform);
+		Wire(t, go.transform);
+		return go;
+	}
+
+	static void Storage(GameObject prefab, int max)
+	{
+		BLD b = prefab.GetComponent<BLD>();
+		b.Storage = true;
+		for (int t = 0; t < 20; t++) b.TovMax[t] = max;
+	}
+
+	static AudioClip[] Clips(string name, int n)
+	{
+		AudioClip[] a = new AudioClip[n];
+		for (int i = 0; i < n; i++) a[i] = AudioClip.Create(name + i, 44100 * 3, 1, 44100, false);
+		return a;
+	}
+
+	static Color[] Colors(int n, Color c)
+	{
+		Color[] a = new Color[n];
+		for (int i = 0; i < n; i++) a[i] = c;
+		return a;
+	}
+
+	static float[] Floats(int n, float v)
+	{
+		float[] a = new float[n];
+		for (int i = 0; i < n; i++) a[i] = v;
+		return a;
+	}
+
+	static FieldInfo Field(object o, string name)
+	{
+		return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+	}
+
+	static void Set(object o, string name, object v)
+	{
+		Field(o, name).SetValue(o, v);
+	}
+
+	static object Get(object o, string name)
+	{
+		return Field(o, name).GetValue(o);
+	}
+
+	// what the scene file gives every serialised field still unset: empty arrays and strings, and one plain object
+	// (inactive for a GameObject) for each reference to an engine component or material
+	static void Wire(Component c, Transform parent, params string[] unset)
+	{
+		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+		{
+			if (f.IsNotSerialized || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || Array.IndexOf(unset, f.Name) >= 0) continue;
+			object v = f.GetValue(c);
+			Type t = f.FieldType;
+			if (v is UnityEngine.Object o ? o != null : v != null) continue;
+			if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+			else if (t == typeof(string)) f.SetValue(c, "");
+			else if (t == typeof(GameObject)) f.SetValue(c, Obj(f.Name, parent, false));
+			else if (t == typeof(Transform)) f.SetValue(c, Obj(f.Name, parent).transform);
+			else if (t == typeof(Material)) f.SetValue(c, new Material(Shader.Find("Standard")));
+			else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t.Namespace != null && t.Namespace.StartsWith("UnityEngine")) f.SetValue(c, Obj(f.Name, parent).AddComponent(t));
+		}
+	}
+}

@@ -1,0 +1,334 @@
+using System;
+using UnityEngine;
+
+public class BLD : MonoBehaviour
+{
+	private void Start()
+	{
+		// J11/J15: a construction site or an upgrade made by Instantiate joins the colony it stands on (as TECH.Start finds its colony)
+		if (this.MyTerra == null)
+		{
+			if (USER_UI.SIMULATION)
+			{
+				this.MyTerra = USER_UI.singletone.AllTERRA[12];
+			}
+			else
+			{
+				float minDist = 100000f;
+				foreach (TERRA terra in USER_UI.singletone.AllTERRA)
+				{
+					if (USER_UI.singletone.NewCliff[terra.ID].activeSelf)
+					{
+						float dist = (base.transform.position - terra.transform.position).sqrMagnitude;
+						if (minDist > dist)
+						{
+							minDist = dist;
+							this.MyTerra = terra;
+						}
+					}
+				}
+			}
+		}
+		base.gameObject.tag = this.MyTerra.gameObject.tag;
+		this.MyTerra.RequestBldReset = 3;
+		// J10/J21: StorageCount (storage panel, shuttle target), J19: PortalCount (SetupTradingRequest_portal divides by it)
+		if (this.Storage)
+		{
+			this.MyTerra.StorageCount++;
+		}
+		if (this.BuildID == 40)
+		{
+			this.MyTerra.PortalCount++;
+		}
+	}
+
+	public void BuildDestroy(bool a, bool b = false, bool c = false, bool d = false)
+	{
+		// a..d: every caller (grader, Enemy, GradeTo, GradeGardenTo) passes false; no caller settles their effect, so they change nothing
+		// the colony finds its buildings by its tag (ResetBldArrayPhase1); a storage on the Enemy's hooks is already untagged and uncounted
+		if (base.gameObject.tag == this.MyTerra.gameObject.tag)
+		{
+			if (this.Storage)
+			{
+				this.MyTerra.StorageCount--;
+			}
+			if (this.BuildID == 40)
+			{
+				this.MyTerra.PortalCount--;
+			}
+		}
+		base.gameObject.tag = "Untagged";
+		this.MyTerra.RequestBldReset = 3;
+		UnityEngine.Object.Destroy(base.gameObject);
+	}
+
+	public void RefreshStorageVis()
+	{
+		// one model a unit: V_DET_1..9 for goods 20..28, V_ACCUM for goods 29 (as TECH_DOWN flies to V_DET_n[TovVIRT[19+n]])
+		GameObject[][] models = new GameObject[][] { this.V_DET_1, this.V_DET_2, this.V_DET_3, this.V_DET_4, this.V_DET_5, this.V_DET_6, this.V_DET_7, this.V_DET_8, this.V_DET_9, this.V_ACCUM };
+		for (int t = 0; t < models.Length; t++)
+		{
+			for (int i = 0; i < models[t].Length; i++)
+			{
+				models[t][i].SetActive(i < this.Tov[20 + t]);
+			}
+		}
+	}
+
+	// The colony's trade stats (Stats_TovBuys/Sales, Stats_RESERVED1) are written by every caller itself; no per-building trade stats are read anywhere.
+	public void IncTradeStats_BUY(int price)
+	{
+	}
+
+	public void IncTradeStats_SELL(int price)
+	{
+	}
+
+	public void FillTradeStats_BUY(int value)
+	{
+	}
+
+	public void FillTradeStats_SELL(int value)
+	{
+	}
+
+	public bool ProdAutoDeliverSTRG;
+
+	public bool ReqAutoDeliverSTRG;
+
+	public bool IsHotel;
+
+	public bool IsDostoprim;
+
+	public bool NotWorkInNight;
+
+	public bool ImmuneEarthQuake;
+
+	public bool UI_showStorage;
+
+	public bool UI_showProduction;
+
+	public bool UI_HaveArrowFrom;
+
+	public bool UI_HaveArrowTo;
+
+	public bool Prod_AffectEnergy;
+
+	public bool Prod_AffectPopultion;
+
+	public bool Prod_AffectTourists;
+
+	public bool Prod_AffectVisitors;
+
+	public bool Prod_AffectOverEnergy;
+
+	public bool Prod_AffectEnergyGround;
+
+	public bool Prod_AffectWind;
+
+	public bool Prod_AffectWater;
+
+	public bool Prod_AffectSun;
+
+	public bool Prod_AffectGround;
+
+	public bool Prod_AffectUran;
+
+	public bool Prod_AffectMatter;
+
+	public int BldSizeID;
+
+	public bool ImSideBuilding;
+
+	public bool CanRot90;
+
+	public bool CanRot180;
+
+	public GameObject Grid;
+
+	public Sprite MyBldIcon;
+
+	public bool Agrar;
+
+	public bool AgrarTrue;
+
+	public bool AllowSleep;
+
+	public GameObject[] NightLight;
+
+	public GameObject[] AlwaysLight;
+
+	public GameObject[] FireBurning;
+
+	public GameObject MyZZZAsAllowSleep;
+
+	public ParticleSystem[] WorkEmmision;
+
+	public bool AllowDelete = true;
+
+	public bool AllowPrior = true;
+
+	public int BuildPrice_ICmoney;
+
+	public int BuildPrice_Metal;
+
+	public int BuildPrice_Water;
+
+	public int BuildPrice_Zerno;
+
+	public int BuildPrice_ZernoGrapes;
+
+	public int BuildPrice_ZernoSalad;
+
+	public int BuildPrice_ZernoFruit;
+
+	public int BuildPrice_Accum;
+
+	public int BuildPrice_Engine;
+
+	public int MedicinePoint;
+
+	public int JusticePoint;
+
+	public int EntertainmentPoint;
+
+	public int BeautyPoint;
+
+	public int EcologyPoint;
+
+	public int EducationPoint;
+
+	public int SafetyPoints;
+
+	public int PsyhoPoint;
+
+	public int EducationPercent;
+
+	public int FoodPercentGLO;
+
+	public int JustPercentGLO;
+
+	public int MedPercentGLO;
+
+	public float SocTransp;
+
+	public int Prod_REQ_Seconds;
+
+	public int Prod_REQ_ICmoney;
+
+	public int Prod_INC_ICmoney;
+
+	public int[] Tov_REQ = new int[30];
+
+	public bool[] Tov_REQVIRT = new bool[30];
+
+	public int[] Tov_PROD = new int[30];
+
+	public int[] TovMax = new int[30];
+
+	public int[] Tov = new int[30];
+
+	public int[] TovVIRT = new int[30];
+
+	public int Humans;
+
+	public int TouristsPlace;
+
+	public int VisitorsNeeded;
+
+	public int Energy;
+
+	public bool WorkAsSolarPanel;
+
+	public bool WorkAsWindGener;
+
+	public bool Storage;
+
+	public float UnderGroundWhileBuild = -4f;
+
+	public Transform ParkingPlace;
+
+	public int BuildID;
+
+	public int BuildIt = -1;
+
+	public int BuildWas = -1;
+
+	public TERRA MyTerra;
+
+	public int Prior;
+
+	public bool Sleep;
+
+	public float Seconds;
+
+	public int HP = 100;
+
+	public bool isRuin;
+
+	public bool ImUndeConstruct;
+
+	public bool ImDownBuilding;
+
+	public bool TakePartInDelivery;
+
+	public bool BargeCanInteract;
+
+	public bool RozgruzFirst;
+
+	public bool Side_A_wait;
+
+	public bool Side_B_wait;
+
+	public int BridgeCouple;
+
+	public BLD HaveBridgeThere;
+
+	public bool HaveBridgeThereBOOL;
+
+	public int GlobDownEnergy;
+
+	public int GlobDownEcology;
+
+	public int ConnectionPoint;
+
+	public int Cliff_mod_Fish;
+
+	public int satReq;
+
+	public float EfectSummar;
+
+	public GameObject HLholder;
+
+	public GameObject[] V_DET_1;
+
+	public GameObject[] V_DET_2;
+
+	public GameObject[] V_DET_3;
+
+	public GameObject[] V_DET_4;
+
+	public GameObject[] V_DET_5;
+
+	public GameObject[] V_DET_6;
+
+	public GameObject[] V_DET_7;
+
+	public GameObject[] V_DET_8;
+
+	public GameObject[] V_DET_9;
+
+	public GameObject[] V_ACCUM;
+
+	public Animation Prod_REQ_Animation;
+
+	public Animation AnimationDecor;
+
+	public Animation AnimationDecor2;
+
+	public Collider[] SpecialColliders;
+
+	public GameObject[] FireDrones;
+
+	public GameObject MyElevator;
+}

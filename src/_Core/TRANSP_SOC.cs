@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TRANSP_SOC : MonoBehaviour
+{
+	public TERRA MyTerra;
+}

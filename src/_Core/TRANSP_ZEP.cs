@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class TRANSP_ZEP : MonoBehaviour
+{
+	public TERRA MyTerra;
+
+	public bool AtHome;
+}

@@ -1,0 +1,312 @@
+using UnityEngine;
+
+public partial class USER_UI : MonoBehaviour
+{
+    // game modes (OkMode, saved by H_SAVE_LOAD)
+    public static bool Allow_AllBlds;
+    public static bool Allow_OrbitalOrder;
+    public static bool Allow_Disaster;
+    public static bool Allow_DisasterMaradeurs;
+    public static bool Allow_TOWER_DEFENCE_MODE;
+    public static bool Allow_UnlimMoney;
+    public static bool Allow_FreeBuild;
+    public static bool SIMULATION;
+    public bool Mode_Selected;
+    public int TOWERDEF_WAVE;
+    public int doneCnt;
+
+    public static int PointsOfAuthority;
+    public int MsgLastShow;
+    public static bool SpeedUp;
+
+    // administration / statistics windows
+    public static int StatTerraID;
+    public int TerraListFunc;
+    public int HighlightStats;
+    public static float TerraCheck;
+    public static bool NeedRefresh;
+
+    // building placement
+    public static int BldID = -1;
+
+    // orbital station core building
+    public static BLD OrbCoreLink;
+    public static bool OrbCoreLinkAsBool;
+
+    // university
+    public static int GlobUniver;
+    public int UniverResearch;
+
+    // map generation, events
+    public int LastSpounedID;
+    public Vector3 LastEventCoord;
+    public static float EnemySignal;
+
+    // calendar (ResetDate gives 1 Month_1 2100)
+    public int DayOfRule = 1;
+    public int MonOfRule = 1;
+    public int YerOfRule = 2100;
+    public bool InvokePartyAtNight;
+
+    // the game clock: a new game begins at 8:00, the start of the working day (taxes 8..19, drones from 7)
+    public static int MinutesOfDay = 8 * 60;
+    public static int HourOut = 8;
+    public static bool HourPass;
+    public static float DayNightSunFactor;
+
+    public static float TaxTimerFade;
+    public static float DecreasingPaymentFade;
+    public static float AutoSaveTimer;
+
+    // One game minute per 0.1 s of game time: an in-game day lasts 144 s at normal speed, long enough to watch the
+    // hourly taxes and drone shifts (an hour is 6 s), short enough that days (dates, loans, barges) pass while playing.
+    const float GameMinutesPerSecond = 10f;
+    const int MinutesPerDay = 24 * 60;
+    // Four day phases of six hours (lightID): 0 night 0-6, 1 morning 6-12, 2 day 12-18, 3 evening 18-24.
+    // SetGammaColor lerps Gamma*[lightID] -> Gamma*[lightID + 1] over the phase (Gamma* arrays have 5 entries, [4] = night
+    // again); Portal's barge comes at phase 3 and leaves at phase 0.
+    const int MinutesPerPhase = 6 * 60;
+    // autosave into slot 8 ("Autosave") every 300 s of game time
+    const float AutoSaveInterval = 300f;
+    float MinuteFraction;
+
+    void Awake()
+    {
+        singletone = this;
+    }
+
+    void Update()
+    {
+        if (!H.Main_Gameplay || !Mode_Selected || H.Pause)
+        {
+            HourPass = false;
+            return;
+        }
+
+        int minuteWas = MinutesOfDay;
+        int hourWas = MinutesOfDay / 60;
+        bool dayBegins = false;
+        MinuteFraction += Time.deltaTime * GameMinutesPerSecond;
+        while (MinuteFraction >= 1f)
+        {
+            MinuteFraction -= 1f;
+            MinutesOfDay++;
+            if (MinutesOfDay >= MinutesPerDay)
+            {
+                MinutesOfDay = 0;
+                dayBegins = true;
+            }
+        }
+        HourOut = MinutesOfDay / 60;
+        HourPass = HourOut != hourWas;
+        if (MinutesOfDay != minuteWas)
+        {
+            Clock.text = HourOut.ToString("00") + ":" + (MinutesOfDay % 60).ToString("00");
+        }
+
+        float dayMinutes = MinutesOfDay + MinuteFraction;
+        lightID = MinutesOfDay / MinutesPerPhase;
+        // sun up 6..18, highest at noon (solar panels and the sun ring in TERRA)
+        DayNightSunFactor = Mathf.Clamp01(Mathf.Sin((dayMinutes - 360f) / 720f * Mathf.PI));
+
+        if (HourPass)
+        {
+            // research buildings may have been built or lost: keep the Univ60..63 bonus of the colonies current
+            GlobUniverRecalc();
+            // births each hour: BirthMechanic adds PopulationCount/7 to a counter and gives 4-7 newborns each 2000,
+            // i.e. ~0.7% growth a day, against the deaths TERRA draws every third hour
+            for (int i = 0; i < AllTERRA.Length; i++)
+            {
+                if (AllTERRA[i].gameObject.activeInHierarchy) AllTERRA[i].BirthMechanic();
+            }
+        }
+        if (dayBegins)
+        {
+            IncDate();
+            // each day: the loan repays 0.3% (paid double) a day, theft takes about a day's taxes when justice is
+            // missing (hourly it would take twelve times the taxes), and the 30-entry histories are the month's days
+            for (int i = 0; i < AllTERRA.Length; i++)
+            {
+                if (AllTERRA[i].gameObject.activeInHierarchy)
+                {
+                    AllTERRA[i].CreditMechanic();
+                    AllTERRA[i].StealMechanic();
+                    AllTERRA[i].GeatherStats();
+                }
+            }
+        }
+
+        if (FireworksCnt > 0) PartyProc();
+
+        AutoSaveTimer += Time.deltaTime;
+        if (AutoSaveTimer > AutoSaveInterval)
+        {
+            AutoSaveTimer = 0;
+            H_SAVE_LOAD.SAVE(8);
+        }
+
+        // TERRA lights the tax blink (1.1) and the payment sign (1.1 more / 1.2 less than zero) each tax hour
+        if (TaxTimerFade > 0f)
+        {
+            TaxTimerFade -= Time.deltaTime;
+            TaxBlinkOnClock.color = new Color(0.7f, 0.937f, 1f, 0.294f * Mathf.Clamp01(TaxTimerFade));
+            if (TaxTimerFade <= 0f)
+            {
+                TaxTimerFade = 0f;
+                TaxBlinkOnClock.gameObject.SetActive(false);
+            }
+        }
+        if (DecreasingPaymentFade > 0f)
+        {
+            DecreasingPaymentFade -= Time.deltaTime;
+            TaxIsMoreZero.color = new Color(0f, 0.79f, 1f, 0.44f * Mathf.Clamp01(DecreasingPaymentFade));
+            TaxIsLessZero.color = new Color(1f, 0f, 0f, Mathf.Clamp01(DecreasingPaymentFade));
+            if (DecreasingPaymentFade <= 0f)
+            {
+                DecreasingPaymentFade = 0f;
+                TaxIsMoreZero.gameObject.SetActive(false);
+                TaxIsLessZero.gameObject.SetActive(false);
+            }
+        }
+        // Enemy holds it at 3 while a raider lives
+        if (EnemySignal > 0f) EnemySignal = Mathf.Max(0f, EnemySignal - Time.deltaTime);
+
+        SetGammaColor((dayMinutes - lightID * MinutesPerPhase) / MinutesPerPhase);
+    }
+
+    public void BuildSleepToggle(BLD bld)
+    {
+        if (!bld.AllowSleep) return;
+        bld.Sleep = !bld.Sleep;
+        bld.MyZZZAsAllowSleep.SetActive(bld.Sleep);
+        bld.MyTerra.statsRefresh = 1f;
+        TerraCheck = 50f;
+    }
+
+    public void BuildListCallNew(BLD bld)
+    {
+        BuildHere = bld;
+        BuildProperties.SetActive(true);
+        BuildDescr.text = H_Localization.GetTextLang("Name" + bld.BuildID.ToString(), "");
+        bool trade = bld.BuildID == 40 || bld.BuildID == 153 || bld.BuildID == 24;
+        Spec_TradeNew.SetActive(trade);
+        Spec_Portal.SetActive(bld.BuildID == 40);
+        Spec_Shuttle.SetActive(bld.BuildID == 153);
+        if (trade) SetBuySellSettingsAsText();
+        if (bld.BuildID == 153) PrepareShuttleSelectTargList();
+    }
+
+    public void RefreshInfo()
+    {
+        for (int i = 0; i < TerraFuncLink.Length; i++)
+        {
+            if (TerraFuncLink[i] != null)
+            {
+                TerrasMoney[i].text = TerraFuncLink[i].ICmoney.ToString() + "¢";
+                TerrasSelected[i].SetActive(TerraFuncLink[i] == CurrentTerra);
+            }
+        }
+        if (CurrentTerra == null) return;
+        TaxOut.text = CurrentTerra.TaxValue.ToString();
+        Popul_CountTxt.text = CurrentTerra.PopulationCount.ToString();
+        Popul_PlaceFree.text = (CurrentTerra.PopulationPlaceMax - CurrentTerra.PopulationCount).ToString();
+        Popul_Workers.text = CurrentTerra.PopulationWORKS.ToString();
+        Popul_Unemploy.text = CurrentTerra.PopulationBEZROB.ToString();
+        EnergyRequiredTextVal.text = Mathf.RoundToInt(CurrentTerra.EnergyRequire).ToString();
+        EnergyPercentage.text = Mathf.RoundToInt(CurrentTerra.EnergyAffect * 100f).ToString() + "%";
+        for (int i = 0; i < ReourceBarText.Length; i++)
+        {
+            ReourceBarText[i].text = CurrentTerra.TovCntAll[i].ToString();
+        }
+    }
+
+    // Index: the colony slot of TerraFuncLink (0-2 surface, 3 orbital station, 4 megapolis); UseCoord: look at X, Z
+    public void SetCameraCliff(int Index, bool UseCoord, float X, float Z)
+    {
+        TERRA terra = TerraFuncLink[Index];
+        if (CurrentTerra != null)
+        {
+            CurrentTerra.haveCamCoord = true;
+            CurrentTerra.haveCamCoordX = H_camera.CurCamera.PaningX;
+            CurrentTerra.haveCamCoordZ = H_camera.CurCamera.PaningZ;
+        }
+        CurrentTerra = terra;
+
+        // the surface colonies share x -500..500; the orbital station (10) and the megapolis (11) lie apart (x < -600, x > 600)
+        Vector2 limX = new Vector2(-500, 500);
+        int mask = CamDefault;
+        if (terra.ID == 10 || terra.ID == 11)
+        {
+            limX = new Vector2(terra.transform.position.x - 500, terra.transform.position.x + 500);
+            mask = terra.ID == 10 ? (int)CamOrbital : (int)CamMegapol;
+        }
+        ISOMETRIC.GetComponent<H_camera>().Pan_Limit_X_min_max = limX;
+        NORMAL.GetComponent<H_camera>().Pan_Limit_X_min_max = limX;
+        TURIST.GetComponent<H_camera>().Pan_Limit_X_min_max = limX;
+        ISOMETRIC.cullingMask = mask;
+        NORMAL.cullingMask = mask;
+        TURIST.cullingMask = mask;
+
+        if (UseCoord)
+        {
+            H_camera.CurCamera.PaningX = X;
+            H_camera.CurCamera.PaningZ = Z;
+        }
+        else if (terra.haveCamCoord)
+        {
+            H_camera.CurCamera.PaningX = terra.haveCamCoordX;
+            H_camera.CurCamera.PaningZ = terra.haveCamCoordZ;
+        }
+        else
+        {
+            H_camera.CurCamera.PaningX = terra.transform.position.x;
+            H_camera.CurCamera.PaningZ = terra.transform.position.z;
+        }
+        CheckLockMainButtons();
+        RefreshInfo();
+    }
+
+    // the grids over the open cliffs (GhostBuild shows them for bridges; CancelBuild hides them)
+    public void SetCliffHL(bool state)
+    {
+        for (int i = 0; i < Grid.Length; i++)
+        {
+            if (NewCliff[i].activeSelf) Grid[i].SetActive(state);
+        }
+    }
+
+    public void GhostSetColor(bool canBuild)
+    {
+        Material mat = canBuild ? CanBuildHere : NotBuildHere;
+        if (GhostOfPrebuild.GetComponent<Renderer>() != null) GhostOfPrebuild.GetComponent<Renderer>().material = mat;
+        for (int i = 0; i < GhostOfPrebuild.childCount; i++)
+        {
+            if (GhostOfPrebuild.GetChild(i).GetComponent<Renderer>() != null) GhostOfPrebuild.GetChild(i).GetComponent<Renderer>().material = mat;
+        }
+    }
+
+    // each research building (university, research centre, engineering bureau) adds one percent to the Univ60..63 bonus
+    public void GlobUniverRecalc()
+    {
+        GlobUniver = TERRA.UniverCountGlobal + TERRA.ResearchCentrCountGlobal + TERRA.IngenBureauCountGlobal;
+    }
+
+    public void SetGameCamera()
+    {
+        if (IsometricON.activeSelf)
+            H_camera.ChangeCamera(ISOMETRIC);
+        else
+            H_camera.ChangeCamera(NORMAL);
+    }
+
+    public void ToggleIngamePause()
+    {
+        bool pause = !PauseON.activeSelf;
+        PauseON.SetActive(pause);
+        H.Pause = pause;
+        if (pause)
+            Time.timeScale = 0f;
+        else
+            H.SetSlowMo(H.UserSlowMo);
+    }
+}

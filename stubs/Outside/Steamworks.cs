@@ -1,0 +1,125 @@
+// Stand-in for Facepunch.Steamworks (v2 API, namespaces Steamworks and Steamworks.Data): only the members
+// SteamTest.cs calls. No Steam client runs here: SteamClient.Init fails as the real library does when Steam
+// isn't running, IsValid stays false, the app is not owned. Achievements are kept in memory.
+using System;
+using System.Collections.Generic;
+using Steamworks.Data;
+
+namespace Steamworks
+{
+	public struct SteamId
+	{
+		public ulong Value;
+
+		public override string ToString()
+		{
+			return Value.ToString();
+		}
+	}
+
+	public static class SteamClient
+	{
+		public static bool IsValid { get; private set; }
+
+		public static string Name { get; private set; }
+
+		public static SteamId SteamId { get; private set; }
+
+		public static void Init(uint appid, bool asyncCallbacks = true)
+		{
+			throw new Exception("Steam is not running");
+		}
+
+		public static void RunCallbacks()
+		{
+		}
+
+		public static void Shutdown()
+		{
+			IsValid = false;
+		}
+	}
+
+	public static class SteamApps
+	{
+		static bool owned;
+
+		public static bool IsSubscribed { get { return owned; } }
+
+		public static bool IsSubscribedFromFamilySharing { get { return false; } }
+
+		// Tests only: nothing in the game calls this.
+		public static void SetOwnedForTest(bool value)
+		{
+			owned = value;
+		}
+	}
+
+	public static class SteamUserStats
+	{
+		internal static readonly Dictionary<string, bool> States = new Dictionary<string, bool>();
+		static readonly List<string> identifiers = new List<string>();
+
+		public static bool StatsRecieved { get; private set; }
+
+		public static IEnumerable<Achievement> Achievements
+		{
+			get
+			{
+				foreach (string id in identifiers)
+					yield return new Achievement(id);
+			}
+		}
+
+		// Without a Steam client no stats arrive.
+		public static bool RequestCurrentStats()
+		{
+			return false;
+		}
+
+		public static bool StoreStats()
+		{
+			return StatsRecieved;
+		}
+
+		// Tests only: stats as received from Steam with these achievements, all locked.
+		public static void SetAchievementsForTest(params string[] ids)
+		{
+			identifiers.Clear();
+			States.Clear();
+			foreach (string id in ids)
+			{
+				identifiers.Add(id);
+				States[id] = false;
+			}
+			StatsRecieved = true;
+		}
+	}
+}
+
+namespace Steamworks.Data
+{
+	public struct Achievement
+	{
+		public Achievement(string identifier)
+		{
+			Identifier = identifier;
+		}
+
+		public string Identifier { get; }
+
+		public bool State { get { return SteamUserStats.States.TryGetValue(Identifier, out bool s) && s; } }
+
+		public bool Trigger(bool apply = true)
+		{
+			SteamUserStats.States[Identifier] = true;
+			return true;
+		}
+
+		public bool Clear()
+		{
+			SteamUserStats.States[Identifier] = false;
+			return true;
+		}
+	}
+}

@@ -1,0 +1,121 @@
+// Stand-in for Unity's Input (state set by the host per frame), not Unity itself.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public struct Touch
+	{
+		public int fingerId;
+		public Vector2 position;
+		public Vector2 deltaPosition;
+		public TouchPhase phase;
+	}
+
+	public class Gyroscope
+	{
+		public Quaternion attitude = Quaternion.identity;
+		public bool enabled;
+		public Vector3 userAcceleration;
+		public Vector3 gravity = new Vector3(0f, -1f, 0f);
+		public Vector3 rotationRate;
+		public float updateInterval = 0.0167f;
+	}
+
+	public static class Input
+	{
+		static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>(), s_PrevKeys = new HashSet<KeyCode>();
+		static readonly bool[] s_Mouse = new bool[7], s_PrevMouse = new bool[7];
+		static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
+		static Gyroscope s_Gyro = new Gyroscope();
+		public static Vector3 mousePosition;
+		public static Vector2 mouseScrollDelta;
+		public static string inputString = "";
+		public static bool multiTouchEnabled;
+		public static bool touchSupported;
+		public static Vector3 acceleration;
+		public static Gyroscope gyro => s_Gyro;
+		public static int touchCount => 0;
+		public static Touch GetTouch(int index) => default;
+		public static bool mousePresent => true;
+
+		public static void SetKey(KeyCode key, bool down) { if (down) s_Keys.Add(key); else s_Keys.Remove(key); }
+		public static void SetMouseButton(int button, bool down) => s_Mouse[button] = down;
+		public static void SetAxis(string axisName, float value) => s_Axes[axisName] = value;
+
+		public static bool GetKey(KeyCode key) => s_Keys.Contains(key);
+		public static bool GetKeyDown(KeyCode key) => s_Keys.Contains(key) && !s_PrevKeys.Contains(key);
+		public static bool GetKeyUp(KeyCode key) => !s_Keys.Contains(key) && s_PrevKeys.Contains(key);
+		public static bool GetKey(string name) => GetKey(KeyFromName(name));
+		public static bool GetKeyDown(string name) => GetKeyDown(KeyFromName(name));
+		public static bool GetKeyUp(string name) => GetKeyUp(KeyFromName(name));
+		public static bool GetMouseButton(int button) => s_Mouse[button];
+		public static bool GetMouseButtonDown(int button) => s_Mouse[button] && !s_PrevMouse[button];
+		public static bool GetMouseButtonUp(int button) => !s_Mouse[button] && s_PrevMouse[button];
+		public static float GetAxis(string axisName) => s_Axes.TryGetValue(axisName, out float v) ? v : 0f;
+		public static float GetAxisRaw(string axisName) => GetAxis(axisName);
+		public static bool GetButton(string buttonName) => GetAxis(buttonName) != 0f;
+		public static bool anyKey
+		{
+			get { if (s_Keys.Count > 0) return true; foreach (bool b in s_Mouse) if (b) return true; return false; }
+		}
+		public static bool anyKeyDown
+		{
+			get
+			{
+				foreach (KeyCode k in s_Keys) if (!s_PrevKeys.Contains(k)) return true;
+				for (int i = 0; i < s_Mouse.Length; i++) if (s_Mouse[i] && !s_PrevMouse[i]) return true;
+				return false;
+			}
+		}
+		public static void ResetInputAxes() => s_Axes.Clear();
+
+		static KeyCode KeyFromName(string name)
+		{
+			name = name.Replace(" ", "");
+			if (name.Length == 1 && char.IsDigit(name[0])) return KeyCode.Alpha0 + (name[0] - '0');
+			return System.Enum.TryParse(name, true, out KeyCode k) ? k : KeyCode.None;
+		}
+
+		internal static void EndFrame()
+		{
+			s_PrevKeys.Clear();
+			s_PrevKeys.UnionWith(s_Keys);
+			System.Array.Copy(s_Mouse, s_PrevMouse, s_Mouse.Length);
+		}
+		internal static void ResetState()
+		{
+			s_Keys.Clear();
+			s_PrevKeys.Clear();
+			System.Array.Clear(s_Mouse, 0, s_Mouse.Length);
+			System.Array.Clear(s_PrevMouse, 0, s_PrevMouse.Length);
+			s_Axes.Clear();
+			s_Gyro = new Gyroscope();
+			mousePosition = Vector3.zero;
+			mouseScrollDelta = Vector2.zero;
+			inputString = "";
+			acceleration = Vector3.zero;
+		}
+	}
+
+	public enum KeyCode
+	{
+		None = 0, Backspace = 8, Tab = 9, Clear = 12, Return = 13, Pause = 19, Escape = 27, Space = 32,
+		Exclaim = 33, DoubleQuote = 34, Hash = 35, Dollar = 36, Percent = 37, Ampersand = 38, Quote = 39, LeftParen = 40, RightParen = 41,
+		Asterisk = 42, Plus = 43, Comma = 44, Minus = 45, Period = 46, Slash = 47,
+		Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52, Alpha5 = 53, Alpha6 = 54, Alpha7 = 55, Alpha8 = 56, Alpha9 = 57,
+		Colon = 58, Semicolon = 59, Less = 60, Equals = 61, Greater = 62, Question = 63, At = 64,
+		LeftBracket = 91, Backslash = 92, RightBracket = 93, Caret = 94, Underscore = 95, BackQuote = 96,
+		A = 97, B = 98, C = 99, D = 100, E = 101, F = 102, G = 103, H = 104, I = 105, J = 106, K = 107, L = 108, M = 109,
+		N = 110, O = 111, P = 112, Q = 113, R = 114, S = 115, T = 116, U = 117, V = 118, W = 119, X = 120, Y = 121, Z = 122,
+		LeftCurlyBracket = 123, Pipe = 124, RightCurlyBracket = 125, Tilde = 126, Delete = 127,
+		Keypad0 = 256, Keypad1 = 257, Keypad2 = 258, Keypad3 = 259, Keypad4 = 260, Keypad5 = 261, Keypad6 = 262, Keypad7 = 263, Keypad8 = 264, Keypad9 = 265,
+		KeypadPeriod = 266, KeypadDivide = 267, KeypadMultiply = 268, KeypadMinus = 269, KeypadPlus = 270, KeypadEnter = 271, KeypadEquals = 272,
+		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Insert = 277, Home = 278, End = 279, PageUp = 280, PageDown = 281,
+		F1 = 282, F2 = 283, F3 = 284, F4 = 285, F5 = 286, F6 = 287, F7 = 288, F8 = 289, F9 = 290, F10 = 291, F11 = 292, F12 = 293, F13 = 294, F14 = 295, F15 = 296,
+		Numlock = 300, CapsLock = 301, ScrollLock = 302, RightShift = 303, LeftShift = 304, RightControl = 305, LeftControl = 306, RightAlt = 307, LeftAlt = 308,
+		RightCommand = 309, RightApple = 309, LeftCommand = 310, LeftApple = 310, LeftWindows = 311, RightWindows = 312, AltGr = 313,
+		Help = 315, Print = 316, SysReq = 317, Break = 318, Menu = 319,
+		Mouse0 = 323, Mouse1 = 324, Mouse2 = 325, Mouse3 = 326, Mouse4 = 327, Mouse5 = 328, Mouse6 = 329
+	}
+}

@@ -1,0 +1,51 @@
+// Stand-in for Unity's Resources (text assets read from Resources folders copied beside the program), not Unity itself.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class Resources
+	{
+		static readonly string[] s_Extensions = { ".txt", ".csv", ".json", ".xml", ".bytes", ".html", ".htm", ".yaml", ".fnt" };
+		static List<string> s_Roots;
+
+		static List<string> Roots()
+		{
+			if (s_Roots != null) return s_Roots;
+			s_Roots = new List<string>();
+			try
+			{
+				foreach (string d in Directory.EnumerateDirectories(AppContext.BaseDirectory, "Resources", SearchOption.AllDirectories))
+					s_Roots.Add(d);
+			}
+			catch (IOException) { }
+			catch (UnauthorizedAccessException) { }
+			return s_Roots;
+		}
+
+		public static Object Load(string path) => Load(path, typeof(Object));
+		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
+			foreach (string root in Roots())
+				foreach (string ext in s_Extensions)
+				{
+					string f = Path.Combine(root, path.Replace('\\', '/') + ext);
+					if (File.Exists(f)) return new TextAsset(File.ReadAllBytes(f), Path.GetFileName(path));
+				}
+			return null;
+		}
+		public static T[] LoadAll<T>(string path) where T : Object => new T[0];
+		public static Object[] FindObjectsOfTypeAll(Type type) => new List<Object>(Engine.Find(type, true)).ToArray();
+		public static T[] FindObjectsOfTypeAll<T>() where T : Object
+		{
+			List<T> r = new List<T>();
+			foreach (Object o in Engine.Find(typeof(T), true)) r.Add((T)o);
+			return r.ToArray();
+		}
+		public static void UnloadUnusedAssets() { }
+		public static void UnloadAsset(Object assetToUnload) { }
+	}
+}
