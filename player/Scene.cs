@@ -115,7 +115,7 @@ public static class Scene
 			terra[i].AllStrg = new BLD[40];
 			terra[i].AllStrgBOOL = new bool[40];
 			Wire(terra[i], cliff[i].transform);
-			if (i <= 8)
+			if (i <= 7)
 			{
 				ConnectZoneList zones = cliff[i].AddComponent<ConnectZoneList>();
 				zones.Wlist = new Transform[] { Obj("W", cliff[i].transform, true, new Vector3(-85f, 0f, 0f)).transform };
@@ -272,7 +272,16 @@ public static class Scene
 		ui.BuyLess = Many<InputField>("BuyLess", 15, panels);
 		ui.OnceSell = Many<InputField>("OnceSell", 15, panels);
 		ui.OnceBuy = Many<InputField>("OnceBuy", 15, panels);
-		ui.BtnSelectShuttleTarg = new Transform[] { Obj("ShuttleTarg0", panels).transform, Obj("ShuttleTarg1", panels).transform, Obj("ShuttleTarg2", panels).transform, Obj("ShuttleTarg3", panels).transform };
+		ui.BtnSelectShuttleTarg = new Transform[4];
+		for (int i = 0; i < 4; i++)
+		{
+			ui.BtnSelectShuttleTarg[i] = Obj("ShuttleTarg" + i, panels).transform;
+			Add<Text>("Name", ui.BtnSelectShuttleTarg[i]);
+			Add<Text>("Fuel", ui.BtnSelectShuttleTarg[i]);
+		}
+		ui.Fireworks = new GameObject[] { Obj("Firework0", prefabs), Obj("Firework1", prefabs) };
+		ui.ImagehonorList = new Sprite[31];
+		for (int i = 3; i < 31; i++) ui.ImagehonorList[i] = Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), Vector2.zero, 100f);
 		ui.BuildListHIDE_ORB = Objs("BuildListHIDE_ORB", 15, panels);
 		ui.Prestige = Many<Image>("Prestige", 20, panels);
 		ui.Grid = Objs("Grid", 13, panels);
@@ -282,6 +291,13 @@ public static class Scene
 		ui.Spec_DomeTOGL = Toggler("Spec_DomeTOGL", panels);
 		ui.Spec_NorteDameTOGL = Toggler("Spec_NorteDameTOGL", panels);
 		ui.Spec_DronesStationTOGL = Toggler("Spec_DronesStationTOGL", panels);
+		ui.EnterExitVehicle = Add<Image>("EnterExitVehicle", panels, false).gameObject;
+		Wire(ui.EnterExitVehicle.AddComponent<fadeout>(), ui.EnterExitVehicle.transform);
+		Transform people = Obj("People", null).transform;
+		ui.PeopPregen = Objs("Peop", 20, people);
+		ui.PeopPregenSit = Objs("PeopSit", 20, people);
+		ui.PeopPregenLOD = Objs("PeopLOD", 20, people);
+		ui.PeopPregenSitLOD = Objs("PeopSitLOD", 20, people);
 		ui.Signal = Obj("Signal", panels, false).AddComponent<LostSignal>();
 		ui.LocBldAntene = Add<Button>("LocBldAntene", panels).gameObject;
 		ui.StartInIceCitadelDown = false;
@@ -318,7 +334,8 @@ public static class Scene
 		campain.TaskProgress = Many<Image>("TaskProgress", 3, campain.transform);
 		campain.TaskProgressText = Many<Text>("TaskProgressText", 3, campain.transform);
 		Wire(campain, campain.transform);
-		SpecTaskManage spec = Obj("SpecTaskManage", uiObj.transform).AddComponent<SpecTaskManage>();
+		SpecTaskManage spec = Obj("SpecQwestPanel", uiObj.transform, false).AddComponent<SpecTaskManage>();
+		spec.SpecQwestPanel = spec.gameObject;
 		spec.ReqCnt1 = new int[15];
 		spec.ReqCnt2 = new int[15];
 		spec.ReqCnt3 = new int[15];
@@ -498,7 +515,7 @@ public static class Scene
 	{
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 		{
-			if (f.IsNotSerialized || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || Array.IndexOf(unset, f.Name) >= 0) continue;
+			if (f.IsDefined(typeof(NonSerializedAttribute), false) || (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || Array.IndexOf(unset, f.Name) >= 0) continue;
 			object v = f.GetValue(c);
 			Type t = f.FieldType;
 			if (v is UnityEngine.Object o ? o != null : v != null) continue;

@@ -47,6 +47,15 @@ namespace UnityEngine
 			}
 		}
 
+		// Typed like Unity's: an Object[] whose runtime type is type[].
+		internal static Object[] FindArray(Type type, bool includeInactive)
+		{
+			List<Object> list = new List<Object>(Find(type, includeInactive));
+			Object[] r = (Object[])Array.CreateInstance(typeof(Object).IsAssignableFrom(type) ? type : typeof(Object), list.Count);
+			for (int i = 0; i < r.Length; i++) r[i] = list[i];
+			return r;
+		}
+
 		static MethodInfo[] Messages(Type type)
 		{
 			if (s_Messages.TryGetValue(type, out MethodInfo[] r)) return r;
@@ -79,7 +88,7 @@ namespace UnityEngine
 		internal static void LogException(Exception e, MonoBehaviour b, string method)
 		{
 			string key = b.GetType().Name + "." + method + ": " + e.GetType().Name + ": " + e.Message;
-			if (s_Logged.Add(key)) Console.WriteLine(e.GetType().FullName + ": " + e.Message + " (in " + b.GetType().Name + "." + method + ")");
+			if (s_Logged.Add(key)) Console.WriteLine(e.GetType().FullName + ": " + e.Message + (Environment.GetEnvironmentVariable("UNITY_STACK") != null ? e.StackTrace : "") + " (in " + b.GetType().Name + "." + method + ")");
 		}
 
 		internal static Component AddComponent(GameObject g, Type type, bool lifecycle)

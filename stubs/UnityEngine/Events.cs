@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Events (UnityAction, UnityEvent), not Unity itself.
+// Stand-in for Unity's UnityEngine.Events (UnityAction, UnityEvent) and an empty UnityEngine.SceneManagement, not Unity itself.
 using System;
 using System.Collections.Generic;
 

@@ -131,7 +131,9 @@ namespace UnityEngine
 			List<Component> r = new List<Component>();
 			foreach (Component c in m_Components)
 				if (type.IsInstanceOfType(c) && !c.m_Destroyed) r.Add(c);
-			return r.ToArray();
+			Component[] a = (Component[])Array.CreateInstance(typeof(Component).IsAssignableFrom(type) ? type : typeof(Component), r.Count);
+			r.CopyTo(a);
+			return a;
 		}
 
 		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);

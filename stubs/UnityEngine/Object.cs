@@ -73,8 +73,8 @@ namespace UnityEngine
 			foreach (Object o in Engine.Find(typeof(T), includeInactive)) r.Add((T)o);
 			return r.ToArray();
 		}
-		public static Object[] FindObjectsOfType(Type type) => new List<Object>(Engine.Find(type, false)).ToArray();
-		public static Object[] FindObjectsOfType(Type type, bool includeInactive) => new List<Object>(Engine.Find(type, includeInactive)).ToArray();
+		public static Object[] FindObjectsOfType(Type type) => Engine.FindArray(type, false);
+		public static Object[] FindObjectsOfType(Type type, bool includeInactive) => Engine.FindArray(type, includeInactive);
 	}
 
 	public class Component : Object

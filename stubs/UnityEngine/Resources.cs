@@ -38,7 +38,7 @@ namespace UnityEngine
 			return null;
 		}
 		public static T[] LoadAll<T>(string path) where T : Object => new T[0];
-		public static Object[] FindObjectsOfTypeAll(Type type) => new List<Object>(Engine.Find(type, true)).ToArray();
+		public static Object[] FindObjectsOfTypeAll(Type type) => Engine.FindArray(type, true);
 		public static T[] FindObjectsOfTypeAll<T>() where T : Object
 		{
 			List<T> r = new List<T>();

@@ -1,0 +1,66 @@
+// Test helper: each test starts as a new player process would, with the engine's world and the game's statics fresh,
+// then builds the player's scene (Scene.Build) and, where asked, starts a new game as the menu's Play button does.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class World
+{
+	public static string SaveDir;
+
+	public static void Build()
+	{
+		EngineLoop.Reset();
+		if (Initial == null)
+		{
+			Initial = new Dictionary<FieldInfo, object>();
+			foreach (Assembly a in new[] { typeof(USER_UI).Assembly, typeof(Steamworks.SteamClient).Assembly, typeof(Scene).Assembly })
+				foreach (Type t in a.GetTypes())
+					if (!t.IsGenericTypeDefinition)
+						foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+							if (!f.IsLiteral && !f.IsInitOnly)
+								Initial[f] = f.GetValue(null);
+		}
+		foreach (KeyValuePair<FieldInfo, object> s in Initial)
+			s.Key.SetValue(null, Fresh(s.Value));
+		SaveDir = Path.Combine(Path.GetTempPath(), "colony-tests-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(SaveDir);
+		Application.SetPersistentDataPath(SaveDir);
+		Scene.Build();
+	}
+
+	public static void NewGame()
+	{
+		Build();
+		Program.NewGame();
+	}
+
+	// Runs frames until the in-game clock has passed the given number of hours.
+	public static void RunHours(int hours)
+	{
+		for (int passed = 0; passed < hours; )
+		{
+			EngineLoop.Frame();
+			if (USER_UI.HourPass)
+				passed++;
+		}
+	}
+
+	// The game's statics as a new process has them, taken before any game code runs.
+	static Dictionary<FieldInfo, object> Initial;
+
+	static object Fresh(object v)
+	{
+		if (v is Array a)
+			return a.Clone();
+		if (v is ICollection)
+			return Activator.CreateInstance(v.GetType(), v);
+		return v;
+	}
+}
