@@ -115,6 +115,12 @@ public static class Scene
 			terra[i].AllStrg = new BLD[40];
 			terra[i].AllStrgBOOL = new bool[40];
 			Wire(terra[i], cliff[i].transform);
+			if (i <= 9)
+			{
+				subbridgeConnector sub = cliff[i].AddComponent<subbridgeConnector>();
+				Set(sub, "Bridges", Objs("SubBridge", 4, cliff[i].transform));
+				Set(sub, "TerrLinkk", terra[i]);
+			}
 			if (i <= 7)
 			{
 				ConnectZoneList zones = cliff[i].AddComponent<ConnectZoneList>();
@@ -141,8 +147,10 @@ public static class Scene
 			b.TakePartInDelivery = true;
 			b.AllowSleep = true;
 			b.ParkingPlace = Obj("ParkingPlace", bld[i].transform, true, new Vector3(0f, 0f, -3f)).transform;
-			b.Grid = Obj("Grid", bld[i].transform, false);
+			b.Grid = Obj("Grid", bld[i].transform);
 			b.Grid.AddComponent<SpriteRenderer>();
+			b.Grid.AddComponent<UnityEngine.EventSystems.EventTrigger>();
+			b.Grid.AddComponent<grid>().BuildHere = b;
 			b.MyZZZAsAllowSleep = Obj("ZZZ", bld[i].transform, false);
 		}
 		Storage(bld[0], 100);
@@ -151,6 +159,21 @@ public static class Scene
 		Storage(bld[218], 400);
 		Storage(bld[254], 100);
 		bld[0].AddComponent<firstStorage>();
+		Set(bld[0].AddComponent<grader>(), "BuildHere", bld[0].GetComponent<BLD>());
+		for (int i = 216; i <= 218; i++) bld[i].AddComponent<firstStorageAsUpgr>();
+		// a drone hub (research 73 frees 7 of its 9 workers), a cathedral with its bells, a factory with its cargo cups, a wind generator's rotor
+		bld[155].GetComponent<BLD>().Humans = -9;
+		bld[155].AddComponent<DroneHubGrader>().MyBuild = bld[155].GetComponent<BLD>();
+		AudioSource bells = bld[156].AddComponent<AudioSource>();
+		bells.clip = Clips("Bells", 1)[0];
+		bells.loop = true;
+		FabricCup cup = Obj("Cups", bld[79].transform).AddComponent<FabricCup>();
+		cup.MyBlled = bld[79].GetComponent<BLD>();
+		cup.Childs = new Transform[] { cup.transform, Obj("Cup1", cup.transform).transform, Obj("Cup2", cup.transform).transform };
+		bld[12].GetComponent<BLD>().WorkAsWindGener = true;
+		H_RotationWind rotor = Obj("Rotor", bld[12].transform.GetChild(0)).AddComponent<H_RotationWind>();
+		rotor.Decr_Speed_RotX = rotor.Decr_Speed_RotZ = 10f;
+		rotor._Ter = terra[0];
 		foreach (int i in new int[] { 16, 17, 18, 19, 20, 21, 189 })
 		{
 			bld[i].GetComponent<BLD>().Humans = 20;
@@ -193,7 +216,11 @@ public static class Scene
 			b.ImUndeConstruct = true;
 			b.TakePartInDelivery = true;
 			for (int t = 0; t < 15; t++) b.TovMax[t] = 100;
+			foreach (ResType r in new ResType[] { ResType.Metall, ResType.Water, ResType.Zerno, ResType.PumpCrystall, ResType.Engine, ResType.ZernoGrapes, ResType.ZernoSalad, ResType.ZernoFruit }) b.Tov_REQVIRT[(int)r] = true;
 			b.ParkingPlace = underConstruct[i].transform;
+			b.Grid = Obj("Grid", underConstruct[i].transform);
+			b.Grid.AddComponent<UnityEngine.EventSystems.EventTrigger>();
+			b.Grid.AddComponent<grid>().BuildHere = b;
 		}
 
 		// USER_UI (inactive until a game starts)
@@ -301,6 +328,13 @@ public static class Scene
 		ui.Signal = Obj("Signal", panels, false).AddComponent<LostSignal>();
 		ui.LocBldAntene = Add<Button>("LocBldAntene", panels).gameObject;
 		ui.StartInIceCitadelDown = false;
+		ui.HighlighterPREFAB = Obj("Highlighter", prefabs);
+		ui.HighlighterPREFAB_DownLevel = Obj("HighlighterDown", prefabs);
+		foreach (GameObject hl in new GameObject[] { ui.HighlighterPREFAB, ui.HighlighterPREFAB_DownLevel }) { Obj("Ring", hl.transform); Obj("Arrow", hl.transform); }
+		CountHighlighter reactors = Obj("ReactorsCount", panels, false).AddComponent<CountHighlighter>();
+		Set(reactors, "IDcheck", new int[] { 13, 43 });
+		Set(reactors, "Self", Add<Text>("Count", reactors.transform));
+		Set(reactors, "HighlightButton", Obj("HighlightBtn", reactors.transform, false));
 		Wire(ui, panels, "GhostOfPrebuild");
 
 		// campaign and special tasks (part of the game UI)

@@ -1,0 +1,316 @@
+using System;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class BuildingTests
+{
+	// J11: the build list's choice (BldID), GhostBuild, the ghost over the colony, then ConfirmBuildFromGhost: a construction
+	// site with the building's prices joins the colony's registry; CancelBuild puts the ghost away.
+	[Fact]
+	public void GhostConfirmGivesASiteTheColonyTakesIn()
+	{
+		TERRA t = Colony();
+		BLD site = Site(1, t, 10f);
+		Assert.Contains(site, t.AllBlds);
+		Assert.True(site.ImUndeConstruct);
+		Assert.Equal(5, site.Tov_REQ[(int)ResType.Metall]);
+		Assert.Equal(100, site.Prod_REQ_ICmoney);
+		USER_UI.singletone.CancelBuild();
+		EngineLoop.Frame();
+		Assert.Equal(-1, USER_UI.BldID);
+		Assert.False(USER_UI.singletone.BuildPanel.activeSelf);
+		Assert.True(USER_UI.singletone.GhostOfPrebuild == null);
+	}
+
+	// J12: ResetBldArrayPhase1/ResetBldArray take in what carries the colony's tag, storages into AllStrg, and FormateTable
+	// pairs the site's request with the storage that holds its goods; a destroyed building leaves the registry.
+	[Fact]
+	public void RegistryAndDeliveryTablePairTheSiteWithTheStorage()
+	{
+		TERRA t = Colony();
+		BLD storage = Built(0, t, -10f);
+		BLD site = Site(1, t, 10f);
+		Assert.Contains(storage, t.AllStrg);
+		Assert.True(Pair(t, site, storage, (int)ResType.Metall) >= 0);
+		Assert.DoesNotContain(site, t.DRN_From);
+		storage.BuildDestroy(false);
+		EngineLoop.Run(3);
+		Assert.DoesNotContain(storage, t.AllBlds);
+		Assert.Equal(-1, Pair(t, site, storage, (int)ResType.Metall));
+	}
+
+	// J13: the grid's right click (PointerUp with the right button) puts the building to sleep and shows its ZZZ;
+	// the hover (PointerEnter) shows BldHint with the building's localized name.
+	[Fact]
+	public void GridRightClickSleepsAndHoverNamesTheBuilding()
+	{
+		TERRA t = Colony();
+		BLD b = Built(1, t, 0f);
+		Input.SetMouseButton(1, true);
+		Grid(b).OnPointerUp(null);
+		Assert.True(b.Sleep);
+		Assert.True(b.MyZZZAsAllowSleep.activeSelf);
+		Grid(b).OnPointerEnter(null);
+		Assert.True(USER_UI.singletone.BldHint.activeSelf);
+		Assert.Equal("Building 1", USER_UI.singletone.BldHintName.text);
+	}
+
+	// J14: the priority button cycles 0 -> 3 (shown "I") and the delivery table serves higher priorities first;
+	// the reset button sets every priority back to 0.
+	[Fact]
+	public void PriorityButtonsOrderTheDeliveryTable()
+	{
+		TERRA t = Colony();
+		BLD storage = Built(0, t, -10f);
+		BLD first = Site(1, t, 10f);
+		BLD second = Site(1, t, 20f);
+		Assert.True(Pair(t, first, storage, 0) < Pair(t, second, storage, 0));
+		USER_UI.singletone.BuildListCallNew(second);
+		USER_UI.singletone.PriorBtnAct();
+		Assert.Equal(3, second.Prior);
+		Assert.Equal("I", USER_UI.singletone.PriorVal.text);
+		Assert.True(Pair(t, second, storage, 0) < Pair(t, first, storage, 0));
+		USER_UI.singletone.ResetPriorBtnAct();
+		Assert.Equal(0, second.Prior);
+		Assert.True(Pair(t, first, storage, 0) < Pair(t, second, storage, 0));
+	}
+
+	// J15: GradeTo pays the new building's price and puts it in place of the old one with its goods (less 2) and priority.
+	[Fact]
+	public void GradeToReplacesTheBuildingForItsPrice()
+	{
+		TERRA t = Colony();
+		BLD old = Built(0, t, 0f);
+		old.Tov[2] = old.TovVIRT[2] = 30;
+		old.Prior = 2;
+		USER_UI ui = USER_UI.singletone;
+		ui.BuildListCallNew(old);
+		ui.Spec_GradeID[0] = 216;
+		int money = t.ICmoney;
+		ui.GradeTo(0);
+		EngineLoop.Run(3);
+		Assert.Equal(money - 100, t.ICmoney);
+		Assert.True(old == null);
+		BLD up = Assert.Single(t.AllBlds, b => b.BuildID == 216);
+		Assert.Equal(28, up.Tov[2]);
+		Assert.Equal(2, up.Prior);
+	}
+
+	// J16: after 13.5 s a first storage sends out three drones at its parking place, only while its colony has none.
+	[Fact]
+	public void FirstStorageSendsThreeDrones()
+	{
+		TERRA t = Colony();
+		BLD storage = Built(0, t, 0f);
+		Built(0, t, 10f);
+		Time.timeScale = 10f;
+		EngineLoop.Run(70);
+		Assert.Equal(3, t.DronesCnt);
+		Assert.Contains(Object.FindObjectsOfType<TECH>(), d => d.MyTerra == t && (d.transform.position - storage.ParkingPlace.position).magnitude < 5f);
+	}
+
+	// Not enough money: GradeTo, GradeGardenTo, ModularUp and ModularRep show "nomoney", take nothing and place nothing.
+	[Fact]
+	public void NotEnoughMoneyIsRefused()
+	{
+		TERRA t = Colony();
+		BLD b = Built(1, t, 0f);
+		USER_UI ui = USER_UI.singletone;
+		ui.BuildListCallNew(b);
+		ui.Spec_GradeID[0] = 216;
+		t.ICmoney = 30;
+		foreach (Action buy in new Action[] { () => ui.GradeTo(0), () => ui.GradeGardenTo(3), () => ui.ModularUp(3), () => ui.ModularRep(3) })
+		{
+			H.singletone.MessageWindow.SetActive(false);
+			buy();
+			Assert.True(H.singletone.MessageWindow.activeSelf);
+			Assert.Equal("Not enough money", H.singletone.MessageText.text);
+		}
+		Assert.Equal(30, t.ICmoney);
+		EngineLoop.Frame();
+		Assert.True(b != null);
+		Assert.Equal(new[] { b }, Array.FindAll(Object.FindObjectsOfType<BLD>(), x => x.transform.position == b.transform.position));
+	}
+
+	// Sleep only where AllowSleep; the hint of a site names what it builds, the ghost's grid hides the hint.
+	[Fact]
+	public void SleepNeedsAllowSleepAndTheHintKnowsSitesAndGhosts()
+	{
+		TERRA t = Colony();
+		BLD b = Built(1, t, 0f);
+		b.AllowSleep = false;
+		Input.SetMouseButton(1, true);
+		Grid(b).OnPointerUp(null);
+		Assert.False(b.Sleep);
+		BLD site = Site(3, t, 10f);
+		Grid(site).OnPointerEnter(null);
+		Assert.Equal("Building 3 (under construction)", USER_UI.singletone.BldHintName.text);
+		EngineLoop.Frame();
+		USER_UI.singletone.GhostOfPrebuild.GetComponentInChildren<EventTrigger>().OnPointerEnter(null);
+		Assert.False(USER_UI.singletone.BldHint.activeSelf);
+	}
+
+	// ModularUp adds a module on the building's place 0, ModularRep and GradeGardenTo replace the building; each pays.
+	[Fact]
+	public void ModulesAndGardenGradePayAndPlace()
+	{
+		TERRA t = Colony();
+		USER_UI ui = USER_UI.singletone;
+		BLD b = Built(1, t, 0f);
+		int money = t.ICmoney;
+		ui.BuildListCallNew(b);
+		ui.ModularUp(3);
+		ui.BuildListCallNew(b);
+		ui.ModularRep(9);
+		EngineLoop.Run(3);
+		Assert.True(b == null);
+		BLD garden = Assert.Single(t.AllBlds, x => x.BuildID == 9);
+		ui.BuildListCallNew(garden);
+		ui.GradeGardenTo(4);
+		EngineLoop.Run(3);
+		Assert.Equal(money - 240, t.ICmoney);
+		Assert.True(garden == null);
+		Assert.Single(t.AllBlds, x => x.BuildID == 3);
+		Assert.Single(t.AllBlds, x => x.BuildID == 4);
+	}
+
+	// grader: a storage whose Tov_PROD[20] reaches -400 becomes BuildPrefabs[216] with its priority, and the upgrade's
+	// firstStorageAsUpgr sends drones when the colony has none; DroneHubGrader frees 7 workers once research 73 is done.
+	[Fact]
+	public void GradersUpgradeAtTheirThresholds()
+	{
+		TERRA t = Colony();
+		BLD storage = Built(0, t, 0f);
+		BLD hub = Built(155, t, 10f);
+		storage.Prior = 1;
+		storage.Tov_PROD[20] = -399;
+		EngineLoop.Run(110);
+		Assert.True(storage != null);
+		Assert.Equal(-9, hub.Humans);
+		storage.Tov_PROD[20] = -400;
+		USER_UI.singletone.UnivDone[73] = true;
+		EngineLoop.Run(150);
+		Assert.True(storage == null);
+		BLD up = Assert.Single(t.AllBlds, x => x.BuildID == 216);
+		Assert.Equal(1, up.Prior);
+		Assert.Equal(-2, hub.Humans);
+		Assert.Equal(3, t.DronesCnt);
+	}
+
+	// DomeTOGL/NotreDamTOGL flip Prior (dome hides its child 0, the cathedral pauses its bells), DronesStationTOGL flips Seconds.
+	[Fact]
+	public void SpecialTogglesFlipTheirBuilding()
+	{
+		TERRA t = Colony();
+		USER_UI ui = USER_UI.singletone;
+		BLD dome = Built(3, t, 0f);
+		ui.BuildListCallNew(dome);
+		ui.DomeTOGL();
+		Assert.Equal(1, dome.Prior);
+		Assert.False(dome.transform.GetChild(0).gameObject.activeSelf);
+		ui.DomeTOGL();
+		Assert.True(dome.transform.GetChild(0).gameObject.activeSelf);
+		BLD church = Built(156, t, 10f);
+		church.GetComponent<AudioSource>().Play();
+		ui.BuildListCallNew(church);
+		ui.NotreDamTOGL();
+		Assert.Equal(1, church.Prior);
+		Assert.False(church.GetComponent<AudioSource>().isPlaying);
+		ui.NotreDamTOGL();
+		Assert.True(church.GetComponent<AudioSource>().isPlaying);
+		ui.DronesStationTOGL();
+		Assert.Equal(1f, church.Seconds);
+		ui.DronesStationTOGL();
+		Assert.Equal(0f, church.Seconds);
+	}
+
+	// RotateOn turns the building; on a bridge hub (108) the bridges (109-114) standing on it turn around it too.
+	[Fact]
+	public void RotateOnTurnsTheHubAndItsBridges()
+	{
+		TERRA t = Colony();
+		BLD hub = Built(108, t, 0f);
+		BLD bridge = Built(109, t, 0f);
+		bridge.transform.position += new Vector3(1f, 0f, 0f);
+		USER_UI.singletone.BuildListCallNew(hub);
+		USER_UI.singletone.RotateOn(90);
+		Assert.Equal(90f, hub.transform.rotation.eulerAngles.y, 2);
+		Assert.Equal(hub.transform.position.z - 1f, bridge.transform.position.z, 2);
+	}
+
+	// FabricCup opens while the factory holds no cargo (20..28) and closes with cargo; CountHighlighter counts the
+	// colony's reactors when shown and its button rings them; subbridgeConnector (on its cliff's showing, then every 20 s) shows a bridge past 5 buildings;
+	// H_RotationWind turns a built rotor with the wind and keeps a ghost's still.
+	[Fact]
+	public void BuildingBehaviours()
+	{
+		TERRA t = Colony();
+		FabricCup cup = Built(79, t, 0f).GetComponentInChildren<FabricCup>();
+		EngineLoop.Run(50);
+		Assert.True(cup.Open > 0.05f);
+		cup.MyBlled.Tov[24] = 1;
+		EngineLoop.Run(60);
+		Assert.Equal(0f, cup.Open);
+		BLD reactor = Built(13, t, 10f);
+		Built(43, t, 20f);
+		CountHighlighter count = USER_UI.singletone.transform.Find("Panels/ReactorsCount").GetComponent<CountHighlighter>();
+		count.gameObject.SetActive(true);
+		Assert.Equal("2", count.GetComponentInChildren<UnityEngine.UI.Text>().text);
+		count.ToggleHighlight();
+		Assert.NotNull(reactor.HLholder);
+		for (int i = 0; i < 3; i++) Built(1, t, 30f + i * 10f);
+		subbridgeConnector sub = t.GetComponent<subbridgeConnector>();
+		sub.enabled = false;
+		sub.enabled = true;
+		EngineLoop.Frame();
+		Assert.True(sub.transform.Find("SubBridge0").gameObject.activeSelf);
+		H_RotationWind rotor = Built(12, t, 60f).GetComponentInChildren<H_RotationWind>();
+		rotor._Ter.WindPower = 1f;
+		USER_UI.BldID = 12;
+		USER_UI.singletone.GhostBuild();
+		EngineLoop.Run(5);
+		Assert.NotEqual(0f, rotor.RotX);
+		Assert.Equal(0f, USER_UI.singletone.GhostOfPrebuild.GetComponentInChildren<H_RotationWind>().RotX);
+	}
+
+	static TERRA Colony()
+	{
+		World.NewGame();
+		USER_UI.singletone.SetCameraCliffBTN(0);
+		return USER_UI.singletone.CurrentTerra;
+	}
+
+	// a finished building where construction leaves it (the site's completion is not in the game's files)
+	static BLD Built(int id, TERRA t, float x)
+	{
+		BLD b = Object.Instantiate(USER_UI.singletone.BuildPrefabs[id], t.transform.position + new Vector3(x, 0f, 30f), Quaternion.identity).GetComponent<BLD>();
+		EngineLoop.Run(3);
+		return b;
+	}
+
+	// the build list's button for the building sets BldID, GhostBuild, the pointer over the colony, the confirm button
+	static BLD Site(int id, TERRA t, float x)
+	{
+		USER_UI.BldID = id;
+		USER_UI.singletone.GhostBuild();
+		USER_UI.singletone.GridOfPrebuild.position = t.transform.position + new Vector3(x, 0f, -30f);
+		USER_UI.singletone.ConfirmBuildFromGhost();
+		EngineLoop.Run(3);
+		return Array.Find(t.AllBlds, b => b.BuildIt == id && b.transform.position == USER_UI.singletone.GridOfPrebuild.position);
+	}
+
+	static EventTrigger Grid(BLD b)
+	{
+		return b.Grid.GetComponent<EventTrigger>();
+	}
+
+	// index of the delivery table's entry: requester, source, goods; -1 if none
+	static int Pair(TERRA t, BLD req, BLD from, int tov)
+	{
+		for (int i = 0; i < t.DRN_Req.Length; i++)
+			if (t.DRN_Req[i] == req && t.DRN_From[i] == from && t.DRN_Tov[i] == tov) return i;
+		return -1;
+	}
+}
