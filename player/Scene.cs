@@ -114,6 +114,9 @@ public static class Scene
 			terra[i].LSignDateD = new int[15];
 			terra[i].AllStrg = new BLD[40];
 			terra[i].AllStrgBOOL = new bool[40];
+			// trade settings start "off": SellMore 77777 (SetBuySellSettingsAsText shows it as an empty field)
+			foreach (int[] off in new int[][] { terra[i].Portal_SellMore, terra[i].Bridge1_SellMore, terra[i].Bridge2_SellMore, terra[i].Space_SellMore })
+				for (int t = 0; t < 15; t++) off[t] = 77777;
 			Wire(terra[i], cliff[i].transform);
 			if (i <= 7)
 			{
@@ -179,7 +182,12 @@ public static class Scene
 		Wire(portal, bld[40].transform);
 		Storage(bld[153], 50);
 		bld[153].GetComponent<BLD>().Storage = false;
-		Wire(bld[153].AddComponent<Shuttle>(), bld[153].transform);
+		Shuttle shuttle = bld[153].AddComponent<Shuttle>();
+		shuttle.ShuttleDoors = Add<Animation>("ShuttleDoors", bld[153].transform);
+		shuttle.ShuttleDoors.AddClip(new AnimationClip { name = "ShuttleDoors", length = 6f, wrapMode = WrapMode.ClampForever }, "ShuttleDoors");
+		shuttle.ShuttleFlyAnim = Add<Animation>("ShuttleFlyAnim", bld[153].transform);
+		shuttle.ShuttleFlyAnim.AddClip(new AnimationClip { name = "ShuttleFly", length = 6f, wrapMode = WrapMode.ClampForever }, "ShuttleFly");
+		Wire(shuttle, bld[153].transform);
 		Enemy ship = bld[102].transform.GetChild(0).gameObject.AddComponent<Enemy>();
 		ship.MyRig = ship.gameObject.AddComponent<Rigidbody>();
 		ship.MyDestrFX = new GameObject[0];
@@ -279,6 +287,8 @@ public static class Scene
 			Add<Text>("Name", ui.BtnSelectShuttleTarg[i]);
 			Add<Text>("Fuel", ui.BtnSelectShuttleTarg[i]);
 		}
+		ui.PrefSellFade = Add<TextMesh>("PrefSellFade", prefabs).gameObject;
+		ui.PrefBuyFade = Add<TextMesh>("PrefBuyFade", prefabs).gameObject;
 		ui.Fireworks = new GameObject[] { Obj("Firework0", prefabs), Obj("Firework1", prefabs) };
 		ui.ImagehonorList = new Sprite[31];
 		for (int i = 3; i < 31; i++) ui.ImagehonorList[i] = Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), Vector2.zero, 100f);
@@ -462,6 +472,8 @@ public static class Scene
 		t.Capacity = t.CurrCapacity = capacity;
 		t.Agrar = capacity == 2;
 		t.TovVis = Objs("TovVis", 30, go.transform);
+		Set(t, "SellPlash", Add<TextMesh>("SellPlash", go.transform, false).gameObject);
+		Set(t, "BuyPlash", Add<TextMesh>("BuyPlash", go.transform, false).gameObject);
 		Wire(t, go.transform);
 		return go;
 	}
@@ -470,7 +482,12 @@ public static class Scene
 	{
 		BLD b = prefab.GetComponent<BLD>();
 		b.Storage = true;
-		for (int t = 0; t < 20; t++) b.TovMax[t] = max;
+		for (int t = 0; t < 20; t++)
+		{
+			b.TovMax[t] = max;
+			b.Tov_REQ[t] = 1;
+			b.Tov_REQVIRT[t] = true;
+		}
 	}
 
 	static AudioClip[] Clips(string name, int n)
