@@ -21,6 +21,81 @@ public class LogisticsTests
 		Assert.Equal(2, storage.TovVIRT[0]);
 	}
 
+	// J18: the colony's portal panel opens with every field empty (off); typing "buy while below 15" and confirming sets
+	// Portal_BuyLess and asks the portal for the missing 5, the untouched sell field staying off (77777).
+	[Fact]
+	public void PortalPanelSetsABuyRequestAndKeepsEmptyFieldsOff()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		TERRA colony = ui.TerraFuncLink[0];
+		BLD storage = Place(0, colony, 0f);
+		storage.Tov[2] = storage.TovVIRT[2] = 10;
+		BLD portal = Place(40, colony, 10f);
+		Assert.True(RunUntil(() => colony.TovCntSuperAlllVirt[2] == 10, 100));
+		ui.SetCameraCliff(0, false, 0f, 0f);
+		ui.CheckLockMainButtons();
+		ui.AutoOpenPortalUI();
+		Assert.Same(portal, ui.BuildHere);
+		Assert.Equal("", ui.SellMore[2].text);
+		Assert.Equal("", ui.BuyLess[2].text);
+		ui.BuyLess[2].text = "15";
+		ui.ChangeTradingSettings();
+		Assert.Equal(15, colony.Portal_BuyLess[2]);
+		Assert.Equal(77777, colony.Portal_SellMore[2]);
+		Assert.Equal(-5, portal.Tov_REQ[2]);
+		Assert.Equal(0, portal.Tov_REQ[3]);
+	}
+
+	// J18 rules: a sell threshold asks the portal for the stock above it, clearing the field turns it off again;
+	// a one-off sale takes precedence and is capped at the portal's room.
+	[Fact]
+	public void PortalSellThresholdAndOneOffSale()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		TERRA colony = ui.TerraFuncLink[0];
+		BLD storage = Place(0, colony, 0f);
+		storage.Tov[2] = storage.TovVIRT[2] = 10;
+		BLD portal = Place(40, colony, 10f);
+		Assert.True(RunUntil(() => colony.TovCntSuperAlllVirt[2] == 10, 100));
+		ui.BuildListCallNew(portal);
+		ui.SellMore[2].text = "4";
+		ui.ChangeTradingSettings();
+		Assert.Equal(6, portal.Tov_REQ[2]);
+		ui.SellMore[2].text = "";
+		ui.ChangeTradingSettings();
+		Assert.Equal(77777, colony.Portal_SellMore[2]);
+		Assert.Equal(0, portal.Tov_REQ[2]);
+		ui.OnceSell[2].text = "80";
+		ui.ChangeTradingSettings();
+		Assert.Equal(50, portal.Tov_REQ[2]);
+	}
+
+	// J18: AutoOpenShuttleUI opens the spaceport's panel once the colony has one; BridgeClearByGrade turns off the
+	// bridge trade of water once research 44 is done.
+	[Fact]
+	public void ShuttlePanelOpensAndBridgeGradeClearsWater()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		TERRA colony = ui.TerraFuncLink[0];
+		BLD shuttle = Place(153, colony, 0f);
+		Assert.True(RunUntil(() => colony.AllBlds.Length == 1, 10));
+		ui.SetCameraCliff(0, false, 0f, 0f);
+		ui.CheckLockMainButtons();
+		ui.AutoOpenShuttleUI();
+		Assert.Same(shuttle, ui.BuildHere);
+		colony.Bridge1_BuyLess[1] = colony.Bridge2_OnceSell[1] = colony.Bridge1_OnceBuy[2] = 5;
+		ui.BridgeClearByGrade(colony);
+		Assert.Equal(5, colony.Bridge1_BuyLess[1]);
+		ui.UnivDone[44] = true;
+		ui.BridgeClearByGrade(colony);
+		Assert.Equal(0, colony.Bridge1_BuyLess[1]);
+		Assert.Equal(0, colony.Bridge2_OnceSell[1]);
+		Assert.Equal(5, colony.Bridge1_OnceBuy[2]);
+	}
+
 	// a finished building standing on the colony, as a loaded game instantiates it
 	static BLD Place(int buildID, TERRA colony, float dx)
 	{

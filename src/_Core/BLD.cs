@@ -40,6 +40,11 @@ public class BLD : MonoBehaviour
 		{
 			this.MyTerra.PortalCount++;
 		}
+		// J18: ShuttleCount (AutoOpenShuttleUI opens the spaceport's panel only when the colony has one)
+		if (this.BuildID == 153)
+		{
+			this.MyTerra.ShuttleCount++;
+		}
 	}
 
 	public void BuildDestroy(bool a, bool b = false, bool c = false, bool d = false)
@@ -55,6 +60,10 @@ public class BLD : MonoBehaviour
 			if (this.BuildID == 40)
 			{
 				this.MyTerra.PortalCount--;
+			}
+			if (this.BuildID == 153)
+			{
+				this.MyTerra.ShuttleCount--;
 			}
 		}
 		base.gameObject.tag = "Untagged";
