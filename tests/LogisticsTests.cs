@@ -96,6 +96,39 @@ public class LogisticsTests
 		Assert.Equal(5, colony.Bridge1_OnceBuy[2]);
 	}
 
+	// J19: a one-off purchase of 2 water set on the portal panel; at 18:00 (lightID 3) the barge comes with
+	// the water from orbit, a drone carries it to the storage and the colony pays; at midnight (phase 0) it leaves empty.
+	[Fact]
+	public void PortalBargeBringsBoughtWaterAtEveningAndLeavesAtNight()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		TERRA colony = ui.TerraFuncLink[0];
+		BLD storage = Place(0, colony, 0f);
+		BLD portal = Place(40, colony, 10f);
+		Portal barge = portal.GetComponent<Portal>();
+		Assert.True(RunUntil(() => colony.AllBlds.Length == 2, 10));
+		ui.BuildListCallNew(portal);
+		ui.OnceBuy[1].text = "2";
+		ui.ChangeTradingSettings();
+		Assert.Equal(-2, portal.Tov_REQ[1]);
+		USER_UI.MinutesOfDay = 18 * 60 - 1;
+		Assert.True(RunUntil(() => ui.lightID == 3, 10));
+		EngineLoop.Frame();
+		Assert.True(barge.BargeHere);
+		Assert.Equal(2, portal.Tov[1]);
+		int money = colony.ICmoney;
+		Assert.True(RunUntil(() => storage.Tov[1] == 2, 1000));
+		Assert.Equal(2, colony.Stats_TovBuys[1]);
+		Assert.True(colony.ICmoney < money);
+		Assert.Equal(0, colony.Portal_OnceBuy[1]);
+		Assert.Equal(0, portal.Tov[1]);
+		USER_UI.MinutesOfDay = 24 * 60 - 1;
+		Assert.True(RunUntil(() => ui.lightID == 0, 10));
+		EngineLoop.Frame();
+		Assert.False(barge.BargeHere);
+	}
+
 	// a finished building standing on the colony, as a loaded game instantiates it
 	static BLD Place(int buildID, TERRA colony, float dx)
 	{
