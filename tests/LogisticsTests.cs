@@ -129,11 +129,54 @@ public class LogisticsTests
 		Assert.False(barge.BargeHere);
 	}
 
+	// J21: the spaceport's panel sets the neighbour colony as target (fuel 2 uranium); on the hour the loaded shuttle
+	// burns its fuel, flies to the neighbour's storage, sells its food there and comes back (frames of 0.2 s).
+	[Fact]
+	public void ShuttleBurnsFuelSellsToTheNeighbourAndReturns()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		TERRA home = ui.TerraFuncLink[0], neighbour = ui.TerraFuncLink[1];
+		Vector3 way = (neighbour.transform.position - home.transform.position).normalized * 90f;
+		BLD port = Place(153, home, way);
+		BLD storage = Place(0, neighbour, -way);
+		Shuttle shuttle = port.GetComponent<Shuttle>();
+		Assert.True(RunUntil(() => home.AllBlds.Length == 1 && neighbour.AllBlds.Length == 1, 10));
+		ui.BuildListCallNew(port);
+		ui.SetShuttleTarg(2);
+		Assert.Equal(neighbour.ID, home.Stats_RESERVED1[28]);
+		Assert.Equal(2, home.Stats_RESERVED1[29]);
+		port.Tov[4] = port.TovVIRT[4] = 2;
+		port.Tov[2] = port.TovVIRT[2] = 3;
+		int homeMoney = home.ICmoney, neighbourMoney = neighbour.ICmoney;
+		EngineLoop.FrameStep = 0.2f;
+		try
+		{
+			Assert.True(RunUntil(() => shuttle.State == 3, 200));
+			Assert.Equal(0, port.Tov[4]);
+			Assert.True(RunUntil(() => shuttle.State == 9, 300));
+			Assert.Equal(3, storage.Tov[2]);
+			Assert.Equal(0, port.Tov[2]);
+			Assert.True(home.ICmoney > homeMoney);
+			Assert.Equal(neighbourMoney - (home.ICmoney - homeMoney), neighbour.ICmoney);
+			Assert.True(RunUntil(() => shuttle.State == 0, 300));
+		}
+		finally
+		{
+			EngineLoop.FrameStep = 0.02f;
+		}
+	}
+
 	// a finished building standing on the colony, as a loaded game instantiates it
 	static BLD Place(int buildID, TERRA colony, float dx)
 	{
+		return Place(buildID, colony, new Vector3(dx, 0f, 0f));
+	}
+
+	static BLD Place(int buildID, TERRA colony, Vector3 offset)
+	{
 		GameObject prefab = USER_UI.singletone.BuildPrefabs[buildID];
-		return UnityEngine.Object.Instantiate(prefab, colony.transform.position + new Vector3(dx, 0.5f, 0f), Quaternion.identity).GetComponent<BLD>();
+		return UnityEngine.Object.Instantiate(prefab, colony.transform.position + offset + new Vector3(0f, 0.5f, 0f), Quaternion.identity).GetComponent<BLD>();
 	}
 
 	static bool RunUntil(Func<bool> done, int maxFrames)
