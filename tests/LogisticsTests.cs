@@ -1,0 +1,188 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class LogisticsTests
+{
+	// J17: a storage placed on a colony gets its starter drones (firstStorage); the delivery table pairs it with a
+	// metal mine, and a drone carries the mine's metal over: stock and reservations end equal on both sides.
+	[Fact]
+	public void DroneCarriesTheMinesMetalToTheStorage()
+	{
+		World.NewGame();
+		TERRA colony = USER_UI.singletone.TerraFuncLink[0];
+		BLD storage = Place(0, colony, 0f);
+		BLD mine = Place(1, colony, 10f);
+		mine.Tov[0] = mine.TovVIRT[0] = 2;
+		Assert.True(RunUntil(() => storage.Tov[0] == 2, 3000));
+		Assert.Equal(3, colony.DronesCnt);
+		Assert.Equal(0, mine.Tov[0]);
+		Assert.Equal(0, mine.TovVIRT[0]);
+		Assert.Equal(2, storage.TovVIRT[0]);
+	}
+
+	// J18: the colony's portal panel opens with every field empty (off); typing "buy while below 15" and confirming sets
+	// Portal_BuyLess and asks the portal for the missing 5, the untouched sell field staying off (77777).
+	[Fact]
+	public void PortalPanelSetsABuyRequestAndKeepsEmptyFieldsOff()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		TERRA colony = ui.TerraFuncLink[0];
+		BLD storage = Place(0, colony, 0f);
+		storage.Tov[2] = storage.TovVIRT[2] = 10;
+		BLD portal = Place(40, colony, 10f);
+		Assert.True(RunUntil(() => colony.TovCntSuperAlllVirt[2] == 10, 100));
+		ui.SetCameraCliff(0, false, 0f, 0f);
+		ui.CheckLockMainButtons();
+		ui.AutoOpenPortalUI();
+		Assert.Same(portal, ui.BuildHere);
+		Assert.Equal("", ui.SellMore[2].text);
+		Assert.Equal("", ui.BuyLess[2].text);
+		ui.BuyLess[2].text = "15";
+		ui.ChangeTradingSettings();
+		Assert.Equal(15, colony.Portal_BuyLess[2]);
+		Assert.Equal(77777, colony.Portal_SellMore[2]);
+		Assert.Equal(-5, portal.Tov_REQ[2]);
+		Assert.Equal(0, portal.Tov_REQ[3]);
+	}
+
+	// J18 rules: a sell threshold asks the portal for the stock above it, clearing the field turns it off again;
+	// a one-off sale takes precedence and is capped at the portal's room.
+	[Fact]
+	public void PortalSellThresholdAndOneOffSale()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		TERRA colony = ui.TerraFuncLink[0];
+		BLD storage = Place(0, colony, 0f);
+		storage.Tov[2] = storage.TovVIRT[2] = 10;
+		BLD portal = Place(40, colony, 10f);
+		Assert.True(RunUntil(() => colony.TovCntSuperAlllVirt[2] == 10, 100));
+		ui.BuildListCallNew(portal);
+		ui.SellMore[2].text = "4";
+		ui.ChangeTradingSettings();
+		Assert.Equal(6, portal.Tov_REQ[2]);
+		ui.SellMore[2].text = "";
+		ui.ChangeTradingSettings();
+		Assert.Equal(77777, colony.Portal_SellMore[2]);
+		Assert.Equal(0, portal.Tov_REQ[2]);
+		ui.OnceSell[2].text = "80";
+		ui.ChangeTradingSettings();
+		Assert.Equal(50, portal.Tov_REQ[2]);
+	}
+
+	// J18: AutoOpenShuttleUI opens the spaceport's panel once the colony has one; BridgeClearByGrade turns off the
+	// bridge trade of water once research 44 is done.
+	[Fact]
+	public void ShuttlePanelOpensAndBridgeGradeClearsWater()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		TERRA colony = ui.TerraFuncLink[0];
+		BLD shuttle = Place(153, colony, 0f);
+		Assert.True(RunUntil(() => colony.AllBlds.Length == 1, 10));
+		ui.SetCameraCliff(0, false, 0f, 0f);
+		ui.CheckLockMainButtons();
+		ui.AutoOpenShuttleUI();
+		Assert.Same(shuttle, ui.BuildHere);
+		colony.Bridge1_BuyLess[1] = colony.Bridge2_OnceSell[1] = colony.Bridge1_OnceBuy[2] = 5;
+		ui.BridgeClearByGrade(colony);
+		Assert.Equal(5, colony.Bridge1_BuyLess[1]);
+		ui.UnivDone[44] = true;
+		ui.BridgeClearByGrade(colony);
+		Assert.Equal(0, colony.Bridge1_BuyLess[1]);
+		Assert.Equal(0, colony.Bridge2_OnceSell[1]);
+		Assert.Equal(5, colony.Bridge1_OnceBuy[2]);
+	}
+
+	// J19: a one-off purchase of 2 water set on the portal panel; at 18:00 (lightID 3) the barge comes with
+	// the water from orbit, a drone carries it to the storage and the colony pays; at midnight (phase 0) it leaves empty.
+	[Fact]
+	public void PortalBargeBringsBoughtWaterAtEveningAndLeavesAtNight()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		TERRA colony = ui.TerraFuncLink[0];
+		BLD storage = Place(0, colony, 0f);
+		BLD portal = Place(40, colony, 10f);
+		Portal barge = portal.GetComponent<Portal>();
+		Assert.True(RunUntil(() => colony.AllBlds.Length == 2, 10));
+		ui.BuildListCallNew(portal);
+		ui.OnceBuy[1].text = "2";
+		ui.ChangeTradingSettings();
+		Assert.Equal(-2, portal.Tov_REQ[1]);
+		USER_UI.MinutesOfDay = 18 * 60 - 1;
+		Assert.True(RunUntil(() => ui.lightID == 3, 10));
+		EngineLoop.Frame();
+		Assert.True(barge.BargeHere);
+		Assert.Equal(2, portal.Tov[1]);
+		int money = colony.ICmoney;
+		Assert.True(RunUntil(() => storage.Tov[1] == 2, 1000));
+		Assert.Equal(2, colony.Stats_TovBuys[1]);
+		Assert.True(colony.ICmoney < money);
+		Assert.Equal(0, colony.Portal_OnceBuy[1]);
+		Assert.Equal(0, portal.Tov[1]);
+		USER_UI.MinutesOfDay = 24 * 60 - 1;
+		Assert.True(RunUntil(() => ui.lightID == 0, 10));
+		EngineLoop.Frame();
+		Assert.False(barge.BargeHere);
+	}
+
+	// J21: the spaceport's panel sets the neighbour colony as target (fuel 2 uranium); on the hour the loaded shuttle
+	// burns its fuel, flies to the neighbour's storage, sells its food there and comes back (frames of 0.2 s).
+	[Fact]
+	public void ShuttleBurnsFuelSellsToTheNeighbourAndReturns()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		TERRA home = ui.TerraFuncLink[0], neighbour = ui.TerraFuncLink[1];
+		Vector3 way = (neighbour.transform.position - home.transform.position).normalized * 90f;
+		BLD port = Place(153, home, way);
+		BLD storage = Place(0, neighbour, -way);
+		Shuttle shuttle = port.GetComponent<Shuttle>();
+		Assert.True(RunUntil(() => home.AllBlds.Length == 1 && neighbour.AllBlds.Length == 1, 10));
+		ui.BuildListCallNew(port);
+		ui.SetShuttleTarg(2);
+		Assert.Equal(neighbour.ID, home.Stats_RESERVED1[28]);
+		Assert.Equal(2, home.Stats_RESERVED1[29]);
+		port.Tov[4] = port.TovVIRT[4] = 2;
+		port.Tov[2] = port.TovVIRT[2] = 3;
+		int homeMoney = home.ICmoney, neighbourMoney = neighbour.ICmoney;
+		EngineLoop.FrameStep = 0.2f;
+		try
+		{
+			Assert.True(RunUntil(() => shuttle.State == 3, 200));
+			Assert.Equal(0, port.Tov[4]);
+			Assert.True(RunUntil(() => shuttle.State == 9, 300));
+			Assert.Equal(3, storage.Tov[2]);
+			Assert.Equal(0, port.Tov[2]);
+			Assert.True(home.ICmoney > homeMoney);
+			Assert.Equal(neighbourMoney - (home.ICmoney - homeMoney), neighbour.ICmoney);
+			Assert.True(RunUntil(() => shuttle.State == 0, 300));
+		}
+		finally
+		{
+			EngineLoop.FrameStep = 0.02f;
+		}
+	}
+
+	// a finished building standing on the colony, as a loaded game instantiates it
+	static BLD Place(int buildID, TERRA colony, float dx)
+	{
+		return Place(buildID, colony, new Vector3(dx, 0f, 0f));
+	}
+
+	static BLD Place(int buildID, TERRA colony, Vector3 offset)
+	{
+		GameObject prefab = USER_UI.singletone.BuildPrefabs[buildID];
+		return UnityEngine.Object.Instantiate(prefab, colony.transform.position + offset + new Vector3(0f, 0.5f, 0f), Quaternion.identity).GetComponent<BLD>();
+	}
+
+	static bool RunUntil(Func<bool> done, int maxFrames)
+	{
+		for (int i = 0; i < maxFrames && !done(); i++)
+			EngineLoop.Frame();
+		return done();
+	}
+}
