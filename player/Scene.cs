@@ -80,6 +80,7 @@ public static class Scene
 		{
 			loca.LangList.options.Add(new Dropdown.OptionData(lang));
 		}
+		loca.LangList.onValueChanged.AddListener(i => loca.SetLangDropDown());
 
 		// save slots
 		ShowSaveGames slots = Obj("SlotsWindow", h.Menu.transform).AddComponent<ShowSaveGames>();

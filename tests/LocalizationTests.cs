@@ -1,0 +1,53 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class LocalizationTests
+{
+	static Text Label(string text)
+	{
+		Text t = new GameObject("Label").AddComponent<Text>();
+		t.transform.SetParent(H.singletone.Menu.transform);
+		t.text = text;
+		return t;
+	}
+
+	// J5: at start the UI labels that hold a key show its value in the chosen language, others keep their text;
+	// picking another language in the menu's list rewrites them.
+	[Fact]
+	public void LabelsShowTheChosenLanguage()
+	{
+		World.Build();
+		Text known = Label("nomoney");
+		Text unknown = Label("Colony 7");
+		EngineLoop.Frame();
+		Assert.Equal("Not enough money", known.text);
+		Assert.Equal("Colony 7", unknown.text);
+		Object.FindObjectOfType<H_Localization>().LangList.value = 1;
+		Assert.Equal(1, H_Localization.LANG);
+		Assert.Equal("Недостатньо грошей", known.text);
+		Assert.Equal("Colony 7", unknown.text);
+		Assert.Equal("Недостатньо грошей", H_Localization.GetTextLang("NoMoney", "x"));
+		Assert.False(H_Localization.Overheat);
+		Object.FindObjectOfType<H_Localization>().LangList.value = 0;
+		Assert.Equal("Not enough money", known.text);
+	}
+
+	// A first start (no settings.conf) marks the Steam build: its list drops RUS, so entry 2 is CHI, served from the
+	// CHI column (not RUS); Overheat is on exactly while language 2 is chosen.
+	[Fact]
+	public void SteamListDropsRussianAndLanguageTwoOverheats()
+	{
+		World.Build();
+		Text known = Label("nomoney");
+		EngineLoop.Frame();
+		Dropdown list = Object.FindObjectOfType<H_Localization>().LangList;
+		Assert.Equal(15, list.options.Count);
+		list.value = 2;
+		Assert.Equal("CHI", list.options[2].text);
+		Assert.True(H_Localization.Overheat);
+		Assert.Equal("Not enough money", known.text);
+		list.value = 3;
+		Assert.False(H_Localization.Overheat);
+	}
+}
