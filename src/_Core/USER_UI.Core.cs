@@ -77,6 +77,22 @@ public partial class USER_UI : MonoBehaviour
 
     void Update()
     {
+        // the narrator (CallWomanSpeech): [0] is the line playing; when its time is up the queue moves on and the next one plays
+        if (QueuedSpeech > 0f)
+        {
+            QueuedSpeech -= Time.unscaledDeltaTime;
+            if (QueuedSpeech <= 0f)
+            {
+                System.Array.Copy(SpeecHwomanQueue, 1, SpeecHwomanQueue, 0, SpeecHwomanQueue.Length - 1);
+                SpeecHwomanQueue[SpeecHwomanQueue.Length - 1] = -1;
+                if (SpeecHwomanQueue[0] != -1)
+                {
+                    H_Sound_Music.PlayClipAt(SpeechWoman[SpeecHwomanQueue[0]], false, Vector3.zero, 1f, 3f, 25f);
+                    QueuedSpeech = SpeechWoman[SpeecHwomanQueue[0]].length + 0.5f;
+                }
+            }
+        }
+
         if (!H.Main_Gameplay || !Mode_Selected || H.Pause)
         {
             HourPass = false;
