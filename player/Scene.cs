@@ -385,6 +385,62 @@ public static class Scene
 		Wire(cinema, cinematic.transform);
 		ui.EnablerCinemLink = cinema;
 
+		// UI effects and keys: the dialog's buttons answer Enter / Escape, a spinner at start, pop-ups, blinks, pulses, hints
+		h.MessageYes.transform.SetParent(h.MessageWindow.transform);
+		h.MessageNo.transform.SetParent(h.MessageWindow.transform);
+		h.MessageYes.gameObject.AddComponent<H_Enter_key>();
+		h.MessageNo.gameObject.AddComponent<H_Escape_key>();
+		Obj("Spinner", Obj("Loader", canvas).transform).transform.parent.gameObject.AddComponent<H_loader>();
+		foreach (FadeTextUI[] pops in new FadeTextUI[][] { ui.IncCredit, ui.DecCredit, ui.DecSteal })
+			foreach (FadeTextUI f in pops)
+			{
+				f.MySprite = f.gameObject.AddComponent<Image>();
+				f.startColorBG = new Color(0f, 0f, 0f, 0.5f);
+				f.startColorText = Color.white;
+				f.SpeedMoveUp = 20f;
+				f.FadeSpeed = 1f;
+				f.transform.localPosition = new Vector3(0f, 30f, 0f);
+			}
+		foreach (GameObject d in ui.AviationPrefab)
+		{
+			GameObject ft = Obj("FadeText", d.transform, true, Vector3.up * 3f);
+			ft.AddComponent<TextMesh>();
+			Add<SpriteRenderer>("BG", ft.transform);
+			ft.AddComponent<FadeText>().FadeSpeed = 1f;
+		}
+		foreach (GameObject a in ui.UnderAttCliff)
+		{
+			a.AddComponent<Image>();
+			a.AddComponent<FadeLoop>();
+		}
+		ui.EventButtonNew.AddComponent<Image>();
+		H_Pulsar pulse = ui.EventButtonNew.AddComponent<H_Pulsar>();
+		pulse.AmpitudeMul = pulse.AmpitudeOffset = 0.5f;
+		foreach (GameObject b in bld)
+		{
+			b.GetComponent<BLD>().MyZZZAsAllowSleep.AddComponent<SpriteRenderer>();
+			H_PulsarSPRITE zzz = b.GetComponent<BLD>().MyZZZAsAllowSleep.AddComponent<H_PulsarSPRITE>();
+			zzz.AmpitudeMul = zzz.AmpitudeOffset = 0.5f;
+		}
+		foreach (Button b in h.Achieve_Btn)
+		{
+			GameObject hint = Obj("Hint", b.transform, false);
+			Add<Image>("BG", hint.transform);
+			Add<Text>("Text", hint.transform);
+			b.gameObject.AddComponent<H_HaveHint>().HintLink = hint;
+		}
+		H_ObjectUI mark = Add<Image>("CliffMark", panels).gameObject.AddComponent<H_ObjectUI>();
+		mark.ConnectedTo = cliff[0].transform;
+		mark.SlideByScreenSide = true;
+		mark.SlideBorderSizePercent = 5f;
+		Wire(mark, mark.transform);
+		CursorIn3d cursor = Obj("Cursor3D", canvas, false).AddComponent<CursorIn3d>();
+		cursor.MainCanvas = canvas.gameObject.GetComponent<RectTransform>();
+		cursor.My = cursor.gameObject.AddComponent<RectTransform>();
+		h.Settings_TV3D.onValueChanged.AddListener(cursor.gameObject.SetActive);
+		Obj("Stars", null).AddComponent<StarAligh>();
+		Obj("Billboard", null).AddComponent<H_Bboard>();
+
 		EngineLoop.EndScene();
 	}
 
