@@ -84,6 +84,7 @@ public static class Scene
 		// save slots
 		ShowSaveGames slots = Obj("SlotsWindow", h.Menu.transform).AddComponent<ShowSaveGames>();
 		slots.SlotsWindow = slots.gameObject;
+		slots.SaveIconEmpty = Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), Vector2.zero, 100f);
 		slots.SaveIcons = new Image[9];
 		slots.SaveDeleteBtns = new GameObject[9];
 		slots.SaveBtnWhole = new GameObject[9];
