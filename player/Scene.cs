@@ -302,6 +302,10 @@ public static class Scene
 		ui.Signal = Obj("Signal", panels, false).AddComponent<LostSignal>();
 		ui.LocBldAntene = Add<Button>("LocBldAntene", panels).gameObject;
 		ui.StartInIceCitadelDown = false;
+		ui.ModeBuildsList = new GameObject[28];
+		for (int i = 0; i < 28; i++) ui.ModeBuildsList[i] = Obj("ModeBuild" + i, panels);
+		ui.AssetBunldMOD = new AssetBundle[28];
+		ui.MODE_LOADED = new GameObject[28];
 		Wire(ui, panels, "GhostOfPrebuild");
 
 		// campaign and special tasks (part of the game UI)

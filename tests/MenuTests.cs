@@ -60,10 +60,12 @@ public class MenuTests
 		World.NewGame();
 		USER_UI U = USER_UI.singletone;
 		TERRA T = U.TerraFuncLink[0];
+		// the player's game: a building with stock, money, a later date, a law, a research, authority
 		BLD b = UnityEngine.Object.Instantiate(U.BuildPrefabs[1], T.transform.position + new Vector3(10f, 0f, 5f), Quaternion.Euler(0f, 90f, 0f)).GetComponent<BLD>();
 		EngineLoop.Frame();
 		b.Tov[0] = 7;
 		T.ICmoney = 4321;
+		U.DayOfRule = 17;
 		T.LActive[3] = true;
 		U.UnivDone[5] = true;
 		USER_UI.PointsOfAuthority = 9;
@@ -81,11 +83,13 @@ public class MenuTests
 		File.WriteAllBytes(World.SaveDir + "/save138.jpg", jpg);
 		ShowSaveGames menu = Open();
 		Assert.True(menu.SaveBtnWhole[8].activeSelf);
+		Assert.NotNull(menu.SaveIcons[8].sprite);
 		menu.CLickOnSlot(8);
 		for (int i = 0; i < 500 && !H.Main_Gameplay; i++)
 			EngineLoop.Frame();
 		Assert.True(H.Main_Gameplay);
 		Assert.Equal(state, State());
+		Assert.StartsWith("17.1.2100", state);
 		Assert.Contains("4321", state);
 	}
 
