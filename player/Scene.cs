@@ -85,6 +85,7 @@ public static class Scene
 		// save slots
 		ShowSaveGames slots = Obj("SlotsWindow", h.Menu.transform).AddComponent<ShowSaveGames>();
 		slots.SlotsWindow = slots.gameObject;
+		slots.SaveIconEmpty = Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), Vector2.zero, 100f);
 		slots.SaveIcons = new Image[9];
 		slots.SaveDeleteBtns = new GameObject[9];
 		slots.SaveBtnWhole = new GameObject[9];
@@ -346,6 +347,10 @@ public static class Scene
 		Set(reactors, "IDcheck", new int[] { 13, 43 });
 		Set(reactors, "Self", Add<Text>("Count", reactors.transform));
 		Set(reactors, "HighlightButton", Obj("HighlightBtn", reactors.transform, false));
+		ui.ModeBuildsList = new GameObject[28];
+		for (int i = 0; i < 28; i++) ui.ModeBuildsList[i] = Obj("ModeBuild" + i, panels);
+		ui.AssetBunldMOD = new AssetBundle[28];
+		ui.MODE_LOADED = new GameObject[28];
 		Wire(ui, panels, "GhostOfPrebuild");
 
 		// campaign and special tasks (part of the game UI)
