@@ -114,6 +114,7 @@ public static class Scene
 			terra[i].LSignDateD = new int[15];
 			terra[i].AllStrg = new BLD[40];
 			terra[i].AllStrgBOOL = new bool[40];
+			terra[i].ConsRate_Food = terra[i].ConsRate_Water = 0.01f;
 			Wire(terra[i], cliff[i].transform);
 			if (i <= 7)
 			{
@@ -194,6 +195,20 @@ public static class Scene
 			b.TakePartInDelivery = true;
 			for (int t = 0; t < 15; t++) b.TovMax[t] = 100;
 			b.ParkingPlace = underConstruct[i].transform;
+		}
+		// the surface colonies' starting buildings, finished (BuildIt -1): the first storage with 50 water and food and 20 of
+		// each other good (accumulators give the energy), five houses (20 places each) and a workplace (10 workers, 5 energy)
+		for (int i = 0; i <= 9; i++)
+		{
+			int[] start = { 0, 16, 16, 16, 16, 16, 1 };
+			for (int k = 0; k < start.Length; k++)
+			{
+				BLD b = UnityEngine.Object.Instantiate(bld[start[k]], cliff[i].transform).GetComponent<BLD>();
+				b.transform.localPosition = new Vector3(k * 10f - 30f, 0f, 0f);
+				b.gameObject.tag = cliff[i].tag;
+				b.MyTerra = terra[i];
+				for (int t = 0; t < 15 && k == 0; t++) b.Tov[t] = b.TovVIRT[t] = t == 1 || t == 2 ? 50 : 20;
+			}
 		}
 
 		// USER_UI (inactive until a game starts)

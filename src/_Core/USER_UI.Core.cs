@@ -117,7 +117,15 @@ public partial class USER_UI : MonoBehaviour
             // i.e. ~0.7% growth a day, against the deaths TERRA draws every third hour
             for (int i = 0; i < AllTERRA.Length; i++)
             {
-                if (AllTERRA[i].gameObject.activeInHierarchy) AllTERRA[i].BirthMechanic();
+                TERRA t = AllTERRA[i];
+                if (!t.gameObject.activeInHierarchy) continue;
+                t.BirthMechanic();
+                // arrivals and departures each hour: the population wish (TERRA.Update, -15..15) moves into the houses'
+                // free places or leaves the colony
+                int move = Mathf.Clamp(t.PopulationWISH, -t.PopulationCount, Mathf.Max(0, t.PopulationPlaceMax - t.PopulationCount));
+                t.PopulationCount += move;
+                t.PopulationCountVirt += move;
+                t.PopulationWISH -= move;
             }
         }
         if (dayBegins)
