@@ -317,6 +317,9 @@ public static class Scene
 		ui.LocBldAntene = Add<Button>("LocBldAntene", panels).gameObject;
 		ui.StartInIceCitadelDown = false;
 		Wire(ui, panels, "GhostOfPrebuild");
+		Rex laws = Obj("Laws", ui.MAIN_ADMIN.transform).AddComponent<Rex>();
+		laws.DocIconSetup = Objs("DocIcon", 15, laws.transform);
+		Wire(laws, laws.transform);
 
 		// campaign and special tasks (part of the game UI)
 		Campain campain = Obj("Campain", uiObj.transform).AddComponent<Campain>();

@@ -1,0 +1,277 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class EconomyTests : IDisposable
+{
+	static USER_UI Ui => USER_UI.singletone;
+
+	// the menu's Play up to the mode window
+	static void Play()
+	{
+		World.Build();
+		UnityEngine.Object.FindObjectOfType<ShowSaveGames>().CLickOnSlot(0);
+		for (int i = 0; i < 500 && !H.Main_Gameplay; i++)
+			EngineLoop.Frame();
+	}
+
+	// a new game, one game minute a frame; gives the first colony
+	static TERRA NewGame()
+	{
+		World.NewGame();
+		EngineLoop.FrameStep = Time.fixedDeltaTime = 0.1f;
+		return Ui.TerraFuncLink[0];
+	}
+
+	// runs the given hours and one frame more: the colonies (before USER_UI in the scene) see the hour a frame later
+	static void Hours(int n)
+	{
+		World.RunHours(n);
+		EngineLoop.Frame();
+	}
+
+	// sets the clock to the given minute of the day and runs until the next full hour has passed
+	static void RunFrom(int minutes)
+	{
+		USER_UI.MinutesOfDay = minutes;
+		Hours(1);
+	}
+
+	static string Loca(string key) => H_Localization.GetTextLang(key, key);
+
+	public void Dispose() => EngineLoop.FrameStep = 0.02f;
+
+	// J6: SetMode(2) (tower defence) on the mode window, then OK: its flags apply and the wave bar shows "Wave 1".
+	[Fact]
+	public void TowerDefencePresetAppliesOnOk()
+	{
+		Play();
+		Ui.SetMode(2);
+		Ui.OkMode();
+		Assert.True(USER_UI.Allow_TOWER_DEFENCE_MODE);
+		Assert.False(USER_UI.Allow_Disaster || USER_UI.Allow_OrbitalOrder || USER_UI.Allow_UnlimMoney);
+		Assert.True(Ui.TD_BottomBar.activeSelf);
+		Assert.Equal(H_Localization.GetTextLang("Wave", "") + " 1", Ui.TD_WaveNumOut.text);
+		Assert.True(Ui.Mode_Selected && !Ui.ModeWindow.activeSelf);
+	}
+
+	// SetMode(0): the sandbox: the simulation map alone, authority 15, every research done.
+	[Fact]
+	public void SandboxPresetStartsTheSimulationWithAllResearch()
+	{
+		Play();
+		Ui.SetMode(0);
+		Ui.OkMode();
+		Assert.True(USER_UI.SIMULATION && USER_UI.Allow_UnlimMoney && USER_UI.Allow_FreeBuild);
+		Assert.Same(Ui.AllTERRA[12], Ui.TerraFuncLink[2]);
+		Assert.True(Ui.NewCliff[12].activeSelf);
+		Assert.False(Ui.NewCliff[11].activeSelf);
+		Assert.Equal(15, USER_UI.PointsOfAuthority);
+		Assert.True(Array.TrueForAll(Ui.UnivDone, d => d));
+	}
+
+	// raiders and tower defence both ticked: OK drops the raiders
+	[Fact]
+	public void TowerDefenceExcludesRaiders()
+	{
+		Play();
+		Ui.ModeParams[4].isOn = true;
+		Ui.OkMode();
+		Assert.True(USER_UI.Allow_TOWER_DEFENCE_MODE);
+		Assert.False(USER_UI.Allow_DisasterMaradeurs);
+		Assert.True(USER_UI.Allow_Disaster);
+	}
+
+	// J7: a colony of 300 (10 jobs): in the first working hour it pays the unemployed, eats and drinks from its storage,
+	// and its stock totals, water price and needs follow.
+	[Fact]
+	public void ColonyEconomyTicksOnTheClock()
+	{
+		TERRA t = NewGame();
+		t.PopulationCount = t.PopulationCountVirt = 300;
+		Hours(1);
+		Assert.Equal(9, USER_UI.HourOut);
+		Assert.Equal(290 / 3, t.Stats_RESERVED1[3]);
+		Assert.Equal(7000 + t.Stats_RESERVED1[10] - t.Stats_RESERVED1[3], t.ICmoney);
+		Assert.True(t.Stats_TovConsumeHumans[1] > 0 && t.Stats_TovConsumeHumans[2] > 0);
+		Assert.Equal(50 - t.Stats_TovConsumeHumans[1], t.TovCntAll[1]);
+		Assert.Equal(8, t.TovPrice[1]);
+		Assert.Equal(1f, t.Prestige[0]);
+		Assert.Equal(290, t.PopulationBEZROB);
+	}
+
+	// each hour the population wish moves into the houses' free places (5 houses of 20), none into full houses
+	[Fact]
+	public void PopulationWishMovesIntoFreePlaces()
+	{
+		TERRA t = NewGame();
+		t.PopulationWISH = 15;
+		Hours(1);
+		Assert.Equal(15, t.PopulationCount);
+		Assert.Equal(15, t.PopulationCountVirt);
+		t.PopulationCount = t.PopulationCountVirt = 100;
+		t.PopulationWISH = 15;
+		Hours(1);
+		Assert.Equal(100, t.PopulationCount);
+	}
+
+	// taxes are paid at the hours 9..19, not at 20
+	[Fact]
+	public void TaxesOnlyInWorkingHours()
+	{
+		TERRA t = NewGame();
+		t.PopulationCount = t.PopulationCountVirt = 10;
+		EngineLoop.Run(10);
+		RunFrom(18 * 60 + 59);
+		Assert.True(t.Stats_RESERVED1[10] > 0);
+		Assert.Equal(7000 + t.Stats_RESERVED1[10] - t.Stats_RESERVED1[3], t.ICmoney);
+		int money = t.ICmoney;
+		Hours(1);
+		Assert.Equal(20, USER_UI.HourOut);
+		Assert.Equal(money, t.ICmoney);
+	}
+
+	// J8: midnight turns the date on; ResetDate gives 1 Month_1 2100.
+	[Fact]
+	public void CalendarAdvancesAtMidnightAndResets()
+	{
+		NewGame();
+		string month = H_Localization.GetTextLang("Month_1", "wasas");
+		RunFrom(23 * 60 + 59);
+		Assert.Equal("2 " + month + " 2100", Ui.DateOut.text);
+		Ui.ResetDate();
+		Assert.Equal("1 " + month + " 2100", Ui.DateOut.text);
+	}
+
+	// the last day of the year: a new year, normal speed and fireworks over the colonies
+	[Fact]
+	public void NewYearSetsOffFireworks()
+	{
+		NewGame();
+		Ui.DayOfRule = 30;
+		Ui.MonOfRule = 12;
+		Time.timeScale = 3f;
+		RunFrom(23 * 60 + 59);
+		Assert.Equal("1 " + H_Localization.GetTextLang("Month_1", "wasas") + " 2101", Ui.DateOut.text);
+		Assert.Equal(1f, Time.timeScale);
+		EngineLoop.Run(20);
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<Transform>(), f => f.name.StartsWith("Firework") && f.name.EndsWith("(Clone)"));
+	}
+
+	// J9: at midnight a loan of 1000 repays 3 (paid double to the creditor), the finance history moves on a day;
+	// each hour the births counter gains a seventh of the population.
+	[Fact]
+	public void LoanBirthsAndHistoryRunOnTheClock()
+	{
+		TERRA t = NewGame();
+		TERRA creditor = Ui.TerraFuncLink[1];
+		t.Credit = 1000;
+		t.CreditorTerra = creditor.ID;
+		t.PopulationCount = t.PopulationCountVirt = 70;
+		RunFrom(23 * 60 + 59);
+		Assert.Equal(997, t.Credit);
+		Assert.Equal(7000 - 6 - t.Stats_RESERVED1[25], t.ICmoney);
+		Assert.Equal(7000 + 6 - creditor.Stats_RESERVED1[25], creditor.ICmoney);
+		Assert.Equal("-6¢", Ui.DecCredit[0].MyText.text);
+		Assert.Equal(6, creditor.Stats_RESERVED1[18]);
+		Assert.Equal(10, t.Stats_Reserved2[0]);
+		Assert.Equal(7000, t.Stats_Finances[28]);
+	}
+
+	// a small loan still repays 1 a day; theft takes 5% of riches over 10000 and 12.5% over 50000 where justice is missing
+	[Fact]
+	public void LoanRepaysAtLeastOneAndTheftGrowsWithRiches()
+	{
+		TERRA t = NewGame();
+		TERRA creditor = Ui.TerraFuncLink[1];
+		t.Credit = 100;
+		t.CreditorTerra = creditor.ID;
+		t.CreditMechanic();
+		Assert.Equal(99, t.Credit);
+		Assert.Equal(6998, t.ICmoney);
+		Assert.Equal(7002, creditor.ICmoney);
+		t.PopulationWORKS = t.PopulationBEZROB = 0;
+		t.Prestige[5] = 0f;
+		t.ICmoney = 20000;
+		t.StealMechanic();
+		Assert.Equal(19000, t.ICmoney);
+		t.ICmoney = 60000;
+		t.StealMechanic();
+		Assert.Equal(52500, t.ICmoney);
+		Assert.Equal(8500, t.Stats_RESERVED1[25]);
+	}
+
+	// J10: on the first colony the storage opens, the bank is refused, the administration opens once one stands; there
+	// the workplaces are put to sleep at once and a law is signed with the date.
+	[Fact]
+	public void AdministrationSleepsGroupsAndSignsLaws()
+	{
+		TERRA t = NewGame();
+		Ui.SetCameraCliffBTN(0);
+		Assert.False(Ui.LOCK_STORAGE.activeSelf);
+		Assert.True(Ui.LOCK_ADMIN.activeSelf);
+		Ui.TOGGLE_MAIN_STORAGE();
+		Assert.True(Ui.MAIN_STORAGE.activeSelf);
+		Ui.TOGGLE_MAIN_BANK();
+		Assert.False(Ui.MAIN_STORAGE.activeSelf || Ui.MAIN_BANK.activeSelf);
+		Assert.Equal(Loca("NoBank"), H.singletone.MessageText.text);
+		t.AdminCount = 1;
+		Ui.TOGGLE_MAIN_ADMIN();
+		Assert.True(Ui.MAIN_ADMIN.activeSelf && Ui.Admin_OnFlag[5].activeSelf);
+		Ui.MassOnOff(5);
+		Assert.True(Array.Find(t.AllBlds, b => b.BuildID == 1).Sleep);
+		Assert.False(Ui.Admin_OnFlag[5].activeSelf);
+		Rex laws = UnityEngine.Object.FindObjectOfType<Rex>();
+		laws.SetLawID(5);
+		laws.SignOnOff(true);
+		Assert.True(t.LActive[5] && laws.LawSign.activeSelf);
+		Assert.Equal(1, t.LSignDateD[5]);
+	}
+
+	// 2500 lent to another colony and paid back; too little money or a loan from a third colony is refused with its message
+	[Fact]
+	public void CreditBetweenColonies()
+	{
+		TERRA t = NewGame();
+		TERRA other = Ui.TerraFuncLink[1], third = Ui.TerraFuncLink[2];
+		t.AdminCount = third.AdminCount = 1;
+		Ui.SetCameraCliffBTN(0);
+		Ui.TOGGLE_MAIN_ADMIN();
+		Ui.SetTerraListFunc(0);
+		Assert.Equal(Loca("Give1000to"), Ui.TerraListFuncTitle.text);
+		Ui.TerraFunction(1);
+		Assert.Equal(4500, t.ICmoney);
+		Assert.Equal(9500, other.ICmoney);
+		Assert.Equal(2500, other.Credit);
+		Assert.Equal(t.ID, other.CreditorTerra);
+		t.ICmoney = 2499;
+		Ui.TerraFunction(2);
+		Assert.Equal(Loca("nomoney"), H.singletone.MessageText.text);
+		Assert.Equal(7000, third.ICmoney);
+		Ui.SetCameraCliffBTN(2);
+		Ui.TOGGLE_MAIN_ADMIN();
+		Ui.TerraFunction(1);
+		Assert.Equal(Loca("CredByOther"), H.singletone.MessageText.text);
+		Assert.Equal(7000, third.ICmoney);
+		Ui.SetCameraCliffBTN(1);
+		Ui.CreditBack();
+		Assert.Equal(0, other.Credit);
+		Assert.Equal(-1, other.CreditorTerra);
+		Assert.Equal(4999, t.ICmoney);
+	}
+
+	// a new name of more than one letter shows on the colony's button; a shorter one gives back the map's name
+	[Fact]
+	public void RenameColony()
+	{
+		TERRA t = NewGame();
+		Ui.TerraCustomName[0].text = "Nova";
+		Ui.RenameCliff(0);
+		Assert.Equal("Nova", Ui.TerrasName[0].text);
+		Ui.StartRenameCliff(0);
+		Assert.Equal("Nova", Ui.TerraCustomName[0].text);
+		Ui.TerraCustomName[0].text = "N";
+		Ui.RenameCliff(0);
+		Assert.Equal(H_Localization.GetTextLang("TerraName" + t.ID, ""), Ui.TerrasName[0].text);
+	}
+}
