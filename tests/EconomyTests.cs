@@ -226,6 +226,29 @@ public class EconomyTests : IDisposable
 		laws.SignOnOff(true);
 		Assert.True(t.LActive[5] && laws.LawSign.activeSelf);
 		Assert.Equal(1, t.LSignDateD[5]);
+		t.Stats_RESERVED1[3] = t.Stats_TovConsumeHumans[1] = 5;
+		Ui.ResetOfficeStats();
+		Ui.ResetStorageStats();
+		Assert.Equal(0, t.Stats_RESERVED1[3] + t.Stats_TovConsumeHumans[1]);
+	}
+
+	// a drone of the first storage's three is sold to another colony for 200
+	[Fact]
+	public void DroneSoldToAnotherColony()
+	{
+		TERRA t = NewGame();
+		TERRA other = Ui.TerraFuncLink[1];
+		EngineLoop.Run(150);
+		Assert.Equal(3, t.DronesCnt);
+		t.AdminCount = 1;
+		Ui.SetCameraCliffBTN(0);
+		Ui.TOGGLE_MAIN_ADMIN();
+		Ui.SetTerraListFunc(1);
+		Ui.TerraFunction(1);
+		Assert.Equal(2, t.DronesCnt);
+		Assert.Equal(4, other.DronesCnt);
+		Assert.Equal(7200, t.ICmoney);
+		Assert.Equal(6800, other.ICmoney);
 	}
 
 	// 2500 lent to another colony and paid back; too little money or a loan from a third colony is refused with its message
