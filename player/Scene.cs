@@ -119,6 +119,7 @@ public static class Scene
 			// trade settings start "off": SellMore 77777 (SetBuySellSettingsAsText shows it as an empty field)
 			foreach (int[] off in new int[][] { terra[i].Portal_SellMore, terra[i].Bridge1_SellMore, terra[i].Bridge2_SellMore, terra[i].Space_SellMore })
 				for (int t = 0; t < 15; t++) off[t] = 77777;
+			terra[i].ConsRate_Food = terra[i].ConsRate_Water = 0.01f;
 			Wire(terra[i], cliff[i].transform);
 			if (i <= 9)
 			{
@@ -231,6 +232,20 @@ public static class Scene
 			b.Grid = Obj("Grid", underConstruct[i].transform);
 			b.Grid.AddComponent<UnityEngine.EventSystems.EventTrigger>();
 			b.Grid.AddComponent<grid>().BuildHere = b;
+		}
+		// the surface colonies' starting buildings, finished (BuildIt -1): the first storage with 50 water and food and 20 of
+		// each other good (accumulators give the energy), five houses (20 places each) and a workplace (10 workers, 5 energy)
+		for (int i = 0; i <= 9; i++)
+		{
+			int[] start = { 0, 16, 16, 16, 16, 16, 1 };
+			for (int k = 0; k < start.Length; k++)
+			{
+				BLD b = UnityEngine.Object.Instantiate(bld[start[k]], cliff[i].transform).GetComponent<BLD>();
+				b.transform.localPosition = new Vector3(k * 10f - 30f, 0f, 0f);
+				b.gameObject.tag = cliff[i].tag;
+				b.MyTerra = terra[i];
+				for (int t = 0; t < 15 && k == 0; t++) b.Tov[t] = b.TovVIRT[t] = t == 1 || t == 2 ? 50 : 20;
+			}
 		}
 
 		// USER_UI (inactive until a game starts)
@@ -352,6 +367,9 @@ public static class Scene
 		ui.AssetBunldMOD = new AssetBundle[28];
 		ui.MODE_LOADED = new GameObject[28];
 		Wire(ui, panels, "GhostOfPrebuild");
+		Rex laws = Obj("Laws", ui.MAIN_ADMIN.transform).AddComponent<Rex>();
+		laws.DocIconSetup = Objs("DocIcon", 15, laws.transform);
+		Wire(laws, laws.transform);
 
 		// campaign and special tasks (part of the game UI)
 		Campain campain = Obj("Campain", uiObj.transform).AddComponent<Campain>();
