@@ -180,9 +180,22 @@ public static class Scene
 		Storage(bld[153], 50);
 		bld[153].GetComponent<BLD>().Storage = false;
 		Wire(bld[153].AddComponent<Shuttle>(), bld[153].transform);
-		Enemy ship = bld[102].transform.GetChild(0).gameObject.AddComponent<Enemy>();
-		ship.MyRig = ship.gameObject.AddComponent<Rigidbody>();
-		ship.MyDestrFX = new GameObject[0];
+		// raiders 99..102 (USER_UI.Attack): a BLD whose first child flies it; 101 drops bombs, 102 carries hooks
+		Enemy[] ships = new Enemy[103];
+		for (int i = 99; i <= 102; i++)
+		{
+			bld[i].GetComponent<BLD>().TakePartInDelivery = false;
+			ships[i] = bld[i].transform.GetChild(0).gameObject.AddComponent<Enemy>();
+			ships[i].MyRig = ships[i].gameObject.AddComponent<Rigidbody>();
+			ships[i].MyRig.isKinematic = true;
+			ships[i].MyDestrFX = new GameObject[0];
+			ships[i].MinSpeed = 8f;
+			ships[i].MaxSpeed = 12f;
+			ships[i].ICrevard = 50 * (i - 98);
+		}
+		ships[101].Bomber = Obj("Bomber", ships[101].transform, false);
+		ships[101].Bomb = Obj("Bomb", ships[101].transform, false, new Vector3(0f, -2f, 0f));
+		ships[102].Hooks = Obj("Hooks", ships[102].transform, false);
 		for (int i = 109; i <= 114; i++) bld[i].transform.GetChild(1).gameObject.AddComponent<AutoBrdg>();
 		GameObject[] underConstruct = new GameObject[28];
 		for (int i = 0; i < underConstruct.Length; i++)
@@ -211,6 +224,10 @@ public static class Scene
 		ui.BuildUnderConstructPrefab = underConstruct;
 		ui.AviationPrefab = new GameObject[] { Drone("Agrar", 2, prefabs), Drone("Drone", 1, prefabs) };
 		ui.OblomokPrefab = new GameObject[] { Obj("Oblomok0", prefabs), Obj("Oblomok1", prefabs), Obj("Oblomok2", prefabs) };
+		// the ground far below the cliffs: DropOblomok lays the wreckage there (layer Default, in RaycastDOF)
+		Obj("Ground", null, true, new Vector3(0f, -151f, 0f)).AddComponent<BoxCollider>().size = new Vector3(3000f, 2f, 3000f);
+		ui.RaycastDOF = 1;
+		ui.AttackArrowPref = Obj("AttackArrow", prefabs);
 		ui.NORMAL = normal.GetComponent<Camera>();
 		ui.ISOMETRIC = isometric.GetComponent<Camera>();
 		ui.TURIST = turist.GetComponent<Camera>();
@@ -470,6 +487,7 @@ public static class Scene
 	{
 		BLD b = prefab.GetComponent<BLD>();
 		b.Storage = true;
+		prefab.AddComponent<BoxCollider>().size = new Vector3(10f, 10f, 10f);
 		for (int t = 0; t < 20; t++) b.TovMax[t] = max;
 	}
 
