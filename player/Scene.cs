@@ -196,6 +196,14 @@ public static class Scene
 		ships[101].Bomber = Obj("Bomber", ships[101].transform, false);
 		ships[101].Bomb = Obj("Bomb", ships[101].transform, false, new Vector3(0f, -2f, 0f));
 		ships[102].Hooks = Obj("Hooks", ships[102].transform, false);
+		// defence (MassOnOff group 0): 29 fires bullets, 93 rockets
+		foreach (int i in new int[] { 29, 93 })
+		{
+			bullet shot = Add<MeshRenderer>(i == 29 ? "Bullet" : "Rocket", bld[i].transform).gameObject.AddComponent<bullet>();
+			shot.RocketMode = i == 93;
+			shot.MyFX = new ParticleSystem[0];
+			shot.BulletHitFX = Add<ParticleSystem>("BulletHitFX", shot.transform).gameObject.AddComponent<H_FX>();
+		}
 		for (int i = 109; i <= 114; i++) bld[i].transform.GetChild(1).gameObject.AddComponent<AutoBrdg>();
 		GameObject[] underConstruct = new GameObject[28];
 		for (int i = 0; i < underConstruct.Length; i++)

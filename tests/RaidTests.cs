@@ -41,4 +41,90 @@ public class RaidTests
 		Assert.False(ui.UnderAttCliff[0].activeSelf);
 		Assert.Contains(H_Sound_Music.singletone.Music.clip, H_Sound_Music.singletone.Tracks.Skip(18).Take(2));
 	}
+
+	// J23: the main ship flies in, hooks the storage, lifts it off and, leaving, takes it from the colony; a bomber
+	// ship (Attack(3) adds one) bombs the building beside it: HP -60
+	[Fact]
+	public void RaidersBombABuildingAndCarryTheStorageOff()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		BLD storage = Place(0, 2, 0f, 0f);
+		BLD house = Place(1, 2, 15f, 0f);
+		ui.Attack(3);
+		EngineLoop.Frame();
+		Enemy main = Raiders(102).Single().GetComponentInChildren<Enemy>();
+		Time.timeScale = 20f;
+		for (int i = 0; i < 100 && !main.Hooks.activeSelf; i++) EngineLoop.Frame();
+		Assert.True(main.Hooks.activeSelf);
+		Assert.Equal(3f, USER_UI.EnemySignal);
+		Assert.Equal(0, ui.AllTERRA[2].StorageCount);
+		for (int i = 0; i < 250 && (storage != null || house.HP == 100); i++) EngineLoop.Frame();
+		Assert.True(storage == null);
+		Assert.Equal(40, house.HP);
+		EngineLoop.Run(5);
+		Assert.DoesNotContain(ui.AllTERRA[2].AllBlds, b => b.Storage);
+	}
+
+	// J23: a turret's shot (bullet.ShootMe) flies to the raider and takes DMGCNTR off its HP
+	[Fact]
+	public void TurretShotHitsARaider()
+	{
+		World.NewGame();
+		Place(0, 2, 0f, 0f);
+		bullet shot = Place(29, 2, 20f, 0f).GetComponentInChildren<bullet>();
+		USER_UI.singletone.Attack();
+		EngineLoop.Frame();
+		BLD raider = Raiders(99)[0];
+		shot.ShootMe(shot.transform.parent.GetComponent<BLD>(), raider, shot.transform.position);
+		Time.timeScale = 10f;
+		for (int i = 0; i < 50 && shot.myself.enabled; i++) EngineLoop.Frame();
+		Assert.False(shot.myself.enabled);
+		Assert.Equal(85, raider.HP);
+	}
+
+	// J23: a rocket (RocketMode) that reaches its raider takes DMGCNTR off it and splashes DMGSPLASH on every raider
+	// within 14 m of the blast, itself included; a raider further off is untouched
+	[Fact]
+	public void RocketSplashesTheRaidersAroundTheBlast()
+	{
+		World.NewGame();
+		Place(0, 2, 0f, 0f);
+		bullet rocket = Place(93, 2, 20f, 0f).GetComponentInChildren<bullet>();
+		USER_UI.singletone.Attack();
+		EngineLoop.Run(5);
+		BLD[] raiders = Raiders(99);
+		raiders[1].transform.position = raiders[0].transform.position + Vector3.right * 5f;
+		raiders[2].transform.position = raiders[0].transform.position + Vector3.right * 30f;
+		rocket.ShootMe(rocket.transform.parent.GetComponent<BLD>(), raiders[0], raiders[0].transform.GetChild(0).position + Vector3.forward * 2.5f);
+		for (int i = 0; i < 20 && rocket.myself.enabled; i++) EngineLoop.Frame();
+		Assert.Equal(new int[] { 80, 95, 100 }, raiders.Select(r => r.HP));
+	}
+
+	// J23: in tower-defence mode a destroyed raider pays its ICrevard to the colony; in the other modes it pays nothing
+	[Theory]
+	[InlineData(2, 50)]
+	[InlineData(1, 0)]
+	public void DestroyedRaiderPaysOnlyInTowerDefence(int mode, int reward)
+	{
+		World.Build();
+		Object.FindObjectOfType<ShowSaveGames>().CLickOnSlot(0);
+		for (int i = 0; i < 500 && !H.Main_Gameplay; i++) EngineLoop.Frame();
+		USER_UI ui = USER_UI.singletone;
+		ui.SetMode(mode);
+		ui.OkMode();
+		Place(0, 2, 0f, 0f);
+		ui.Attack();
+		EngineLoop.Run(5);
+		BLD raider = Raiders(99)[0];
+		Enemy ship = raider.GetComponentInChildren<Enemy>();
+		int money = ui.AllTERRA[2].ICmoney;
+		raider.HP = 0;
+		EngineLoop.Frame();
+		Assert.Equal(money + reward, ui.AllTERRA[2].ICmoney);
+		Assert.False(ship.MyRig.isKinematic);
+		Assert.Null(ship.transform.parent);
+		EngineLoop.Frame();
+		Assert.True(raider == null);
+	}
 }
