@@ -127,4 +127,36 @@ public class RaidTests
 		EngineLoop.Frame();
 		Assert.True(raider == null);
 	}
+
+	// J23: DropOblomok lays a wreck on the ground below the cliffs (y < -148) and, asked to, points SpecOblom at it
+	[Fact]
+	public void DropOblomokLaysAWreckOnTheGround()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		ui.DropOblomok(true);
+		GameObject wreck = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Single(g => g.name.StartsWith("Oblomok") && g.name.EndsWith("(Clone)"));
+		Assert.True(wreck.transform.position.y < -148f);
+		Assert.Equal(wreck.transform.position, ui.SpecOblom.position);
+	}
+
+	// J23: SetLastEvent lights the event buttons; ClickLastEventBtn pans the camera there (on the colony in view) or
+	// switches to the orbital station for a point beyond x -600, and puts out the "new" mark
+	[Fact]
+	public void LastEventButtonTakesTheCameraThere()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		ui.SetCameraCliffBTN(1);
+		ui.SetLastEvent(new Vector3(120f, 0f, -90f));
+		Assert.True(ui.EventButton.activeSelf && ui.EventButtonNew.activeSelf);
+		ui.ClickLastEventBtn();
+		Assert.Equal(120f, H_camera.CurCamera.PaningX);
+		Assert.Equal(-90f, H_camera.CurCamera.PaningZ);
+		Assert.False(ui.EventButtonNew.activeSelf);
+		ui.SetLastEvent(new Vector3(-1010f, 0f, 30f));
+		ui.ClickLastEventBtn();
+		Assert.Same(ui.AllTERRA[10], ui.CurrentTerra);
+		Assert.Equal(-1010f, H_camera.CurCamera.PaningX);
+	}
 }
