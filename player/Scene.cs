@@ -343,6 +343,11 @@ public static class Scene
 			t.WAIT_DAY_START = i >= 24;
 			t.WAIT_DAYS = 3;
 			t.ORBITAL_ORDER = i >= 35;
+			if (i >= 24)
+			{
+				t.TASK_TEXT2 = "TaskTime";
+				t.TimeToDone = 60;
+			}
 			if (i == 0) t.BuildStorageCnt = 1;
 			else if (i == 1) t.BuildWaterCnt = 1;
 			else if (i == 2) t.GainPopulation = 20;

@@ -32,9 +32,11 @@ public class BLD : MonoBehaviour
 		base.gameObject.tag = this.MyTerra.gameObject.tag;
 		this.MyTerra.RequestBldReset = 3;
 		// J10/J21: StorageCount (storage panel, shuttle target), J19: PortalCount (SetupTradingRequest_portal divides by it)
+		// J24: the campaign counts the storages built since the task began (ActivateQwest zeroes it; nothing else sets it)
 		if (this.Storage)
 		{
 			this.MyTerra.StorageCount++;
+			Campain.BuildStorageCnt++;
 		}
 		if (this.BuildID == 40)
 		{

@@ -123,6 +123,8 @@ public partial class USER_UI : MonoBehaviour
         if (dayBegins)
         {
             IncDate();
+            // the campaign's days of calm before a task of WAIT_DAY_START shows (ActivateQwest zeroes them)
+            Campain.WAIT_DAYS_PROGNOUSE++;
             // each day: the loan repays 0.3% (paid double) a day, theft takes about a day's taxes when justice is
             // missing (hourly it would take twelve times the taxes), and the 30-entry histories are the month's days
             for (int i = 0; i < AllTERRA.Length; i++)
