@@ -35,4 +35,67 @@ public class CampaignTests
 		Assert.True(c.Taskbar.activeSelf);
 		Assert.Equal("0 / 1", c.TaskProgressText[0].text);
 	}
+
+	// J24: SkipTutor asks first ("no" keeps the tutorial); "yes" jumps to the pool of orders (both kinds allowed:
+	// an orbital order 35..40), which waits its days of calm, shows at noon, and, its time run out, fails: the
+	// penalty takes half of 1.75 x REVARD_COINS
+	[Fact]
+	public void SkippedTutorialLeadsToAnOrderThatFailsWithAPenalty()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		Campain c = Campain.singletone;
+		ui.SetCameraCliffBTN(1);
+		EngineLoop.Frame();
+		c.SkipTutor();
+		Assert.Equal("Skip the tutorial?", H.singletone.MessageText.text);
+		H.singletone.MessageNo.onClick.Invoke();
+		Assert.Equal(0, Campain.CurrentTaskID);
+		c.SkipTutor();
+		H.singletone.MessageYes.onClick.Invoke();
+		Assert.InRange(Campain.CurrentTaskID, 35, 40);
+		Assert.False(c.Taskbar.activeSelf);
+		Time.timeScale = 100f;
+		Time.fixedDeltaTime = 0.02f * Time.timeScale;
+		Until(() => c.Taskbar.activeSelf, 500);
+		Assert.Equal(3, Campain.WAIT_DAYS_PROGNOUSE);
+		Assert.InRange(USER_UI.HourOut, 12, 14);
+		Until(() => c.ShtrafBtn.activeSelf, 100);
+		Assert.True(c.TaskFail[0].activeSelf && c.TaskFail[1].activeSelf);
+		Assert.Equal("-262¢", c.ShtrafCoins.text);
+		int money = ui.AllTERRA[2].ICmoney;
+		c.GetRevard(false);
+		Assert.Equal(money - 262, ui.AllTERRA[2].ICmoney);
+	}
+
+	// J24: the tutorial pages step with SetTutorOther within the 39 blocks; pages past 24 keep text Tutor24
+	[Fact]
+	public void TutorPagesStepWithinTheBlocks()
+	{
+		World.NewGame();
+		Campain c = Campain.singletone;
+		c.SetTutorOther(-5);
+		Assert.True(c.TutorsBlocks[0].activeSelf);
+		Assert.False(c.TutBack.activeSelf);
+		Assert.Equal(H_Localization.GetTextLang("Tutor0"), c.TutorText.text);
+		c.SetTutorOther(100);
+		Assert.True(c.TutorsBlocks[38].activeSelf);
+		Assert.False(c.TutorsBlocks[0].activeSelf);
+		Assert.True(c.TutBack.activeSelf);
+		Assert.Equal(H_Localization.GetTextLang("Tutor24"), c.TutorText.text);
+	}
+
+	// J24: GetFromPool deals the disasters 24..33 each once before refilling; orbital orders come from 35..40
+	[Fact]
+	public void PoolDealsEachDisasterOnce()
+	{
+		World.NewGame();
+		Campain c = Campain.singletone;
+		int[] dealt = new int[10];
+		for (int i = 0; i < 10; i++) dealt[i] = c.GetFromPool(false);
+		System.Array.Sort(dealt);
+		Assert.Equal(new int[] { 24, 25, 26, 27, 28, 29, 30, 31, 32, 33 }, dealt);
+		Assert.InRange(c.GetFromPool(false), 24, 33);
+		Assert.InRange(c.GetFromPool(true), 35, 40);
+	}
 }

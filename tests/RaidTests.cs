@@ -55,6 +55,7 @@ public class RaidTests
 		EngineLoop.Frame();
 		Enemy main = Raiders(102).Single().GetComponentInChildren<Enemy>();
 		Time.timeScale = 20f;
+		Time.fixedDeltaTime = 0.02f * Time.timeScale;
 		for (int i = 0; i < 100 && !main.Hooks.activeSelf; i++) EngineLoop.Frame();
 		Assert.True(main.Hooks.activeSelf);
 		Assert.Equal(3f, USER_UI.EnemySignal);
