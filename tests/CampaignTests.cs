@@ -98,4 +98,68 @@ public class CampaignTests
 		Assert.InRange(c.GetFromPool(false), 24, 33);
 		Assert.InRange(c.GetFromPool(true), 35, 40);
 	}
+
+	// J25: at authority 15 the special task 0 (population of the three colonies, ReqCnt1 100) shows with its
+	// progress; reached, it raises authority to 16 (Honor_inc_spec: medal 16) and special task 1 follows.
+	// Honor_inc itself stops at 15
+	[Fact]
+	public void SpecialTaskCompletesOnItsTarget()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		SpecTaskManage spec = ui.SpecTaskLink;
+		for (int i = 0; i < 16; i++) ui.Honor_inc();
+		Assert.Equal(15, USER_UI.PointsOfAuthority);
+		Assert.True(spec.SpecQwestPanel.activeSelf);
+		Assert.Equal(H_Localization.GetTextLang("stask0"), spec.QwestTitle.text);
+		EngineLoop.Frame();
+		Assert.Equal("0 / 100", spec.FillTxt1.text);
+		ui.TerraFuncLink[0].PopulationCount = 60;
+		ui.TerraFuncLink[1].PopulationCount = 40;
+		Until(() => USER_UI.PointsOfAuthority == 16, 30);
+		Assert.Equal(16, USER_UI.PointsOfAuthority);
+		Assert.Same(ui.ImagehonorList[16], ui.ImageForHonMsg.sprite);
+		Assert.Equal(1, SpecTaskManage.CurrSQwest);
+		Assert.Equal(H_Localization.GetTextLang("stask1"), spec.QwestTitle.text);
+	}
+
+	// J25: Honor_refresh opens what authority unlocks (side buildings at 3, down buildings at 7) and Honor_Clear
+	// locks it all again
+	[Fact]
+	public void AuthorityUnlocksAndClearLocksAgain()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		Assert.True(ui.HonorLockSide.activeSelf && ui.HonorLockDown.activeSelf);
+		for (int i = 0; i < 3; i++) ui.Honor_inc();
+		Assert.Equal("3", ui.HonorOut.text);
+		Assert.False(ui.HonorLockSide.activeSelf);
+		Assert.True(ui.HonorLockDown.activeSelf);
+		for (int i = 0; i < 4; i++) ui.Honor_inc();
+		Assert.False(ui.HonorLockDown.activeSelf);
+		ui.Honor_Clear();
+		Assert.Equal(0, USER_UI.PointsOfAuthority);
+		Assert.True(ui.HonorLockSide.activeSelf && ui.HonorLockDown.activeSelf);
+		Assert.False(ui.HonorPoints.activeSelf);
+	}
+
+	// J25: the medal window pages between medal 3 and the current authority
+	[Fact]
+	public void MedalMessagePagesBetweenTheMedals()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		for (int i = 0; i < 5; i++) ui.Honor_inc();
+		ui.CallMedalMsgCurr();
+		Assert.Same(ui.ImagehonorList[5], ui.ImageForHonMsg.sprite);
+		Assert.False(ui.HonorMessageNext.activeSelf);
+		ui.CallMedalMsgPrew();
+		ui.CallMedalMsgPrew();
+		Assert.Same(ui.ImagehonorList[3], ui.ImageForHonMsg.sprite);
+		Assert.False(ui.HonorMessagePrev.activeSelf);
+		Assert.True(ui.HonorMessageNext.activeSelf);
+		ui.CallMedalMsgNext();
+		Assert.Same(ui.ImagehonorList[4], ui.ImageForHonMsg.sprite);
+		Assert.Equal(H_Localization.GetTextLang("MedalMsg4"), ui.TextForHonMsg.text);
+	}
 }

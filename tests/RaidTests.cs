@@ -54,13 +54,13 @@ public class RaidTests
 		ui.Attack(3);
 		EngineLoop.Frame();
 		Enemy main = Raiders(102).Single().GetComponentInChildren<Enemy>();
-		Time.timeScale = 20f;
+		Time.timeScale = 10f;
 		Time.fixedDeltaTime = 0.02f * Time.timeScale;
-		for (int i = 0; i < 100 && !main.Hooks.activeSelf; i++) EngineLoop.Frame();
+		for (int i = 0; i < 200 && !main.Hooks.activeSelf; i++) EngineLoop.Frame();
 		Assert.True(main.Hooks.activeSelf);
 		Assert.Equal(3f, USER_UI.EnemySignal);
 		Assert.Equal(0, ui.AllTERRA[2].StorageCount);
-		for (int i = 0; i < 250 && (storage != null || house.HP == 100); i++) EngineLoop.Frame();
+		for (int i = 0; i < 500 && (storage != null || house.HP == 100); i++) EngineLoop.Frame();
 		Assert.True(storage == null);
 		Assert.Equal(40, house.HP);
 		EngineLoop.Run(5);
