@@ -1,0 +1,165 @@
+using UnityEngine;
+using Xunit;
+
+public class CampaignTests
+{
+	static void Until(System.Func<bool> done, int frames)
+	{
+		for (int i = 0; i < frames && !done(); i++) EngineLoop.Frame();
+	}
+
+	// J24: the first task shows its goal with progress; a storage built fulfils it, the reward button pays
+	// REVARD_COINS to the colony in view and the next task comes
+	[Fact]
+	public void TaskShowsProgressAndPaysItsReward()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		Campain c = Campain.singletone;
+		ui.SetCameraCliffBTN(1);
+		Until(() => c.Taskbar.activeSelf, 10);
+		Assert.Equal(0, Campain.CurrentTaskID);
+		Assert.Equal("0 / 1", c.TaskProgressText[0].text);
+		Assert.False(c.RewardBtn.activeSelf);
+		Object.Instantiate(ui.BuildPrefabs[0], ui.AllTERRA[2].transform.position, Quaternion.identity);
+		Until(() => c.RewardBtn.activeSelf, 100);
+		Assert.Equal("1 / 1", c.TaskProgressText[0].text);
+		Assert.True(c.TaskDone[0].activeSelf);
+		Assert.Equal("+300¢", c.RewardCoins.text);
+		int money = ui.AllTERRA[2].ICmoney;
+		c.GetRevard(true);
+		Assert.Equal(money + 300, ui.AllTERRA[2].ICmoney);
+		Assert.Equal(1, Campain.CurrentTaskID);
+		Assert.False(c.Taskbar.activeSelf);
+		EngineLoop.Frame();
+		Assert.True(c.Taskbar.activeSelf);
+		Assert.Equal("0 / 1", c.TaskProgressText[0].text);
+	}
+
+	// J24: SkipTutor asks first ("no" keeps the tutorial); "yes" jumps to the pool of orders (both kinds allowed:
+	// an orbital order 35..40), which waits its days of calm, shows at noon, and, its time run out, fails: the
+	// penalty takes half of 1.75 x REVARD_COINS
+	[Fact]
+	public void SkippedTutorialLeadsToAnOrderThatFailsWithAPenalty()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		Campain c = Campain.singletone;
+		ui.SetCameraCliffBTN(1);
+		EngineLoop.Frame();
+		c.SkipTutor();
+		Assert.Equal("Skip the tutorial?", H.singletone.MessageText.text);
+		H.singletone.MessageNo.onClick.Invoke();
+		Assert.Equal(0, Campain.CurrentTaskID);
+		c.SkipTutor();
+		H.singletone.MessageYes.onClick.Invoke();
+		Assert.InRange(Campain.CurrentTaskID, 35, 40);
+		Assert.False(c.Taskbar.activeSelf);
+		Time.timeScale = 100f;
+		Time.fixedDeltaTime = 0.02f * Time.timeScale;
+		Until(() => c.Taskbar.activeSelf, 500);
+		Assert.Equal(3, Campain.WAIT_DAYS_PROGNOUSE);
+		Assert.InRange(USER_UI.HourOut, 12, 14);
+		Until(() => c.ShtrafBtn.activeSelf, 100);
+		Assert.True(c.TaskFail[0].activeSelf && c.TaskFail[1].activeSelf);
+		Assert.Equal("-262¢", c.ShtrafCoins.text);
+		int money = ui.AllTERRA[2].ICmoney;
+		c.GetRevard(false);
+		Assert.Equal(money - 262, ui.AllTERRA[2].ICmoney);
+	}
+
+	// J24: the tutorial pages step with SetTutorOther within the 39 blocks; pages past 24 keep text Tutor24
+	[Fact]
+	public void TutorPagesStepWithinTheBlocks()
+	{
+		World.NewGame();
+		Campain c = Campain.singletone;
+		c.SetTutorOther(-5);
+		Assert.True(c.TutorsBlocks[0].activeSelf);
+		Assert.False(c.TutBack.activeSelf);
+		Assert.Equal(H_Localization.GetTextLang("Tutor0"), c.TutorText.text);
+		c.SetTutorOther(100);
+		Assert.True(c.TutorsBlocks[38].activeSelf);
+		Assert.False(c.TutorsBlocks[0].activeSelf);
+		Assert.True(c.TutBack.activeSelf);
+		Assert.Equal(H_Localization.GetTextLang("Tutor24"), c.TutorText.text);
+	}
+
+	// J24: GetFromPool deals the disasters 24..33 each once before refilling; orbital orders come from 35..40
+	[Fact]
+	public void PoolDealsEachDisasterOnce()
+	{
+		World.NewGame();
+		Campain c = Campain.singletone;
+		int[] dealt = new int[10];
+		for (int i = 0; i < 10; i++) dealt[i] = c.GetFromPool(false);
+		System.Array.Sort(dealt);
+		Assert.Equal(new int[] { 24, 25, 26, 27, 28, 29, 30, 31, 32, 33 }, dealt);
+		Assert.InRange(c.GetFromPool(false), 24, 33);
+		Assert.InRange(c.GetFromPool(true), 35, 40);
+	}
+
+	// J25: at authority 15 the special task 0 (population of the three colonies, ReqCnt1 100) shows with its
+	// progress; reached, it raises authority to 16 (Honor_inc_spec: medal 16) and special task 1 follows.
+	// Honor_inc itself stops at 15
+	[Fact]
+	public void SpecialTaskCompletesOnItsTarget()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		SpecTaskManage spec = ui.SpecTaskLink;
+		for (int i = 0; i < 16; i++) ui.Honor_inc();
+		Assert.Equal(15, USER_UI.PointsOfAuthority);
+		Assert.True(spec.SpecQwestPanel.activeSelf);
+		Assert.Equal(H_Localization.GetTextLang("stask0"), spec.QwestTitle.text);
+		EngineLoop.Frame();
+		Assert.Equal("0 / 100", spec.FillTxt1.text);
+		ui.TerraFuncLink[0].PopulationCount = 60;
+		ui.TerraFuncLink[1].PopulationCount = 40;
+		Until(() => USER_UI.PointsOfAuthority == 16, 30);
+		Assert.Equal(16, USER_UI.PointsOfAuthority);
+		Assert.Same(ui.ImagehonorList[16], ui.ImageForHonMsg.sprite);
+		Assert.Equal(1, SpecTaskManage.CurrSQwest);
+		Assert.Equal(H_Localization.GetTextLang("stask1"), spec.QwestTitle.text);
+	}
+
+	// J25: Honor_refresh opens what authority unlocks (side buildings at 3, down buildings at 7) and Honor_Clear
+	// locks it all again
+	[Fact]
+	public void AuthorityUnlocksAndClearLocksAgain()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		Assert.True(ui.HonorLockSide.activeSelf && ui.HonorLockDown.activeSelf);
+		for (int i = 0; i < 3; i++) ui.Honor_inc();
+		Assert.Equal("3", ui.HonorOut.text);
+		Assert.False(ui.HonorLockSide.activeSelf);
+		Assert.True(ui.HonorLockDown.activeSelf);
+		for (int i = 0; i < 4; i++) ui.Honor_inc();
+		Assert.False(ui.HonorLockDown.activeSelf);
+		ui.Honor_Clear();
+		Assert.Equal(0, USER_UI.PointsOfAuthority);
+		Assert.True(ui.HonorLockSide.activeSelf && ui.HonorLockDown.activeSelf);
+		Assert.False(ui.HonorPoints.activeSelf);
+	}
+
+	// J25: the medal window pages between medal 3 and the current authority
+	[Fact]
+	public void MedalMessagePagesBetweenTheMedals()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		for (int i = 0; i < 5; i++) ui.Honor_inc();
+		ui.CallMedalMsgCurr();
+		Assert.Same(ui.ImagehonorList[5], ui.ImageForHonMsg.sprite);
+		Assert.False(ui.HonorMessageNext.activeSelf);
+		ui.CallMedalMsgPrew();
+		ui.CallMedalMsgPrew();
+		Assert.Same(ui.ImagehonorList[3], ui.ImageForHonMsg.sprite);
+		Assert.False(ui.HonorMessagePrev.activeSelf);
+		Assert.True(ui.HonorMessageNext.activeSelf);
+		ui.CallMedalMsgNext();
+		Assert.Same(ui.ImagehonorList[4], ui.ImageForHonMsg.sprite);
+		Assert.Equal(H_Localization.GetTextLang("MedalMsg4"), ui.TextForHonMsg.text);
+	}
+}

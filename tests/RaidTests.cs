@@ -1,0 +1,163 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RaidTests
+{
+	// a finished building placed on colony `terra` (BLD.Start joins it; the colony lists it a few frames later)
+	static BLD Place(int id, int terra, float x, float z)
+	{
+		Vector3 at = USER_UI.singletone.AllTERRA[terra].transform.position + new Vector3(x, 0.5f, z);
+		BLD b = Object.Instantiate(USER_UI.singletone.BuildPrefabs[id], at, Quaternion.identity).GetComponent<BLD>();
+		EngineLoop.Run(5);
+		return b;
+	}
+
+	static BLD[] Raiders(int id)
+	{
+		return Object.FindObjectsOfType<BLD>().Where(b => b.BuildID == id && b.MyTerra != null).ToArray();
+	}
+
+	// J23: Attack goes for the most built colony: the fleet from BuildPrefabs[99..102] (102: the main ship aimed at
+	// its storage), the attack arrow, UnderAttCliff of that colony, a battle track
+	[Fact]
+	public void AttackSendsTheFleetToTheMostBuiltColony()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		Place(1, 1, 20f, 0f);
+		BLD storage = Place(0, 2, 0f, 0f);
+		Place(1, 2, 20f, 0f);
+		ui.Attack();
+		EngineLoop.Frame();
+		BLD main = Raiders(102).Single();
+		Assert.Same(ui.AllTERRA[2], main.MyTerra);
+		Assert.Same(storage, main.GetComponentInChildren<Enemy>().StorageStealLink);
+		Assert.Single(Raiders(100));
+		Assert.Equal(3, Raiders(99).Length);
+		Assert.Empty(Raiders(101));
+		Assert.NotNull(GameObject.Find("AttackArrow(Clone)"));
+		Assert.True(ui.UnderAttCliff[1].activeSelf);
+		Assert.False(ui.UnderAttCliff[0].activeSelf);
+		Assert.Contains(H_Sound_Music.singletone.Music.clip, H_Sound_Music.singletone.Tracks.Skip(18).Take(2));
+	}
+
+	// J23: the main ship flies in, hooks the storage, lifts it off and, leaving, takes it from the colony; a bomber
+	// ship (Attack(3) adds one) bombs the building beside it: HP -60
+	[Fact]
+	public void RaidersBombABuildingAndCarryTheStorageOff()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		BLD storage = Place(0, 2, 0f, 0f);
+		BLD house = Place(1, 2, 15f, 0f);
+		ui.Attack(3);
+		EngineLoop.Frame();
+		Enemy main = Raiders(102).Single().GetComponentInChildren<Enemy>();
+		Time.timeScale = 10f;
+		Time.fixedDeltaTime = 0.02f * Time.timeScale;
+		for (int i = 0; i < 200 && !main.Hooks.activeSelf; i++) EngineLoop.Frame();
+		Assert.True(main.Hooks.activeSelf);
+		Assert.Equal(3f, USER_UI.EnemySignal);
+		Assert.Equal(0, ui.AllTERRA[2].StorageCount);
+		for (int i = 0; i < 500 && (storage != null || house.HP == 100); i++) EngineLoop.Frame();
+		Assert.True(storage == null);
+		Assert.Equal(40, house.HP);
+		EngineLoop.Run(5);
+		Assert.DoesNotContain(ui.AllTERRA[2].AllBlds, b => b.Storage);
+	}
+
+	// J23: a turret's shot (bullet.ShootMe) flies to the raider and takes DMGCNTR off its HP
+	[Fact]
+	public void TurretShotHitsARaider()
+	{
+		World.NewGame();
+		Place(0, 2, 0f, 0f);
+		bullet shot = Place(29, 2, 20f, 0f).GetComponentInChildren<bullet>();
+		USER_UI.singletone.Attack();
+		EngineLoop.Frame();
+		BLD raider = Raiders(99)[0];
+		shot.ShootMe(shot.transform.parent.GetComponent<BLD>(), raider, shot.transform.position);
+		Time.timeScale = 10f;
+		for (int i = 0; i < 50 && shot.myself.enabled; i++) EngineLoop.Frame();
+		Assert.False(shot.myself.enabled);
+		Assert.Equal(85, raider.HP);
+	}
+
+	// J23: a rocket (RocketMode) that reaches its raider takes DMGCNTR off it and splashes DMGSPLASH on every raider
+	// within 14 m of the blast, itself included; a raider further off is untouched
+	[Fact]
+	public void RocketSplashesTheRaidersAroundTheBlast()
+	{
+		World.NewGame();
+		Place(0, 2, 0f, 0f);
+		bullet rocket = Place(93, 2, 20f, 0f).GetComponentInChildren<bullet>();
+		USER_UI.singletone.Attack();
+		EngineLoop.Run(5);
+		BLD[] raiders = Raiders(99);
+		raiders[1].transform.position = raiders[0].transform.position + Vector3.right * 5f;
+		raiders[2].transform.position = raiders[0].transform.position + Vector3.right * 30f;
+		rocket.ShootMe(rocket.transform.parent.GetComponent<BLD>(), raiders[0], raiders[0].transform.GetChild(0).position + Vector3.forward * 2.5f);
+		for (int i = 0; i < 20 && rocket.myself.enabled; i++) EngineLoop.Frame();
+		Assert.Equal(new int[] { 80, 95, 100 }, raiders.Select(r => r.HP));
+	}
+
+	// J23: in tower-defence mode a destroyed raider pays its ICrevard to the colony; in the other modes it pays nothing
+	[Theory]
+	[InlineData(2, 50)]
+	[InlineData(1, 0)]
+	public void DestroyedRaiderPaysOnlyInTowerDefence(int mode, int reward)
+	{
+		World.Build();
+		Object.FindObjectOfType<ShowSaveGames>().CLickOnSlot(0);
+		for (int i = 0; i < 500 && !H.Main_Gameplay; i++) EngineLoop.Frame();
+		USER_UI ui = USER_UI.singletone;
+		ui.SetMode(mode);
+		ui.OkMode();
+		Place(0, 2, 0f, 0f);
+		ui.Attack();
+		EngineLoop.Run(5);
+		BLD raider = Raiders(99)[0];
+		Enemy ship = raider.GetComponentInChildren<Enemy>();
+		int money = ui.AllTERRA[2].ICmoney;
+		raider.HP = 0;
+		EngineLoop.Frame();
+		Assert.Equal(money + reward, ui.AllTERRA[2].ICmoney);
+		Assert.False(ship.MyRig.isKinematic);
+		Assert.Null(ship.transform.parent);
+		EngineLoop.Frame();
+		Assert.True(raider == null);
+	}
+
+	// J23: DropOblomok lays a wreck on the ground below the cliffs (y < -148) and, asked to, points SpecOblom at it
+	[Fact]
+	public void DropOblomokLaysAWreckOnTheGround()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		ui.DropOblomok(true);
+		GameObject wreck = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Single(g => g.name.StartsWith("Oblomok") && g.name.EndsWith("(Clone)"));
+		Assert.True(wreck.transform.position.y < -148f);
+		Assert.Equal(wreck.transform.position, ui.SpecOblom.position);
+	}
+
+	// J23: SetLastEvent lights the event buttons; ClickLastEventBtn pans the camera there (on the colony in view) or
+	// switches to the orbital station for a point beyond x -600, and puts out the "new" mark
+	[Fact]
+	public void LastEventButtonTakesTheCameraThere()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		ui.SetCameraCliffBTN(1);
+		ui.SetLastEvent(new Vector3(120f, 0f, -90f));
+		Assert.True(ui.EventButton.activeSelf && ui.EventButtonNew.activeSelf);
+		ui.ClickLastEventBtn();
+		Assert.Equal(120f, H_camera.CurCamera.PaningX);
+		Assert.Equal(-90f, H_camera.CurCamera.PaningZ);
+		Assert.False(ui.EventButtonNew.activeSelf);
+		ui.SetLastEvent(new Vector3(-1010f, 0f, 30f));
+		ui.ClickLastEventBtn();
+		Assert.Same(ui.AllTERRA[10], ui.CurrentTerra);
+		Assert.Equal(-1010f, H_camera.CurCamera.PaningX);
+	}
+}
