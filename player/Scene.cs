@@ -65,7 +65,11 @@ public static class Scene
 			c.Zoom = 150f;
 			c.Zoom_min = 20f;
 			c.Zoom_max = 400f;
+			c.Rot_By_Keyboard = true;
+			c.ZoomIn_key = KeyCode.KeypadPlus;
+			c.ZoomOut_key = KeyCode.KeypadMinus;
 		}
+		turist.Zoom = turist.Zoom_min = turist.Zoom_max = 0f;
 
 		// sound, platform, localization
 		H_Sound_Music music = Obj("H_Sound_Music", null).AddComponent<H_Sound_Music>();
@@ -196,6 +200,57 @@ public static class Scene
 			b.ParkingPlace = underConstruct[i].transform;
 		}
 
+		// J28: a tower with an elevator and a vehicle for tourists
+		Transform tower = bld[120].transform;
+		Elevator lift = Obj("Elevator", tower).AddComponent<Elevator>();
+		lift.StartPos = Obj("LiftDown", tower, true, new Vector3(0f, 1f, 0f)).transform;
+		lift.TargetPos = Obj("LiftUp", tower, true, new Vector3(0f, 6f, 0f)).transform;
+		lift.GiveAchieve = true;
+		tower.GetComponent<BLD>().MyElevator = lift.gameObject;
+		PersTransp car = Obj("Vehicle", tower, true, new Vector3(4f, 1f, 0f)).AddComponent<PersTransp>();
+		car.Controllable = true;
+		car.Eyes = Obj("Eyes", car.transform, true, new Vector3(0f, 0.5f, 0f)).transform;
+		car.EngineWork = car.gameObject.AddComponent<AudioSource>();
+		car.OnEngine = car.OffEngine = Clips("Engine", 1)[0];
+		// J29, J32: a square with its crowd, a printer, a robot arm, a fire light, a camera rig, a fountain's effect
+		Transform square = bld[121].transform;
+		PeopSquare crowd = Add<MeshRenderer>("Crowd", square).gameObject.AddComponent<PeopSquare>();
+		crowd.transform.localScale = new Vector3(8f, 8f, 1f);
+		Set(crowd, "CountP", 8);
+		Set(crowd, "RotTrag", new float[8]);
+		Set(crowd, "MyPeops", new Transform[8]);
+		Set(crowd, "WalkTarg", new int[] { -1, -1, -1, -1, -1, -1, -1, -1 });
+		PrintAnimLOL printer = Obj("Printer", square).AddComponent<PrintAnimLOL>();
+		printer._X = Obj("HeadX", printer.transform).transform;
+		printer._YZ = Obj("HeadYZ", printer.transform).transform;
+		H_IK_solver arm = Obj("Arm", square, true, new Vector3(-3f, 0f, 0f)).AddComponent<H_IK_solver>();
+		arm.Bones = new Transform[] { Obj("Bone0", arm.transform).transform };
+		arm.Bones_rotZ = new float[1];
+		arm.Ending = Obj("Ending", arm.Bones[0], true, new Vector3(2f, 0f, 0f)).transform;
+		arm.Current = Add<MeshRenderer>("Target", arm.transform).transform;
+		arm.Current.localPosition = new Vector3(0f, 2f, 0f);
+		arm.FinalPrecission = 0.1f;
+		H_FireNoise fire = Add<Light>("FireLight", square).gameObject.AddComponent<H_FireNoise>();
+		fire.BaseColor = new Color(1f, 0.5f, 0.1f);
+		Obj("HeartPlace", square, true, new Vector3(2f, 3f, 1f)).tag = "HeartPlace";
+		Obj("Heart", square).AddComponent<RealignHeart>();
+		Obj("RigCam", Obj("CamRig", square).AddComponent<CamDisabler>().transform);
+		getEnaEmHere fountain = Add<ParticleSystem>("Fountain", square).gameObject.AddComponent<getEnaEmHere>();
+		fountain.MySelf = fountain.GetComponent<ParticleSystem>();
+		fountain.FromHere = Obj("FountainOn", square, false);
+		H_FX fx = Add<ParticleSystem>("Fireworks", square).gameObject.AddComponent<H_FX>();
+		fx.PlayOnAwake = fx.PutLight = true;
+		fx.PlayOnAwake_Sec = 1f;
+		fx.CameraShake_Pow = 20f;
+		fx.Light_Intens = 5f;
+		fx.Light_Radius = 10f;
+		fx.Light_Color = Color.yellow;
+		bld[122].AddComponent<DamAntibug>();
+		bld[123].AddComponent<DamDomeAntibug>();
+		OrbitalProc orbit = cliff[10].AddComponent<OrbitalProc>();
+		orbit.AsterPrefabs = Objs("Aster", 4, prefabs);
+		foreach (GameObject a in orbit.AsterPrefabs) a.SetActive(true);
+
 		// USER_UI (inactive until a game starts)
 		GameObject uiObj = Obj("UserUI", canvas, false);
 		Obj("GameUI", uiObj.transform, false);
@@ -258,6 +313,7 @@ public static class Scene
 		ui.TerrasPrestige = Many<Image>("TerrasPrestige", 5, panels);
 		ui.TerrasSelected = Objs("TerrasSelected", 5, panels);
 		ui.TerraCustomName = Many<InputField>("TerraCustomName", 3, panels);
+		foreach (InputField f in ui.TerraCustomName) f.gameObject.SetActive(false);
 		ui.TerraNamesAdminList = Many<Text>("TerraNamesAdminList", 5, panels);
 		ui.Spec_CreditValue = Many<Text>("Spec_CreditValue", 5, panels);
 		ui.Spec_CreditIt = Many<Button>("Spec_CreditIt", 5, panels);
@@ -298,6 +354,8 @@ public static class Scene
 		ui.PeopPregenSit = Objs("PeopSit", 20, people);
 		ui.PeopPregenLOD = Objs("PeopLOD", 20, people);
 		ui.PeopPregenSitLOD = Objs("PeopSitLOD", 20, people);
+		foreach (GameObject p in ui.PeopPregen) p.AddComponent<Animator>();
+		foreach (GameObject p in ui.PeopPregenSit) p.AddComponent<Animator>();
 		ui.Signal = Obj("Signal", panels, false).AddComponent<LostSignal>();
 		ui.LocBldAntene = Add<Button>("LocBldAntene", panels).gameObject;
 		ui.StartInIceCitadelDown = false;
