@@ -70,6 +70,7 @@ public static class Scene
 			c.ZoomOut_key = KeyCode.KeypadMinus;
 		}
 		turist.Zoom = turist.Zoom_min = turist.Zoom_max = 0f;
+		turist.Pan_As_Align_Active = false;
 
 		// sound, platform, localization
 		H_Sound_Music music = Obj("H_Sound_Music", null).AddComponent<H_Sound_Music>();

@@ -52,3 +52,121 @@ public class CameraTests
 		Assert.True(cam.transform.localPosition.z > -150f + 5f);
 	}
 }
+
+public class CameraTests2
+{
+	static USER_UI UI => USER_UI.singletone;
+
+	// a finished building of the given prefab on the first colony, as the game places one
+	public static GameObject Build(int id)
+	{
+		Vector3 at = UI.TerraFuncLink[0].transform.position + new Vector3(10f, 0.5f, 10f);
+		return Object.Instantiate(UI.BuildPrefabs[id], at, Quaternion.identity);
+	}
+
+	static int RunUntil(System.Func<bool> done, int max)
+	{
+		int i = 0;
+		for (; i < max && !done(); i++)
+			EngineLoop.Frame();
+		return i;
+	}
+
+	// J27: with cutscenes on, a new game opens with cinematic 0: the cinematic camera flies shots 0-4, then the
+	// black screen returns the game camera.
+	[Fact]
+	public void NewGameIntroFliesTheShotsThenReturnsTheGameCamera()
+	{
+		World.Build();
+		H.singletone.Settings_Cutscenes.isOn = true;
+		Program.NewGame();
+		Assert.Same(UI.CINEMATIC.GetComponent<H_camera>(), H_camera.CurCamera);
+		Assert.True(UI.CinamaticUI.activeSelf);
+		Cinema cinema = UI.EnablerCinemLink;
+		Vector3 a = cinema.From[1].position, b = cinema.To[1].position;
+		int n = RunUntil(() => Vector3.Distance(UI.CINEMATIC.transform.position, a) + Vector3.Distance(UI.CINEMATIC.transform.position, b) < Vector3.Distance(a, b) + 0.01f, 1000);
+		Assert.True(n < 1000);
+		n = RunUntil(() => H_camera.CurCamera != UI.CINEMATIC.GetComponent<H_camera>(), 2000);
+		Assert.True(n < 2000);
+		Assert.Same(UI.NORMAL.GetComponent<H_camera>(), H_camera.CurCamera);
+		Assert.False(cinema.enabled);
+		Assert.False(UI.CinamaticUI.activeSelf);
+	}
+
+	// J28: in tourist mode the tourist walks up to a vehicle, Enter gets in, the move keys drive it with the view, Enter
+	// gets out; then an elevator takes the tourist up and gives achievement 9.
+	[Fact]
+	public void TouristDrivesAVehicleAndRidesAnElevator()
+	{
+		World.NewGame();
+		Transform tower = Build(120).transform;
+		UI.TuristON.SetActive(true);
+		H_camera.ChangeCamera(UI.TURIST);
+		H_camera cam = H_camera.CurCamera;
+		PersTransp car = tower.GetComponentInChildren<PersTransp>();
+		Vector3 start = car.transform.position;
+		cam.PaningX = start.x; cam.PaningY = start.y; cam.PaningZ = start.z;
+		EngineLoop.Run(2);
+		Assert.True(UI.EnterExitVehicle.activeSelf);
+		Press(KeyCode.Return);
+		Assert.True(PersTransp.InsideVehicle);
+		Input.SetKey(KeyCode.W, true);
+		EngineLoop.Run(50);
+		Input.SetKey(KeyCode.W, false);
+		Assert.True(Vector3.Distance(car.transform.position, start) > 3f);
+		Assert.Equal(car.Eyes.position.x, cam.PaningX, 3);
+		Press(KeyCode.Return);
+		Assert.False(PersTransp.InsideVehicle);
+		Assert.Equal(start, car.transform.position);
+
+		Elevator lift = tower.GetComponentInChildren<Elevator>();
+		Vector3 down = lift.transform.position;
+		cam.PaningX = down.x; cam.PaningY = down.y; cam.PaningZ = down.z;
+		int n = RunUntil(() => H.singletone.Achieve_Btn[9].interactable, 1000);
+		Assert.True(n < 1000);
+		Assert.True(cam.PaningY > down.y + 4f);
+	}
+
+	static void Press(KeyCode key)
+	{
+		Input.SetKey(key, true);
+		EngineLoop.Frame();
+		Input.SetKey(key, false);
+		EngineLoop.Frame();
+	}
+
+	// J29: the day's light follows the clock, weather effects start and stop, a lightning flash and a put light fade
+	// back, a fire's light flickers around its colour.
+	[Fact]
+	public void LightFollowsTheClockAndTheWeather()
+	{
+		World.NewGame();
+		float refl = RenderSettings.reflectionIntensity;
+		World.RunHours(5);
+		Assert.NotEqual(refl, RenderSettings.reflectionIntensity);
+		Assert.Equal(RenderSettings.fogColor, UI.NORMAL.backgroundColor);
+
+		UI.SET_OWERRIDE_FX(1);
+		Assert.True(UI.WaetherFX[1].enableEmission && UI.WaetherFX[1].GetComponent<AudioSource>().enabled);
+		UI.SET_OWERRIDE_FX(0);
+		Assert.False(UI.WaetherFX[0].enableEmission || UI.WaetherFX[1].GetComponent<AudioSource>().enabled);
+
+		Color sun = UI.SunLight.color;
+		H_Weather.FlashLight(0.5f, 0.5f);
+		EngineLoop.Frame();
+		Assert.True(UI.SunLight.color.b > sun.b);
+		EngineLoop.Run(30);
+		Assert.False(H_Weather.singletone.enabled);
+
+		H_light.PutLight(new Vector3(5f, 6f, 7f), 10f, 8f, Color.red);
+		Light put = System.Array.Find(Object.FindObjectsOfType<Light>(), l => l.enabled && l.color == Color.red);
+		Assert.Equal(new Vector3(5f, 6f, 7f), put.transform.position);
+		EngineLoop.Run(20);
+		Assert.False(put.enabled);
+
+		H_FireNoise fire = Build(121).GetComponentInChildren<H_FireNoise>();
+		EngineLoop.Run(50);
+		Color c = fire.GetComponent<Light>().color;
+		Assert.True(c.r > 0.3f && c.r <= 1f && Mathf.Abs(c.g - c.r * 0.5f) < 0.001f);
+	}
+}
