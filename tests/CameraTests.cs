@@ -142,7 +142,9 @@ public class CameraTests2
 	{
 		World.NewGame();
 		float refl = RenderSettings.reflectionIntensity;
+		Time.timeScale = 20f;
 		World.RunHours(5);
+		Time.timeScale = 1f;
 		Assert.NotEqual(refl, RenderSettings.reflectionIntensity);
 		Assert.Equal(RenderSettings.fogColor, UI.NORMAL.backgroundColor);
 
