@@ -130,6 +130,16 @@ public static class Scene
 			}
 		}
 
+		// cliff 8 is a double cliff (GenLocation counts it twice): colony 9 is its second half, NewCliff[9] its object
+		ConnectZoneList zones8 = cliff[8].AddComponent<ConnectZoneList>();
+		zones8.Wlist = new Transform[] { Obj("W", cliff[8].transform, true, new Vector3(-85f, 0f, 0f)).transform };
+		zones8.Alist = new Transform[] { Obj("A", cliff[8].transform, true, new Vector3(0f, 0f, -85f)).transform };
+		zones8.Slist = new Transform[] { Obj("S", cliff[8].transform, true, new Vector3(255f, 0f, 0f)).transform };
+		zones8.Dlist = new Transform[] { Obj("D", cliff[8].transform, true, new Vector3(0f, 0f, 85f)).transform };
+		cliff[9].transform.SetParent(cliff[8].transform);
+		cliff[9].transform.localPosition = new Vector3(170f, 0f, 0f);
+		cliff[9] = cliff[8];
+
 		// building prefabs (assets: under an inactive holder, they never run)
 		Transform prefabs = Obj("Prefabs", null, false).transform;
 		GameObject[] bld = new GameObject[262];

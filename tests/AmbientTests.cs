@@ -53,4 +53,69 @@ public class AmbientTests
 		Time.timeScale = 1f;
 		Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name.StartsWith("Aster") && (t.position - new Vector3(-827f, -40f, 374f)).magnitude < 80f);
 	}
+
+	// J36: a new game's map: three surface colonies linked to the colony buttons, centred on the origin, with the
+	// resource budget split among them; the orbital station and the megapolis on, the simulation map off.
+	[Fact]
+	public void NewGamePlacesThreeColoniesAndSplitsTheResources()
+	{
+		World.NewGame();
+		AssertMap();
+	}
+
+	static void AssertMap()
+	{
+		TERRA[] links = { UI.TerraFuncLink[0], UI.TerraFuncLink[1], UI.TerraFuncLink[2] };
+		Assert.Equal(3, new System.Collections.Generic.HashSet<TERRA>(links).Count);
+		Vector3 centre = Vector3.zero;
+		float share = 0f, sun = 0f, metal = 0f, n = 0f;
+		foreach (TERRA t in links)
+		{
+			Assert.True(t.gameObject.activeInHierarchy && t.ID < 10);
+			if (t.ID != 9) { centre += UI.NewCliff[t.ID].transform.position; n++; }
+			if (H.In(t.ID, 0, 4, 8, 9)) share += 0.07f;
+			sun += t.StartSunny;
+			metal += t.Metal;
+		}
+		Assert.Equal(3, System.Array.FindAll(UI.AllTERRA, t => t.ID < 10 && t.gameObject.activeInHierarchy).Length);
+		Assert.True(Mathf.Abs(centre.x / n) < 5f && Mathf.Abs(centre.z / n) < 5f);
+		Assert.Equal(1.9f - share * 0.6f, sun, 3);
+		Assert.Equal(1.9f - share * 0.3f, metal, 3);
+		Assert.True(UI.NewCliff[10].activeSelf && UI.NewCliff[11].activeSelf && !UI.NewCliff[12].activeSelf);
+	}
+
+	// J36: regenerating makes other maps; the double cliff 8 brings its second colony 9 along as the third colony.
+	[Fact]
+	public void RegenerateMakesNewMapsWithTheDoubleCliff()
+	{
+		World.NewGame();
+		string map = Map();
+		bool other = false, eight = false;
+		for (int i = 0; i < 100 && !(other && eight); i++)
+		{
+			UI.RegenLocation();
+			AssertMap();
+			other |= Map() != map;
+			eight |= System.Array.IndexOf(UI.TerraFuncLink, UI.AllTERRA[9]) >= 0 && UI.NewCliff[8].activeSelf;
+		}
+		Assert.True(other && eight);
+	}
+
+	static string Map()
+	{
+		string s = "";
+		for (int i = 0; i < 3; i++) s += UI.TerraFuncLink[i].ID + " " + UI.TerraFuncLink[i].transform.position + ";";
+		return s;
+	}
+
+	// J36: the menu's background shows cliffs 2, 3, 5 and 7 at their places and nothing else.
+	[Fact]
+	public void MenuBackgroundShowsFourCliffs()
+	{
+		World.NewGame();
+		UI.GenMenuBG();
+		for (int i = 0; i < 13; i++)
+			Assert.Equal(H.In(i, 2, 3, 5, 7), UI.NewCliff[i].activeSelf);
+		Assert.Equal(new Vector3(236f, -0.5f, -0.9f), UI.NewCliff[5].transform.position);
+	}
 }
