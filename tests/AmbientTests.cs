@@ -14,7 +14,7 @@ public class AmbientTests
 		World.NewGame();
 		UI.SetCameraCliffBTN(0);
 		UI.CurrentTerra.PopulationCount = 400;
-		Transform square = CameraTests2.Build(121).transform;
+		Transform square = CameraTests.Build(121).transform;
 		UI.TuristON.SetActive(true);
 		H_camera.ChangeCamera(UI.TURIST);
 		Vector3 at = square.Find("Crowd").position;
@@ -43,8 +43,8 @@ public class AmbientTests
 	public void DuplicateDamsGoAndAsteroidsComeWithTheHours()
 	{
 		World.NewGame();
-		GameObject dam = CameraTests2.Build(122), dome = CameraTests2.Build(123);
-		GameObject dam2 = CameraTests2.Build(122), dome2 = CameraTests2.Build(123);
+		GameObject dam = CameraTests.Build(122), dome = CameraTests.Build(123);
+		GameObject dam2 = CameraTests.Build(122), dome2 = CameraTests.Build(123);
 		EngineLoop.Run(2);
 		Assert.True(dam != null && dome != null);
 		Assert.True(dam2 == null && dome2 == null);

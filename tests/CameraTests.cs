@@ -3,7 +3,9 @@ using Xunit;
 
 public class CameraTests
 {
-	static void Drag(int button, Vector3 by, int frames = 20)
+	static USER_UI UI => USER_UI.singletone;
+
+	internal static void Drag(int button, Vector3 by, int frames = 20)
 	{
 		Input.mousePosition = new Vector3(900f, 500f, 0f);
 		EngineLoop.Frame();
@@ -17,7 +19,7 @@ public class CameraTests
 		EngineLoop.Frame();
 	}
 
-	static void Hold(KeyCode key, int frames)
+	internal static void Hold(KeyCode key, int frames)
 	{
 		Input.SetKey(key, true);
 		EngineLoop.Run(frames);
@@ -51,14 +53,9 @@ public class CameraTests
 		Assert.True(cam.Zoom < 150f - 5f);
 		Assert.True(cam.transform.localPosition.z > -150f + 5f);
 	}
-}
-
-public class CameraTests2
-{
-	static USER_UI UI => USER_UI.singletone;
 
 	// a finished building of the given prefab on the first colony, as the game places one
-	public static GameObject Build(int id)
+	internal static GameObject Build(int id)
 	{
 		Vector3 at = UI.TerraFuncLink[0].transform.position + new Vector3(10f, 0.5f, 10f);
 		return Object.Instantiate(UI.BuildPrefabs[id], at, Quaternion.identity);
@@ -170,5 +167,77 @@ public class CameraTests2
 		EngineLoop.Run(50);
 		Color c = fire.GetComponent<Light>().color;
 		Assert.True(c.r > 0.3f && c.r <= 1f && Mathf.Abs(c.g - c.r * 0.5f) < 0.001f);
+	}
+
+	// the inverted-axis setting turns a right-button drag the other way; the inverted-zoom setting swaps the zoom keys
+	[Fact]
+	public void InvertedSettingsInvertRotationAndZoom()
+	{
+		World.NewGame();
+		H_camera cam = H_camera.CurCamera;
+		H.singletone.Settings_InvX.isOn = true;
+		H.singletone.Settings_InvZoom.isOn = true;
+		float rot = cam.Rot_Z, zoom = cam.Zoom;
+		Drag(1, new Vector3(200f, 0f, 0f));
+		Assert.True(Mathf.DeltaAngle(rot, cam.Rot_Z) < -5f);
+		Hold(KeyCode.KeypadPlus, 50);
+		Assert.True(cam.Zoom > zoom + 2f);
+	}
+
+	// zoom stops at its limits; panning stops at the colonies' bounds; the move keys rest while a colony is renamed
+	[Fact]
+	public void ZoomAndPanStayInTheirLimits()
+	{
+		World.NewGame();
+		H_camera cam = H_camera.CurCamera;
+		cam.Zoom = cam.Zoom_max - 1f;
+		Hold(KeyCode.KeypadMinus, 50);
+		Assert.Equal(cam.Zoom_max, cam.Zoom);
+		cam.PaningX = 495f;
+		Hold(KeyCode.D, 200);
+		Assert.Equal(cam.Pan_Limit_X_min_max.y, cam.PaningX);
+		UI.TerraCustomName[1].gameObject.SetActive(true);
+		Vector3 was = cam.transform.parent.position;
+		Hold(KeyCode.W, 20);
+		Assert.Equal(was, cam.transform.parent.position);
+	}
+
+	// a colony button takes the camera to that colony and, coming back, to where the player left the first one; over
+	// the orbital station the colony limits and the bloom change; a shake tilts the camera, then it settles
+	[Fact]
+	public void ColonyButtonsMoveTheCameraAndShakesSettle()
+	{
+		World.NewGame();
+		H_camera cam = H_camera.CurCamera;
+		UI.SetCameraCliffBTN(0);
+		cam.PaningX += 30f;
+		float left = cam.PaningX;
+		UI.SetCameraCliffBTN(3);
+		Assert.Equal(UI.AllTERRA[10].transform.position.x, cam.PaningX);
+		Assert.True(cam.Pan_Limit_X_min_max.x < -600f);
+		EngineLoop.Frame();
+		Assert.Equal(0.45f, USER_UI.singletone.NORMAL.GetComponent<bloomControl>().CtrlIt.bloomIntensity);
+		UI.SetCameraCliffBTN(0);
+		Assert.Equal(left, cam.PaningX);
+		Quaternion still = cam.transform.localRotation;
+		H_camera.ShakeOnce(30f);
+		EngineLoop.Run(5);
+		Assert.NotEqual(still, cam.transform.localRotation);
+		EngineLoop.Run(200);
+		Assert.True(Quaternion.Angle(still, cam.transform.localRotation) < 0.5f);
+	}
+
+	// Escape cuts a cinematic short
+	[Fact]
+	public void EscapeSkipsTheCinematic()
+	{
+		World.NewGame();
+		H.singletone.Settings_Cutscenes.isOn = true;
+		UI.RunCinematic(2);
+		EngineLoop.Run(60);
+		Assert.Same(UI.CINEMATIC.GetComponent<H_camera>(), H_camera.CurCamera);
+		Hold(KeyCode.Escape, 1);
+		EngineLoop.Run(60);
+		Assert.Same(UI.NORMAL.GetComponent<H_camera>(), H_camera.CurCamera);
 	}
 }
