@@ -1,0 +1,121 @@
+using UnityEngine;
+using Xunit;
+
+public class AmbientTests
+{
+	static USER_UI UI => USER_UI.singletone;
+
+	// J32: a built square comes to life around a tourist: its crowd takes people from the pools as the colony's
+	// population allows, the printer head moves, the robot arm reaches its target, the heart sits in its place, the
+	// camera rig is off, the fountain's particles follow their switch, the fireworks effect plays once with its light.
+	[Fact]
+	public void ABuiltSquareComesToLife()
+	{
+		World.NewGame();
+		UI.SetCameraCliffBTN(0);
+		UI.CurrentTerra.PopulationCount = 400;
+		Transform square = CameraTests.Build(121).transform;
+		UI.TuristON.SetActive(true);
+		H_camera.ChangeCamera(UI.TURIST);
+		Vector3 at = square.Find("Crowd").position;
+		H_camera.CurCamera.PaningX = at.x; H_camera.CurCamera.PaningY = at.y; H_camera.CurCamera.PaningZ = at.z;
+		Transform arm = square.Find("Arm");
+		H_IK_solver ik = arm.GetComponent<H_IK_solver>();
+		EngineLoop.Run(40);
+		Assert.Contains(UI.PeopPregen, p => p.activeSelf && (p.transform.position - at).magnitude < 5f);
+		Assert.NotEqual(Vector3.zero, square.Find("Printer/HeadYZ").localPosition);
+		Assert.True(Vector3.Distance(ik.Ending.position, ik.Current.position) < 0.2f);
+		Assert.Equal(square.Find("HeartPlace").position, square.Find("Heart").position);
+		Assert.False(square.Find("CamRig/RigCam").gameObject.activeSelf);
+		ParticleSystem fountain = square.Find("Fountain").GetComponent<ParticleSystem>();
+		Assert.False(fountain.enableEmission);
+		square.Find("FountainOn").gameObject.SetActive(true);
+		EngineLoop.Run(2);
+		Assert.True(fountain.enableEmission);
+		ParticleSystem fireworks = square.Find("Fireworks").GetComponent<ParticleSystem>();
+		Assert.True(fireworks.emission.enabled);
+		EngineLoop.Run(20);
+		Assert.False(fireworks.emission.enabled);
+	}
+
+	// J32: a second dam or dome dam removes itself; the orbit spawns asteroids as the hours pass.
+	[Fact]
+	public void DuplicateDamsGoAndAsteroidsComeWithTheHours()
+	{
+		World.NewGame();
+		GameObject dam = CameraTests.Build(122), dome = CameraTests.Build(123);
+		GameObject dam2 = CameraTests.Build(122), dome2 = CameraTests.Build(123);
+		EngineLoop.Run(2);
+		Assert.True(dam != null && dome != null);
+		Assert.True(dam2 == null && dome2 == null);
+		Time.timeScale = 20f;
+		World.RunHours(24);
+		Time.timeScale = 1f;
+		Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name.StartsWith("Aster") && (t.position - new Vector3(-827f, -40f, 374f)).magnitude < 80f);
+	}
+
+	// J36: a new game's map: three surface colonies linked to the colony buttons, centred on the origin, with the
+	// resource budget split among them; the orbital station and the megapolis on, the simulation map off.
+	[Fact]
+	public void NewGamePlacesThreeColoniesAndSplitsTheResources()
+	{
+		World.NewGame();
+		AssertMap();
+	}
+
+	static void AssertMap()
+	{
+		TERRA[] links = { UI.TerraFuncLink[0], UI.TerraFuncLink[1], UI.TerraFuncLink[2] };
+		Assert.Equal(3, new System.Collections.Generic.HashSet<TERRA>(links).Count);
+		Vector3 centre = Vector3.zero;
+		float share = 0f, sun = 0f, metal = 0f, n = 0f;
+		foreach (TERRA t in links)
+		{
+			Assert.True(t.gameObject.activeInHierarchy && t.ID < 10);
+			if (t.ID != 9) { centre += UI.NewCliff[t.ID].transform.position; n++; }
+			if (H.In(t.ID, 0, 4, 8, 9)) share += 0.07f;
+			sun += t.StartSunny;
+			metal += t.Metal;
+		}
+		Assert.Equal(3, System.Array.FindAll(UI.AllTERRA, t => t.ID < 10 && t.gameObject.activeInHierarchy).Length);
+		Assert.True(Mathf.Abs(centre.x / n) < 5f && Mathf.Abs(centre.z / n) < 5f);
+		Assert.Equal(1.9f - share * 0.6f, sun, 3);
+		Assert.Equal(1.9f - share * 0.3f, metal, 3);
+		Assert.True(UI.NewCliff[10].activeSelf && UI.NewCliff[11].activeSelf && !UI.NewCliff[12].activeSelf);
+	}
+
+	// J36: regenerating makes other maps; the double cliff 8 brings its second colony 9 along as the third colony.
+	[Fact]
+	public void RegenerateMakesNewMapsWithTheDoubleCliff()
+	{
+		World.NewGame();
+		string map = Map();
+		bool other = false, eight = false;
+		for (int i = 0; i < 100 && !(other && eight); i++)
+		{
+			UI.RegenLocation();
+			AssertMap();
+			other |= Map() != map;
+			eight |= System.Array.IndexOf(UI.TerraFuncLink, UI.AllTERRA[9]) >= 0 && UI.NewCliff[8].activeSelf;
+		}
+		Assert.True(other && eight);
+	}
+
+	static string Map()
+	{
+		string s = "";
+		for (int i = 0; i < 3; i++) s += UI.TerraFuncLink[i].ID + " " + UI.TerraFuncLink[i].transform.position + ";";
+		return s;
+	}
+
+	// J36: the menu's background shows cliffs 2, 3, 5 and 7 at their places and nothing else.
+	[Fact]
+	public void MenuBackgroundShowsFourCliffs()
+	{
+		World.NewGame();
+		UI.GenMenuBG();
+		for (int i = 0; i < 13; i++)
+			Assert.Equal(H.In(i, 2, 3, 5, 7), UI.NewCliff[i].activeSelf);
+		Assert.Equal(new Vector3(236f, -0.5f, -0.9f), UI.NewCliff[5].transform.position);
+	}
+}

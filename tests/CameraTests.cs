@@ -1,0 +1,243 @@
+using UnityEngine;
+using Xunit;
+
+public class CameraTests
+{
+	static USER_UI UI => USER_UI.singletone;
+
+	internal static void Drag(int button, Vector3 by, int frames = 20)
+	{
+		Input.mousePosition = new Vector3(900f, 500f, 0f);
+		EngineLoop.Frame();
+		Input.SetMouseButton(button, true);
+		for (int i = 0; i < frames; i++)
+		{
+			Input.mousePosition += by / frames;
+			EngineLoop.Frame();
+		}
+		Input.SetMouseButton(button, false);
+		EngineLoop.Frame();
+	}
+
+	internal static void Hold(KeyCode key, int frames)
+	{
+		Input.SetKey(key, true);
+		EngineLoop.Run(frames);
+		Input.SetKey(key, false);
+		EngineLoop.Frame();
+	}
+
+	// J26: in a new game the main camera pans with a left-button drag and the move keys, turns with a right-button drag
+	// and the rotate keys, and zooms with the zoom keys.
+	[Fact]
+	public void MouseAndKeysMoveTheGameCamera()
+	{
+		World.NewGame();
+		H_camera cam = H_camera.CurCamera;
+		Assert.Same(USER_UI.singletone.NORMAL.GetComponent<H_camera>(), cam);
+		float x = cam.PaningX;
+		Drag(0, new Vector3(400f, 0f, 0f));
+		Assert.True(cam.PaningX < x - 1f);
+		Assert.Equal(cam.PaningX, cam.transform.parent.position.x, 3);
+		float rot = cam.Rot_Z;
+		Drag(1, new Vector3(200f, 0f, 0f));
+		Assert.True(cam.Rot_Z > rot + 5f);
+		Vector3 was = cam.transform.parent.position;
+		Hold(KeyCode.W, 20);
+		Vector3 moved = cam.transform.parent.position - was;
+		Assert.True(Vector3.Dot(moved, cam.transform.parent.forward) > 2f);
+		rot = cam.Rot_Z;
+		Hold(KeyCode.Q, 10);
+		Assert.True(cam.Rot_Z > rot + 10f);
+		Hold(KeyCode.KeypadPlus, 100);
+		Assert.True(cam.Zoom < 150f - 5f);
+		Assert.True(cam.transform.localPosition.z > -150f + 5f);
+	}
+
+	// a finished building of the given prefab on the first colony, as the game places one
+	internal static GameObject Build(int id)
+	{
+		Vector3 at = UI.TerraFuncLink[0].transform.position + new Vector3(10f, 0.5f, 10f);
+		return Object.Instantiate(UI.BuildPrefabs[id], at, Quaternion.identity);
+	}
+
+	static int RunUntil(System.Func<bool> done, int max)
+	{
+		int i = 0;
+		for (; i < max && !done(); i++)
+			EngineLoop.Frame();
+		return i;
+	}
+
+	// J27: with cutscenes on, a new game opens with cinematic 0: the cinematic camera flies shots 0-4, then the
+	// black screen returns the game camera.
+	[Fact]
+	public void NewGameIntroFliesTheShotsThenReturnsTheGameCamera()
+	{
+		World.Build();
+		H.singletone.Settings_Cutscenes.isOn = true;
+		Program.NewGame();
+		Assert.Same(UI.CINEMATIC.GetComponent<H_camera>(), H_camera.CurCamera);
+		Assert.True(UI.CinamaticUI.activeSelf);
+		Cinema cinema = UI.EnablerCinemLink;
+		Vector3 a = cinema.From[1].position, b = cinema.To[1].position;
+		int n = RunUntil(() => Vector3.Distance(UI.CINEMATIC.transform.position, a) + Vector3.Distance(UI.CINEMATIC.transform.position, b) < Vector3.Distance(a, b) + 0.01f, 1000);
+		Assert.True(n < 1000);
+		n = RunUntil(() => H_camera.CurCamera != UI.CINEMATIC.GetComponent<H_camera>(), 2000);
+		Assert.True(n < 2000);
+		Assert.Same(UI.NORMAL.GetComponent<H_camera>(), H_camera.CurCamera);
+		Assert.False(cinema.enabled);
+		Assert.False(UI.CinamaticUI.activeSelf);
+	}
+
+	// J28: in tourist mode the tourist walks up to a vehicle, Enter gets in, the move keys drive it with the view, Enter
+	// gets out; then an elevator takes the tourist up and gives achievement 9.
+	[Fact]
+	public void TouristDrivesAVehicleAndRidesAnElevator()
+	{
+		World.NewGame();
+		Transform tower = Build(120).transform;
+		UI.TuristON.SetActive(true);
+		H_camera.ChangeCamera(UI.TURIST);
+		H_camera cam = H_camera.CurCamera;
+		PersTransp car = tower.GetComponentInChildren<PersTransp>();
+		Vector3 start = car.transform.position;
+		cam.PaningX = start.x; cam.PaningY = start.y; cam.PaningZ = start.z;
+		EngineLoop.Run(2);
+		Assert.True(UI.EnterExitVehicle.activeSelf);
+		Press(KeyCode.Return);
+		Assert.True(PersTransp.InsideVehicle);
+		Input.SetKey(KeyCode.W, true);
+		EngineLoop.Run(50);
+		Input.SetKey(KeyCode.W, false);
+		Assert.True(Vector3.Distance(car.transform.position, start) > 3f);
+		Assert.Equal(car.Eyes.position.x, cam.PaningX, 3);
+		Press(KeyCode.Return);
+		Assert.False(PersTransp.InsideVehicle);
+		Assert.Equal(start, car.transform.position);
+
+		Elevator lift = tower.GetComponentInChildren<Elevator>();
+		Vector3 down = lift.transform.position;
+		cam.PaningX = down.x; cam.PaningY = down.y; cam.PaningZ = down.z;
+		int n = RunUntil(() => H.singletone.Achieve_Btn[9].interactable, 1000);
+		Assert.True(n < 1000);
+		Assert.True(cam.PaningY > down.y + 4f);
+	}
+
+	static void Press(KeyCode key)
+	{
+		Input.SetKey(key, true);
+		EngineLoop.Frame();
+		Input.SetKey(key, false);
+		EngineLoop.Frame();
+	}
+
+	// J29: the day's light follows the clock, weather effects start and stop, a lightning flash and a put light fade
+	// back, a fire's light flickers around its colour.
+	[Fact]
+	public void LightFollowsTheClockAndTheWeather()
+	{
+		World.NewGame();
+		float refl = RenderSettings.reflectionIntensity;
+		Time.timeScale = 20f;
+		World.RunHours(5);
+		Time.timeScale = 1f;
+		Assert.NotEqual(refl, RenderSettings.reflectionIntensity);
+		Assert.Equal(RenderSettings.fogColor, UI.NORMAL.backgroundColor);
+
+		UI.SET_OWERRIDE_FX(1);
+		Assert.True(UI.WaetherFX[1].enableEmission && UI.WaetherFX[1].GetComponent<AudioSource>().enabled);
+		UI.SET_OWERRIDE_FX(0);
+		Assert.False(UI.WaetherFX[0].enableEmission || UI.WaetherFX[1].GetComponent<AudioSource>().enabled);
+
+		Color sun = UI.SunLight.color;
+		H_Weather.FlashLight(0.5f, 0.5f);
+		EngineLoop.Frame();
+		Assert.True(UI.SunLight.color.b > sun.b);
+		EngineLoop.Run(30);
+		Assert.False(H_Weather.singletone.enabled);
+
+		H_light.PutLight(new Vector3(5f, 6f, 7f), 10f, 8f, Color.red);
+		Light put = System.Array.Find(Object.FindObjectsOfType<Light>(), l => l.enabled && l.color == Color.red);
+		Assert.Equal(new Vector3(5f, 6f, 7f), put.transform.position);
+		EngineLoop.Run(20);
+		Assert.False(put.enabled);
+
+		H_FireNoise fire = Build(121).GetComponentInChildren<H_FireNoise>();
+		EngineLoop.Run(50);
+		Color c = fire.GetComponent<Light>().color;
+		Assert.True(c.r > 0.3f && c.r <= 1f && Mathf.Abs(c.g - c.r * 0.5f) < 0.001f);
+	}
+
+	// the inverted-axis setting turns a right-button drag the other way; the inverted-zoom setting swaps the zoom keys
+	[Fact]
+	public void InvertedSettingsInvertRotationAndZoom()
+	{
+		World.NewGame();
+		H_camera cam = H_camera.CurCamera;
+		H.singletone.Settings_InvX.isOn = true;
+		H.singletone.Settings_InvZoom.isOn = true;
+		float rot = cam.Rot_Z, zoom = cam.Zoom;
+		Drag(1, new Vector3(200f, 0f, 0f));
+		Assert.True(Mathf.DeltaAngle(rot, cam.Rot_Z) < -5f);
+		Hold(KeyCode.KeypadPlus, 50);
+		Assert.True(cam.Zoom > zoom + 2f);
+	}
+
+	// zoom stops at its limits; panning stops at the colonies' bounds; the move keys rest while a colony is renamed
+	[Fact]
+	public void ZoomAndPanStayInTheirLimits()
+	{
+		World.NewGame();
+		H_camera cam = H_camera.CurCamera;
+		cam.Zoom = cam.Zoom_max - 1f;
+		Hold(KeyCode.KeypadMinus, 50);
+		Assert.Equal(cam.Zoom_max, cam.Zoom);
+		cam.PaningX = 495f;
+		Hold(KeyCode.D, 200);
+		Assert.Equal(cam.Pan_Limit_X_min_max.y, cam.PaningX);
+		UI.TerraCustomName[1].gameObject.SetActive(true);
+		Vector3 was = cam.transform.parent.position;
+		Hold(KeyCode.W, 20);
+		Assert.Equal(was, cam.transform.parent.position);
+	}
+
+	// a colony button takes the camera to that colony and, coming back, to where the player left the first one; over
+	// the orbital station the colony limits and the bloom change; a shake tilts the camera, then it settles
+	[Fact]
+	public void ColonyButtonsMoveTheCameraAndShakesSettle()
+	{
+		World.NewGame();
+		H_camera cam = H_camera.CurCamera;
+		UI.SetCameraCliffBTN(0);
+		cam.PaningX += 30f;
+		float left = cam.PaningX;
+		UI.SetCameraCliffBTN(3);
+		Assert.Equal(UI.AllTERRA[10].transform.position.x, cam.PaningX);
+		Assert.True(cam.Pan_Limit_X_min_max.x < -600f);
+		EngineLoop.Frame();
+		Assert.Equal(0.45f, USER_UI.singletone.NORMAL.GetComponent<bloomControl>().CtrlIt.bloomIntensity);
+		UI.SetCameraCliffBTN(0);
+		Assert.Equal(left, cam.PaningX);
+		Quaternion still = cam.transform.localRotation;
+		H_camera.ShakeOnce(30f);
+		EngineLoop.Run(5);
+		Assert.NotEqual(still, cam.transform.localRotation);
+		EngineLoop.Run(200);
+		Assert.True(Quaternion.Angle(still, cam.transform.localRotation) < 0.5f);
+	}
+
+	// Escape cuts a cinematic short
+	[Fact]
+	public void EscapeSkipsTheCinematic()
+	{
+		World.NewGame();
+		H.singletone.Settings_Cutscenes.isOn = true;
+		UI.RunCinematic(2);
+		EngineLoop.Run(60);
+		Assert.Same(UI.CINEMATIC.GetComponent<H_camera>(), H_camera.CurCamera);
+		Hold(KeyCode.Escape, 1);
+		EngineLoop.Run(60);
+		Assert.Same(UI.NORMAL.GetComponent<H_camera>(), H_camera.CurCamera);
+	}
+}
