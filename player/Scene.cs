@@ -276,9 +276,9 @@ public static class Scene
 			int[] start = { 0, 16, 16, 16, 16, 16, 1 };
 			for (int k = 0; k < start.Length; k++)
 			{
-				BLD b = UnityEngine.Object.Instantiate(bld[start[k]], cliff[i].transform).GetComponent<BLD>();
+				BLD b = UnityEngine.Object.Instantiate(bld[start[k]], terra[i].transform).GetComponent<BLD>();
 				b.transform.localPosition = new Vector3(k * 10f - 30f, 0f, 0f);
-				b.gameObject.tag = cliff[i].tag;
+				b.gameObject.tag = terra[i].tag;
 				b.MyTerra = terra[i];
 				for (int t = 0; t < 15 && k == 0; t++) b.Tov[t] = b.TovVIRT[t] = t == 1 || t == 2 ? 50 : 20;
 			}

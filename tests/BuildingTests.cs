@@ -98,12 +98,13 @@ public class BuildingTests
 		Assert.Equal(2, up.Prior);
 	}
 
-	// J16: after 13.5 s a first storage sends out three drones at its parking place, only while its colony has none.
+	// J16: after 13.5 s the colony's first storage sends out three drones at its parking place; a second storage sends
+	// none, as its colony has some.
 	[Fact]
 	public void FirstStorageSendsThreeDrones()
 	{
 		TERRA t = Colony();
-		BLD storage = Built(0, t, 0f);
+		BLD storage = Array.Find(t.AllBlds, b => b.GetComponent<firstStorage>() != null);
 		Built(0, t, 10f);
 		Time.timeScale = 10f;
 		EngineLoop.Run(70);

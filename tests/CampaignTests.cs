@@ -17,18 +17,19 @@ public class CampaignTests
 		USER_UI ui = USER_UI.singletone;
 		Campain c = Campain.singletone;
 		ui.SetCameraCliffBTN(1);
+		TERRA colony = ui.CurrentTerra;
 		Until(() => c.Taskbar.activeSelf, 10);
 		Assert.Equal(0, Campain.CurrentTaskID);
 		Assert.Equal("0 / 1", c.TaskProgressText[0].text);
 		Assert.False(c.RewardBtn.activeSelf);
-		Object.Instantiate(ui.BuildPrefabs[0], ui.AllTERRA[2].transform.position, Quaternion.identity);
+		Object.Instantiate(ui.BuildPrefabs[0], colony.transform.position, Quaternion.identity);
 		Until(() => c.RewardBtn.activeSelf, 100);
 		Assert.Equal("1 / 1", c.TaskProgressText[0].text);
 		Assert.True(c.TaskDone[0].activeSelf);
 		Assert.Equal("+300¢", c.RewardCoins.text);
-		int money = ui.AllTERRA[2].ICmoney;
+		int money = colony.ICmoney;
 		c.GetRevard(true);
-		Assert.Equal(money + 300, ui.AllTERRA[2].ICmoney);
+		Assert.Equal(money + 300, colony.ICmoney);
 		Assert.Equal(1, Campain.CurrentTaskID);
 		Assert.False(c.Taskbar.activeSelf);
 		EngineLoop.Frame();
@@ -46,6 +47,7 @@ public class CampaignTests
 		USER_UI ui = USER_UI.singletone;
 		Campain c = Campain.singletone;
 		ui.SetCameraCliffBTN(1);
+		TERRA colony = ui.CurrentTerra;
 		EngineLoop.Frame();
 		c.SkipTutor();
 		Assert.Equal("Skip the tutorial?", H.singletone.MessageText.text);
@@ -63,9 +65,9 @@ public class CampaignTests
 		Until(() => c.ShtrafBtn.activeSelf, 100);
 		Assert.True(c.TaskFail[0].activeSelf && c.TaskFail[1].activeSelf);
 		Assert.Equal("-262¢", c.ShtrafCoins.text);
-		int money = ui.AllTERRA[2].ICmoney;
+		int money = colony.ICmoney;
 		c.GetRevard(false);
-		Assert.Equal(money - 262, ui.AllTERRA[2].ICmoney);
+		Assert.Equal(money - 262, colony.ICmoney);
 	}
 
 	// J24: the tutorial pages step with SetTutorOther within the 39 blocks; pages past 24 keep text Tutor24

@@ -4,21 +4,22 @@ using Xunit;
 
 public class LogisticsTests
 {
-	// J17: a storage placed on a colony gets its starter drones (firstStorage); the delivery table pairs it with a
+	// J17: the colony's first storage gets its starter drones (firstStorage); the delivery table pairs it with a
 	// metal mine, and a drone carries the mine's metal over: stock and reservations end equal on both sides.
 	[Fact]
 	public void DroneCarriesTheMinesMetalToTheStorage()
 	{
 		World.NewGame();
 		TERRA colony = USER_UI.singletone.TerraFuncLink[0];
-		BLD storage = Place(0, colony, 0f);
-		BLD mine = Place(1, colony, 10f);
+		BLD storage = FirstStorage(colony);
+		int metal = storage.Tov[0];
+		BLD mine = Place(1, colony, Beside(storage));
 		mine.Tov[0] = mine.TovVIRT[0] = 2;
-		Assert.True(RunUntil(() => storage.Tov[0] == 2, 3000));
+		Assert.True(RunUntil(() => storage.Tov[0] == metal + 2, 3000));
 		Assert.Equal(3, colony.DronesCnt);
 		Assert.Equal(0, mine.Tov[0]);
 		Assert.Equal(0, mine.TovVIRT[0]);
-		Assert.Equal(2, storage.TovVIRT[0]);
+		Assert.Equal(metal + 2, storage.TovVIRT[0]);
 	}
 
 	// J18: the colony's portal panel opens with every field empty (off); typing "buy while below 15" and confirming sets
@@ -29,7 +30,7 @@ public class LogisticsTests
 		World.NewGame();
 		USER_UI ui = USER_UI.singletone;
 		TERRA colony = ui.TerraFuncLink[0];
-		BLD storage = Place(0, colony, 0f);
+		BLD storage = FirstStorage(colony);
 		storage.Tov[2] = storage.TovVIRT[2] = 10;
 		BLD portal = Place(40, colony, 10f);
 		Assert.True(RunUntil(() => colony.TovCntSuperAlllVirt[2] == 10, 100));
@@ -55,7 +56,7 @@ public class LogisticsTests
 		World.NewGame();
 		USER_UI ui = USER_UI.singletone;
 		TERRA colony = ui.TerraFuncLink[0];
-		BLD storage = Place(0, colony, 0f);
+		BLD storage = FirstStorage(colony);
 		storage.Tov[2] = storage.TovVIRT[2] = 10;
 		BLD portal = Place(40, colony, 10f);
 		Assert.True(RunUntil(() => colony.TovCntSuperAlllVirt[2] == 10, 100));
@@ -80,8 +81,9 @@ public class LogisticsTests
 		World.NewGame();
 		USER_UI ui = USER_UI.singletone;
 		TERRA colony = ui.TerraFuncLink[0];
+		int blds = colony.AllBlds.Length;
 		BLD shuttle = Place(153, colony, 0f);
-		Assert.True(RunUntil(() => colony.AllBlds.Length == 1, 10));
+		Assert.True(RunUntil(() => colony.AllBlds.Length == blds + 1, 10));
 		ui.SetCameraCliff(0, false, 0f, 0f);
 		ui.CheckLockMainButtons();
 		ui.AutoOpenShuttleUI();
@@ -104,10 +106,11 @@ public class LogisticsTests
 		World.NewGame();
 		USER_UI ui = USER_UI.singletone;
 		TERRA colony = ui.TerraFuncLink[0];
-		BLD storage = Place(0, colony, 0f);
-		BLD portal = Place(40, colony, 10f);
+		BLD storage = FirstStorage(colony);
+		int blds = colony.AllBlds.Length, water = storage.Tov[1] + colony.Stats_TovConsumeHumans[1];
+		BLD portal = Place(40, colony, Beside(storage));
 		Portal barge = portal.GetComponent<Portal>();
-		Assert.True(RunUntil(() => colony.AllBlds.Length == 2, 10));
+		Assert.True(RunUntil(() => colony.AllBlds.Length == blds + 1, 10));
 		ui.BuildListCallNew(portal);
 		ui.OnceBuy[1].text = "2";
 		ui.ChangeTradingSettings();
@@ -117,10 +120,10 @@ public class LogisticsTests
 		EngineLoop.Frame();
 		Assert.True(barge.BargeHere);
 		Assert.Equal(2, portal.Tov[1]);
-		int money = colony.ICmoney;
-		Assert.True(RunUntil(() => storage.Tov[1] == 2, 1000));
+		int money = Money(colony);
+		Assert.True(RunUntil(() => storage.Tov[1] + colony.Stats_TovConsumeHumans[1] == water + 2, 1000));
 		Assert.Equal(2, colony.Stats_TovBuys[1]);
-		Assert.True(colony.ICmoney < money);
+		Assert.True(Money(colony) < money);
 		Assert.Equal(0, colony.Portal_OnceBuy[1]);
 		Assert.Equal(0, portal.Tov[1]);
 		USER_UI.MinutesOfDay = 24 * 60 - 1;
@@ -138,33 +141,53 @@ public class LogisticsTests
 		USER_UI ui = USER_UI.singletone;
 		TERRA home = ui.TerraFuncLink[0], neighbour = ui.TerraFuncLink[1];
 		Vector3 way = (neighbour.transform.position - home.transform.position).normalized * 90f;
+		int blds = home.AllBlds.Length;
 		BLD port = Place(153, home, way);
-		BLD storage = Place(0, neighbour, -way);
+		BLD storage = FirstStorage(neighbour);
+		int food = storage.Tov[2] + neighbour.Stats_TovConsumeHumans[2];
 		Shuttle shuttle = port.GetComponent<Shuttle>();
-		Assert.True(RunUntil(() => home.AllBlds.Length == 1 && neighbour.AllBlds.Length == 1, 10));
+		Assert.True(RunUntil(() => home.AllBlds.Length == blds + 1, 10));
 		ui.BuildListCallNew(port);
 		ui.SetShuttleTarg(2);
 		Assert.Equal(neighbour.ID, home.Stats_RESERVED1[28]);
 		Assert.Equal(2, home.Stats_RESERVED1[29]);
 		port.Tov[4] = port.TovVIRT[4] = 2;
 		port.Tov[2] = port.TovVIRT[2] = 3;
-		int homeMoney = home.ICmoney, neighbourMoney = neighbour.ICmoney;
+		int homeMoney = Money(home), neighbourMoney = Money(neighbour);
 		EngineLoop.FrameStep = 0.2f;
 		try
 		{
 			Assert.True(RunUntil(() => shuttle.State == 3, 200));
 			Assert.Equal(0, port.Tov[4]);
 			Assert.True(RunUntil(() => shuttle.State == 9, 300));
-			Assert.Equal(3, storage.Tov[2]);
+			Assert.Equal(food + 3, storage.Tov[2] + neighbour.Stats_TovConsumeHumans[2]);
 			Assert.Equal(0, port.Tov[2]);
-			Assert.True(home.ICmoney > homeMoney);
-			Assert.Equal(neighbourMoney - (home.ICmoney - homeMoney), neighbour.ICmoney);
+			Assert.True(Money(home) > homeMoney);
+			Assert.Equal(neighbourMoney - (Money(home) - homeMoney), Money(neighbour));
 			Assert.True(RunUntil(() => shuttle.State == 0, 300));
 		}
 		finally
 		{
 			EngineLoop.FrameStep = 0.02f;
 		}
+	}
+
+	// the first storage that the scene gives each surface colony
+	static BLD FirstStorage(TERRA colony)
+	{
+		return Array.Find(colony.AllBlds, b => b != null && b.GetComponent<firstStorage>() != null);
+	}
+
+	// the place 10 m beside a building, from its colony's centre
+	static Vector3 Beside(BLD b)
+	{
+		return b.transform.position - b.MyTerra.transform.position + new Vector3(0f, 0f, 10f);
+	}
+
+	// the colony's money apart from its hourly taxes (TERRA.Update counts them in Stats_RESERVED1: 10 in, 3 out)
+	static int Money(TERRA colony)
+	{
+		return colony.ICmoney - colony.Stats_RESERVED1[10] + colony.Stats_RESERVED1[3];
 	}
 
 	// a finished building standing on the colony, as a loaded game instantiates it

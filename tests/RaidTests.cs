@@ -13,6 +13,12 @@ public class RaidTests
 		return b;
 	}
 
+	// the first storage that the scene gives each surface colony
+	static BLD FirstStorage(TERRA colony)
+	{
+		return colony.AllBlds.Single(b => b.GetComponent<firstStorage>() != null);
+	}
+
 	static BLD[] Raiders(int id)
 	{
 		return Object.FindObjectsOfType<BLD>().Where(b => b.BuildID == id && b.MyTerra != null).ToArray();
@@ -25,13 +31,15 @@ public class RaidTests
 	{
 		World.NewGame();
 		USER_UI ui = USER_UI.singletone;
-		Place(1, 1, 20f, 0f);
-		BLD storage = Place(0, 2, 0f, 0f);
-		Place(1, 2, 20f, 0f);
+		TERRA other = ui.TerraFuncLink[0], target = ui.TerraFuncLink[1];
+		Place(1, other.ID, 0f, 20f);
+		BLD storage = FirstStorage(target);
+		Place(1, target.ID, 0f, 20f);
+		Place(1, target.ID, 10f, 20f);
 		ui.Attack();
 		EngineLoop.Frame();
 		BLD main = Raiders(102).Single();
-		Assert.Same(ui.AllTERRA[2], main.MyTerra);
+		Assert.Same(target, main.MyTerra);
 		Assert.Same(storage, main.GetComponentInChildren<Enemy>().StorageStealLink);
 		Assert.Single(Raiders(100));
 		Assert.Equal(3, Raiders(99).Length);
@@ -42,15 +50,16 @@ public class RaidTests
 		Assert.Contains(H_Sound_Music.singletone.Music.clip, H_Sound_Music.singletone.Tracks.Skip(18).Take(2));
 	}
 
-	// J23: the main ship flies in, hooks the storage, lifts it off and, leaving, takes it from the colony; a bomber
-	// ship (Attack(3) adds one) bombs the building beside it: HP -60
+	// J23: the main ship flies in, hooks the colony's storage, lifts it off and, leaving, takes it from the colony; a
+	// bomber ship (Attack(3) adds one) bombs the buildings near it: HP -60 each, none twice
 	[Fact]
 	public void RaidersBombABuildingAndCarryTheStorageOff()
 	{
 		World.NewGame();
 		USER_UI ui = USER_UI.singletone;
-		BLD storage = Place(0, 2, 0f, 0f);
-		BLD house = Place(1, 2, 15f, 0f);
+		TERRA colony = ui.AllTERRA[2];
+		BLD storage = FirstStorage(colony);
+		Place(1, 2, 0f, 20f);
 		ui.Attack(3);
 		EngineLoop.Frame();
 		Enemy main = Raiders(102).Single().GetComponentInChildren<Enemy>();
@@ -59,24 +68,26 @@ public class RaidTests
 		for (int i = 0; i < 200 && !main.Hooks.activeSelf; i++) EngineLoop.Frame();
 		Assert.True(main.Hooks.activeSelf);
 		Assert.Equal(3f, USER_UI.EnemySignal);
-		Assert.Equal(0, ui.AllTERRA[2].StorageCount);
-		for (int i = 0; i < 500 && (storage != null || house.HP == 100); i++) EngineLoop.Frame();
+		Assert.Equal(0, colony.StorageCount);
+		for (int i = 0; i < 500 && (storage != null || !colony.AllBlds.Any(b => b != null && b.HP < 100)); i++) EngineLoop.Frame();
 		Assert.True(storage == null);
-		Assert.Equal(40, house.HP);
+		BLD[] bombed = colony.AllBlds.Where(b => b != null && b.HP < 100).ToArray();
+		Assert.NotEmpty(bombed);
+		Assert.All(bombed, b => Assert.Equal(40, b.HP));
 		EngineLoop.Run(5);
-		Assert.DoesNotContain(ui.AllTERRA[2].AllBlds, b => b.Storage);
+		Assert.DoesNotContain(colony.AllBlds, b => b is { Storage: true });
 	}
 
-	// J23: a turret's shot (bullet.ShootMe) flies to the raider and takes DMGCNTR off its HP
+	// J23: a turret's shot (bullet.ShootMe) flies to the raider (400 m off on its line) and takes DMGCNTR off its HP
 	[Fact]
 	public void TurretShotHitsARaider()
 	{
 		World.NewGame();
-		Place(0, 2, 0f, 0f);
-		bullet shot = Place(29, 2, 20f, 0f).GetComponentInChildren<bullet>();
+		bullet shot = Place(29, 2, 0f, 20f).GetComponentInChildren<bullet>();
 		USER_UI.singletone.Attack();
 		EngineLoop.Frame();
 		BLD raider = Raiders(99)[0];
+		raider.transform.position = shot.transform.position + new Vector3(0f, 10f, -400f);
 		shot.ShootMe(shot.transform.parent.GetComponent<BLD>(), raider, shot.transform.position);
 		Time.timeScale = 10f;
 		for (int i = 0; i < 50 && shot.myself.enabled; i++) EngineLoop.Frame();

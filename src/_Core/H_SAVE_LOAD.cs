@@ -59,6 +59,9 @@ public class H_SAVE_LOAD : MonoBehaviour
             sav.WriteLine(T.Credit);
             sav.WriteLine(T.CreditorTerra);
             sav.WriteLine(T.TaxValue);
+            //the accumulator in use: without it TERRA.Update takes a new one from a storage
+            sav.WriteLine(T.EnergyProduce_Accum);
+            sav.WriteLine(T.EnergyProduce_Accum_usage);
             for (int i = 0; i < T.LActive.Length; i++)
             {
                 sav.WriteLine(T.LActive[i]);
@@ -162,6 +165,8 @@ public class H_SAVE_LOAD : MonoBehaviour
             int credit = int.Parse(sav.ReadLine());
             int creditor = int.Parse(sav.ReadLine());
             int tax = int.Parse(sav.ReadLine());
+            float accum = float.Parse(sav.ReadLine());
+            float accumUsage = float.Parse(sav.ReadLine());
             if (!a)
             {
                 T.ICmoney = money;
@@ -170,6 +175,8 @@ public class H_SAVE_LOAD : MonoBehaviour
                 T.Credit = credit;
                 T.CreditorTerra = creditor;
                 T.TaxValue = tax;
+                T.EnergyProduce_Accum = accum;
+                T.EnergyProduce_Accum_usage = accumUsage;
             }
             for (int i = 0; i < T.LActive.Length; i++)
             {
