@@ -160,7 +160,9 @@ public static class Scene
 		Storage(bld[216], 200);
 		Storage(bld[217], 300);
 		Storage(bld[218], 400);
-		Storage(bld[254], 100);
+		// the orbital station's core (J20): Campain takes 20 of a good from it when within 200 of its room; its FakeAnims fly the shuttles
+		Storage(bld[254], 1000);
+		Wire(bld[254].AddComponent<FakeAnims>(), bld[254].transform);
 		bld[0].AddComponent<firstStorage>();
 		Set(bld[0].AddComponent<grader>(), "BuildHere", bld[0].GetComponent<BLD>());
 		for (int i = 216; i <= 218; i++) bld[i].AddComponent<firstStorageAsUpgr>();
@@ -203,6 +205,12 @@ public static class Scene
 		portal.BargeAppearFx = Many<ParticleSystem>("BargeAppearFx", 1, bld[40].transform);
 		portal.BargeFX = Many<ParticleSystem>("BargeFX", 6, portal.Barge.transform);
 		Wire(portal, bld[40].transform);
+		// a bridge end (J22) takes and holds the 15 goods its panel trades (Bridge1_/Bridge2_ arrays) for its train
+		for (int t = 0; t < 15; t++)
+		{
+			bld[24].GetComponent<BLD>().TovMax[t] = 50;
+			bld[24].GetComponent<BLD>().Tov_REQVIRT[t] = true;
+		}
 		Storage(bld[153], 50);
 		bld[153].GetComponent<BLD>().Storage = false;
 		Shuttle shuttle = bld[153].AddComponent<Shuttle>();
@@ -345,6 +353,9 @@ public static class Scene
 		Set(reactors, "IDcheck", new int[] { 13, 43 });
 		Set(reactors, "Self", Add<Text>("Count", reactors.transform));
 		Set(reactors, "HighlightButton", Obj("HighlightBtn", reactors.transform, false));
+		// the orbital station's 40 cryo cells, frozen until thawed (J20)
+		ui.CrioCELLS = new GameObject[40];
+		for (int i = 0; i < 40; i++) ui.CrioCELLS[i] = Obj("CrioCELL" + i, cliff[10].transform);
 		Wire(ui, panels, "GhostOfPrebuild");
 
 		// campaign and special tasks (part of the game UI)

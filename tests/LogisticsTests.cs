@@ -167,6 +167,174 @@ public class LogisticsTests
 		}
 	}
 
+	// J20: with the orbital core (BuildID 254) standing on the orbit, a one-off sale of 4 water on the portal panel: at the
+	// evening barge the drones carry it to the portal, SellToOrbit puts it in the core and the orbit pays the orbit's price.
+	[Fact]
+	public void PortalSaleGoesIntoTheOrbitalCoreAtTheOrbitsPrice()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		TERRA colony = ui.TerraFuncLink[0], orbit = ui.AllTERRA[10];
+		BLD core = Place(254, orbit, 0f);
+		BLD storage = Place(0, colony, 0f);
+		storage.Tov[1] = storage.TovVIRT[1] = 10;
+		BLD portal = Place(40, colony, 10f);
+		Assert.True(RunUntil(() => colony.TovCntSuperAlllVirt[1] == 10, 100));
+		Assert.Same(core, USER_UI.OrbCoreLink);
+		ui.BuildListCallNew(portal);
+		ui.OnceSell[1].text = "4";
+		ui.ChangeTradingSettings();
+		USER_UI.MinutesOfDay = 18 * 60 - 1;
+		Assert.True(RunUntil(() => core.Tov[1] == 4, 1500));
+		Assert.Equal(6, storage.Tov[1]);
+		Assert.Equal(4, orbit.Stats_TovBuys[1]);
+		Assert.Equal(4 * orbit.TovPrice[1], colony.Stats_RESERVED1[15]);
+		Assert.Equal(colony.Stats_RESERVED1[15], orbit.Stats_RESERVED1[1]);
+		Assert.NotEqual(8, orbit.TovPrice[1]);
+	}
+
+	// J20 rules: the barge brings no more than the core holds (GetFromOrbit: 1 of 3 bought), and what the colony pays for
+	// it goes to the orbit (BuyFromOrbit); an orbit that cannot pay buys nothing: the water stays in the portal unsold.
+	[Fact]
+	public void BargeBringsOnlyWhatTheCoreHoldsAndABrokeOrbitBuysNothing()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		TERRA colony = ui.TerraFuncLink[0], orbit = ui.AllTERRA[10];
+		BLD core = Place(254, orbit, 0f);
+		BLD storage = Place(0, colony, 0f);
+		BLD portal = Place(40, colony, 10f);
+		storage.Tov[2] = storage.TovVIRT[2] = 2;
+		core.Tov[1] = core.TovVIRT[1] = 1;
+		Assert.True(RunUntil(() => colony.AllBlds.Length == 2 && USER_UI.OrbCoreLinkAsBool, 10));
+		ui.BuildListCallNew(portal);
+		ui.OnceBuy[1].text = "3";
+		ui.OnceSell[2].text = "2";
+		ui.ChangeTradingSettings();
+		orbit.ICmoney = 0;
+		USER_UI.MinutesOfDay = 18 * 60 - 1;
+		Assert.True(RunUntil(() => ui.lightID == 3, 10));
+		EngineLoop.Frame();
+		Assert.Equal(1, portal.Tov[1]);
+		Assert.True(RunUntil(() => storage.Tov[1] == 1 && portal.Tov[2] == 2, 1500));
+		Assert.Equal(0, core.Tov[1]);
+		Assert.Equal(colony.Stats_RESERVED1[1], orbit.Stats_RESERVED1[15]);
+		Assert.True(orbit.Stats_RESERVED1[15] > 0);
+		Assert.Equal(0, core.Tov[2]);
+		Assert.Equal(0, colony.Stats_RESERVED1[15]);
+		Assert.Equal(2, colony.Portal_OnceSell[2]);
+	}
+
+	// J20: the cryo thaw (UnfrostPeop, answered yes) takes 5000 and the core's 100 water, 100 food, 50 salad, 50 gadgets,
+	// wakes 70 colonists and empties the first cryo cell; short of one gadget it says "noresour", short of money "nomoney".
+	[Fact]
+	public void CryoThawPaysWithTheCoresGoodsAndRefusesWhenShort()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		H h = H.singletone;
+		TERRA orbit = ui.AllTERRA[10];
+		BLD core = Place(254, orbit, 0f);
+		Assert.True(RunUntil(() => USER_UI.OrbCoreLinkAsBool, 10));
+		foreach (int t in new int[] { 1, 2, 12, 9 })
+			core.Tov[t] = core.TovVIRT[t] = t < 3 ? 100 : 50;
+		core.Tov[9] = 49;
+		orbit.ICmoney = 5000;
+		ui.UnfrostPeop();
+		h.MessageYes.onClick.Invoke();
+		Assert.Equal(H_Localization.GetTextLang("noresour", "noresour"), h.MessageText.text);
+		Assert.Equal(0, orbit.Stats_Reserved2[8]);
+		core.Tov[9] = 50;
+		int people = orbit.PopulationCount;
+		ui.UnfrostPeop();
+		h.MessageYes.onClick.Invoke();
+		Assert.Equal(1, orbit.Stats_Reserved2[8]);
+		Assert.Equal(people + 70, orbit.PopulationCount);
+		Assert.Equal(0, orbit.ICmoney);
+		Assert.Equal(0, core.Tov[2] + core.Tov[1] + core.Tov[12] + core.TovVIRT[9]);
+		Assert.False(ui.CrioCELLS[0].activeSelf);
+		Assert.True(ui.CrioCELLS[1].activeSelf);
+		ui.UnfrostPeop();
+		h.MessageYes.onClick.Invoke();
+		Assert.Equal(H_Localization.GetTextLang("nomoney", "nomoney"), h.MessageText.text);
+		Assert.Equal(1, orbit.Stats_Reserved2[8]);
+	}
+
+	// J22: a bridge between the colony and its neighbour; its panel sets a one-off sale of 2 food. While the train loads at
+	// this end (morning) the colony's drones load it and the colony earns (3 x neighbour's price + own price) / 4 a unit;
+	// while it is unloaded at the far end (day) the neighbour's drones carry the food to their storage and pay the same.
+	[Fact]
+	public void BridgeTrainSellsFoodToTheNeighbourWhoPays()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		TERRA home = ui.TerraFuncLink[0], neighbour = ui.TerraFuncLink[1];
+		Vector3 way = (neighbour.transform.position - home.transform.position).normalized * 80f;
+		BLD storage = Place(0, home, way * 0.5f);
+		BLD bridge = Place(24, home, way);
+		BLD far = Place(24, neighbour, -way);
+		BLD farStorage = Place(0, neighbour, -way * 0.5f);
+		storage.Tov[2] = storage.TovVIRT[2] = 2;
+		EngineLoop.FrameStep = 0.2f;
+		try
+		{
+			Assert.True(RunUntil(() => home.DronesCnt == 3 && neighbour.DronesCnt == 3, 100));
+			Assert.Same(far, bridge.HaveBridgeThere);
+			Assert.Same(bridge, far.HaveBridgeThere);
+			ui.BuildListCallNew(bridge);
+			ui.OnceSell[2].text = "2";
+			ui.ChangeTradingSettings();
+			Assert.Equal(2, home.Bridge1_OnceSell[2]);
+			USER_UI.MinutesOfDay = 6 * 60;
+			Assert.True(RunUntil(() => bridge.Tov[2] == 2, 100));
+			int unit = (neighbour.TovPrice[2] * 3 + home.TovPrice[2]) / 4;
+			Assert.Equal(2 * unit, home.Stats_RESERVED1[16]);
+			Assert.Equal(0, home.Bridge1_OnceSell[2]);
+			Assert.Equal(0, farStorage.Tov[2]);
+			USER_UI.MinutesOfDay = 12 * 60;
+			Assert.True(RunUntil(() => farStorage.Tov[2] == 2, 400));
+			Assert.Equal(2 * unit, neighbour.Stats_RESERVED1[2]);
+			Assert.Equal(0, bridge.Tov[2]);
+		}
+		finally
+		{
+			EngineLoop.FrameStep = 0.02f;
+		}
+	}
+
+	// J22 rules: the neighbour's own settings of a good lock that good on this end's panel; ResetBridgeSettings clears both
+	// colonies' settings of this bridge (Bridge1_) and leaves those of the neighbour's second bridge (Bridge2_) alone.
+	[Fact]
+	public void BridgePanelLocksTheNeighboursGoodsAndResetClearsBothEnds()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		TERRA home = ui.TerraFuncLink[0], neighbour = ui.TerraFuncLink[1], third = ui.TerraFuncLink[2];
+		Vector3 way = (neighbour.transform.position - home.transform.position).normalized * 80f;
+		Vector3 way2 = (third.transform.position - neighbour.transform.position).normalized * 80f;
+		BLD bridge = Place(24, home, way);
+		BLD far = Place(24, neighbour, -way);
+		BLD second = Place(24, neighbour, way2);
+		Place(24, third, -way2);
+		EngineLoop.Frame();
+		Assert.Equal(1, bridge.BridgeCouple);
+		Assert.Equal(1, far.BridgeCouple);
+		Assert.Equal(2, second.BridgeCouple);
+		neighbour.Bridge1_OnceBuy[1] = 3;
+		neighbour.Bridge2_OnceSell[3] = 4;
+		home.Bridge1_SellMore[2] = 9;
+		ui.BuildListCallNew(bridge);
+		Assert.False(ui.OnceSell[1].interactable);
+		Assert.True(ui.OnceSell[2].interactable);
+		Assert.Equal("9", ui.SellMore[2].text);
+		ui.ResetBridgeSettings();
+		Assert.Equal(0, neighbour.Bridge1_OnceBuy[1]);
+		Assert.Equal(77777, home.Bridge1_SellMore[2]);
+		Assert.Equal(4, neighbour.Bridge2_OnceSell[3]);
+		Assert.True(ui.OnceSell[1].interactable);
+		Assert.Equal("", ui.SellMore[2].text);
+	}
+
 	// a finished building standing on the colony, as a loaded game instantiates it
 	static BLD Place(int buildID, TERRA colony, float dx)
 	{

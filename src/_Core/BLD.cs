@@ -45,6 +45,58 @@ public class BLD : MonoBehaviour
 		{
 			this.MyTerra.ShuttleCount++;
 		}
+		// J20: the orbital station's core, what SellToOrbit/BuyFromOrbit/GetFromOrbit and the cryo thaw trade with: BuildID 254,
+		// the one storage that a raid never takes as its target nor carries off (USER_UI.cs[Assembly-CSharp]:157, Enemy.cs:152)
+		if (this.BuildID == 254)
+		{
+			USER_UI.OrbCoreLink = this;
+			USER_UI.OrbCoreLinkAsBool = true;
+		}
+		// J22: a bridge is built as two ends 175 apart on two colonies (USER_UI.cs[Build_Assets]:287); an end pairs with the
+		// nearest unpaired end already standing on another colony, and both take the settings (Bridge1_/Bridge2_ of each
+		// colony, BridgeCouple 1/2) that neither colony's other bridge uses
+		if (this.BuildID == 24 && !this.HaveBridgeThereBOOL)
+		{
+			float near = float.MaxValue;
+			BLD[] all = UnityEngine.Object.FindObjectsOfType<BLD>();
+			foreach (BLD b in all)
+			{
+				if (b.BuildID == 24 && b.MyTerra != null && b.MyTerra != this.MyTerra && !b.HaveBridgeThereBOOL && (b.transform.position - base.transform.position).sqrMagnitude < near)
+				{
+					near = (b.transform.position - base.transform.position).sqrMagnitude;
+					this.HaveBridgeThere = b;
+				}
+			}
+			if (this.HaveBridgeThere != null)
+			{
+				this.HaveBridgeThere.HaveBridgeThere = this;
+				this.HaveBridgeThereBOOL = this.HaveBridgeThere.HaveBridgeThereBOOL = true;
+				int couple = 1;
+				foreach (BLD b in all)
+				{
+					if (b.BuildID == 24 && b.BridgeCouple == 1 && b != this && b != this.HaveBridgeThere && (b.MyTerra == this.MyTerra || b.MyTerra == this.HaveBridgeThere.MyTerra))
+					{
+						couple = 2;
+					}
+				}
+				this.BridgeCouple = this.HaveBridgeThere.BridgeCouple = couple;
+			}
+		}
+	}
+
+	private void Update()
+	{
+		// J22: the bridge's train, which no line of the game moves: TECH and the delivery code load it where it waits
+		// (Side_A_wait: at this end, Side_B_wait: at the paired end) and unload it first (RozgruzFirst) on arrival.
+		// A round a day, a stop a day phase (lightID, 6 h, longer than a drone's flight to the far end): unloaded in
+		// the night and loaded in the morning at this end, unloaded by day and loaded in the evening at the far end.
+		if (this.HaveBridgeThereBOOL)
+		{
+			int stop = USER_UI.singletone.lightID;
+			this.Side_A_wait = stop < 2;
+			this.Side_B_wait = stop >= 2;
+			this.RozgruzFirst = stop % 2 == 0;
+		}
 	}
 
 	public void BuildDestroy(bool a, bool b = false, bool c = false, bool d = false)
@@ -65,6 +117,16 @@ public class BLD : MonoBehaviour
 			{
 				this.MyTerra.ShuttleCount--;
 			}
+		}
+		// J20: without its core the orbit trades as before it had one; J22: the other end of a bridge stops trading
+		if (USER_UI.OrbCoreLink == this)
+		{
+			USER_UI.OrbCoreLink = null;
+			USER_UI.OrbCoreLinkAsBool = false;
+		}
+		if (this.HaveBridgeThereBOOL)
+		{
+			this.HaveBridgeThere.HaveBridgeThereBOOL = this.HaveBridgeThere.Side_A_wait = this.HaveBridgeThere.Side_B_wait = false;
 		}
 		base.gameObject.tag = "Untagged";
 		this.MyTerra.RequestBldReset = 3;
