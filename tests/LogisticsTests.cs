@@ -199,17 +199,17 @@ public class LogisticsTests
 		USER_UI ui = USER_UI.singletone;
 		TERRA colony = ui.TerraFuncLink[0], orbit = ui.AllTERRA[10];
 		BLD core = Place(254, orbit, 0f);
-		BLD storage = Place(0, colony, 0f);
-		storage.Tov[1] = storage.TovVIRT[1] = 10;
-		BLD portal = Place(40, colony, 10f);
-		Assert.True(RunUntil(() => colony.TovCntSuperAlllVirt[1] == 10, 100));
+		BLD storage = FirstStorage(colony);
+		int blds = colony.AllBlds.Length, water = storage.Tov[1] + colony.Stats_TovConsumeHumans[1];
+		BLD portal = Place(40, colony, Beside(storage));
+		Assert.True(RunUntil(() => colony.AllBlds.Length == blds + 1, 10));
 		Assert.Same(core, USER_UI.OrbCoreLink);
 		ui.BuildListCallNew(portal);
 		ui.OnceSell[1].text = "4";
 		ui.ChangeTradingSettings();
 		USER_UI.MinutesOfDay = 18 * 60 - 1;
 		Assert.True(RunUntil(() => core.Tov[1] == 4, 1500));
-		Assert.Equal(6, storage.Tov[1]);
+		Assert.Equal(water - 4, storage.Tov[1] + colony.Stats_TovConsumeHumans[1]);
 		Assert.Equal(4, orbit.Stats_TovBuys[1]);
 		Assert.Equal(4 * orbit.TovPrice[1], colony.Stats_RESERVED1[15]);
 		Assert.Equal(colony.Stats_RESERVED1[15], orbit.Stats_RESERVED1[1]);
@@ -225,11 +225,11 @@ public class LogisticsTests
 		USER_UI ui = USER_UI.singletone;
 		TERRA colony = ui.TerraFuncLink[0], orbit = ui.AllTERRA[10];
 		BLD core = Place(254, orbit, 0f);
-		BLD storage = Place(0, colony, 0f);
-		BLD portal = Place(40, colony, 10f);
-		storage.Tov[2] = storage.TovVIRT[2] = 2;
+		BLD storage = FirstStorage(colony);
+		int blds = colony.AllBlds.Length, water = storage.Tov[1] + colony.Stats_TovConsumeHumans[1];
+		BLD portal = Place(40, colony, Beside(storage));
 		core.Tov[1] = core.TovVIRT[1] = 1;
-		Assert.True(RunUntil(() => colony.AllBlds.Length == 2 && USER_UI.OrbCoreLinkAsBool, 10));
+		Assert.True(RunUntil(() => colony.AllBlds.Length == blds + 1 && USER_UI.OrbCoreLinkAsBool, 10));
 		ui.BuildListCallNew(portal);
 		ui.OnceBuy[1].text = "3";
 		ui.OnceSell[2].text = "2";
@@ -239,7 +239,7 @@ public class LogisticsTests
 		Assert.True(RunUntil(() => ui.lightID == 3, 10));
 		EngineLoop.Frame();
 		Assert.Equal(1, portal.Tov[1]);
-		Assert.True(RunUntil(() => storage.Tov[1] == 1 && portal.Tov[2] == 2, 1500));
+		Assert.True(RunUntil(() => storage.Tov[1] + colony.Stats_TovConsumeHumans[1] == water + 1 && portal.Tov[2] == 2, 1500));
 		Assert.Equal(0, core.Tov[1]);
 		Assert.Equal(colony.Stats_RESERVED1[1], orbit.Stats_RESERVED1[15]);
 		Assert.True(orbit.Stats_RESERVED1[15] > 0);
@@ -293,11 +293,10 @@ public class LogisticsTests
 		USER_UI ui = USER_UI.singletone;
 		TERRA home = ui.TerraFuncLink[0], neighbour = ui.TerraFuncLink[1];
 		Vector3 way = (neighbour.transform.position - home.transform.position).normalized * 80f;
-		BLD storage = Place(0, home, way * 0.5f);
 		BLD bridge = Place(24, home, way);
 		BLD far = Place(24, neighbour, -way);
-		BLD farStorage = Place(0, neighbour, -way * 0.5f);
-		storage.Tov[2] = storage.TovVIRT[2] = 2;
+		BLD farStorage = FirstStorage(neighbour);
+		int food = farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2];
 		EngineLoop.FrameStep = 0.2f;
 		try
 		{
@@ -313,9 +312,9 @@ public class LogisticsTests
 			int unit = (neighbour.TovPrice[2] * 3 + home.TovPrice[2]) / 4;
 			Assert.Equal(2 * unit, home.Stats_RESERVED1[16]);
 			Assert.Equal(0, home.Bridge1_OnceSell[2]);
-			Assert.Equal(0, farStorage.Tov[2]);
+			Assert.Equal(food, farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2]);
 			USER_UI.MinutesOfDay = 12 * 60;
-			Assert.True(RunUntil(() => farStorage.Tov[2] == 2, 400));
+			Assert.True(RunUntil(() => farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2] == food + 2, 400));
 			Assert.Equal(2 * unit, neighbour.Stats_RESERVED1[2]);
 			Assert.Equal(0, bridge.Tov[2]);
 		}
