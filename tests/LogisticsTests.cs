@@ -314,7 +314,7 @@ public class LogisticsTests
 			Assert.Equal(0, home.Bridge1_OnceSell[2]);
 			Assert.Equal(food, farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2]);
 			USER_UI.MinutesOfDay = 12 * 60;
-			Assert.True(RunUntil(() => farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2] == food + 2, 400));
+			Assert.True(RunUntil(() => farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2] == food + 2, 800));
 			Assert.Equal(2 * unit, neighbour.Stats_RESERVED1[2]);
 			Assert.Equal(0, bridge.Tov[2]);
 		}

@@ -18,9 +18,43 @@ public class StartTests
 		Assert.True(USER_UI.singletone.ModeWindow.activeSelf);
 		Assert.True(USER_UI.singletone.ModeParams[2].isOn);
 		Assert.False(USER_UI.singletone.ModeParams[4].isOn);
+		TERRA colony = USER_UI.singletone.TerraFuncLink[0];
+		Assert.True(colony.gameObject.activeInHierarchy);
 		USER_UI.singletone.OkMode();
 		string date = USER_UI.singletone.DateOut.text;
+		int money = colony.ICmoney;
 		World.RunHours(24);
 		Assert.NotEqual(date, USER_UI.singletone.DateOut.text);
+		Assert.NotEqual(money, colony.ICmoney);
+	}
+
+	// the game clock: HourPass is true in exactly one frame of each hour, and the date turns once a day
+	[Fact]
+	public void ClockPassesEachHourOnceAndTurnsTheDateDaily()
+	{
+		World.NewGame();
+		EngineLoop.FrameStep = 0.1f;
+		try
+		{
+			int hours = 0, dates = 0;
+			string date = USER_UI.singletone.DateOut.text;
+			for (int frame = 0; frame < 48 * 60; frame++)
+			{
+				EngineLoop.Frame();
+				if (USER_UI.HourPass)
+					hours++;
+				if (USER_UI.singletone.DateOut.text != date)
+				{
+					dates++;
+					date = USER_UI.singletone.DateOut.text;
+				}
+			}
+			Assert.Equal(48, hours);
+			Assert.Equal(2, dates);
+		}
+		finally
+		{
+			EngineLoop.FrameStep = 0.02f;
+		}
 	}
 }
