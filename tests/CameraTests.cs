@@ -240,4 +240,25 @@ public class CameraTests
 		EngineLoop.Run(60);
 		Assert.Same(UI.NORMAL.GetComponent<H_camera>(), H_camera.CurCamera);
 	}
+
+	// J26 H_UI_resizer: the canvas is 1000 - the UI-size setting wide at the screen's aspect, and follows a new
+	// resolution; with 3D TV on, the UI goes to the 3D UI camera while the mouse is in the lower half of the screen.
+	[Fact]
+	public void UiResizerFitsTheCanvasAndPicksTheUiCamera()
+	{
+		World.Build();
+		H_UI_resizer r = H_UI_resizer.singletone;
+		EngineLoop.Frame();
+		Assert.Equal(new Vector2(999f, 999 * 1080 / 1920), r.GetComponent<RectTransform>().sizeDelta);
+		Screen.SetResolution(1000, 1000, true);
+		EngineLoop.Frame();
+		Assert.Equal(new Vector2(999f, 999f), r.GetComponent<RectTransform>().sizeDelta);
+		H.singletone.Settings_TV3D.isOn = true;
+		Input.mousePosition = new Vector3(500f, 100f, 0f);
+		EngineLoop.Frame();
+		Assert.Same(r.CameraUI_3D, r.GetComponent<Canvas>().worldCamera);
+		Input.mousePosition = new Vector3(500f, 900f, 0f);
+		EngineLoop.Frame();
+		Assert.Same(r.CameraUI, r.GetComponent<Canvas>().worldCamera);
+	}
 }
