@@ -4,24 +4,20 @@ using UnityEngine;
 
 namespace UnityStandardAssets.ImageEffects
 {
-	public class PostEffectsBase : MonoBehaviour
-	{
-	}
-
-	public class Bloom : PostEffectsBase
+	public class Bloom : MonoBehaviour
 	{
 		public float bloomIntensity = 0.5f;
 	}
 
-	public class Antialiasing : PostEffectsBase
+	public class Antialiasing : MonoBehaviour
 	{
 	}
 
-	public class TiltShift : PostEffectsBase
+	public class TiltShift : MonoBehaviour
 	{
 	}
 
-	public class DepthOfField : PostEffectsBase
+	public class DepthOfField : MonoBehaviour
 	{
 	}
 }

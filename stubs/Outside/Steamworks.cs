@@ -42,17 +42,9 @@ namespace Steamworks
 
 	public static class SteamApps
 	{
-		static bool owned;
-
-		public static bool IsSubscribed { get { return owned; } }
+		public static bool IsSubscribed { get { return false; } }
 
 		public static bool IsSubscribedFromFamilySharing { get { return false; } }
-
-		// Tests only: nothing in the game calls this.
-		public static void SetOwnedForTest(bool value)
-		{
-			owned = value;
-		}
 	}
 
 	public static class SteamUserStats

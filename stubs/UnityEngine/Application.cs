@@ -14,8 +14,6 @@ namespace UnityEngine
 		Turkish = 37, Ukrainian = 38, Vietnamese = 39, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
-
 	public static class Application
 	{
 		static string s_PersistentDataPath;
@@ -31,21 +29,7 @@ namespace UnityEngine
 			set => s_PersistentDataPath = value;
 		}
 		public static void SetPersistentDataPath(string path) => persistentDataPath = path;
-		public static string dataPath = AppContext.BaseDirectory.TrimEnd('/', '\\');
-		public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
-		public static string temporaryCachePath => Path.GetTempPath();
-		public static bool isPlaying => true;
-		public static bool isEditor => false;
-		public static bool isFocused => true;
-		public static bool runInBackground;
-		public static int targetFrameRate = -1;
-		public static string version = "1.0";
-		public static string productName = "ColonyGame";
-		public static string companyName = "";
-		public static RuntimePlatform platform => OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
 		public static void Quit() => Engine.ApplicationQuit();
-		public static void Quit(int exitCode) => Engine.ApplicationQuit();
-		public static void OpenURL(string url) { }
 
 		public static SystemLanguage systemLanguage
 		{
@@ -101,26 +85,12 @@ namespace UnityEngine
 		}
 	}
 
-	public struct Resolution
-	{
-		public int width, height, refreshRate;
-	}
-
-	public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
-
 	public static class Screen
 	{
 		static int s_Width = 1920, s_Height = 1080;
 		public static int width => s_Width;
 		public static int height => s_Height;
-		public static bool fullScreen = true;
-		public static FullScreenMode fullScreenMode = FullScreenMode.FullScreenWindow;
-		public static float dpi = 96f;
-		public static Resolution currentResolution => new Resolution { width = s_Width, height = s_Height, refreshRate = 60 };
-		public static Resolution[] resolutions => new[] { currentResolution };
-		public static void SetResolution(int width, int height, bool fullscreen) { s_Width = width; s_Height = height; fullScreen = fullscreen; }
-		public static void SetResolution(int width, int height, FullScreenMode mode) { s_Width = width; s_Height = height; fullScreenMode = mode; }
-		internal static void ResetState() { s_Width = 1920; s_Height = 1080; fullScreen = true; }
+		internal static void ResetState() { s_Width = 1920; s_Height = 1080; }
 	}
 
 	public enum CursorLockMode { None, Locked, Confined }
@@ -144,13 +114,6 @@ namespace UnityEngine
 			s_Z = s_Y * 1812433253u + 1u;
 			s_W = s_Z * 1812433253u + 1u;
 		}
-		[Serializable]
-		public struct State { internal uint x, y, z, w; }
-		public static State state
-		{
-			get => new State { x = s_X, y = s_Y, z = s_Z, w = s_W };
-			set { s_X = value.x; s_Y = value.y; s_Z = value.z; s_W = value.w; }
-		}
 		static uint Next()
 		{
 			uint t = s_X ^ (s_X << 11);
@@ -166,59 +129,11 @@ namespace UnityEngine
 			if (maxExclusive > minInclusive) return minInclusive + (int)(Next() % (uint)(maxExclusive - minInclusive));
 			return minInclusive - (int)(Next() % (uint)(minInclusive - maxExclusive));
 		}
-		public static Vector3 insideUnitSphere
-		{
-			get
-			{
-				Vector3 v;
-				do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1f);
-				return v;
-			}
-		}
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				Vector2 v;
-				do v = new Vector2(Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1f);
-				return v;
-			}
-		}
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				Vector3 v;
-				do v = insideUnitSphere; while (v.sqrMagnitude < 1E-06f);
-				return v.normalized;
-			}
-		}
-		public static Quaternion rotation => Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f));
-		public static Color ColorHSV() => Color.HSVToRGB(value, value, value);
 	}
-
-	public enum LogType { Error, Assert, Warning, Log, Exception }
 
 	public static class Debug
 	{
-		public static bool isDebugBuild => false;
 		public static void Log(object message) => Console.WriteLine(message);
-		public static void Log(object message, Object context) => Console.WriteLine(message);
-		public static void LogFormat(string format, params object[] args) => Console.WriteLine(format, args);
-		public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-		public static void LogWarning(object message, Object context) => LogWarning(message);
-		public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
 		public static void LogError(object message) => Console.WriteLine("Error: " + message);
-		public static void LogError(object message, Object context) => LogError(message);
-		public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
-		public static void LogException(Exception exception) => Console.WriteLine(exception.GetType().FullName + ": " + exception.Message);
-		public static void LogException(Exception exception, Object context) => LogException(exception);
-		public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
-		public static void Assert(bool condition, object message) { if (!condition) LogError(message); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f, bool depthTest = true) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f, bool depthTest = true) { }
-		public static void Break() { }
 	}
 }

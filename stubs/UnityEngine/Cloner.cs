@@ -119,7 +119,6 @@ namespace UnityEngine
 			GameObject g = new GameObject(src.name, src.m_Transform is RectTransform);
 			g.tag = src.tag;
 			g.layer = src.layer;
-			g.isStatic = src.isStatic;
 			g.m_ActiveSelf = src.m_ActiveSelf;
 			map[src] = g;
 			Transform t = g.m_Transform, s = src.m_Transform;

@@ -9,7 +9,6 @@ namespace UnityEngine
 	public static class EngineLoop
 	{
 		public static float FrameStep = 0.02f;
-		public static int FrameCount;
 		public static bool Quit;
 		public static void BeginScene() => Engine.s_Loading = true;
 		public static void EndScene() => Engine.EndScene();
@@ -26,7 +25,6 @@ namespace UnityEngine
 		static readonly List<GameObject> s_Objects = new List<GameObject>();
 		static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
 		static readonly List<Animation> s_Animations = new List<Animation>();
-		internal static readonly List<Camera> s_Cameras = new List<Camera>();
 		static readonly List<(Object obj, float time)> s_PendingDestroy = new List<(Object, float)>();
 		static readonly Dictionary<Type, MethodInfo[]> s_Messages = new Dictionary<Type, MethodInfo[]>();
 		static readonly HashSet<string> s_Logged = new HashSet<string>();
@@ -99,9 +97,6 @@ namespace UnityEngine
 				if (type == typeof(RectTransform) && !(g.m_Transform is RectTransform)) return ReplaceTransform(g);
 				return null;
 			}
-			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (req != null && g.GetComponent(req) == null && !req.IsAbstract) AddComponent(g, req, lifecycle);
 			Component c = Create(g, type);
 			if (lifecycle && c is MonoBehaviour mb && !s_Loading && g.activeInHierarchy)
 			{
@@ -123,7 +118,6 @@ namespace UnityEngine
 			g.m_Components.Add(c);
 			if (c is MonoBehaviour mb) s_Behaviours.Add(mb);
 			else if (c is Animation an) s_Animations.Add(an);
-			else if (c is Camera cam) s_Cameras.Add(cam);
 			ConstructorInfo ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
 			ctor?.Invoke(c, null);
 			c.m_GameObject = g;
@@ -252,20 +246,17 @@ namespace UnityEngine
 			s_Objects.RemoveAll(o => o.m_Destroyed);
 			s_Behaviours.RemoveAll(b => b.m_Destroyed);
 			s_Animations.RemoveAll(a => a.m_Destroyed);
-			s_Cameras.RemoveAll(c => c.m_Destroyed);
 		}
 
 		static bool Runs(MonoBehaviour b) => !b.m_Destroyed && b.m_Enabled && b.m_Started && b.m_GameObject.activeInHierarchy;
 
 		internal static void Frame()
 		{
-			EngineLoop.FrameCount++;
 			float dt = EngineLoop.FrameStep * Time.timeScale;
 			Time.s_UnscaledDeltaTime = EngineLoop.FrameStep;
 			Time.s_DeltaTime = dt;
 			Time.s_Time += dt;
 			Time.s_UnscaledTime += EngineLoop.FrameStep;
-			Time.s_FrameCount++;
 
 			MonoBehaviour[] all = s_Behaviours.ToArray();
 			foreach (MonoBehaviour b in all)
@@ -313,12 +304,10 @@ namespace UnityEngine
 			s_Objects.Clear();
 			s_Behaviours.Clear();
 			s_Animations.Clear();
-			s_Cameras.Clear();
 			s_PendingDestroy.Clear();
 			s_Logged.Clear();
 			s_FixedAccumulator = 0f;
 			s_Dirty = false;
-			EngineLoop.FrameCount = 0;
 			EngineLoop.Quit = false;
 			Time.ResetState();
 			Input.ResetState();
@@ -326,7 +315,6 @@ namespace UnityEngine
 			Screen.ResetState();
 			Cursor.visible = true;
 			Cursor.lockState = CursorLockMode.None;
-			Camera.s_Current = null;
 			RenderSettings.ResetState();
 			UnityEngine.EventSystems.EventSystem.PointerOverGui = false;
 		}

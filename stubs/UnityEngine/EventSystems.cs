@@ -5,36 +5,12 @@ using UnityEngine.Events;
 
 namespace UnityEngine.EventSystems
 {
-	public abstract class AbstractEventData
+	public class BaseEventData
 	{
-		protected bool m_Used;
-		public virtual void Use() => m_Used = true;
-		public virtual void Reset() => m_Used = false;
-		public virtual bool used => m_Used;
-	}
-
-	public class BaseEventData : AbstractEventData
-	{
-		public BaseEventData(EventSystem eventSystem) { currentInputModule = null; }
-		public object currentInputModule { get; }
-		public GameObject selectedObject { get; set; }
 	}
 
 	public class PointerEventData : BaseEventData
 	{
-		public enum InputButton { Left, Right, Middle }
-		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-		public Vector2 position { get; set; }
-		public Vector2 delta { get; set; }
-		public Vector2 pressPosition { get; set; }
-		public InputButton button { get; set; }
-		public int clickCount { get; set; }
-		public float clickTime { get; set; }
-		public int pointerId { get; set; }
-		public GameObject pointerEnter { get; set; }
-		public GameObject pointerPress { get; set; }
-		public bool dragging { get; set; }
-		public Vector2 scrollDelta { get; set; }
 	}
 
 	public enum EventTriggerType
@@ -43,19 +19,7 @@ namespace UnityEngine.EventSystems
 		UpdateSelected = 8, Select = 9, Deselect = 10, Move = 11, InitializePotentialDrag = 12, BeginDrag = 13, EndDrag = 14, Submit = 15, Cancel = 16
 	}
 
-	public interface IEventSystemHandler { }
-	public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-	public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-
-	public abstract class UIBehaviour : MonoBehaviour
-	{
-		public virtual bool IsActive() => isActiveAndEnabled;
-	}
-
-	public class EventSystem : UIBehaviour
+	public class EventSystem : MonoBehaviour
 	{
 		static EventSystem s_Current;
 		// Host-set: whether the pointer is over UI this frame.
@@ -67,18 +31,12 @@ namespace UnityEngine.EventSystems
 				if (s_Current == null) s_Current = new GameObject("EventSystem").AddComponent<EventSystem>();
 				return s_Current;
 			}
-			set => s_Current = value;
 		}
-		public GameObject currentSelectedGameObject { get; private set; }
-		public bool sendNavigationEvents = true;
-		public int pixelDragThreshold = 10;
 		public bool IsPointerOverGameObject() => PointerOverGui;
-		public bool IsPointerOverGameObject(int pointerId) => PointerOverGui;
-		public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
 		void OnEnable() { s_Current = this; }
 	}
 
-	public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
+	public class EventTrigger : MonoBehaviour
 	{
 		[Serializable]
 		public class TriggerEvent : UnityEvent<BaseEventData> { }
@@ -91,8 +49,7 @@ namespace UnityEngine.EventSystems
 		}
 
 		[SerializeField] List<Entry> m_Delegates;
-		public List<Entry> triggers { get => m_Delegates ?? (m_Delegates = new List<Entry>()); set => m_Delegates = value; }
-		[Obsolete] public List<Entry> delegates { get => triggers; set => triggers = value; }
+		public List<Entry> triggers => m_Delegates ?? (m_Delegates = new List<Entry>());
 
 		void Execute(EventTriggerType id, BaseEventData eventData)
 		{
@@ -101,11 +58,6 @@ namespace UnityEngine.EventSystems
 		}
 		public virtual void OnPointerEnter(PointerEventData eventData) => Execute(EventTriggerType.PointerEnter, eventData);
 		public virtual void OnPointerExit(PointerEventData eventData) => Execute(EventTriggerType.PointerExit, eventData);
-		public virtual void OnPointerDown(PointerEventData eventData) => Execute(EventTriggerType.PointerDown, eventData);
 		public virtual void OnPointerUp(PointerEventData eventData) => Execute(EventTriggerType.PointerUp, eventData);
-		public virtual void OnPointerClick(PointerEventData eventData) => Execute(EventTriggerType.PointerClick, eventData);
-		public virtual void OnDrag(PointerEventData eventData) => Execute(EventTriggerType.Drag, eventData);
-		public virtual void OnScroll(PointerEventData eventData) => Execute(EventTriggerType.Scroll, eventData);
-		public virtual void OnSubmit(BaseEventData eventData) => Execute(EventTriggerType.Submit, eventData);
 	}
 }

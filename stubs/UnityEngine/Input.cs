@@ -3,79 +3,30 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public struct Touch
-	{
-		public int fingerId;
-		public Vector2 position;
-		public Vector2 deltaPosition;
-		public TouchPhase phase;
-	}
-
 	public class Gyroscope
 	{
 		public Quaternion attitude = Quaternion.identity;
 		public bool enabled;
 		public Vector3 userAcceleration;
-		public Vector3 gravity = new Vector3(0f, -1f, 0f);
-		public Vector3 rotationRate;
-		public float updateInterval = 0.0167f;
 	}
 
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>(), s_PrevKeys = new HashSet<KeyCode>();
 		static readonly bool[] s_Mouse = new bool[7], s_PrevMouse = new bool[7];
-		static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
 		static Gyroscope s_Gyro = new Gyroscope();
 		public static Vector3 mousePosition;
-		public static Vector2 mouseScrollDelta;
-		public static string inputString = "";
-		public static bool multiTouchEnabled;
-		public static bool touchSupported;
-		public static Vector3 acceleration;
 		public static Gyroscope gyro => s_Gyro;
-		public static int touchCount => 0;
-		public static Touch GetTouch(int index) => default;
-		public static bool mousePresent => true;
 
 		public static void SetKey(KeyCode key, bool down) { if (down) s_Keys.Add(key); else s_Keys.Remove(key); }
 		public static void SetMouseButton(int button, bool down) => s_Mouse[button] = down;
-		public static void SetAxis(string axisName, float value) => s_Axes[axisName] = value;
 
 		public static bool GetKey(KeyCode key) => s_Keys.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => s_Keys.Contains(key) && !s_PrevKeys.Contains(key);
-		public static bool GetKeyUp(KeyCode key) => !s_Keys.Contains(key) && s_PrevKeys.Contains(key);
-		public static bool GetKey(string name) => GetKey(KeyFromName(name));
-		public static bool GetKeyDown(string name) => GetKeyDown(KeyFromName(name));
-		public static bool GetKeyUp(string name) => GetKeyUp(KeyFromName(name));
 		public static bool GetMouseButton(int button) => s_Mouse[button];
 		public static bool GetMouseButtonDown(int button) => s_Mouse[button] && !s_PrevMouse[button];
 		public static bool GetMouseButtonUp(int button) => !s_Mouse[button] && s_PrevMouse[button];
-		public static float GetAxis(string axisName) => s_Axes.TryGetValue(axisName, out float v) ? v : 0f;
-		public static float GetAxisRaw(string axisName) => GetAxis(axisName);
-		public static bool GetButton(string buttonName) => GetAxis(buttonName) != 0f;
-		public static bool anyKey
-		{
-			get { if (s_Keys.Count > 0) return true; foreach (bool b in s_Mouse) if (b) return true; return false; }
-		}
-		public static bool anyKeyDown
-		{
-			get
-			{
-				foreach (KeyCode k in s_Keys) if (!s_PrevKeys.Contains(k)) return true;
-				for (int i = 0; i < s_Mouse.Length; i++) if (s_Mouse[i] && !s_PrevMouse[i]) return true;
-				return false;
-			}
-		}
-		public static void ResetInputAxes() => s_Axes.Clear();
-
-		static KeyCode KeyFromName(string name)
-		{
-			name = name.Replace(" ", "");
-			if (name.Length == 1 && char.IsDigit(name[0])) return KeyCode.Alpha0 + (name[0] - '0');
-			return System.Enum.TryParse(name, true, out KeyCode k) ? k : KeyCode.None;
-		}
+		public static float GetAxis(string axisName) => 0f;
 
 		internal static void EndFrame()
 		{
@@ -89,12 +40,8 @@ namespace UnityEngine
 			s_PrevKeys.Clear();
 			System.Array.Clear(s_Mouse, 0, s_Mouse.Length);
 			System.Array.Clear(s_PrevMouse, 0, s_PrevMouse.Length);
-			s_Axes.Clear();
 			s_Gyro = new Gyroscope();
 			mousePosition = Vector3.zero;
-			mouseScrollDelta = Vector2.zero;
-			inputString = "";
-			acceleration = Vector3.zero;
 		}
 	}
 

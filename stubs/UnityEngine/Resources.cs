@@ -25,7 +25,6 @@ namespace UnityEngine
 		}
 
 		public static Object Load(string path) => Load(path, typeof(Object));
-		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
@@ -37,15 +36,6 @@ namespace UnityEngine
 				}
 			return null;
 		}
-		public static T[] LoadAll<T>(string path) where T : Object => new T[0];
 		public static Object[] FindObjectsOfTypeAll(Type type) => Engine.FindArray(type, true);
-		public static T[] FindObjectsOfTypeAll<T>() where T : Object
-		{
-			List<T> r = new List<T>();
-			foreach (Object o in Engine.Find(typeof(T), true)) r.Add((T)o);
-			return r.ToArray();
-		}
-		public static void UnloadUnusedAssets() { }
-		public static void UnloadAsset(Object assetToUnload) { }
 	}
 }
