@@ -90,6 +90,7 @@ namespace UnityEngine
 		static int s_Width = 1920, s_Height = 1080;
 		public static int width => s_Width;
 		public static int height => s_Height;
+		public static void SetResolution(int width, int height, bool fullscreen) { s_Width = width; s_Height = height; }
 		internal static void ResetState() { s_Width = 1920; s_Height = 1080; }
 	}
 

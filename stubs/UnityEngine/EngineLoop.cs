@@ -86,7 +86,7 @@ namespace UnityEngine
 		internal static void LogException(Exception e, MonoBehaviour b, string method)
 		{
 			string key = b.GetType().Name + "." + method + ": " + e.GetType().Name + ": " + e.Message;
-			if (s_Logged.Add(key)) Console.WriteLine(e.GetType().FullName + ": " + e.Message + (Environment.GetEnvironmentVariable("UNITY_STACK") != null ? e.StackTrace : "") + " (in " + b.GetType().Name + "." + method + ")");
+			if (s_Logged.Add(key)) Console.WriteLine(e.GetType().FullName + ": " + e.Message + " (in " + b.GetType().Name + "." + method + ")");
 		}
 
 		internal static Component AddComponent(GameObject g, Type type, bool lifecycle)

@@ -16,6 +16,7 @@ namespace UnityEngine
 		static readonly bool[] s_Mouse = new bool[7], s_PrevMouse = new bool[7];
 		static Gyroscope s_Gyro = new Gyroscope();
 		public static Vector3 mousePosition;
+		static Vector3 s_PrevMousePosition;
 		public static Gyroscope gyro => s_Gyro;
 
 		public static void SetKey(KeyCode key, bool down) { if (down) s_Keys.Add(key); else s_Keys.Remove(key); }
@@ -26,13 +27,16 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) => s_Mouse[button];
 		public static bool GetMouseButtonDown(int button) => s_Mouse[button] && !s_PrevMouse[button];
 		public static bool GetMouseButtonUp(int button) => !s_Mouse[button] && s_PrevMouse[button];
-		public static float GetAxis(string axisName) => 0f;
+		// "Mouse X"/"Mouse Y": the mouse's movement since the last frame, at Unity's default sensitivity (0.1 a pixel)
+		public static float GetAxis(string axisName)
+			=> axisName == "Mouse X" ? (mousePosition.x - s_PrevMousePosition.x) * 0.1f : axisName == "Mouse Y" ? (mousePosition.y - s_PrevMousePosition.y) * 0.1f : 0f;
 
 		internal static void EndFrame()
 		{
 			s_PrevKeys.Clear();
 			s_PrevKeys.UnionWith(s_Keys);
 			System.Array.Copy(s_Mouse, s_PrevMouse, s_Mouse.Length);
+			s_PrevMousePosition = mousePosition;
 		}
 		internal static void ResetState()
 		{
@@ -41,7 +45,7 @@ namespace UnityEngine
 			System.Array.Clear(s_Mouse, 0, s_Mouse.Length);
 			System.Array.Clear(s_PrevMouse, 0, s_PrevMouse.Length);
 			s_Gyro = new Gyroscope();
-			mousePosition = Vector3.zero;
+			mousePosition = s_PrevMousePosition = Vector3.zero;
 		}
 	}
 
