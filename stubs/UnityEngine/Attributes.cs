@@ -1,4 +1,4 @@
-// Stand-in for Unity's script attributes (SerializeField, HideInInspector, Range, RequireComponent, ...), not Unity itself.
+// Stand-in for Unity's script attributes (SerializeField, HideInInspector, PropertyAttribute), not Unity itself.
 using System;
 
 namespace UnityEngine

@@ -1,4 +1,4 @@
-// Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle), not Unity itself: nothing is drawn, buttons are never pressed.
+// Stand-in for Unity's immediate-mode GUILayout, not Unity itself: nothing is drawn.
 namespace UnityEngine
 {
 	public sealed class GUILayoutOption { }

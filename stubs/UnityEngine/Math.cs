@@ -1,4 +1,4 @@
-// Stand-in for Unity's math types (Vector2/3/4, Quaternion, Color, Mathf, Rect, Matrix4x4, Ray, Bounds), not Unity itself.
+// Stand-in for Unity's math types (Vector2/3, Quaternion, Color, Mathf, Rect, Bounds), not Unity itself.
 using System;
 
 namespace UnityEngine
