@@ -92,66 +92,39 @@ public class H_SAVE_LOAD : MonoBehaviour
         File.WriteAllBytes(Application.persistentDataPath + "/save13" + slot + ".jpg", BlankJpg);
     }
 
-    // a: load only the world (colonies and buildings), as a menu background; b: put the game view up as a new game without cutscene does
+    // the one caller (ShowSaveGames) passes a = false (the whole game, not only the world as a menu background) and b = true (put the game view up as a new game without cutscene does)
     public static void LOAD(bool a, bool b)
     {
         USER_UI U = USER_UI.singletone;
         StreamReader sav = new StreamReader(Application.persistentDataPath + "/save13" + SAVESLOT + ".save");
         //date
-        int day = int.Parse(sav.ReadLine());
-        int mon = int.Parse(sav.ReadLine());
-        int yer = int.Parse(sav.ReadLine());
-        int minutes = int.Parse(sav.ReadLine());
+        U.DayOfRule = int.Parse(sav.ReadLine());
+        U.MonOfRule = int.Parse(sav.ReadLine());
+        U.YerOfRule = int.Parse(sav.ReadLine());
+        USER_UI.MinutesOfDay = int.Parse(sav.ReadLine());
         //mode
-        bool allBlds = bool.Parse(sav.ReadLine());
-        bool orbital = bool.Parse(sav.ReadLine());
-        bool disaster = bool.Parse(sav.ReadLine());
-        bool maradeurs = bool.Parse(sav.ReadLine());
-        bool towerDef = bool.Parse(sav.ReadLine());
-        bool unlimMoney = bool.Parse(sav.ReadLine());
-        bool freeBuild = bool.Parse(sav.ReadLine());
-        bool simulation = bool.Parse(sav.ReadLine());
-        int wave = int.Parse(sav.ReadLine());
-        int authority = int.Parse(sav.ReadLine());
+        USER_UI.Allow_AllBlds = bool.Parse(sav.ReadLine());
+        USER_UI.Allow_OrbitalOrder = bool.Parse(sav.ReadLine());
+        USER_UI.Allow_Disaster = bool.Parse(sav.ReadLine());
+        USER_UI.Allow_DisasterMaradeurs = bool.Parse(sav.ReadLine());
+        USER_UI.Allow_TOWER_DEFENCE_MODE = bool.Parse(sav.ReadLine());
+        USER_UI.Allow_UnlimMoney = bool.Parse(sav.ReadLine());
+        USER_UI.Allow_FreeBuild = bool.Parse(sav.ReadLine());
+        USER_UI.SIMULATION = bool.Parse(sav.ReadLine());
+        U.TOWERDEF_WAVE = int.Parse(sav.ReadLine());
+        USER_UI.PointsOfAuthority = int.Parse(sav.ReadLine());
         //research
-        bool[] univ = new bool[U.UnivDone.Length];
-        for (int i = 0; i < univ.Length; i++) univ[i] = bool.Parse(sav.ReadLine());
-        int univResearch = int.Parse(sav.ReadLine());
-        float waterADD = float.Parse(sav.ReadLine());
-        float enterADD = float.Parse(sav.ReadLine());
-        float fishADD = float.Parse(sav.ReadLine());
-        float solarADD = float.Parse(sav.ReadLine());
-        float windADD = float.Parse(sav.ReadLine());
-        float metalADD = float.Parse(sav.ReadLine());
-        float uranADD = float.Parse(sav.ReadLine());
-        if (!a)
-        {
-            U.DayOfRule = day;
-            U.MonOfRule = mon;
-            U.YerOfRule = yer;
-            USER_UI.MinutesOfDay = minutes;
-            USER_UI.Allow_AllBlds = allBlds;
-            USER_UI.Allow_OrbitalOrder = orbital;
-            USER_UI.Allow_Disaster = disaster;
-            USER_UI.Allow_DisasterMaradeurs = maradeurs;
-            USER_UI.Allow_TOWER_DEFENCE_MODE = towerDef;
-            USER_UI.Allow_UnlimMoney = unlimMoney;
-            USER_UI.Allow_FreeBuild = freeBuild;
-            USER_UI.SIMULATION = simulation;
-            U.TOWERDEF_WAVE = wave;
-            USER_UI.PointsOfAuthority = authority;
-            for (int i = 0; i < univ.Length; i++) U.UnivDone[i] = univ[i];
-            U.UniverResearch = univResearch;
-            TERRA.WaterADD = waterADD;
-            TERRA.EnterADD = enterADD;
-            TERRA.FishADD = fishADD;
-            TERRA.SolarADD = solarADD;
-            TERRA.WindADD = windADD;
-            TERRA.MetalADD = metalADD;
-            TERRA.UranADD = uranADD;
-            U.Mode_Selected = true;
-            USER_UI.AutoSaveTimer = 0;
-        }
+        for (int i = 0; i < U.UnivDone.Length; i++) U.UnivDone[i] = bool.Parse(sav.ReadLine());
+        U.UniverResearch = int.Parse(sav.ReadLine());
+        TERRA.WaterADD = float.Parse(sav.ReadLine());
+        TERRA.EnterADD = float.Parse(sav.ReadLine());
+        TERRA.FishADD = float.Parse(sav.ReadLine());
+        TERRA.SolarADD = float.Parse(sav.ReadLine());
+        TERRA.WindADD = float.Parse(sav.ReadLine());
+        TERRA.MetalADD = float.Parse(sav.ReadLine());
+        TERRA.UranADD = float.Parse(sav.ReadLine());
+        U.Mode_Selected = true;
+        USER_UI.AutoSaveTimer = 0;
         //colonies
         for (int t = 0; t < U.AllTERRA.Length; t++)
         {
@@ -159,38 +132,26 @@ public class H_SAVE_LOAD : MonoBehaviour
             bool cliffActive = bool.Parse(sav.ReadLine());
             U.NewCliff[t].transform.position = new Vector3(float.Parse(sav.ReadLine()), float.Parse(sav.ReadLine()), float.Parse(sav.ReadLine()));
             U.NewCliff[t].SetActive(cliffActive);
-            int money = int.Parse(sav.ReadLine());
-            int popul = int.Parse(sav.ReadLine());
-            int populVirt = int.Parse(sav.ReadLine());
-            int credit = int.Parse(sav.ReadLine());
-            int creditor = int.Parse(sav.ReadLine());
-            int tax = int.Parse(sav.ReadLine());
-            float accum = float.Parse(sav.ReadLine());
-            float accumUsage = float.Parse(sav.ReadLine());
-            if (!a)
-            {
-                T.ICmoney = money;
-                T.PopulationCount = popul;
-                T.PopulationCountVirt = populVirt;
-                T.Credit = credit;
-                T.CreditorTerra = creditor;
-                T.TaxValue = tax;
-                T.EnergyProduce_Accum = accum;
-                T.EnergyProduce_Accum_usage = accumUsage;
-            }
+            T.ICmoney = int.Parse(sav.ReadLine());
+            T.PopulationCount = int.Parse(sav.ReadLine());
+            T.PopulationCountVirt = int.Parse(sav.ReadLine());
+            T.Credit = int.Parse(sav.ReadLine());
+            T.CreditorTerra = int.Parse(sav.ReadLine());
+            T.TaxValue = int.Parse(sav.ReadLine());
+            T.EnergyProduce_Accum = float.Parse(sav.ReadLine());
+            T.EnergyProduce_Accum_usage = float.Parse(sav.ReadLine());
             for (int i = 0; i < T.LActive.Length; i++)
             {
-                bool law = bool.Parse(sav.ReadLine());
-                int lawY = int.Parse(sav.ReadLine());
-                int lawM = int.Parse(sav.ReadLine());
-                int lawD = int.Parse(sav.ReadLine());
-                if (!a) { T.LActive[i] = law; T.LSignDateY[i] = lawY; T.LSignDateM[i] = lawM; T.LSignDateD[i] = lawD; }
+                T.LActive[i] = bool.Parse(sav.ReadLine());
+                T.LSignDateY[i] = int.Parse(sav.ReadLine());
+                T.LSignDateM[i] = int.Parse(sav.ReadLine());
+                T.LSignDateD[i] = int.Parse(sav.ReadLine());
             }
-            LoadArr(sav, T.Portal_SellMore, a); LoadArr(sav, T.Portal_BuyLess, a); LoadArr(sav, T.Portal_OnceSell, a); LoadArr(sav, T.Portal_OnceBuy, a);
-            LoadArr(sav, T.Bridge1_SellMore, a); LoadArr(sav, T.Bridge1_BuyLess, a); LoadArr(sav, T.Bridge1_OnceSell, a); LoadArr(sav, T.Bridge1_OnceBuy, a);
-            LoadArr(sav, T.Bridge2_SellMore, a); LoadArr(sav, T.Bridge2_BuyLess, a); LoadArr(sav, T.Bridge2_OnceSell, a); LoadArr(sav, T.Bridge2_OnceBuy, a);
-            LoadArr(sav, T.Space_SellMore, a); LoadArr(sav, T.Space_BuyLess, a); LoadArr(sav, T.Space_OnceSell, a); LoadArr(sav, T.Space_OnceBuy, a);
-            LoadArr(sav, T.Ice_SellMore, a); LoadArr(sav, T.Ice_BuyLess, a); LoadArr(sav, T.Ice_OnceSell, a); LoadArr(sav, T.Ice_OnceBuy, a);
+            LoadArr(sav, T.Portal_SellMore); LoadArr(sav, T.Portal_BuyLess); LoadArr(sav, T.Portal_OnceSell); LoadArr(sav, T.Portal_OnceBuy);
+            LoadArr(sav, T.Bridge1_SellMore); LoadArr(sav, T.Bridge1_BuyLess); LoadArr(sav, T.Bridge1_OnceSell); LoadArr(sav, T.Bridge1_OnceBuy);
+            LoadArr(sav, T.Bridge2_SellMore); LoadArr(sav, T.Bridge2_BuyLess); LoadArr(sav, T.Bridge2_OnceSell); LoadArr(sav, T.Bridge2_OnceBuy);
+            LoadArr(sav, T.Space_SellMore); LoadArr(sav, T.Space_BuyLess); LoadArr(sav, T.Space_OnceSell); LoadArr(sav, T.Space_OnceBuy);
+            LoadArr(sav, T.Ice_SellMore); LoadArr(sav, T.Ice_BuyLess); LoadArr(sav, T.Ice_OnceSell); LoadArr(sav, T.Ice_OnceBuy);
             //buildings: the old ones go, the saved ones are placed as USER_UI.GradeTo places a building
             BLD[] old = Blds(T);
             for (int i = 0; i < old.Length; i++) old[i].BuildDestroy(false);
@@ -211,16 +172,13 @@ public class H_SAVE_LOAD : MonoBehaviour
         }
         sav.Close();
         U.RefillFuncArray();
-        if (b)
-        {
-            U.RefreshDate();
-            U.SetGameCamera();
-            H.Show_Cursor();
-            U.CinamaticUI.SetActive(false);
-            U.transform.GetChild(0).gameObject.SetActive(true);
-            U.SetCamDefault();
-            H_Sound_Music.playTrack(0);
-        }
+        U.RefreshDate();
+        U.SetGameCamera();
+        H.Show_Cursor();
+        U.CinamaticUI.SetActive(false);
+        U.transform.GetChild(0).gameObject.SetActive(true);
+        U.SetCamDefault();
+        H_Sound_Music.playTrack(0);
     }
 
     static BLD[] Blds(TERRA T)
@@ -235,12 +193,8 @@ public class H_SAVE_LOAD : MonoBehaviour
     {
         for (int i = 0; i < arr.Length; i++) sav.WriteLine(arr[i]);
     }
-    static void LoadArr(StreamReader sav, int[] arr, bool skip)
+    static void LoadArr(StreamReader sav, int[] arr)
     {
-        for (int i = 0; i < arr.Length; i++)
-        {
-            int v = int.Parse(sav.ReadLine());
-            if (!skip) arr[i] = v;
-        }
+        for (int i = 0; i < arr.Length; i++) arr[i] = int.Parse(sav.ReadLine());
     }
 }
