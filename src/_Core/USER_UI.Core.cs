@@ -127,8 +127,6 @@ public partial class USER_UI : MonoBehaviour
 
         if (HourPass)
         {
-            // research buildings may have been built or lost: keep the Univ60..63 bonus of the colonies current
-            GlobUniverRecalc();
             // births each hour: BirthMechanic adds PopulationCount/7 to a counter and gives 4-7 newborns each 2000,
             // i.e. ~0.7% growth a day, against the deaths TERRA draws every third hour
             for (int i = 0; i < AllTERRA.Length; i++)
@@ -162,7 +160,7 @@ public partial class USER_UI : MonoBehaviour
             }
         }
 
-        if (FireworksCnt > 0) PartyProc();
+        PartyProc();
 
         AutoSaveTimer += Time.deltaTime;
         if (AutoSaveTimer > AutoSaveInterval)
