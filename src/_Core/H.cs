@@ -319,7 +319,6 @@ public class H : MonoBehaviour
     {
         GameObject n = Instantiate(singletone.NotifyPrefab, singletone.NotifyHolder);
         n.SetActive(true);
-        if (AtWorldPos) n.transform.position = WorldToScreenPos(WorldPos);
         n.GetComponentInChildren<Image>().sprite = Icon;
         n.GetComponentInChildren<Text>().text = Msg;
         Destroy(n, ShowTime);
@@ -328,11 +327,6 @@ public class H : MonoBehaviour
     // all three callers pass false (fade out, action, fade in)
     public void BlackScreen(H_delegate action, bool Instant)
     {
-        if (Instant)
-        {
-            action();
-            return;
-        }
         BlackAction = action;
         BlackScreenImg.gameObject.SetActive(true);
     }
