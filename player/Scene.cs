@@ -214,8 +214,11 @@ public static class Scene
 		BLD sun = bld[4].GetComponent<BLD>();
 		sun.Energy = 10;
 		sun.WorkAsSolarPanel = true;
-		Storage(bld[40], 50);
-		bld[40].GetComponent<BLD>().Storage = false;
+		for (int t = 0; t < 20; t++)
+		{
+			bld[40].GetComponent<BLD>().TovMax[t] = 50;
+			bld[40].GetComponent<BLD>().Tov_REQVIRT[t] = true;
+		}
 		Portal portal = bld[40].AddComponent<Portal>();
 		portal.PortalSound = bld[40].AddComponent<AudioSource>();
 		portal.Barge = Obj("Barge", bld[40].transform);
@@ -229,8 +232,11 @@ public static class Scene
 			bld[24].GetComponent<BLD>().TovMax[t] = 50;
 			bld[24].GetComponent<BLD>().Tov_REQVIRT[t] = true;
 		}
-		Storage(bld[153], 50);
-		bld[153].GetComponent<BLD>().Storage = false;
+		for (int t = 0; t < 20; t++)
+		{
+			bld[153].GetComponent<BLD>().TovMax[t] = 50;
+			bld[153].GetComponent<BLD>().Tov_REQVIRT[t] = true;
+		}
 		Shuttle shuttle = bld[153].AddComponent<Shuttle>();
 		shuttle.ShuttleDoors = Add<Animation>("ShuttleDoors", bld[153].transform);
 		shuttle.ShuttleDoors.AddClip(new AnimationClip { name = "ShuttleDoors", length = 6f, wrapMode = WrapMode.ClampForever }, "ShuttleDoors");
@@ -375,8 +381,9 @@ public static class Scene
 		bloom.CtrlIt = normal.gameObject.AddComponent<UnityStandardAssets.ImageEffects.Bloom>();
 		bloom.MyCam = normal.GetComponent<Camera>();
 		ui.CameraLight = Add<Light>("CameraLight", normal.transform);
-		Set(ui, "SelectCliffForGen", Many<Toggle>("SelectCliffForGen", 9, panels));
-		foreach (Toggle t in (Toggle[])Get(ui, "SelectCliffForGen")) t.isOn = true;
+		Toggle[] cliffs = Many<Toggle>("SelectCliffForGen", 9, panels);
+		foreach (Toggle t in cliffs) t.isOn = true;
+		Set(ui, "SelectCliffForGen", cliffs);
 		Set(ui, "MegapRefl", Add<ReflectionProbe>("MegapRefl", null));
 		ui.ModeParams = Many<Toggle>("ModeParams", 9, panels);
 		ui.UnivDone = new bool[74];
@@ -744,11 +751,6 @@ public static class Scene
 	static void Set(object o, string name, object v)
 	{
 		Field(o, name).SetValue(o, v);
-	}
-
-	static object Get(object o, string name)
-	{
-		return Field(o, name).GetValue(o);
 	}
 
 	// what the scene file gives every serialised field still unset: empty arrays and strings, and one plain object
