@@ -10,25 +10,30 @@ public static class Program
 		int days = args.Length > 0 ? int.Parse(args[0]) : 3;
 		Scene.Build();
 		NewGame();
-		RunDays(days, Console.WriteLine);
+		RunDays(days);
 		return 0;
 	}
 
-	// The menu's Play: ShowSaveGames.CLickOnSlot on the first empty slot, the black screen's fade, then OK on the mode window.
+	// A new game: the menu's Play, then OK on the mode window.
 	public static void NewGame()
 	{
-		ShowSaveGames menu = UnityEngine.Object.FindObjectOfType<ShowSaveGames>();
-		int slot = Array.FindIndex(menu.SaveBtnWhole, b => !b.activeSelf);
-		menu.CLickOnSlot(slot);
-		for (int i = 0; i < 500 && !H.Main_Gameplay; i++)
-			EngineLoop.Frame();
+		Play();
 		USER_UI.singletone.OkMode();
 		EngineLoop.Frame();
 	}
 
-	// Runs frames until the given number of in-game days have begun, telling one line a day:
+	// The menu's Play: ShowSaveGames.CLickOnSlot on the first empty slot, then the black screen's fade up to the mode window.
+	public static void Play()
+	{
+		ShowSaveGames menu = UnityEngine.Object.FindObjectOfType<ShowSaveGames>();
+		menu.CLickOnSlot(Array.FindIndex(menu.SaveBtnWhole, b => !b.activeSelf));
+		for (int i = 0; i < 500 && !H.Main_Gameplay; i++)
+			EngineLoop.Frame();
+	}
+
+	// Runs frames until the given number of in-game days have begun, writing one line a day:
 	// the date that USER_UI.DateOut shows and each inhabited colony's money and population.
-	public static void RunDays(int days, Action<string> tell)
+	public static void RunDays(int days)
 	{
 		string date = USER_UI.singletone.DateOut.text;
 		while (days > 0 && !EngineLoop.Quit)
@@ -40,9 +45,9 @@ public static class Program
 			days--;
 			string line = date;
 			foreach (TERRA t in USER_UI.singletone.AllTERRA)
-				if (t != null && t.PopulationCount > 0)
+				if (t.PopulationCount > 0)
 					line += " | " + t.name + ": money " + t.ICmoney + ", population " + t.PopulationCount;
-			tell(line);
+			Console.WriteLine(line);
 		}
 	}
 }
