@@ -14,7 +14,7 @@ public class AmbientTests
 		World.NewGame();
 		UI.SetCameraCliffBTN(0);
 		UI.CurrentTerra.PopulationCount = 400;
-		Transform square = CameraTests.Build(121).transform;
+		Transform square = World.Place(121, UI.CurrentTerra, new Vector3(10f, 0.5f, 10f)).transform;
 		UI.TuristON.SetActive(true);
 		H_camera.ChangeCamera(UI.TURIST);
 		Vector3 at = square.Find("Crowd").position;
@@ -43,8 +43,10 @@ public class AmbientTests
 	public void DuplicateDamsGoAndAsteroidsComeWithTheHours()
 	{
 		World.NewGame();
-		GameObject dam = CameraTests.Build(122), dome = CameraTests.Build(123);
-		GameObject dam2 = CameraTests.Build(122), dome2 = CameraTests.Build(123);
+		TERRA c = UI.TerraFuncLink[0];
+		Vector3 at = new Vector3(10f, 0.5f, 10f);
+		GameObject dam = World.Place(122, c, at).gameObject, dome = World.Place(123, c, at).gameObject;
+		GameObject dam2 = World.Place(122, c, at).gameObject, dome2 = World.Place(123, c, at).gameObject;
 		EngineLoop.Run(2);
 		Assert.True(dam != null && dome != null);
 		Assert.True(dam2 == null && dome2 == null);
@@ -52,15 +54,6 @@ public class AmbientTests
 		World.RunHours(24);
 		Time.timeScale = 1f;
 		Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name.StartsWith("Aster") && (t.position - new Vector3(-827f, -40f, 374f)).magnitude < 80f);
-	}
-
-	// J36: a new game's map: three surface colonies linked to the colony buttons, centred on the origin, with the
-	// resource budget split among them; the orbital station and the megapolis on, the simulation map off.
-	[Fact]
-	public void NewGamePlacesThreeColoniesAndSplitsTheResources()
-	{
-		World.NewGame();
-		AssertMap();
 	}
 
 	static void AssertMap()
@@ -84,11 +77,14 @@ public class AmbientTests
 		Assert.True(UI.NewCliff[10].activeSelf && UI.NewCliff[11].activeSelf && !UI.NewCliff[12].activeSelf);
 	}
 
-	// J36: regenerating makes other maps; the double cliff 8 brings its second colony 9 along as the third colony.
+	// J36: a new game's map: three surface colonies linked to the colony buttons, centred on the origin, with the
+	// resource budget split among them; the orbital station and the megapolis on, the simulation map off.
+	// Regenerating makes other such maps; the double cliff 8 brings its second colony 9 along as the third colony.
 	[Fact]
-	public void RegenerateMakesNewMapsWithTheDoubleCliff()
+	public void NewGameAndRegenerationPlaceThreeColoniesAndSplitTheResources()
 	{
 		World.NewGame();
+		AssertMap();
 		string map = Map();
 		bool other = false, eight = false;
 		for (int i = 0; i < 100 && !(other && eight); i++)

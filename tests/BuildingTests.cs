@@ -30,7 +30,7 @@ public class BuildingTests
 	public void RegistryAndDeliveryTablePairTheSiteWithTheStorage()
 	{
 		TERRA t = Colony();
-		BLD storage = Built(0, t, -10f);
+		BLD storage = World.Place(0, t, new Vector3(-10f, 0f, 30f), 3);
 		BLD site = Site(1, t, 10f);
 		Assert.Contains(storage, t.AllStrg);
 		Assert.True(Pair(t, site, storage, (int)ResType.Metall) >= 0);
@@ -47,7 +47,7 @@ public class BuildingTests
 	public void GridRightClickSleepsAndHoverNamesTheBuilding()
 	{
 		TERRA t = Colony();
-		BLD b = Built(1, t, 0f);
+		BLD b = World.Place(1, t, new Vector3(0f, 0f, 30f), 3);
 		Input.SetMouseButton(1, true);
 		Grid(b).OnPointerUp(null);
 		Assert.True(b.Sleep);
@@ -63,7 +63,7 @@ public class BuildingTests
 	public void PriorityButtonsOrderTheDeliveryTable()
 	{
 		TERRA t = Colony();
-		BLD storage = Built(0, t, -10f);
+		BLD storage = World.Place(0, t, new Vector3(-10f, 0f, 30f), 3);
 		BLD first = Site(1, t, 10f);
 		BLD second = Site(1, t, 20f);
 		Assert.True(Pair(t, first, storage, 0) < Pair(t, second, storage, 0));
@@ -82,7 +82,7 @@ public class BuildingTests
 	public void GradeToReplacesTheBuildingForItsPrice()
 	{
 		TERRA t = Colony();
-		BLD old = Built(0, t, 0f);
+		BLD old = World.Place(0, t, new Vector3(0f, 0f, 30f), 3);
 		old.Tov[2] = old.TovVIRT[2] = 30;
 		old.Prior = 2;
 		USER_UI ui = USER_UI.singletone;
@@ -104,8 +104,8 @@ public class BuildingTests
 	public void FirstStorageSendsThreeDrones()
 	{
 		TERRA t = Colony();
-		BLD storage = Array.Find(t.AllBlds, b => b.GetComponent<firstStorage>() != null);
-		Built(0, t, 10f);
+		BLD storage = World.FirstStorage(t);
+		World.Place(0, t, new Vector3(10f, 0f, 30f), 3);
 		Time.timeScale = 10f;
 		EngineLoop.Run(70);
 		Assert.Equal(3, t.DronesCnt);
@@ -117,7 +117,7 @@ public class BuildingTests
 	public void NotEnoughMoneyIsRefused()
 	{
 		TERRA t = Colony();
-		BLD b = Built(1, t, 0f);
+		BLD b = World.Place(1, t, new Vector3(0f, 0f, 30f), 3);
 		USER_UI ui = USER_UI.singletone;
 		ui.BuildListCallNew(b);
 		ui.Spec_GradeID[0] = 216;
@@ -140,7 +140,7 @@ public class BuildingTests
 	public void SleepNeedsAllowSleepAndTheHintKnowsSitesAndGhosts()
 	{
 		TERRA t = Colony();
-		BLD b = Built(1, t, 0f);
+		BLD b = World.Place(1, t, new Vector3(0f, 0f, 30f), 3);
 		b.AllowSleep = false;
 		Input.SetMouseButton(1, true);
 		Grid(b).OnPointerUp(null);
@@ -159,7 +159,7 @@ public class BuildingTests
 	{
 		TERRA t = Colony();
 		USER_UI ui = USER_UI.singletone;
-		BLD b = Built(1, t, 0f);
+		BLD b = World.Place(1, t, new Vector3(0f, 0f, 30f), 3);
 		int money = t.ICmoney;
 		ui.BuildListCallNew(b);
 		ui.ModularUp(3);
@@ -183,8 +183,8 @@ public class BuildingTests
 	public void GradersUpgradeAtTheirThresholds()
 	{
 		TERRA t = Colony();
-		BLD storage = Built(0, t, 0f);
-		BLD hub = Built(155, t, 10f);
+		BLD storage = World.Place(0, t, new Vector3(0f, 0f, 30f), 3);
+		BLD hub = World.Place(155, t, new Vector3(10f, 0f, 30f), 3);
 		storage.Prior = 1;
 		storage.Tov_PROD[20] = -399;
 		EngineLoop.Run(110);
@@ -206,14 +206,14 @@ public class BuildingTests
 	{
 		TERRA t = Colony();
 		USER_UI ui = USER_UI.singletone;
-		BLD dome = Built(3, t, 0f);
+		BLD dome = World.Place(3, t, new Vector3(0f, 0f, 30f), 3);
 		ui.BuildListCallNew(dome);
 		ui.DomeTOGL();
 		Assert.Equal(1, dome.Prior);
 		Assert.False(dome.transform.GetChild(0).gameObject.activeSelf);
 		ui.DomeTOGL();
 		Assert.True(dome.transform.GetChild(0).gameObject.activeSelf);
-		BLD church = Built(156, t, 10f);
+		BLD church = World.Place(156, t, new Vector3(10f, 0f, 30f), 3);
 		church.GetComponent<AudioSource>().Play();
 		ui.BuildListCallNew(church);
 		ui.NotreDamTOGL();
@@ -232,8 +232,8 @@ public class BuildingTests
 	public void RotateOnTurnsTheHubAndItsBridges()
 	{
 		TERRA t = Colony();
-		BLD hub = Built(108, t, 0f);
-		BLD bridge = Built(109, t, 0f);
+		BLD hub = World.Place(108, t, new Vector3(0f, 0f, 30f), 3);
+		BLD bridge = World.Place(109, t, new Vector3(0f, 0f, 30f), 3);
 		bridge.transform.position += new Vector3(1f, 0f, 0f);
 		USER_UI.singletone.BuildListCallNew(hub);
 		USER_UI.singletone.RotateOn(90);
@@ -248,26 +248,26 @@ public class BuildingTests
 	public void BuildingBehaviours()
 	{
 		TERRA t = Colony();
-		FabricCup cup = Built(79, t, 0f).GetComponentInChildren<FabricCup>();
+		FabricCup cup = World.Place(79, t, new Vector3(0f, 0f, 30f), 3).GetComponentInChildren<FabricCup>();
 		EngineLoop.Run(50);
 		Assert.True(cup.Open > 0.05f);
 		cup.MyBlled.Tov[24] = 1;
 		EngineLoop.Run(60);
 		Assert.Equal(0f, cup.Open);
-		BLD reactor = Built(13, t, 10f);
-		Built(43, t, 20f);
+		BLD reactor = World.Place(13, t, new Vector3(10f, 0f, 30f), 3);
+		World.Place(43, t, new Vector3(20f, 0f, 30f), 3);
 		CountHighlighter count = USER_UI.singletone.transform.Find("Panels/ReactorsCount").GetComponent<CountHighlighter>();
 		count.gameObject.SetActive(true);
 		Assert.Equal("2", count.GetComponentInChildren<UnityEngine.UI.Text>().text);
 		count.ToggleHighlight();
 		Assert.NotNull(reactor.HLholder);
-		for (int i = 0; i < 3; i++) Built(1, t, 30f + i * 10f);
+		for (int i = 0; i < 3; i++) World.Place(1, t, new Vector3(30f + i * 10f, 0f, 30f), 3);
 		subbridgeConnector sub = t.GetComponent<subbridgeConnector>();
 		sub.enabled = false;
 		sub.enabled = true;
 		EngineLoop.Frame();
 		Assert.True(sub.transform.Find("SubBridge0").gameObject.activeSelf);
-		H_RotationWind rotor = Built(12, t, 60f).GetComponentInChildren<H_RotationWind>();
+		H_RotationWind rotor = World.Place(12, t, new Vector3(60f, 0f, 30f), 3).GetComponentInChildren<H_RotationWind>();
 		rotor._Ter.WindPower = 1f;
 		USER_UI.BldID = 12;
 		USER_UI.singletone.GhostBuild();
@@ -281,14 +281,6 @@ public class BuildingTests
 		World.NewGame();
 		USER_UI.singletone.SetCameraCliffBTN(0);
 		return USER_UI.singletone.CurrentTerra;
-	}
-
-	// a finished building where construction leaves it (the site's completion is not in the game's files)
-	static BLD Built(int id, TERRA t, float x)
-	{
-		BLD b = Object.Instantiate(USER_UI.singletone.BuildPrefabs[id], t.transform.position + new Vector3(x, 0f, 30f), Quaternion.identity).GetComponent<BLD>();
-		EngineLoop.Run(3);
-		return b;
 	}
 
 	// the build list's button for the building sets BldID, GhostBuild, the pointer over the colony, the confirm button

@@ -54,21 +54,6 @@ public class CameraTests
 		Assert.True(cam.transform.localPosition.z > -150f + 5f);
 	}
 
-	// a finished building of the given prefab on the first colony, as the game places one
-	internal static GameObject Build(int id)
-	{
-		Vector3 at = UI.TerraFuncLink[0].transform.position + new Vector3(10f, 0.5f, 10f);
-		return Object.Instantiate(UI.BuildPrefabs[id], at, Quaternion.identity);
-	}
-
-	static int RunUntil(System.Func<bool> done, int max)
-	{
-		int i = 0;
-		for (; i < max && !done(); i++)
-			EngineLoop.Frame();
-		return i;
-	}
-
 	// J27: with cutscenes on, a new game opens with cinematic 0: the cinematic camera flies shots 0-4, then the
 	// black screen returns the game camera.
 	[Fact]
@@ -81,10 +66,8 @@ public class CameraTests
 		Assert.True(UI.CinamaticUI.activeSelf);
 		Cinema cinema = UI.EnablerCinemLink;
 		Vector3 a = cinema.From[1].position, b = cinema.To[1].position;
-		int n = RunUntil(() => Vector3.Distance(UI.CINEMATIC.transform.position, a) + Vector3.Distance(UI.CINEMATIC.transform.position, b) < Vector3.Distance(a, b) + 0.01f, 1000);
-		Assert.True(n < 1000);
-		n = RunUntil(() => H_camera.CurCamera != UI.CINEMATIC.GetComponent<H_camera>(), 2000);
-		Assert.True(n < 2000);
+		Assert.True(World.RunUntil(() => Vector3.Distance(UI.CINEMATIC.transform.position, a) + Vector3.Distance(UI.CINEMATIC.transform.position, b) < Vector3.Distance(a, b) + 0.01f, 999));
+		Assert.True(World.RunUntil(() => H_camera.CurCamera != UI.CINEMATIC.GetComponent<H_camera>(), 1999));
 		Assert.Same(UI.NORMAL.GetComponent<H_camera>(), H_camera.CurCamera);
 		Assert.False(cinema.enabled);
 		Assert.False(UI.CinamaticUI.activeSelf);
@@ -96,7 +79,7 @@ public class CameraTests
 	public void TouristDrivesAVehicleAndRidesAnElevator()
 	{
 		World.NewGame();
-		Transform tower = Build(120).transform;
+		Transform tower = World.Place(120, UI.TerraFuncLink[0], new Vector3(10f, 0.5f, 10f)).transform;
 		UI.TuristON.SetActive(true);
 		H_camera.ChangeCamera(UI.TURIST);
 		H_camera cam = H_camera.CurCamera;
@@ -105,31 +88,22 @@ public class CameraTests
 		cam.PaningX = start.x; cam.PaningY = start.y; cam.PaningZ = start.z;
 		EngineLoop.Run(2);
 		Assert.True(UI.EnterExitVehicle.activeSelf);
-		Press(KeyCode.Return);
+		World.Press(KeyCode.Return);
 		Assert.True(PersTransp.InsideVehicle);
 		Input.SetKey(KeyCode.W, true);
 		EngineLoop.Run(50);
 		Input.SetKey(KeyCode.W, false);
 		Assert.True(Vector3.Distance(car.transform.position, start) > 3f);
 		Assert.Equal(car.Eyes.position.x, cam.PaningX, 3);
-		Press(KeyCode.Return);
+		World.Press(KeyCode.Return);
 		Assert.False(PersTransp.InsideVehicle);
 		Assert.Equal(start, car.transform.position);
 
 		Elevator lift = tower.GetComponentInChildren<Elevator>();
 		Vector3 down = lift.transform.position;
 		cam.PaningX = down.x; cam.PaningY = down.y; cam.PaningZ = down.z;
-		int n = RunUntil(() => H.singletone.Achieve_Btn[9].interactable, 1000);
-		Assert.True(n < 1000);
+		Assert.True(World.RunUntil(() => H.singletone.Achieve_Btn[9].interactable, 999));
 		Assert.True(cam.PaningY > down.y + 4f);
-	}
-
-	static void Press(KeyCode key)
-	{
-		Input.SetKey(key, true);
-		EngineLoop.Frame();
-		Input.SetKey(key, false);
-		EngineLoop.Frame();
 	}
 
 	// J29: the day's light follows the clock, weather effects start and stop, a lightning flash and a put light fade
@@ -163,7 +137,7 @@ public class CameraTests
 		EngineLoop.Run(20);
 		Assert.False(put.enabled);
 
-		H_FireNoise fire = Build(121).GetComponentInChildren<H_FireNoise>();
+		H_FireNoise fire = World.Place(121, UI.TerraFuncLink[0], new Vector3(10f, 0.5f, 10f)).GetComponentInChildren<H_FireNoise>();
 		EngineLoop.Run(50);
 		Color c = fire.GetComponent<Light>().color;
 		Assert.True(c.r > 0.3f && c.r <= 1f && Mathf.Abs(c.g - c.r * 0.5f) < 0.001f);

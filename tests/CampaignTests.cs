@@ -3,11 +3,6 @@ using Xunit;
 
 public class CampaignTests
 {
-	static void Until(System.Func<bool> done, int frames)
-	{
-		for (int i = 0; i < frames && !done(); i++) EngineLoop.Frame();
-	}
-
 	// J24: the first task shows its goal with progress; a storage built fulfils it, the reward button pays
 	// REVARD_COINS to the colony in view and the next task comes
 	[Fact]
@@ -18,12 +13,12 @@ public class CampaignTests
 		Campain c = Campain.singletone;
 		ui.SetCameraCliffBTN(1);
 		TERRA colony = ui.CurrentTerra;
-		Until(() => c.Taskbar.activeSelf, 10);
+		World.RunUntil(() => c.Taskbar.activeSelf, 10);
 		Assert.Equal(0, Campain.CurrentTaskID);
 		Assert.Equal("0 / 1", c.TaskProgressText[0].text);
 		Assert.False(c.RewardBtn.activeSelf);
-		Object.Instantiate(ui.BuildPrefabs[0], colony.transform.position, Quaternion.identity);
-		Until(() => c.RewardBtn.activeSelf, 100);
+		World.Place(0, colony, Vector3.zero);
+		World.RunUntil(() => c.RewardBtn.activeSelf, 100);
 		Assert.Equal("1 / 1", c.TaskProgressText[0].text);
 		Assert.True(c.TaskDone[0].activeSelf);
 		Assert.Equal("+300¢", c.RewardCoins.text);
@@ -59,10 +54,10 @@ public class CampaignTests
 		Assert.False(c.Taskbar.activeSelf);
 		Time.timeScale = 100f;
 		Time.fixedDeltaTime = 0.02f * Time.timeScale;
-		Until(() => c.Taskbar.activeSelf, 500);
+		World.RunUntil(() => c.Taskbar.activeSelf, 500);
 		Assert.Equal(3, Campain.WAIT_DAYS_PROGNOUSE);
 		Assert.InRange(USER_UI.HourOut, 12, 14);
-		Until(() => c.ShtrafBtn.activeSelf, 100);
+		World.RunUntil(() => c.ShtrafBtn.activeSelf, 100);
 		Assert.True(c.TaskFail[0].activeSelf && c.TaskFail[1].activeSelf);
 		Assert.Equal("-262¢", c.ShtrafCoins.text);
 		int money = colony.ICmoney;
@@ -118,7 +113,7 @@ public class CampaignTests
 		Assert.Equal("0 / 100", spec.FillTxt1.text);
 		ui.TerraFuncLink[0].PopulationCount = 60;
 		ui.TerraFuncLink[1].PopulationCount = 40;
-		Until(() => USER_UI.PointsOfAuthority == 16, 30);
+		World.RunUntil(() => USER_UI.PointsOfAuthority == 16, 30);
 		Assert.Equal(16, USER_UI.PointsOfAuthority);
 		Assert.Same(ui.ImagehonorList[16], ui.ImageForHonMsg.sprite);
 		Assert.Equal(1, SpecTaskManage.CurrSQwest);

@@ -6,15 +6,6 @@ public class EconomyTests : IDisposable
 {
 	static USER_UI Ui => USER_UI.singletone;
 
-	// the menu's Play up to the mode window
-	static void Play()
-	{
-		World.Build();
-		UnityEngine.Object.FindObjectOfType<ShowSaveGames>().CLickOnSlot(0);
-		for (int i = 0; i < 500 && !H.Main_Gameplay; i++)
-			EngineLoop.Frame();
-	}
-
 	// a new game, one game minute a frame; gives the first colony
 	static TERRA NewGame()
 	{
@@ -45,7 +36,8 @@ public class EconomyTests : IDisposable
 	[Fact]
 	public void TowerDefencePresetAppliesOnOk()
 	{
-		Play();
+		World.Build();
+		Program.Play();
 		Ui.SetMode(2);
 		Ui.OkMode();
 		Assert.True(USER_UI.Allow_TOWER_DEFENCE_MODE);
@@ -59,7 +51,8 @@ public class EconomyTests : IDisposable
 	[Fact]
 	public void SandboxPresetStartsTheSimulationWithAllResearch()
 	{
-		Play();
+		World.Build();
+		Program.Play();
 		Ui.SetMode(0);
 		Ui.OkMode();
 		Assert.True(USER_UI.SIMULATION && USER_UI.Allow_UnlimMoney && USER_UI.Allow_FreeBuild);
@@ -74,7 +67,8 @@ public class EconomyTests : IDisposable
 	[Fact]
 	public void TowerDefenceExcludesRaiders()
 	{
-		Play();
+		World.Build();
+		Program.Play();
 		Ui.ModeParams[4].isOn = true;
 		Ui.OkMode();
 		Assert.True(USER_UI.Allow_TOWER_DEFENCE_MODE);

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -11,11 +10,11 @@ public class LogisticsTests
 	{
 		World.NewGame();
 		TERRA colony = USER_UI.singletone.TerraFuncLink[0];
-		BLD storage = FirstStorage(colony);
+		BLD storage = World.FirstStorage(colony);
 		int metal = storage.Tov[0];
-		BLD mine = Place(1, colony, Beside(storage));
+		BLD mine = World.Place(1, colony, Beside(storage));
 		mine.Tov[0] = mine.TovVIRT[0] = 2;
-		Assert.True(RunUntil(() => storage.Tov[0] == metal + 2, 3000));
+		Assert.True(World.RunUntil(() => storage.Tov[0] == metal + 2, 3000));
 		Assert.Equal(3, colony.DronesCnt);
 		Assert.Equal(0, mine.Tov[0]);
 		Assert.Equal(0, mine.TovVIRT[0]);
@@ -27,15 +26,11 @@ public class LogisticsTests
 	[Fact]
 	public void PortalPanelSetsABuyRequestAndKeepsEmptyFieldsOff()
 	{
-		World.NewGame();
+		BLD portal = NewPortal(out TERRA colony, out BLD storage);
 		USER_UI ui = USER_UI.singletone;
-		TERRA colony = ui.TerraFuncLink[0];
-		BLD storage = FirstStorage(colony);
 		storage.Tov[2] = storage.TovVIRT[2] = 10;
-		BLD portal = Place(40, colony, 10f);
-		Assert.True(RunUntil(() => colony.TovCntSuperAlllVirt[2] == 10, 100));
-		ui.SetCameraCliff(0, false, 0f, 0f);
-		ui.CheckLockMainButtons();
+		Assert.True(World.RunUntil(() => colony.TovCntSuperAlllVirt[2] == 10, 100));
+		ui.SetCameraCliffBTN(0);
 		ui.AutoOpenPortalUI();
 		Assert.Same(portal, ui.BuildHere);
 		Assert.Equal("", ui.SellMore[2].text);
@@ -53,13 +48,10 @@ public class LogisticsTests
 	[Fact]
 	public void PortalSellThresholdAndOneOffSale()
 	{
-		World.NewGame();
+		BLD portal = NewPortal(out TERRA colony, out BLD storage);
 		USER_UI ui = USER_UI.singletone;
-		TERRA colony = ui.TerraFuncLink[0];
-		BLD storage = FirstStorage(colony);
 		storage.Tov[2] = storage.TovVIRT[2] = 10;
-		BLD portal = Place(40, colony, 10f);
-		Assert.True(RunUntil(() => colony.TovCntSuperAlllVirt[2] == 10, 100));
+		Assert.True(World.RunUntil(() => colony.TovCntSuperAlllVirt[2] == 10, 100));
 		ui.BuildListCallNew(portal);
 		ui.SellMore[2].text = "4";
 		ui.ChangeTradingSettings();
@@ -82,10 +74,9 @@ public class LogisticsTests
 		USER_UI ui = USER_UI.singletone;
 		TERRA colony = ui.TerraFuncLink[0];
 		int blds = colony.AllBlds.Length;
-		BLD shuttle = Place(153, colony, 0f);
-		Assert.True(RunUntil(() => colony.AllBlds.Length == blds + 1, 10));
-		ui.SetCameraCliff(0, false, 0f, 0f);
-		ui.CheckLockMainButtons();
+		BLD shuttle = World.Place(153, colony, Up);
+		Assert.True(World.RunUntil(() => colony.AllBlds.Length == blds + 1, 10));
+		ui.SetCameraCliffBTN(0);
 		ui.AutoOpenShuttleUI();
 		Assert.Same(shuttle, ui.BuildHere);
 		colony.Bridge1_BuyLess[1] = colony.Bridge2_OnceSell[1] = colony.Bridge1_OnceBuy[2] = 5;
@@ -103,31 +94,27 @@ public class LogisticsTests
 	[Fact]
 	public void PortalBargeBringsBoughtWaterAtEveningAndLeavesAtNight()
 	{
-		World.NewGame();
+		BLD portal = NewPortal(out TERRA colony, out BLD storage);
 		USER_UI ui = USER_UI.singletone;
-		TERRA colony = ui.TerraFuncLink[0];
-		BLD storage = FirstStorage(colony);
-		int blds = colony.AllBlds.Length, water = storage.Tov[1] + colony.Stats_TovConsumeHumans[1];
-		BLD portal = Place(40, colony, Beside(storage));
+		int water = storage.Tov[1] + colony.Stats_TovConsumeHumans[1];
 		Portal barge = portal.GetComponent<Portal>();
-		Assert.True(RunUntil(() => colony.AllBlds.Length == blds + 1, 10));
 		ui.BuildListCallNew(portal);
 		ui.OnceBuy[1].text = "2";
 		ui.ChangeTradingSettings();
 		Assert.Equal(-2, portal.Tov_REQ[1]);
 		USER_UI.MinutesOfDay = 18 * 60 - 1;
-		Assert.True(RunUntil(() => ui.lightID == 3, 10));
+		Assert.True(World.RunUntil(() => ui.lightID == 3, 10));
 		EngineLoop.Frame();
 		Assert.True(barge.BargeHere);
 		Assert.Equal(2, portal.Tov[1]);
 		int money = Money(colony);
-		Assert.True(RunUntil(() => storage.Tov[1] + colony.Stats_TovConsumeHumans[1] == water + 2, 1000));
+		Assert.True(World.RunUntil(() => storage.Tov[1] + colony.Stats_TovConsumeHumans[1] == water + 2, 1000));
 		Assert.Equal(2, colony.Stats_TovBuys[1]);
 		Assert.True(Money(colony) < money);
 		Assert.Equal(0, colony.Portal_OnceBuy[1]);
 		Assert.Equal(0, portal.Tov[1]);
 		USER_UI.MinutesOfDay = 24 * 60 - 1;
-		Assert.True(RunUntil(() => ui.lightID == 0, 10));
+		Assert.True(World.RunUntil(() => ui.lightID == 0, 10));
 		EngineLoop.Frame();
 		Assert.False(barge.BargeHere);
 	}
@@ -142,11 +129,11 @@ public class LogisticsTests
 		TERRA home = ui.TerraFuncLink[0], neighbour = ui.TerraFuncLink[1];
 		Vector3 way = (neighbour.transform.position - home.transform.position).normalized * 90f;
 		int blds = home.AllBlds.Length;
-		BLD port = Place(153, home, way);
-		BLD storage = FirstStorage(neighbour);
+		BLD port = World.Place(153, home, way + Up);
+		BLD storage = World.FirstStorage(neighbour);
 		int food = storage.Tov[2] + neighbour.Stats_TovConsumeHumans[2];
 		Shuttle shuttle = port.GetComponent<Shuttle>();
-		Assert.True(RunUntil(() => home.AllBlds.Length == blds + 1, 10));
+		Assert.True(World.RunUntil(() => home.AllBlds.Length == blds + 1, 10));
 		ui.BuildListCallNew(port);
 		ui.SetShuttleTarg(2);
 		Assert.Equal(neighbour.ID, home.Stats_RESERVED1[28]);
@@ -157,14 +144,14 @@ public class LogisticsTests
 		EngineLoop.FrameStep = 0.2f;
 		try
 		{
-			Assert.True(RunUntil(() => shuttle.State == 3, 200));
+			Assert.True(World.RunUntil(() => shuttle.State == 3, 200));
 			Assert.Equal(0, port.Tov[4]);
-			Assert.True(RunUntil(() => shuttle.State == 9, 300));
+			Assert.True(World.RunUntil(() => shuttle.State == 9, 300));
 			Assert.Equal(food + 3, storage.Tov[2] + neighbour.Stats_TovConsumeHumans[2]);
 			Assert.Equal(0, port.Tov[2]);
 			Assert.True(Money(home) > homeMoney);
 			Assert.Equal(neighbourMoney - (Money(home) - homeMoney), Money(neighbour));
-			Assert.True(RunUntil(() => shuttle.State == 0, 300));
+			Assert.True(World.RunUntil(() => shuttle.State == 0, 300));
 		}
 		finally
 		{
@@ -172,43 +159,23 @@ public class LogisticsTests
 		}
 	}
 
-	// the first storage that the scene gives each surface colony
-	static BLD FirstStorage(TERRA colony)
-	{
-		return Array.Find(colony.AllBlds, b => b != null && b.GetComponent<firstStorage>() != null);
-	}
-
-	// the place 10 m beside a building, from its colony's centre
-	static Vector3 Beside(BLD b)
-	{
-		return b.transform.position - b.MyTerra.transform.position + new Vector3(0f, 0f, 10f);
-	}
-
-	// the colony's money apart from its hourly taxes (TERRA.Update counts them in Stats_RESERVED1: 10 in, 3 out)
-	static int Money(TERRA colony)
-	{
-		return colony.ICmoney - colony.Stats_RESERVED1[10] + colony.Stats_RESERVED1[3];
-	}
-
 	// J20: with the orbital core (BuildID 254) standing on the orbit, a one-off sale of 4 water on the portal panel: at the
 	// evening barge the drones carry it to the portal, SellToOrbit puts it in the core and the orbit pays the orbit's price.
 	[Fact]
 	public void PortalSaleGoesIntoTheOrbitalCoreAtTheOrbitsPrice()
 	{
-		World.NewGame();
+		BLD portal = NewPortal(out TERRA colony, out BLD storage);
 		USER_UI ui = USER_UI.singletone;
-		TERRA colony = ui.TerraFuncLink[0], orbit = ui.AllTERRA[10];
-		BLD core = Place(254, orbit, 0f);
-		BLD storage = FirstStorage(colony);
-		int blds = colony.AllBlds.Length, water = storage.Tov[1] + colony.Stats_TovConsumeHumans[1];
-		BLD portal = Place(40, colony, Beside(storage));
-		Assert.True(RunUntil(() => colony.AllBlds.Length == blds + 1, 10));
+		TERRA orbit = ui.AllTERRA[10];
+		BLD core = World.Place(254, orbit, Up);
+		int water = storage.Tov[1] + colony.Stats_TovConsumeHumans[1];
+		Assert.True(World.RunUntil(() => USER_UI.OrbCoreLinkAsBool, 10));
 		Assert.Same(core, USER_UI.OrbCoreLink);
 		ui.BuildListCallNew(portal);
 		ui.OnceSell[1].text = "4";
 		ui.ChangeTradingSettings();
 		USER_UI.MinutesOfDay = 18 * 60 - 1;
-		Assert.True(RunUntil(() => core.Tov[1] == 4, 1500));
+		Assert.True(World.RunUntil(() => core.Tov[1] == 4, 1500));
 		Assert.Equal(water - 4, storage.Tov[1] + colony.Stats_TovConsumeHumans[1]);
 		Assert.Equal(4, orbit.Stats_TovBuys[1]);
 		Assert.Equal(4 * orbit.TovPrice[1], colony.Stats_RESERVED1[15]);
@@ -221,25 +188,23 @@ public class LogisticsTests
 	[Fact]
 	public void BargeBringsOnlyWhatTheCoreHoldsAndABrokeOrbitBuysNothing()
 	{
-		World.NewGame();
+		BLD portal = NewPortal(out TERRA colony, out BLD storage);
 		USER_UI ui = USER_UI.singletone;
-		TERRA colony = ui.TerraFuncLink[0], orbit = ui.AllTERRA[10];
-		BLD core = Place(254, orbit, 0f);
-		BLD storage = FirstStorage(colony);
-		int blds = colony.AllBlds.Length, water = storage.Tov[1] + colony.Stats_TovConsumeHumans[1];
-		BLD portal = Place(40, colony, Beside(storage));
+		TERRA orbit = ui.AllTERRA[10];
+		BLD core = World.Place(254, orbit, Up);
+		int water = storage.Tov[1] + colony.Stats_TovConsumeHumans[1];
 		core.Tov[1] = core.TovVIRT[1] = 1;
-		Assert.True(RunUntil(() => colony.AllBlds.Length == blds + 1 && USER_UI.OrbCoreLinkAsBool, 10));
+		Assert.True(World.RunUntil(() => USER_UI.OrbCoreLinkAsBool, 10));
 		ui.BuildListCallNew(portal);
 		ui.OnceBuy[1].text = "3";
 		ui.OnceSell[2].text = "2";
 		ui.ChangeTradingSettings();
 		orbit.ICmoney = 0;
 		USER_UI.MinutesOfDay = 18 * 60 - 1;
-		Assert.True(RunUntil(() => ui.lightID == 3, 10));
+		Assert.True(World.RunUntil(() => ui.lightID == 3, 10));
 		EngineLoop.Frame();
 		Assert.Equal(1, portal.Tov[1]);
-		Assert.True(RunUntil(() => storage.Tov[1] + colony.Stats_TovConsumeHumans[1] == water + 1 && portal.Tov[2] == 2, 1500));
+		Assert.True(World.RunUntil(() => storage.Tov[1] + colony.Stats_TovConsumeHumans[1] == water + 1 && portal.Tov[2] == 2, 1500));
 		Assert.Equal(0, core.Tov[1]);
 		Assert.Equal(colony.Stats_RESERVED1[1], orbit.Stats_RESERVED1[15]);
 		Assert.True(orbit.Stats_RESERVED1[15] > 0);
@@ -257,8 +222,8 @@ public class LogisticsTests
 		USER_UI ui = USER_UI.singletone;
 		H h = H.singletone;
 		TERRA orbit = ui.AllTERRA[10];
-		BLD core = Place(254, orbit, 0f);
-		Assert.True(RunUntil(() => USER_UI.OrbCoreLinkAsBool, 10));
+		BLD core = World.Place(254, orbit, Up);
+		Assert.True(World.RunUntil(() => USER_UI.OrbCoreLinkAsBool, 10));
 		foreach (int t in new int[] { 1, 2, 12, 9 })
 			core.Tov[t] = core.TovVIRT[t] = t < 3 ? 100 : 50;
 		core.Tov[9] = 49;
@@ -293,14 +258,14 @@ public class LogisticsTests
 		USER_UI ui = USER_UI.singletone;
 		TERRA home = ui.TerraFuncLink[0], neighbour = ui.TerraFuncLink[1];
 		Vector3 way = (neighbour.transform.position - home.transform.position).normalized * 80f;
-		BLD bridge = Place(24, home, way);
-		BLD far = Place(24, neighbour, -way);
-		BLD farStorage = FirstStorage(neighbour);
+		BLD bridge = World.Place(24, home, way + Up);
+		BLD far = World.Place(24, neighbour, -way + Up);
+		BLD farStorage = World.FirstStorage(neighbour);
 		int food = farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2];
 		EngineLoop.FrameStep = 0.2f;
 		try
 		{
-			Assert.True(RunUntil(() => home.DronesCnt == 3 && neighbour.DronesCnt == 3, 100));
+			Assert.True(World.RunUntil(() => home.DronesCnt == 3 && neighbour.DronesCnt == 3, 100));
 			Assert.Same(far, bridge.HaveBridgeThere);
 			Assert.Same(bridge, far.HaveBridgeThere);
 			ui.BuildListCallNew(bridge);
@@ -308,13 +273,13 @@ public class LogisticsTests
 			ui.ChangeTradingSettings();
 			Assert.Equal(2, home.Bridge1_OnceSell[2]);
 			USER_UI.MinutesOfDay = 6 * 60;
-			Assert.True(RunUntil(() => bridge.Tov[2] == 2, 100));
+			Assert.True(World.RunUntil(() => bridge.Tov[2] == 2, 100));
 			int unit = (neighbour.TovPrice[2] * 3 + home.TovPrice[2]) / 4;
 			Assert.Equal(2 * unit, home.Stats_RESERVED1[16]);
 			Assert.Equal(0, home.Bridge1_OnceSell[2]);
 			Assert.Equal(food, farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2]);
 			USER_UI.MinutesOfDay = 12 * 60;
-			Assert.True(RunUntil(() => farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2] == food + 2, 800));
+			Assert.True(World.RunUntil(() => farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2] == food + 2, 800));
 			Assert.Equal(2 * unit, neighbour.Stats_RESERVED1[2]);
 			Assert.Equal(0, bridge.Tov[2]);
 		}
@@ -334,10 +299,10 @@ public class LogisticsTests
 		TERRA home = ui.TerraFuncLink[0], neighbour = ui.TerraFuncLink[1], third = ui.TerraFuncLink[2];
 		Vector3 way = (neighbour.transform.position - home.transform.position).normalized * 80f;
 		Vector3 way2 = (third.transform.position - neighbour.transform.position).normalized * 80f;
-		BLD bridge = Place(24, home, way);
-		BLD far = Place(24, neighbour, -way);
-		BLD second = Place(24, neighbour, way2);
-		Place(24, third, -way2);
+		BLD bridge = World.Place(24, home, way + Up);
+		BLD far = World.Place(24, neighbour, -way + Up);
+		BLD second = World.Place(24, neighbour, way2 + Up);
+		World.Place(24, third, -way2 + Up);
 		EngineLoop.Frame();
 		Assert.Equal(1, bridge.BridgeCouple);
 		Assert.Equal(1, far.BridgeCouple);
@@ -357,22 +322,30 @@ public class LogisticsTests
 		Assert.Equal("", ui.SellMore[2].text);
 	}
 
-	// a finished building standing on the colony, as a loaded game instantiates it
-	static BLD Place(int buildID, TERRA colony, float dx)
+	// a new game with a portal beside the first colony's first storage, once the colony lists it
+	static BLD NewPortal(out TERRA colony, out BLD storage)
 	{
-		return Place(buildID, colony, new Vector3(dx, 0f, 0f));
+		World.NewGame();
+		TERRA c = colony = USER_UI.singletone.TerraFuncLink[0];
+		storage = World.FirstStorage(c);
+		int blds = c.AllBlds.Length;
+		BLD portal = World.Place(40, c, Beside(storage));
+		Assert.True(World.RunUntil(() => c.AllBlds.Length == blds + 1, 10));
+		return portal;
 	}
 
-	static BLD Place(int buildID, TERRA colony, Vector3 offset)
+	// half a metre up, where the buildings are placed
+	static readonly Vector3 Up = new Vector3(0f, 0.5f, 0f);
+
+	// the place 10 m beside a building, from its colony's centre
+	static Vector3 Beside(BLD b)
 	{
-		GameObject prefab = USER_UI.singletone.BuildPrefabs[buildID];
-		return UnityEngine.Object.Instantiate(prefab, colony.transform.position + offset + new Vector3(0f, 0.5f, 0f), Quaternion.identity).GetComponent<BLD>();
+		return b.transform.position - b.MyTerra.transform.position + new Vector3(0f, 0.5f, 10f);
 	}
 
-	static bool RunUntil(Func<bool> done, int maxFrames)
+	// the colony's money apart from its hourly taxes (TERRA.Update counts them in Stats_RESERVED1: 10 in, 3 out)
+	static int Money(TERRA colony)
 	{
-		for (int i = 0; i < maxFrames && !done(); i++)
-			EngineLoop.Frame();
-		return done();
+		return colony.ICmoney - colony.Stats_RESERVED1[10] + colony.Stats_RESERVED1[3];
 	}
 }

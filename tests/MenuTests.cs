@@ -61,7 +61,8 @@ public class MenuTests
 		USER_UI U = USER_UI.singletone;
 		TERRA T = U.TerraFuncLink[0];
 		// the player's game: a building with stock, money, a later date, a law, a research, authority
-		BLD b = UnityEngine.Object.Instantiate(U.BuildPrefabs[1], T.transform.position + new Vector3(10f, 0f, 5f), Quaternion.Euler(0f, 90f, 0f)).GetComponent<BLD>();
+		BLD b = World.Place(1, T, new Vector3(10f, 0f, 5f));
+		b.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
 		EngineLoop.Frame();
 		b.Tov[0] = 7;
 		T.ICmoney = 4321;
@@ -85,12 +86,11 @@ public class MenuTests
 		Assert.True(menu.SaveBtnWhole[8].activeSelf);
 		Assert.NotNull(menu.SaveIcons[8].sprite);
 		menu.CLickOnSlot(8);
-		for (int i = 0; i < 500 && !H.Main_Gameplay; i++)
-			EngineLoop.Frame();
-		Assert.True(H.Main_Gameplay);
-		Assert.Equal(state, State());
-		Assert.StartsWith("17.1.2100", state);
-		Assert.Contains("4321", state);
+		Assert.True(World.RunUntil(() => H.Main_Gameplay, 500));
+		string loaded = State();
+		Assert.Equal(state, loaded);
+		Assert.StartsWith("17.1.2100", loaded);
+		Assert.Contains("4321", loaded);
 	}
 
 	// The player opens the slot window with save files (picture and save) in the given slots.

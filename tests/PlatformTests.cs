@@ -109,6 +109,5 @@ public class PlatformTests
 	{
 		H_Localization loca = Object.FindObjectOfType<H_Localization>();
 		loca.LangList.value = lang;
-		loca.SetLangDropDown();
 	}
 }

@@ -54,31 +54,23 @@ public class PresentationTests
 		Assert.Equal(new[] { -1, -1, -1, -1, -1 }, USER_UI.singletone.SpeecHwomanQueue);
 	}
 
-	static void Press(KeyCode key)
-	{
-		Input.SetKey(key, true);
-		EngineLoop.Frame();
-		Input.SetKey(key, false);
-		EngineLoop.Frame();
-	}
-
 	// J31 keys: with the dialog shown, Enter answers its Yes and Escape its No; with it hidden the keys do nothing.
 	[Fact]
 	public void EnterAndEscapeAnswerTheDialog()
 	{
 		World.Build();
 		string answer = null;
-		Press(KeyCode.Return);
+		World.Press(KeyCode.Return);
 		H.Message_Show("ReallyDelete", "yes", "no", () => answer = "yes", () => answer = "no");
-		Press(KeyCode.Return);
+		World.Press(KeyCode.Return);
 		Assert.Equal("yes", answer);
 		Assert.False(H.singletone.MessageWindow.activeSelf);
 		H.Message_Show("ReallyDelete", "yes", "no", () => answer = "yes", () => answer = "no");
-		Press(KeyCode.Escape);
+		World.Press(KeyCode.Escape);
 		Assert.Equal("no", answer);
 		answer = null;
 		H.Message_Show("nomoney", "ok", null, () => answer = "ok");
-		Press(KeyCode.Escape);
+		World.Press(KeyCode.Escape);
 		Assert.Null(answer);
 		Assert.True(H.singletone.MessageWindow.activeSelf);
 	}
@@ -123,8 +115,7 @@ public class PresentationTests
 	{
 		World.NewGame();
 		USER_UI ui = USER_UI.singletone;
-		BLD bld = Object.Instantiate(ui.BuildPrefabs[1], ui.TerraFuncLink[0].transform.position, Quaternion.identity).GetComponent<BLD>();
-		EngineLoop.Frame();
+		BLD bld = World.Place(1, ui.TerraFuncLink[0], Vector3.zero, 1);
 		ui.SetLastEvent(new Vector3(10f, 0f, 10f));
 		ui.BuildSleepToggle(bld);
 		ui.UnderAttCliff[0].SetActive(true);

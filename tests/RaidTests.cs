@@ -4,21 +4,6 @@ using Xunit;
 
 public class RaidTests
 {
-	// a finished building placed on colony `terra` (BLD.Start joins it; the colony lists it a few frames later)
-	static BLD Place(int id, int terra, float x, float z)
-	{
-		Vector3 at = USER_UI.singletone.AllTERRA[terra].transform.position + new Vector3(x, 0.5f, z);
-		BLD b = Object.Instantiate(USER_UI.singletone.BuildPrefabs[id], at, Quaternion.identity).GetComponent<BLD>();
-		EngineLoop.Run(5);
-		return b;
-	}
-
-	// the first storage that the scene gives each surface colony
-	static BLD FirstStorage(TERRA colony)
-	{
-		return colony.AllBlds.Single(b => b.GetComponent<firstStorage>() != null);
-	}
-
 	static BLD[] Raiders(int id)
 	{
 		return Object.FindObjectsOfType<BLD>().Where(b => b.BuildID == id && b.MyTerra != null).ToArray();
@@ -32,10 +17,10 @@ public class RaidTests
 		World.NewGame();
 		USER_UI ui = USER_UI.singletone;
 		TERRA other = ui.TerraFuncLink[0], target = ui.TerraFuncLink[1];
-		Place(1, other.ID, 0f, 20f);
-		BLD storage = FirstStorage(target);
-		Place(1, target.ID, 0f, 20f);
-		Place(1, target.ID, 10f, 20f);
+		World.Place(1, other, new Vector3(0f, 0.5f, 20f), 5);
+		BLD storage = World.FirstStorage(target);
+		World.Place(1, target, new Vector3(0f, 0.5f, 20f), 5);
+		World.Place(1, target, new Vector3(10f, 0.5f, 20f), 5);
 		ui.Attack();
 		EngineLoop.Frame();
 		BLD main = Raiders(102).Single();
@@ -58,8 +43,8 @@ public class RaidTests
 		World.NewGame();
 		USER_UI ui = USER_UI.singletone;
 		TERRA colony = ui.AllTERRA[2];
-		BLD storage = FirstStorage(colony);
-		Place(1, 2, 0f, 20f);
+		BLD storage = World.FirstStorage(colony);
+		World.Place(1, colony, new Vector3(0f, 0.5f, 20f), 5);
 		ui.Attack(3);
 		EngineLoop.Frame();
 		Enemy main = Raiders(102).Single().GetComponentInChildren<Enemy>();
@@ -83,7 +68,7 @@ public class RaidTests
 	public void TurretShotHitsARaider()
 	{
 		World.NewGame();
-		bullet shot = Place(29, 2, 0f, 20f).GetComponentInChildren<bullet>();
+		bullet shot = World.Place(29, USER_UI.singletone.AllTERRA[2], new Vector3(0f, 0.5f, 20f), 5).GetComponentInChildren<bullet>();
 		USER_UI.singletone.Attack();
 		EngineLoop.Frame();
 		BLD raider = Raiders(99)[0];
@@ -101,8 +86,9 @@ public class RaidTests
 	public void RocketSplashesTheRaidersAroundTheBlast()
 	{
 		World.NewGame();
-		Place(0, 2, 0f, 0f);
-		bullet rocket = Place(93, 2, 20f, 0f).GetComponentInChildren<bullet>();
+		TERRA colony = USER_UI.singletone.AllTERRA[2];
+		World.Place(0, colony, new Vector3(0f, 0.5f, 0f), 5);
+		bullet rocket = World.Place(93, colony, new Vector3(20f, 0.5f, 0f), 5).GetComponentInChildren<bullet>();
 		USER_UI.singletone.Attack();
 		EngineLoop.Run(5);
 		BLD[] raiders = Raiders(99);
@@ -120,12 +106,11 @@ public class RaidTests
 	public void DestroyedRaiderPaysOnlyInTowerDefence(int mode, int reward)
 	{
 		World.Build();
-		Object.FindObjectOfType<ShowSaveGames>().CLickOnSlot(0);
-		for (int i = 0; i < 500 && !H.Main_Gameplay; i++) EngineLoop.Frame();
+		Program.Play();
 		USER_UI ui = USER_UI.singletone;
 		ui.SetMode(mode);
 		ui.OkMode();
-		Place(0, 2, 0f, 0f);
+		World.Place(0, ui.AllTERRA[2], new Vector3(0f, 0.5f, 0f), 5);
 		ui.Attack();
 		EngineLoop.Run(5);
 		BLD raider = Raiders(99)[0];

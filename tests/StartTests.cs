@@ -11,9 +11,7 @@ public class StartTests
 		World.Build();
 		ShowSaveGames menu = Object.FindObjectOfType<ShowSaveGames>();
 		menu.CLickOnSlot(0);
-		for (int i = 0; i < 500 && !H.Main_Gameplay; i++)
-			EngineLoop.Frame();
-		Assert.True(H.Main_Gameplay);
+		Assert.True(World.RunUntil(() => H.Main_Gameplay, 500));
 		Assert.Same(H_Sound_Music.singletone.Tracks[0], H_Sound_Music.singletone.Music.clip);
 		Assert.True(USER_UI.singletone.ModeWindow.activeSelf);
 		Assert.True(USER_UI.singletone.ModeParams[2].isOn);

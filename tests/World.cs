@@ -52,6 +52,37 @@ public static class World
 		}
 	}
 
+	// Runs frames until done() holds, at most max frames; tells whether it holds.
+	public static bool RunUntil(Func<bool> done, int max)
+	{
+		for (int i = 0; i < max && !done(); i++)
+			EngineLoop.Frame();
+		return done();
+	}
+
+	// A finished building of the prefab on the colony, offset from its centre, as a loaded game instantiates it; then the given frames.
+	public static BLD Place(int id, TERRA colony, Vector3 offset, int frames = 0)
+	{
+		BLD b = UnityEngine.Object.Instantiate(USER_UI.singletone.BuildPrefabs[id], colony.transform.position + offset, Quaternion.identity).GetComponent<BLD>();
+		EngineLoop.Run(frames);
+		return b;
+	}
+
+	// the first storage that the scene gives each surface colony
+	public static BLD FirstStorage(TERRA colony)
+	{
+		return Array.Find(colony.AllBlds, b => b != null && b.GetComponent<firstStorage>() != null);
+	}
+
+	// a key pressed for one frame
+	public static void Press(KeyCode key)
+	{
+		Input.SetKey(key, true);
+		EngineLoop.Frame();
+		Input.SetKey(key, false);
+		EngineLoop.Frame();
+	}
+
 	// The game's statics as a new process has them, taken before any game code runs.
 	static Dictionary<FieldInfo, object> Initial;
 
