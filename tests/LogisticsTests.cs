@@ -167,10 +167,8 @@ public class LogisticsTests
 		BLD portal = NewPortal(out TERRA colony, out BLD storage);
 		USER_UI ui = USER_UI.singletone;
 		TERRA orbit = ui.AllTERRA[10];
-		BLD core = World.Place(254, orbit, Up);
+		BLD core = NewCore();
 		int water = storage.Tov[1] + colony.Stats_TovConsumeHumans[1];
-		Assert.True(World.RunUntil(() => USER_UI.OrbCoreLinkAsBool, 10));
-		Assert.Same(core, USER_UI.OrbCoreLink);
 		ui.BuildListCallNew(portal);
 		ui.OnceSell[1].text = "4";
 		ui.ChangeTradingSettings();
@@ -191,10 +189,9 @@ public class LogisticsTests
 		BLD portal = NewPortal(out TERRA colony, out BLD storage);
 		USER_UI ui = USER_UI.singletone;
 		TERRA orbit = ui.AllTERRA[10];
-		BLD core = World.Place(254, orbit, Up);
+		BLD core = NewCore();
 		int water = storage.Tov[1] + colony.Stats_TovConsumeHumans[1];
 		core.Tov[1] = core.TovVIRT[1] = 1;
-		Assert.True(World.RunUntil(() => USER_UI.OrbCoreLinkAsBool, 10));
 		ui.BuildListCallNew(portal);
 		ui.OnceBuy[1].text = "3";
 		ui.OnceSell[2].text = "2";
@@ -222,8 +219,7 @@ public class LogisticsTests
 		USER_UI ui = USER_UI.singletone;
 		H h = H.singletone;
 		TERRA orbit = ui.AllTERRA[10];
-		BLD core = World.Place(254, orbit, Up);
-		Assert.True(World.RunUntil(() => USER_UI.OrbCoreLinkAsBool, 10));
+		BLD core = NewCore();
 		foreach (int t in new int[] { 1, 2, 12, 9 })
 			core.Tov[t] = core.TovVIRT[t] = t < 3 ? 100 : 50;
 		core.Tov[9] = 49;
@@ -332,6 +328,15 @@ public class LogisticsTests
 		BLD portal = World.Place(40, c, Beside(storage));
 		Assert.True(World.RunUntil(() => c.AllBlds.Length == blds + 1, 10));
 		return portal;
+	}
+
+	// the orbital core (BuildID 254) placed on the orbit, once USER_UI links it
+	static BLD NewCore()
+	{
+		BLD core = World.Place(254, USER_UI.singletone.AllTERRA[10], Up);
+		Assert.True(World.RunUntil(() => USER_UI.OrbCoreLinkAsBool, 10));
+		Assert.Same(core, USER_UI.OrbCoreLink);
+		return core;
 	}
 
 	// half a metre up, where the buildings are placed
