@@ -17,7 +17,8 @@ public static class Scene
 		h.Menu = Obj("Menu", canvas);
 		h.Menu_Play = Obj("Menu_Play", h.Menu.transform);
 		h.Menu_Resume = Obj("Menu_Resume", h.Menu.transform, false);
-		h.Menu_ExitGame = Obj("Menu_ExitGame", h.Menu.transform);
+		h.Menu_ExitGame = Add<Button>("Menu_ExitGame", h.Menu.transform).gameObject;
+		h.Menu_ExitGame.GetComponent<Button>().onClick.AddListener(h.AppExit);
 		h.Menu_ExitToMenu = Obj("Menu_ExitToMenu", h.Menu.transform, false);
 		h.Menu_BG_3D = Obj("Menu_BG_3D", null);
 		h.PeopVirtualPoint = Obj("PeopVirtualPoint", null);
@@ -50,7 +51,8 @@ public static class Scene
 		canvas.gameObject.AddComponent<RectTransform>();
 		resizer.CameraUI = Add<Camera>("CameraUI", null);
 		resizer.CameraUI_3D = Add<Camera>("CameraUI_3D", null, false);
-		Cam("H_Camera_Menu", new Vector3(0f, 120f, -250f), true);
+		// the menu's camera only looks at the background: no pan, turn or zoom (its controls read the game UI)
+		Cam("H_Camera_Menu", new Vector3(0f, 120f, -250f), true).LockCameraControl = true;
 		H_camera normal = Cam("H_Camera_Main", new Vector3(0f, 120f, -250f), false);
 		H_camera isometric = Cam("H_Camera_Isometric", new Vector3(0f, 300f, -300f), false);
 		H_camera turist = Cam("H_Camera_Turist", new Vector3(0f, 10f, -50f), false);
@@ -357,6 +359,9 @@ public static class Scene
 		h.UserUI = uiObj;
 		h.SetSingletone = ui;
 		Wire(h, canvas);
+		// the labels hold their localization keys: H_Localization shows them in the chosen language
+		h.MessageYesText.text = "yes";
+		h.MessageNoText.text = "no";
 		ui.NewCliff = cliff;
 		ui.AllTERRA = terra;
 		ui.TerraFuncLink = new TERRA[] { null, null, null, terra[10], terra[11] };
@@ -444,6 +449,12 @@ public static class Scene
 		ui.ImagehonorList = new Sprite[31];
 		for (int i = 3; i < 31; i++) ui.ImagehonorList[i] = Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), Vector2.zero, 100f);
 		ui.BuildListHIDE_ORB = Objs("BuildListHIDE_ORB", 15, panels);
+		// the orbital station's own build buttons (SetStartupCamera hides them for the surface)
+		ui.BuildListSHOW_ORB = Objs("BuildListSHOW_ORB", 4, panels);
+		foreach (GameObject b in ui.BuildListSHOW_ORB) b.SetActive(true);
+		// the game cameras draw every layer but UI (5), which CameraUI draws; the scene's objects lie on Default and
+		// the flying ones on 20 alike on the surface, the orbital station and the megapolis
+		ui.CamDefault = ui.CamOrbital = ui.CamMegapol = ~(1 << 5);
 		ui.Prestige = Many<Image>("Prestige", 20, panels);
 		ui.Grid = Objs("Grid", 13, panels);
 		ui.ReourceBarText = Many<Text>("ReourceBarText", 15, panels);
@@ -479,9 +490,13 @@ public static class Scene
 		ui.CrioCELLS = new GameObject[40];
 		for (int i = 0; i < 40; i++) ui.CrioCELLS[i] = Obj("CrioCELL" + i, cliff[10].transform);
 		Wire(ui, panels, "GhostOfPrebuild");
+		// labels and window titles hold their localization keys, each title the one its window first shows
+		ui.SpeedUpStatus.text = "Normal";
+		ui.TerraListFuncTitle.text = "Give1000to";
 		Rex laws = Obj("Laws", ui.MAIN_ADMIN.transform).AddComponent<Rex>();
 		laws.DocIconSetup = Objs("DocIcon", 15, laws.transform);
 		Wire(laws, laws.transform);
+		laws.LawTitle.text = "LawTit0";
 
 		// campaign and special tasks (part of the game UI)
 		Campain campain = Obj("Campain", uiObj.transform).AddComponent<Campain>();
@@ -519,6 +534,7 @@ public static class Scene
 		campain.TaskProgress = Many<Image>("TaskProgress", 3, campain.transform);
 		campain.TaskProgressText = Many<Text>("TaskProgressText", 3, campain.transform);
 		Wire(campain, campain.transform);
+		campain.TitleTask.text = "TaskTitle0";
 		SpecTaskManage spec = Obj("SpecQwestPanel", uiObj.transform, false).AddComponent<SpecTaskManage>();
 		spec.SpecQwestPanel = spec.gameObject;
 		spec.ReqCnt1 = new int[15];
@@ -545,6 +561,7 @@ public static class Scene
 		spec.FillIcons2 = Many<Image>("FillIcons2", 2, spec.transform);
 		spec.FillIcons3 = Many<Image>("FillIcons3", 3, spec.transform);
 		Wire(spec, spec.transform);
+		spec.QwestTitle.text = "stask0";
 		ui.SpecTaskLink = spec;
 
 		// cinematics (on the cinematic camera, off until RunCinematic)

@@ -104,14 +104,21 @@ public class AmbientTests
 		return s;
 	}
 
-	// J36: the menu's background shows cliffs 2, 3, 5 and 7 at their places and nothing else.
+	// J36, J26: the menu shows cliffs 2, 3, 5 and 7 at their places and nothing else as its background, and the menu
+	// camera runs without an exception before Play.
 	[Fact]
 	public void MenuBackgroundShowsFourCliffs()
 	{
-		World.NewGame();
-		UI.GenMenuBG();
+		string log = World.Log(() =>
+		{
+			World.Build();
+			EngineLoop.Run(10);
+		});
+		USER_UI ui = H.singletone.SetSingletone;
 		for (int i = 0; i < 13; i++)
-			Assert.Equal(H.In(i, 2, 3, 5, 7), UI.NewCliff[i].activeSelf);
-		Assert.Equal(new Vector3(236f, -0.5f, -0.9f), UI.NewCliff[5].transform.position);
+			Assert.Equal(H.In(i, 2, 3, 5, 7), ui.NewCliff[i].activeSelf);
+		Assert.Equal(new Vector3(236f, -0.5f, -0.9f), ui.NewCliff[5].transform.position);
+		// the one exception logged is the Steam stand-in's (Steam is not running here)
+		Assert.All(log.Split('\n'), line => Assert.True(!line.Contains("Exception") || line.Contains("(in SteamTest.Start)"), line));
 	}
 }

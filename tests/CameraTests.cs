@@ -27,14 +27,15 @@ public class CameraTests
 		EngineLoop.Frame();
 	}
 
-	// J26: in a new game the main camera pans with a left-button drag and the move keys, turns with a right-button drag
-	// and the rotate keys, and zooms with the zoom keys.
+	// J26: in a new game the main camera, set up as at startup (its layers), pans with a left-button drag and the move
+	// keys, turns with a right-button drag and the rotate keys, and zooms with the zoom keys.
 	[Fact]
 	public void MouseAndKeysMoveTheGameCamera()
 	{
 		World.NewGame();
 		H_camera cam = H_camera.CurCamera;
 		Assert.Same(USER_UI.singletone.NORMAL.GetComponent<H_camera>(), cam);
+		Assert.Equal((int)UI.CamDefault, UI.NORMAL.cullingMask);
 		float x = cam.PaningX;
 		Drag(0, new Vector3(400f, 0f, 0f));
 		Assert.True(cam.PaningX < x - 1f);
@@ -54,8 +55,8 @@ public class CameraTests
 		Assert.True(cam.transform.localPosition.z > -150f + 5f);
 	}
 
-	// J27: with cutscenes on, a new game opens with cinematic 0: the cinematic camera flies shots 0-4, then the
-	// black screen returns the game camera.
+	// J27: with cutscenes on, a new game opens with cinematic 0: the cinematic camera flies shots 0-4 with subtitles,
+	// then the black screen returns the game camera.
 	[Fact]
 	public void NewGameIntroFliesTheShotsThenReturnsTheGameCamera()
 	{
@@ -65,6 +66,7 @@ public class CameraTests
 		Assert.Same(UI.CINEMATIC.GetComponent<H_camera>(), H_camera.CurCamera);
 		Assert.True(UI.CinamaticUI.activeSelf);
 		Cinema cinema = UI.EnablerCinemLink;
+		Assert.NotEmpty(cinema.SubtitlTxt.text);
 		Vector3 a = cinema.From[1].position, b = cinema.To[1].position;
 		Assert.True(World.RunUntil(() => Vector3.Distance(UI.CINEMATIC.transform.position, a) + Vector3.Distance(UI.CINEMATIC.transform.position, b) < Vector3.Distance(a, b) + 0.01f, 999));
 		Assert.True(World.RunUntil(() => H_camera.CurCamera != UI.CINEMATIC.GetComponent<H_camera>(), 1999));

@@ -3,8 +3,8 @@ using Xunit;
 
 public class CampaignTests
 {
-	// J24: the first task shows its goal with progress; a storage built fulfils it, the reward button pays
-	// REVARD_COINS to the colony in view and the next task comes
+	// J24: the first task shows its title, goal and outlook with progress; a storage built fulfils it, the reward button
+	// pays REVARD_COINS to the colony in view and the next task comes
 	[Fact]
 	public void TaskShowsProgressAndPaysItsReward()
 	{
@@ -16,6 +16,7 @@ public class CampaignTests
 		World.RunUntil(() => c.Taskbar.activeSelf, 10);
 		Assert.Equal(0, Campain.CurrentTaskID);
 		Assert.Equal("0 / 1", c.TaskProgressText[0].text);
+		Assert.All(new[] { c.TitleTask, c.TaskText[0], c.PrognozText }, t => Assert.NotEmpty(t.text));
 		Assert.False(c.RewardBtn.activeSelf);
 		World.Place(0, colony, Vector3.zero);
 		World.RunUntil(() => c.RewardBtn.activeSelf, 100);
@@ -33,8 +34,8 @@ public class CampaignTests
 	}
 
 	// J24: SkipTutor asks first ("no" keeps the tutorial); "yes" jumps to the pool of orders (both kinds allowed:
-	// an orbital order 35..40), which waits its days of calm, shows at noon, and, its time run out, fails: the
-	// penalty takes half of 1.75 x REVARD_COINS
+	// an orbital order 35..40), which waits its days of calm, shows at noon with its time line, and, its time run out,
+	// fails: the penalty takes half of 1.75 x REVARD_COINS
 	[Fact]
 	public void SkippedTutorialLeadsToAnOrderThatFailsWithAPenalty()
 	{
@@ -57,6 +58,7 @@ public class CampaignTests
 		World.RunUntil(() => c.Taskbar.activeSelf, 500);
 		Assert.Equal(3, Campain.WAIT_DAYS_PROGNOUSE);
 		Assert.InRange(USER_UI.HourOut, 12, 14);
+		Assert.NotEmpty(c.TaskText[1].text);
 		World.RunUntil(() => c.ShtrafBtn.activeSelf, 100);
 		Assert.True(c.TaskFail[0].activeSelf && c.TaskFail[1].activeSelf);
 		Assert.Equal("-262¢", c.ShtrafCoins.text);

@@ -125,16 +125,15 @@ public class EconomyTests : IDisposable
 		Assert.Equal(money, t.ICmoney);
 	}
 
-	// J8: midnight turns the date on; ResetDate gives 1 Month_1 2100.
+	// J8: a new game shows 1 Month_1 2100 from its start; midnight turns the date on.
 	[Fact]
-	public void CalendarAdvancesAtMidnightAndResets()
+	public void CalendarStartsIn2100AndAdvancesAtMidnight()
 	{
 		NewGame();
 		string month = H_Localization.GetTextLang("Month_1", "wasas");
+		Assert.Equal("1 " + month + " 2100", Ui.DateOut.text);
 		RunFrom(23 * 60 + 59);
 		Assert.Equal("2 " + month + " 2100", Ui.DateOut.text);
-		Ui.ResetDate();
-		Assert.Equal("1 " + month + " 2100", Ui.DateOut.text);
 	}
 
 	// the last day of the year: a new year, normal speed and fireworks over the colonies
@@ -216,10 +215,12 @@ public class EconomyTests : IDisposable
 		Assert.True(Array.Find(t.AllBlds, b => b.BuildID == 1).Sleep);
 		Assert.False(Ui.Admin_OnFlag[5].activeSelf);
 		Rex laws = UnityEngine.Object.FindObjectOfType<Rex>();
-		laws.SetLawID(5);
+		laws.SetLawID(14);
 		laws.SignOnOff(true);
-		Assert.True(t.LActive[5] && laws.LawSign.activeSelf);
-		Assert.Equal(1, t.LSignDateD[5]);
+		Assert.True(t.LActive[14] && laws.LawSign.activeSelf);
+		Assert.Equal(1, t.LSignDateD[14]);
+		Assert.Equal(Loca("LawTit14"), laws.LawTitle.text);
+		Assert.Equal(Loca("LawDes14"), laws.LawDescr.text);
 		t.Stats_RESERVED1[3] = t.Stats_TovConsumeHumans[1] = 5;
 		Ui.ResetOfficeStats();
 		Ui.ResetStorageStats();

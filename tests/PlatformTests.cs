@@ -73,19 +73,47 @@ public class PlatformTests
 		Assert.True(H.WasHack);
 	}
 
-	// J35: without a MODS folder MOD_LOADER loads nothing and hides the 28 mod buttons; ClearMOD_Data has nothing to unload.
+	// J35: at start, without a MODS folder, the mods load nothing and the 28 mod buttons hide; the menu's Exit quits
+	// (ClearMOD_Data has nothing to unload).
 	[Fact]
 	public void ModLoaderWithoutModsFolderLoadsNothing()
 	{
 		World.Build();
 		USER_UI ui = H.singletone.SetSingletone;
-		ui.MOD_LOADER();
-		ui.ClearMOD_Data();
+		EngineLoop.Frame();
 		for (int i = 0; i < 28; i++)
 		{
 			Assert.False(ui.ModeBuildsList[i].activeSelf);
 			Assert.Null(ui.AssetBunldMOD[i]);
 			Assert.Equal(100, ui.BuildPrefabs[220 + i].GetComponent<BLD>().BuildPrice_ICmoney);
+		}
+		H.singletone.Menu_ExitGame.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Assert.True(EngineLoop.Quit);
+	}
+
+	// a mod file that is no asset bundle: loading it ends in an exception, logged as Unity logs it, and the game goes on
+	[Fact]
+	public void BrokenModFileIsLoggedAndTheGameGoesOn()
+	{
+		// the path the game reads, MODS\mod_bld_1 (on Windows a file in MODS, elsewhere a file of that name)
+		Directory.CreateDirectory("MODS");
+		File.WriteAllText("MODS\\mod_bld_1", "not an asset bundle");
+		try
+		{
+			string log = World.Log(() =>
+			{
+				World.Build();
+				EngineLoop.Frame();
+			});
+			Assert.Contains("System.NullReferenceException", log);
+			Assert.Contains("(in H.Start)", log);
+			Program.NewGame();
+			Assert.True(H.Main_Gameplay && USER_UI.singletone.Mode_Selected);
+		}
+		finally
+		{
+			File.Delete("MODS\\mod_bld_1");
+			Directory.Delete("MODS");
 		}
 	}
 

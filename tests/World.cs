@@ -16,6 +16,13 @@ public static class World
 
 	public static void Build()
 	{
+		NewProcess();
+		Scene.Build();
+	}
+
+	// the engine's world and the game's statics as a new player process has them, saves in a new folder
+	public static void NewProcess()
+	{
 		EngineLoop.Reset();
 		if (Initial == null)
 		{
@@ -32,13 +39,24 @@ public static class World
 		SaveDir = Path.Combine(Path.GetTempPath(), "colony-tests-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(SaveDir);
 		Application.SetPersistentDataPath(SaveDir);
-		Scene.Build();
 	}
 
 	public static void NewGame()
 	{
 		Build();
 		Program.NewGame();
+	}
+
+	// what the engine writes to the console while the action runs (it logs there each exception that ends an engine
+	// message, as Unity does)
+	public static string Log(Action action)
+	{
+		TextWriter was = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { action(); }
+		finally { Console.SetOut(was); }
+		return log.ToString();
 	}
 
 	// Runs frames until the in-game clock has passed the given number of hours.

@@ -91,6 +91,14 @@ public class H : MonoBehaviour
         MessageNo.onClick.AddListener(() => MessageAnswer(false));
     }
 
+    // the menu shows at start: the background cliffs behind it, then the mod buildings (a broken mod file ends this
+    // message with its exception logged, and the game goes on)
+    void Start()
+    {
+        SetSingletone.GenMenuBG();
+        SetSingletone.MOD_LOADER();
+    }
+
     void Update()
     {
         Input_DivMultiplayer = 1f / Screen.width;
@@ -279,6 +287,7 @@ public class H : MonoBehaviour
 
     public void AppExit()
     {
+        SetSingletone.ClearMOD_Data();
         Application.Quit();
     }
 

@@ -75,6 +75,15 @@ public partial class USER_UI : MonoBehaviour
         singletone = this;
     }
 
+    // the game UI shows as a game starts; a new one (a loaded game has its mode chosen and its date from the save)
+    // begins on 1 January 2100 with the cameras and build lists as at startup
+    void OnEnable()
+    {
+        if (Mode_Selected) return;
+        ResetDate();
+        SetStartupCamera();
+    }
+
     void Update()
     {
         // the narrator (CallWomanSpeech): [0] is the line playing; when its time is up the queue moves on and the next one plays
