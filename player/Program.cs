@@ -8,6 +8,8 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		int days = args.Length > 0 ? int.Parse(args[0]) : 3;
+		// Unity seeds Random anew at each launch
+		UnityEngine.Random.InitState((int)DateTime.Now.Ticks);
 		Scene.Build();
 		NewGame();
 		RunDays(days);

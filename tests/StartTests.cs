@@ -26,6 +26,21 @@ public class StartTests
 		Assert.NotEqual(money, colony.ICmoney);
 	}
 
+	// the player seeds Random from the clock as Unity does: each launch makes another map (colonies, places, sunshine)
+	[Fact]
+	public void EachLaunchMakesAnotherMap()
+	{
+		string[] maps = new string[2];
+		for (int launch = 0; launch < 2; launch++)
+		{
+			World.NewProcess();
+			Program.Main(new[] { "0" });
+			foreach (TERRA t in USER_UI.singletone.AllTERRA)
+				maps[launch] += t.gameObject.activeInHierarchy + " " + t.transform.position + " " + t.StartSunny + ";";
+		}
+		Assert.NotEqual(maps[0], maps[1]);
+	}
+
 	// the game clock: HourPass is true in exactly one frame of each hour, and the date turns once a day
 	[Fact]
 	public void ClockPassesEachHourOnceAndTurnsTheDateDaily()
