@@ -367,6 +367,8 @@ public static class Scene
 		// the ground far below the cliffs: DropOblomok lays the wreckage there (layer Default, in RaycastDOF)
 		Obj("Ground", null, true, new Vector3(0f, -151f, 0f)).AddComponent<BoxCollider>().size = new Vector3(3000f, 2f, 3000f);
 		ui.RaycastDOF = 1;
+		// the cinematic of the debris storm looks at the wreck (its shots 47-49 sit on it)
+		ui.SpecOblom = Obj("SpecOblom", null).transform;
 		ui.AttackArrowPref = Obj("AttackArrow", prefabs);
 		ui.NORMAL = normal.GetComponent<Camera>();
 		ui.ISOMETRIC = isometric.GetComponent<Camera>();
@@ -405,11 +407,22 @@ public static class Scene
 		ui.StartColorSun = Colors(1, Color.white);
 		ui.LightCustom = Many<Slider>("LightCustom", 12, panels);
 		ui.WaetherFX = Many<ParticleSystem>("WaetherFX", 10, null);
-		ui.WaetherFX[1].gameObject.AddComponent<AudioSource>();
+		ui.WaetherFX[1].gameObject.AddComponent<AudioSource>().enabled = false;
+		// the weather effects are off until a campaign disaster's weather comes (SET_OWERRIDE_FX)
+		foreach (ParticleSystem p in ui.WaetherFX) p.enableEmission = false;
 		ui.SpeechWoman = Clips("SpeechWoman", 7);
 		ui.SpeecHwomanQueue = new int[] { -1, -1, -1, -1, -1 };
 		ui.OtherSound = Clips("OtherSound", 2);
 		ui.FlashSound = Clips("FlashSound", 2);
+		// a lightning hit: a short flare with a light, then gone
+		H_FX flash = Add<ParticleSystem>("FlashHit", prefabs).gameObject.AddComponent<H_FX>();
+		flash.PlayOnAwake = flash.PutLight = flash.DeleteWhenNoParticles = true;
+		flash.PlayOnAwake_Sec = 0.5f;
+		flash.CameraShake_Pow = 10f;
+		flash.Light_Intens = 8f;
+		flash.Light_Radius = 40f;
+		flash.Light_Color = new Color(0.8f, 0.85f, 1f);
+		ui.FlashHitPref = flash.gameObject;
 		ui.TerrasName = new Text[5];
 		for (int i = 0; i < 5; i++) ui.TerrasName[i] = Add<Text>("TerraName", Obj("TerraBtn" + i, panels).transform);
 		ui.TerrasMoney = Many<Text>("TerrasMoney", 5, panels);
@@ -500,13 +513,28 @@ public static class Scene
 			t.ORBITAL_ORDER = i >= 35;
 			if (i >= 24)
 			{
+				// the tasks after the tutorial have five minutes (two days' light) for their goal
 				t.TASK_TEXT2 = "TaskTime";
-				t.TimeToDone = 60;
+				t.TimeToDone = 300;
 			}
 			if (i == 0) t.BuildStorageCnt = 1;
 			else if (i == 1) t.BuildWaterCnt = 1;
 			else if (i == 2) t.GainPopulation = 20;
+			// an orbital order: a new storage
+			else if (i >= 35) t.BuildStorageCnt = 1;
+			// the others: 60 people in a colony (it has 100 places; an empty one passes 60 in two days)
+			else if (i >= 24) t.GainPopulation = 60;
 			else t.GainPopulation = 50 * i;
+			// the disasters 24-31 bring a weather for two days (33, the raid, and 32, which turns into it from authority
+			// 20, bring none): a storm, clear skies, sickness, fog, clear skies, the harsh one, the debris storm with its
+			// cinematic on the wreck, a storm again
+			if (i >= 24 && i <= 31)
+			{
+				t.SPEC_OWERRIDE_ID = new int[] { 1, 2, 3, 4, 5, 7, 8, 1 }[i - 24];
+				t.SPEC_OWERRIDE_DAYS = 2;
+				t.TASK_TEXT3 = "TaskDays";
+				if (i == 30) t.CINEMATIC_ID = 11;
+			}
 			campain.TASKS[i] = t;
 		}
 		campain.TutorsBlocks = Objs("TutorBlock", 39, campain.transform);
@@ -519,6 +547,9 @@ public static class Scene
 		campain.TaskProgress = Many<Image>("TaskProgress", 3, campain.transform);
 		campain.TaskProgressText = Many<Text>("TaskProgressText", 3, campain.transform);
 		Wire(campain, campain.transform);
+		campain.SkipTutBtn.AddComponent<Button>().onClick.AddListener(campain.SkipTutor);
+		campain.RewardBtn.AddComponent<Button>().onClick.AddListener(() => campain.GetRevard(true));
+		campain.ShtrafBtn.AddComponent<Button>().onClick.AddListener(() => campain.GetRevard(false));
 		SpecTaskManage spec = Obj("SpecQwestPanel", uiObj.transform, false).AddComponent<SpecTaskManage>();
 		spec.SpecQwestPanel = spec.gameObject;
 		spec.ReqCnt1 = new int[15];
@@ -557,6 +588,13 @@ public static class Scene
 		{
 			cinema.From[i] = Obj("ShotFrom" + i, null, true, new Vector3(i * 10f, 60f, -200f)).transform;
 			cinema.To[i] = Obj("ShotTo" + i, null, true, new Vector3(i * 10f + 50f, 40f, -150f)).transform;
+		}
+		for (int i = 47; i <= 49; i++)
+		{
+			cinema.From[i].SetParent(ui.SpecOblom, false);
+			cinema.To[i].SetParent(ui.SpecOblom, false);
+			cinema.From[i].localPosition = new Vector3(-60f + (i - 47) * 40f, 50f, -90f);
+			cinema.To[i].localPosition = new Vector3(-30f + (i - 47) * 40f, 20f, -50f);
 		}
 		cinema.TimeFly = Floats(50, 5f);
 		cinema.FogDens = Floats(50, 0.0019f);

@@ -106,10 +106,10 @@ public class CameraTests
 		Assert.True(cam.PaningY > down.y + 4f);
 	}
 
-	// J29: the day's light follows the clock, weather effects start and stop, a lightning flash and a put light fade
-	// back, a fire's light flickers around its colour.
+	// J29: the day's light follows the clock, a put light fades back, a fire's light flickers around its colour (the
+	// weather and its lightning: CampaignTests.DisastersAreForecastBringTheirWeatherAndEnd).
 	[Fact]
-	public void LightFollowsTheClockAndTheWeather()
+	public void LightFollowsTheClockAndLightsFade()
 	{
 		World.NewGame();
 		float refl = RenderSettings.reflectionIntensity;
@@ -118,18 +118,6 @@ public class CameraTests
 		Time.timeScale = 1f;
 		Assert.NotEqual(refl, RenderSettings.reflectionIntensity);
 		Assert.Equal(RenderSettings.fogColor, UI.NORMAL.backgroundColor);
-
-		UI.SET_OWERRIDE_FX(1);
-		Assert.True(UI.WaetherFX[1].enableEmission && UI.WaetherFX[1].GetComponent<AudioSource>().enabled);
-		UI.SET_OWERRIDE_FX(0);
-		Assert.False(UI.WaetherFX[0].enableEmission || UI.WaetherFX[1].GetComponent<AudioSource>().enabled);
-
-		Color sun = UI.SunLight.color;
-		H_Weather.FlashLight(0.5f, 0.5f);
-		EngineLoop.Frame();
-		Assert.True(UI.SunLight.color.b > sun.b);
-		EngineLoop.Run(30);
-		Assert.False(H_Weather.singletone.enabled);
 
 		H_light.PutLight(new Vector3(5f, 6f, 7f), 10f, 8f, Color.red);
 		Light put = System.Array.Find(Object.FindObjectsOfType<Light>(), l => l.enabled && l.color == Color.red);

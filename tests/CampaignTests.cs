@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class CampaignTests
@@ -33,8 +34,8 @@ public class CampaignTests
 	}
 
 	// J24: SkipTutor asks first ("no" keeps the tutorial); "yes" jumps to the pool of orders (both kinds allowed:
-	// an orbital order 35..40), which waits its days of calm, shows at noon, and, its time run out, fails: the
-	// penalty takes half of 1.75 x REVARD_COINS
+	// an orbital order 35..40), which waits its days of calm, shows at noon, and, its time run out with no new
+	// storage built, fails: the penalty takes half of 1.75 x REVARD_COINS
 	[Fact]
 	public void SkippedTutorialLeadsToAnOrderThatFailsWithAPenalty()
 	{
@@ -57,12 +58,87 @@ public class CampaignTests
 		World.RunUntil(() => c.Taskbar.activeSelf, 500);
 		Assert.Equal(3, Campain.WAIT_DAYS_PROGNOUSE);
 		Assert.InRange(USER_UI.HourOut, 12, 14);
-		World.RunUntil(() => c.ShtrafBtn.activeSelf, 100);
+		World.RunUntil(() => c.ShtrafBtn.activeSelf, 400);
 		Assert.True(c.TaskFail[0].activeSelf && c.TaskFail[1].activeSelf);
 		Assert.Equal("-262¢", c.ShtrafCoins.text);
 		int money = colony.ICmoney;
 		c.GetRevard(false);
 		Assert.Equal(money - 262, colony.ICmoney);
+	}
+
+	// J24/J29: with disasters only, the skipped tutorial leads from one disaster to the next. Each is forecast in its
+	// calm, brings its weather when it shows, marks its place and counts its days as progress; paid, it takes the
+	// weather back. The storm rains with its sound; storms strike lightning (a flash, thunder, a hit on the colony in
+	// view); the debris storm drops a wreck and its cinematic looks at it.
+	[Fact]
+	public void DisastersAreForecastBringTheirWeatherAndEnd()
+	{
+		World.Build();
+		Program.Play();
+		USER_UI ui = USER_UI.singletone;
+		Campain c = Campain.singletone;
+		ui.ModeParams[1].isOn = false;
+		ui.OkMode();
+		H.singletone.Settings_Cutscenes.isOn = true;
+		ui.SetCameraCliffBTN(1);
+		c.SkipTutBtn.GetComponent<Button>().onClick.Invoke();
+		H.singletone.MessageYes.onClick.Invoke();
+		AudioSource rainSound = ui.WaetherFX[1].GetComponent<AudioSource>();
+		Assert.False(System.Array.Exists(ui.WaetherFX, p => p.enableEmission) || rainSound.enabled);
+		bool rain = false, wreck = false;
+		while (!rain || !wreck)
+		{
+			Task task = c.TASKS[Campain.CurrentTaskID];
+			int id = task.SPEC_OWERRIDE_ID;
+			Fast();
+			Assert.True(World.RunUntil(() => c.Prognoz.activeSelf, 500));
+			Assert.Equal(H_Localization.GetTextLang(task.PROGNOSE_TEXT), c.PrognozText.text);
+			Assert.True(World.RunUntil(() => ui.TARGET_OWERRIDE != 0, 500));
+			Assert.True(c.Taskbar.activeSelf && !c.Prognoz.activeSelf && ui.EventButtonNew.activeSelf);
+			Assert.Equal(id, ui.OWERRIDEID);
+			Assert.Equal(0, Campain.SPEC_OWERRIDE_DAYS);
+			Assert.Equal(id == 1, rainSound.enabled && ui.WaetherFX[1].enableEmission);
+			rain |= id == 1;
+			if (id == 8)
+			{
+				wreck = true;
+				Assert.Equal(ui.SpecOblom.position, ui.LastEventCoord);
+				Assert.True(ui.SpecOblom.position.y < -148f);
+				Assert.True(World.RunUntil(() => H_camera.CurCamera == ui.CINEMATIC.GetComponent<H_camera>(), 500));
+				EngineLoop.Run(100);
+				Assert.InRange(Vector3.Distance(ui.CINEMATIC.transform.position, ui.SpecOblom.position), 0f, 120f);
+				Assert.True(World.RunUntil(() => H_camera.CurCamera == ui.NORMAL.GetComponent<H_camera>(), 2000));
+				Fast();
+			}
+			if (id == 1 || id == 8)
+			{
+				Assert.NotEqual(ui.GammaFog[0], ui.NORMAL.backgroundColor);
+				Time.timeScale = 1f;
+				Assert.True(World.RunUntil(() => H_Weather.singletone.enabled, 600));
+				EngineLoop.Frame();
+				Color flash = ui.SunLight.color;
+				Assert.Contains(Object.FindObjectsOfType<AudioSource>(), a => System.Array.IndexOf(ui.FlashSound, a.clip) >= 0);
+				Assert.InRange(Vector3.Distance(GameObject.Find("FlashHit(Clone)").transform.position, ui.CurrentTerra.transform.position), 0f, 90f);
+				EngineLoop.Run(30);
+				Assert.False(H_Weather.singletone.enabled);
+				EngineLoop.Frame();
+				Assert.True(flash.b > ui.SunLight.color.b);
+				Fast();
+			}
+			Assert.True(World.RunUntil(() => c.RewardBtn.activeSelf || c.ShtrafBtn.activeSelf, 500));
+			Assert.Equal("2 / 2", c.TaskProgressText[2].text);
+			(c.RewardBtn.activeSelf ? c.RewardBtn : c.ShtrafBtn).GetComponent<Button>().onClick.Invoke();
+			Assert.True(World.RunUntil(() => ui.OWERRIDEID == 0, 100));
+			Assert.False(System.Array.Exists(ui.WaetherFX, p => p.enableEmission) || rainSound.enabled);
+			Assert.Equal(ui.GammaLight[0], ui.SunLight.color);
+			Assert.Equal(ui.GammaFog[0], ui.NORMAL.backgroundColor);
+		}
+	}
+
+	static void Fast()
+	{
+		Time.timeScale = 200f;
+		Time.fixedDeltaTime = 0.02f * Time.timeScale;
 	}
 
 	// J24: the tutorial pages step with SetTutorOther within the 39 blocks; pages past 24 keep text Tutor24

@@ -147,6 +147,8 @@ public partial class USER_UI : MonoBehaviour
             IncDate();
             // the campaign's days of calm before a task of WAIT_DAY_START shows (ActivateQwest zeroes them)
             Campain.WAIT_DAYS_PROGNOUSE++;
+            // the days of a campaign disaster under way, its task's progress (-1 while none is)
+            if (Campain.SPEC_OWERRIDE_DAYS >= 0) Campain.SPEC_OWERRIDE_DAYS++;
             // each day: the loan repays 0.3% (paid double) a day, theft takes about a day's taxes when justice is
             // missing (hourly it would take twelve times the taxes), and the 30-entry histories are the month's days
             for (int i = 0; i < AllTERRA.Length; i++)
@@ -195,6 +197,7 @@ public partial class USER_UI : MonoBehaviour
         // Enemy holds it at 3 while a raider lives
         if (EnemySignal > 0f) EnemySignal = Mathf.Max(0f, EnemySignal - Time.deltaTime);
 
+        CampaignWeather();
         SetGammaColor((dayMinutes - lightID * MinutesPerPhase) / MinutesPerPhase);
     }
 
