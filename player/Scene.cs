@@ -232,7 +232,8 @@ public static class Scene
 			bld[24].GetComponent<BLD>().TovMax[t] = 50;
 			bld[24].GetComponent<BLD>().Tov_REQVIRT[t] = true;
 		}
-		for (int t = 0; t < 20; t++)
+		// the spaceport asks for the 15 goods its panel trades (Space_ arrays)
+		for (int t = 0; t < 15; t++)
 		{
 			bld[153].GetComponent<BLD>().TovMax[t] = 50;
 			bld[153].GetComponent<BLD>().Tov_REQVIRT[t] = true;

@@ -4,21 +4,26 @@ using Xunit;
 public class LogisticsTests
 {
 	// J17: the colony's first storage gets its starter drones (firstStorage); the delivery table pairs it with a
-	// metal mine, and a drone carries the mine's metal over: stock and reservations end equal on both sides.
+	// metal mine, and the drones carry the mine's metal over: stock and reservations end equal on both sides. A spaceport
+	// ranked first in the table (priority I) holds none of their searches up.
 	[Fact]
 	public void DroneCarriesTheMinesMetalToTheStorage()
 	{
 		World.NewGame();
-		TERRA colony = USER_UI.singletone.TerraFuncLink[0];
+		USER_UI ui = USER_UI.singletone;
+		TERRA colony = ui.TerraFuncLink[0];
 		BLD storage = World.FirstStorage(colony);
 		int metal = storage.Tov[0];
+		ui.SetCameraCliffBTN(0);
+		ui.BuildListCallNew(World.Place(153, colony, Up + Vector3.forward * 40f, 5));
+		ui.PriorBtnAct();
 		BLD mine = World.Place(1, colony, Beside(storage));
-		mine.Tov[0] = mine.TovVIRT[0] = 2;
-		Assert.True(World.RunUntil(() => storage.Tov[0] == metal + 2, 3000));
+		mine.Tov[0] = mine.TovVIRT[0] = 6;
+		Assert.True(World.RunUntil(() => storage.Tov[0] == metal + 6, 1400));
 		Assert.Equal(3, colony.DronesCnt);
 		Assert.Equal(0, mine.Tov[0]);
 		Assert.Equal(0, mine.TovVIRT[0]);
-		Assert.Equal(metal + 2, storage.TovVIRT[0]);
+		Assert.Equal(metal + 6, storage.TovVIRT[0]);
 	}
 
 	// J18: the colony's portal panel opens with every field empty (off); typing "buy while below 15" and confirming sets
@@ -244,9 +249,10 @@ public class LogisticsTests
 		Assert.Equal(1, orbit.Stats_Reserved2[8]);
 	}
 
-	// J22: a bridge between the colony and its neighbour; its panel sets a one-off sale of 2 food. While the train loads at
-	// this end (morning) the colony's drones load it and the colony earns (3 x neighbour's price + own price) / 4 a unit;
-	// while it is unloaded at the far end (day) the neighbour's drones carry the food to their storage and pay the same.
+	// J22: a bridge between the colony and its neighbour; its panel sets a one-off sale of 2 food at 11:30. The train
+	// waits at this end (morning) until the colony's drones have loaded it, the colony earning (3 x neighbour's price +
+	// own price) / 4 a unit; then at the far end (day) the neighbour's drones carry the food to their storage and pay the
+	// same: 2 sold, 2 bought, and each colony's money moves by what its books say.
 	[Fact]
 	public void BridgeTrainSellsFoodToTheNeighbourWhoPays()
 	{
@@ -264,20 +270,26 @@ public class LogisticsTests
 			Assert.True(World.RunUntil(() => home.DronesCnt == 3 && neighbour.DronesCnt == 3, 100));
 			Assert.Same(far, bridge.HaveBridgeThere);
 			Assert.Same(bridge, far.HaveBridgeThere);
+			int homeMoney = Money(home), neighbourMoney = Money(neighbour);
+			USER_UI.MinutesOfDay = 11 * 60 + 30;
 			ui.BuildListCallNew(bridge);
 			ui.OnceSell[2].text = "2";
 			ui.ChangeTradingSettings();
 			Assert.Equal(2, home.Bridge1_OnceSell[2]);
-			USER_UI.MinutesOfDay = 6 * 60;
-			Assert.True(World.RunUntil(() => bridge.Tov[2] == 2, 100));
 			int unit = (neighbour.TovPrice[2] * 3 + home.TovPrice[2]) / 4;
-			Assert.Equal(2 * unit, home.Stats_RESERVED1[16]);
-			Assert.Equal(0, home.Bridge1_OnceSell[2]);
+			Assert.True(World.RunUntil(() => bridge.Tov[2] == 2, 100));
 			Assert.Equal(food, farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2]);
-			USER_UI.MinutesOfDay = 12 * 60;
 			Assert.True(World.RunUntil(() => farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2] == food + 2, 800));
+			EngineLoop.Run(200);
+			Assert.Equal(0, bridge.Tov[2] + far.Tov[2]);
+			Assert.Equal(food + 2, farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2]);
+			Assert.Equal(0, home.Bridge1_OnceSell[2]);
+			Assert.Equal(2, home.Stats_TovSales[2]);
+			Assert.Equal(2, neighbour.Stats_TovBuys[2]);
+			Assert.Equal(2 * unit, home.Stats_RESERVED1[16]);
 			Assert.Equal(2 * unit, neighbour.Stats_RESERVED1[2]);
-			Assert.Equal(0, bridge.Tov[2]);
+			Assert.Equal(homeMoney + 2 * unit, Money(home));
+			Assert.Equal(neighbourMoney - 2 * unit, Money(neighbour));
 		}
 		finally
 		{

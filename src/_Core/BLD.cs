@@ -88,16 +88,17 @@ public class BLD : MonoBehaviour
 
 	private void Update()
 	{
-		// J22: the bridge's train, which no line of the game moves: TECH and the delivery code load it where it waits
+		// the bridge's train, which no line of the game moves: TECH and the delivery code load it where it waits
 		// (Side_A_wait: at this end, Side_B_wait: at the paired end) and unload it first (RozgruzFirst) on arrival.
-		// A round a day, a stop a day phase (lightID, 6 h, longer than a drone's flight to the far end): unloaded in
-		// the night and loaded in the morning at this end, unloaded by day and loaded in the evening at the far end.
-		if (this.HaveBridgeThereBOOL)
+		// A round a day, a stop a day phase (lightID, 6 h): unloaded in the night and loaded in the morning at this end,
+		// unloaded by day and loaded in the evening at the far end. Drones pay for a load by the stop they find on
+		// arrival, so the train moves on only when neither end has a load on its way (as the shuttle waits for its
+		// loads before it leaves, Shuttle.cs:47-53), and both ends move together.
+		if (this.HaveBridgeThereBOOL && !this.LoadOnItsWay() && !this.HaveBridgeThere.LoadOnItsWay())
 		{
 			int stop = USER_UI.singletone.lightID;
-			this.Side_A_wait = stop < 2;
-			this.Side_B_wait = stop >= 2;
-			this.RozgruzFirst = stop % 2 == 0;
+			this.SetBridgeStop(stop);
+			this.HaveBridgeThere.SetBridgeStop(stop);
 		}
 	}
 
@@ -146,6 +147,26 @@ public class BLD : MonoBehaviour
 				models[t][i].SetActive(i < this.Tov[20 + t]);
 			}
 		}
+	}
+
+	// a drone has reserved goods to bring here or take away (TovVIRT differs from Tov) and not yet brought or taken them
+	private bool LoadOnItsWay()
+	{
+		for (int i = 0; i < this.Tov.Length; i++)
+		{
+			if (this.TovVIRT[i] != this.Tov[i])
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	private void SetBridgeStop(int stop)
+	{
+		this.Side_A_wait = stop < 2;
+		this.Side_B_wait = stop >= 2;
+		this.RozgruzFirst = stop % 2 == 0;
 	}
 
 	// The colony's trade stats (Stats_TovBuys/Sales, Stats_RESERVED1) are written by every caller itself; no per-building trade stats are read anywhere.
