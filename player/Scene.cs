@@ -180,7 +180,12 @@ public static class Scene
 		Storage(bld[218], 400);
 		// the orbital station's core (J20): Campain takes 20 of a good from it when within 200 of its room; its FakeAnims fly the shuttles
 		Storage(bld[254], 1000);
-		Wire(bld[254].AddComponent<FakeAnims>(), bld[254].transform);
+		// its traffic: three imperial ships, capsules and shuttles, each idle (speed 0) until its 30 s "Fly" plays
+		FakeAnims traffic = bld[254].AddComponent<FakeAnims>();
+		RuntimeAnimatorController flight = new RuntimeAnimatorController { states = new AnimatorState[] { new AnimatorState { name = "Idle", speed = 0f }, new AnimatorState { name = "Fly", length = 30f } } };
+		traffic.Imperials = Flyers("Imperial", bld[254].transform, flight);
+		traffic.Capsules = Flyers("Capsule", bld[254].transform, flight);
+		traffic.Shuttle = Flyers("Shuttle", bld[254].transform, flight);
 		bld[0].AddComponent<firstStorage>();
 		Set(bld[0].AddComponent<grader>(), "BuildHere", bld[0].GetComponent<BLD>());
 		for (int i = 216; i <= 218; i++) bld[i].AddComponent<firstStorageAsUpgr>();
@@ -586,13 +591,12 @@ public static class Scene
 				f.FadeSpeed = 1f;
 				f.transform.localPosition = new Vector3(0f, 30f, 0f);
 			}
+		// the price signs over a text's sprite: the drones' SellPlash/BuyPlash (TECH lights them, they hide when faded) and
+		// the shuttle's PrefSellFade/PrefBuyFade (Instantiate makes them, they are gone when faded)
 		foreach (GameObject d in ui.AviationPrefab)
-		{
-			GameObject ft = Obj("FadeText", d.transform, true, Vector3.up * 3f);
-			ft.AddComponent<TextMesh>();
-			Add<SpriteRenderer>("BG", ft.transform);
-			ft.AddComponent<FadeText>().FadeSpeed = 1f;
-		}
+			foreach (string plash in new string[] { "SellPlash", "BuyPlash" }) Fading(d.transform.Find(plash).gameObject, true);
+		Fading(ui.PrefSellFade, false);
+		Fading(ui.PrefBuyFade, false);
 		foreach (GameObject a in ui.UnderAttCliff)
 		{
 			a.AddComponent<Image>();
@@ -708,6 +712,22 @@ public static class Scene
 		Set(t, "BuyPlash", Add<TextMesh>("BuyPlash", go.transform, false).gameObject);
 		Wire(t, go.transform);
 		return go;
+	}
+
+	static Animator[] Flyers(string name, Transform parent, RuntimeAnimatorController controller)
+	{
+		Animator[] a = Many<Animator>(name, 3, parent);
+		foreach (Animator f in a) f.runtimeAnimatorController = controller;
+		return a;
+	}
+
+	static void Fading(GameObject text, bool ownedByDrone)
+	{
+		Add<SpriteRenderer>("BG", text.transform);
+		FadeText f = text.AddComponent<FadeText>();
+		f.FadeSpeed = 0.5f;
+		f.SpeedMoveUp = 0.5f;
+		f.OwnedByDrone = ownedByDrone;
 	}
 
 	static void Storage(GameObject prefab, int max)

@@ -125,7 +125,8 @@ public class LogisticsTests
 	}
 
 	// J21: the spaceport's panel sets the neighbour colony as target (fuel 2 uranium); on the hour the loaded shuttle
-	// burns its fuel, flies to the neighbour's storage, sells its food there and comes back (frames of 0.2 s).
+	// burns its fuel, flies to the neighbour's storage, sells its food there (its price signs rise and fade) and comes
+	// back (frames of 0.2 s).
 	[Fact]
 	public void ShuttleBurnsFuelSellsToTheNeighbourAndReturns()
 	{
@@ -152,16 +153,40 @@ public class LogisticsTests
 			Assert.True(World.RunUntil(() => shuttle.State == 3, 200));
 			Assert.Equal(0, port.Tov[4]);
 			Assert.True(World.RunUntil(() => shuttle.State == 9, 300));
+			Assert.Contains(Object.FindObjectsOfType<TextMesh>(), m => m.name == "PrefSellFade(Clone)" && m.text.StartsWith("+"));
 			Assert.Equal(food + 3, storage.Tov[2] + neighbour.Stats_TovConsumeHumans[2]);
 			Assert.Equal(0, port.Tov[2]);
 			Assert.True(Money(home) > homeMoney);
 			Assert.Equal(neighbourMoney - (Money(home) - homeMoney), Money(neighbour));
 			Assert.True(World.RunUntil(() => shuttle.State == 0, 300));
+			Assert.DoesNotContain(Object.FindObjectsOfType<TextMesh>(), m => m.name.EndsWith("Fade(Clone)"));
 		}
 		finally
 		{
 			EngineLoop.FrameStep = 0.02f;
 		}
+	}
+
+	// J21 to the orbit, J32: with the orbital core standing, the spaceport's panel sets the orbit as target (8 uranium);
+	// when the shuttle takes off, one of the core's shuttles flies its 30 s "Fly" to meet it, then idles again.
+	[Fact]
+	public void ShuttleToTheOrbitCallsOneOfTheCoresShuttles()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		FakeAnims traffic = NewCore().GetComponent<FakeAnims>();
+		BLD port = World.Place(153, ui.TerraFuncLink[0], Up + Vector3.forward * 40f, 5);
+		ui.BuildListCallNew(port);
+		ui.SetShuttleTarg(0);
+		port.Tov[4] = port.TovVIRT[4] = 8;
+		Assert.DoesNotContain(traffic.Shuttle, a => a.GetCurrentAnimatorStateInfo(0).speed > 0f);
+		Assert.True(World.RunUntil(() => port.GetComponent<Shuttle>().State == 5, 1500));
+		Animator flying = System.Array.Find(traffic.Shuttle, a => a.GetCurrentAnimatorStateInfo(0).speed == 1f);
+		Assert.NotNull(flying);
+		EngineLoop.Run(1450);
+		Assert.Equal(1f, flying.GetCurrentAnimatorStateInfo(0).speed);
+		EngineLoop.Run(100);
+		Assert.Equal(0f, flying.GetCurrentAnimatorStateInfo(0).speed);
 	}
 
 	// J20: with the orbital core (BuildID 254) standing on the orbit, a one-off sale of 4 water on the portal panel: at the
@@ -252,7 +277,7 @@ public class LogisticsTests
 	// J22: a bridge between the colony and its neighbour; its panel sets a one-off sale of 2 food at 11:30. The train
 	// waits at this end (morning) until the colony's drones have loaded it, the colony earning (3 x neighbour's price +
 	// own price) / 4 a unit; then at the far end (day) the neighbour's drones carry the food to their storage and pay the
-	// same: 2 sold, 2 bought, and each colony's money moves by what its books say.
+	// same: 2 sold, 2 bought, and each colony's money moves by what its books say. The drones' price signs fade out.
 	[Fact]
 	public void BridgeTrainSellsFoodToTheNeighbourWhoPays()
 	{
@@ -278,9 +303,11 @@ public class LogisticsTests
 			Assert.Equal(2, home.Bridge1_OnceSell[2]);
 			int unit = (neighbour.TovPrice[2] * 3 + home.TovPrice[2]) / 4;
 			Assert.True(World.RunUntil(() => bridge.Tov[2] == 2, 100));
+			Assert.Contains(Object.FindObjectsOfType<TextMesh>(), m => m.name == "SellPlash" && m.text.StartsWith("+"));
 			Assert.Equal(food, farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2]);
 			Assert.True(World.RunUntil(() => farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2] == food + 2, 800));
 			EngineLoop.Run(200);
+			Assert.DoesNotContain(Object.FindObjectsOfType<TextMesh>(), m => m.name.EndsWith("Plash"));
 			Assert.Equal(0, bridge.Tov[2] + far.Tov[2]);
 			Assert.Equal(food + 2, farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2]);
 			Assert.Equal(0, home.Bridge1_OnceSell[2]);

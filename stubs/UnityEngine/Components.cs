@@ -112,13 +112,51 @@ namespace UnityEngine
 		public float speed { get; internal set; }
 	}
 
+	// An animator controller asset: its states with their clip's length (s) and speed. The first is the default state,
+	// where the animator starts and where a state whose clip has played to its end goes back (its exit transition).
+	public class RuntimeAnimatorController : Object
+	{
+		public AnimatorState[] states = new AnimatorState[0];
+	}
+
+	[Serializable]
+	public class AnimatorState
+	{
+		public string name;
+		public float length = 1f;
+		public float speed = 1f;
+	}
+
+	// Plays its controller's states on the game clock (layer 0 only): Play starts a state, its clip runs at the state's
+	// speed times the animator's, then the default state follows. Without a controller there is no state (speed 0).
 	public class Animator : Behaviour
 	{
 		public float speed = 1f;
+		public RuntimeAnimatorController runtimeAnimatorController;
+		AnimatorState m_State;
+		float m_Start, m_Done;
 
-		public void Play(string stateName, int layer, float normalizedTime) { }
+		AnimatorState Current
+		{
+			get
+			{
+				if (runtimeAnimatorController == null || runtimeAnimatorController.states.Length == 0) return null;
+				AnimatorState first = runtimeAnimatorController.states[0];
+				if (m_State == null || (m_State != first && m_Done + (Time.time - m_Start) * speed * m_State.speed >= m_State.length)) m_State = first;
+				return m_State;
+			}
+		}
+
+		public void Play(string stateName, int layer, float normalizedTime)
+		{
+			AnimatorState s = runtimeAnimatorController == null ? null : Array.Find(runtimeAnimatorController.states, x => x.name == stateName);
+			if (s == null) return;
+			m_State = s;
+			m_Start = Time.time;
+			m_Done = normalizedTime * s.length;
+		}
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-			=> new AnimatorStateInfo { speed = speed };
+			=> new AnimatorStateInfo { speed = Current != null ? Current.speed : 0f };
 	}
 
 	public class AnimationClip : Object
