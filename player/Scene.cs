@@ -51,9 +51,11 @@ public static class Scene
 		resizer.CameraUI = Add<Camera>("CameraUI", null);
 		resizer.CameraUI_3D = Add<Camera>("CameraUI_3D", null, false);
 		Cam("H_Camera_Menu", new Vector3(0f, 120f, -250f), true);
-		H_camera normal = Cam("H_Camera_Main", new Vector3(0f, 120f, -250f), false);
-		H_camera isometric = Cam("H_Camera_Isometric", new Vector3(0f, 300f, -300f), false);
-		H_camera turist = Cam("H_Camera_Turist", new Vector3(0f, 10f, -50f), false);
+		// the game cameras look down on the colonies: the normal one 40 degrees, the isometric one 50
+		H_camera normal = Cam("H_Camera_Main", new Vector3(0f, 120f, -250f), false, 40f);
+		H_camera isometric = Cam("H_Camera_Isometric", new Vector3(0f, 300f, -300f), false, 50f);
+		// the tourist's eyes: 1 m over the ground the buildings stand on (y 0), as the vehicle's and the elevator's stops
+		H_camera turist = Cam("H_Camera_Turist", new Vector3(0f, 1f, -50f), false);
 		H_camera cinematic = Cam("H_Camera_Cinematic", new Vector3(0f, 100f, -200f), false);
 		resizer.MainCamera = normal.GetComponent<Camera>();
 		resizer.MainCameraISOMETRIC = isometric.GetComponent<Camera>();
@@ -112,6 +114,10 @@ public static class Scene
 			cliff[i].tag = "Terra" + i;
 			cliff[i].transform.position = i == 10 ? new Vector3(-1000f, 0f, 0f) : i == 11 ? new Vector3(1000f, 0f, 0f) : new Vector3(i * 200f - 900f, -0.5f, 400f);
 			cliff[i].AddComponent<MeshRenderer>();
+			// the colony's ground (170 m across, its top at y 0 where the buildings stand), in RaycastDOF; the megapolis's
+			// on its own layer 20, in RaycastDOF_Megapolis
+			cliff[i].AddComponent<BoxCollider>().size = new Vector3(170f, 1f, 170f);
+			if (i == 11) cliff[i].layer = 20;
 			Add<AudioSource>("CitySound", cliff[i].transform);
 			terra[i] = cliff[i].AddComponent<TERRA>();
 			terra[i].ID = i;
@@ -316,6 +322,8 @@ public static class Scene
 		car.Eyes = Obj("Eyes", car.transform, true, new Vector3(0f, 0.5f, 0f)).transform;
 		car.EngineWork = car.gameObject.AddComponent<AudioSource>();
 		car.OnEngine = car.OffEngine = Clips("Engine", 1)[0];
+		car.EngineWork.clip = Clips("EngineWork", 1)[0];
+		car.EngineWork.loop = true;
 		// J29, J32: a square with its crowd, a printer, a robot arm, a fire light, a camera rig, a fountain's effect
 		Transform square = bld[121].transform;
 		PeopSquare crowd = Add<MeshRenderer>("Crowd", square).gameObject.AddComponent<PeopSquare>();
@@ -373,6 +381,7 @@ public static class Scene
 		// the ground far below the cliffs: DropOblomok lays the wreckage there (layer Default, in RaycastDOF)
 		Obj("Ground", null, true, new Vector3(0f, -151f, 0f)).AddComponent<BoxCollider>().size = new Vector3(3000f, 2f, 3000f);
 		ui.RaycastDOF = 1;
+		ui.RaycastDOF_Megapolis = 1 << 20;
 		ui.AttackArrowPref = Obj("AttackArrow", prefabs);
 		ui.NORMAL = normal.GetComponent<Camera>();
 		ui.ISOMETRIC = isometric.GetComponent<Camera>();
@@ -485,6 +494,11 @@ public static class Scene
 		ui.CrioCELLS = new GameObject[40];
 		for (int i = 0; i < 40; i++) ui.CrioCELLS[i] = Obj("CrioCELL" + i, cliff[10].transform);
 		Wire(ui, panels, "GhostOfPrebuild");
+		// the camera-mode button: the tourist's view on (the isometric one off) and off again
+		Toggle turistMode = Add<Toggle>("TuristMode", panels);
+		turistMode.onValueChanged.AddListener(ui.TuristON.SetActive);
+		turistMode.onValueChanged.AddListener(on => ui.IsometricON.SetActive(false));
+		turistMode.onValueChanged.AddListener(on => ui.SetGameCamera());
 		Rex laws = Obj("Laws", ui.MAIN_ADMIN.transform).AddComponent<Rex>();
 		laws.DocIconSetup = Objs("DocIcon", 15, laws.transform);
 		Wire(laws, laws.transform);
@@ -691,9 +705,10 @@ public static class Scene
 		return b;
 	}
 
-	static H_camera Cam(string name, Vector3 pos, bool initial)
+	static H_camera Cam(string name, Vector3 pos, bool initial, float pitch = 0f)
 	{
 		GameObject go = Obj(name, null, true, pos);
+		go.transform.rotation = Quaternion.Euler(pitch, 0f, 0f);
 		go.AddComponent<Camera>();
 		go.AddComponent<AudioListener>();
 		H_camera c = go.AddComponent<H_camera>();

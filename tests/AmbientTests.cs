@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -5,24 +6,34 @@ public class AmbientTests
 {
 	static USER_UI UI => USER_UI.singletone;
 
-	// J32: a built square comes to life around a tourist: its crowd takes people from the pools as the colony's
-	// population allows, the printer head moves, the robot arm reaches its target, the heart sits in its place, the
-	// camera rig is off, the fountain's particles follow their switch, the fireworks effect plays once with its light.
+	// J32: a built square comes to life: the fireworks effect plays once with its light; once the game camera is zoomed in
+	// on it, its crowd takes people from the pools as the colony's population allows (the depth of field's focus on the
+	// ground where the camera looks), the printer head moves, the robot arm reaches its target, the heart sits in its
+	// place, the camera rig is off, the fountain's particles follow their switch.
 	[Fact]
 	public void ABuiltSquareComesToLife()
 	{
 		World.NewGame();
 		UI.SetCameraCliffBTN(0);
 		UI.CurrentTerra.PopulationCount = 400;
-		Transform square = World.Place(121, UI.CurrentTerra, new Vector3(10f, 0.5f, 10f)).transform;
-		UI.TuristON.SetActive(true);
-		H_camera.ChangeCamera(UI.TURIST);
+		Transform square = World.Place(121, UI.CurrentTerra, new Vector3(0f, 0.5f, 0f)).transform;
 		Vector3 at = square.Find("Crowd").position;
-		H_camera.CurCamera.PaningX = at.x; H_camera.CurCamera.PaningY = at.y; H_camera.CurCamera.PaningZ = at.z;
+		ParticleSystem fireworks = square.Find("Fireworks").GetComponent<ParticleSystem>();
+		EngineLoop.Run(40);
+		Assert.True(fireworks.emission.enabled);
+		Assert.DoesNotContain(UI.PeopPregen.Concat(UI.PeopPregenLOD), p => p.activeSelf);
+		EngineLoop.Run(20);
+		Assert.False(fireworks.emission.enabled);
+		H_camera cam = H_camera.CurCamera;
+		Input.SetKey(KeyCode.KeypadPlus, true);
+		Assert.True(World.RunUntil(() => cam.Zoom == cam.Zoom_min, 2500));
+		Input.SetKey(KeyCode.KeypadPlus, false);
 		Transform arm = square.Find("Arm");
 		H_IK_solver ik = arm.GetComponent<H_IK_solver>();
 		EngineLoop.Run(40);
-		Assert.Contains(UI.PeopPregen, p => p.activeSelf && (p.transform.position - at).magnitude < 5f);
+		Assert.Equal(0f, UI.TargetDof.position.y, 3);
+		Assert.True(Vector3.Dot(UI.TargetDof.position - cam.transform.position, cam.transform.forward) > 0.99f * Vector3.Distance(UI.TargetDof.position, cam.transform.position));
+		Assert.Contains(UI.PeopPregen.Concat(UI.PeopPregenLOD), p => p.activeSelf && (p.transform.position - at).magnitude < 5f);
 		Assert.NotEqual(Vector3.zero, square.Find("Printer/HeadYZ").localPosition);
 		Assert.True(Vector3.Distance(ik.Ending.position, ik.Current.position) < 0.2f);
 		Assert.Equal(square.Find("HeartPlace").position, square.Find("Heart").position);
@@ -32,10 +43,6 @@ public class AmbientTests
 		square.Find("FountainOn").gameObject.SetActive(true);
 		EngineLoop.Run(2);
 		Assert.True(fountain.enableEmission);
-		ParticleSystem fireworks = square.Find("Fireworks").GetComponent<ParticleSystem>();
-		Assert.True(fireworks.emission.enabled);
-		EngineLoop.Run(20);
-		Assert.False(fireworks.emission.enabled);
 	}
 
 	// J32: a second dam or dome dam removes itself; the orbit spawns asteroids as the hours pass.

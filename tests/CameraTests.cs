@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class CameraTests
@@ -73,37 +74,43 @@ public class CameraTests
 		Assert.False(UI.CinamaticUI.activeSelf);
 	}
 
-	// J28: in tourist mode the tourist walks up to a vehicle, Enter gets in, the move keys drive it with the view, Enter
-	// gets out; then an elevator takes the tourist up and gives achievement 9.
+	// J28: the camera-mode button puts the tourist at walking height where the camera looked on the colony: the elevator
+	// there takes the tourist up (achievement 9) and back down; walked to the vehicle, Enter gets in and starts its
+	// engine, the move keys drive it with the view, Enter gets out. The button again gives the game camera back.
 	[Fact]
-	public void TouristDrivesAVehicleAndRidesAnElevator()
+	public void TouristRidesAnElevatorAndDrivesAVehicle()
 	{
 		World.NewGame();
-		Transform tower = World.Place(120, UI.TerraFuncLink[0], new Vector3(10f, 0.5f, 10f)).transform;
-		UI.TuristON.SetActive(true);
-		H_camera.ChangeCamera(UI.TURIST);
+		UI.SetCameraCliffBTN(0);
+		Transform tower = World.Place(120, UI.CurrentTerra, new Vector3(0f, 0.5f, 0f)).transform;
+		Toggle mode = GameObject.Find("TuristMode").GetComponent<Toggle>();
+		mode.isOn = true;
 		H_camera cam = H_camera.CurCamera;
+		Assert.Same(UI.TURIST.GetComponent<H_camera>(), cam);
+		Elevator lift = tower.GetComponentInChildren<Elevator>();
+		float down = lift.StartPos.position.y;
+		Assert.True(World.RunUntil(() => H.singletone.Achieve_Btn[9].interactable, 999));
+		Assert.True(cam.PaningY > down + 4f);
+		Assert.True(World.RunUntil(() => !cam.Pan_As_Align_Active, 999));
+		Assert.InRange(cam.PaningY, down, down + 0.1f);
+
 		PersTransp car = tower.GetComponentInChildren<PersTransp>();
 		Vector3 start = car.transform.position;
-		cam.PaningX = start.x; cam.PaningY = start.y; cam.PaningZ = start.z;
-		EngineLoop.Run(2);
-		Assert.True(UI.EnterExitVehicle.activeSelf);
+		Input.SetKey(KeyCode.D, true);
+		Assert.True(World.RunUntil(() => UI.EnterExitVehicle.activeSelf, 100));
+		Input.SetKey(KeyCode.D, false);
 		World.Press(KeyCode.Return);
-		Assert.True(PersTransp.InsideVehicle);
+		Assert.True(PersTransp.InsideVehicle && car.EngineWork.isPlaying);
 		Input.SetKey(KeyCode.W, true);
 		EngineLoop.Run(50);
 		Input.SetKey(KeyCode.W, false);
 		Assert.True(Vector3.Distance(car.transform.position, start) > 3f);
 		Assert.Equal(car.Eyes.position.x, cam.PaningX, 3);
 		World.Press(KeyCode.Return);
-		Assert.False(PersTransp.InsideVehicle);
+		Assert.False(PersTransp.InsideVehicle || car.EngineWork.isPlaying);
 		Assert.Equal(start, car.transform.position);
-
-		Elevator lift = tower.GetComponentInChildren<Elevator>();
-		Vector3 down = lift.transform.position;
-		cam.PaningX = down.x; cam.PaningY = down.y; cam.PaningZ = down.z;
-		Assert.True(World.RunUntil(() => H.singletone.Achieve_Btn[9].interactable, 999));
-		Assert.True(cam.PaningY > down.y + 4f);
+		mode.isOn = false;
+		Assert.Same(UI.NORMAL.GetComponent<H_camera>(), H_camera.CurCamera);
 	}
 
 	// J29: the day's light follows the clock, weather effects start and stop, a lightning flash and a put light fade

@@ -161,6 +161,7 @@ public partial class USER_UI : MonoBehaviour
         }
 
         PartyProc();
+        FollowDofPoint();
 
         AutoSaveTimer += Time.deltaTime;
         if (AutoSaveTimer > AutoSaveInterval)
@@ -317,10 +318,38 @@ public partial class USER_UI : MonoBehaviour
 
     public void SetGameCamera()
     {
-        if (IsometricON.activeSelf)
+        if (TuristON.activeSelf)
+            SetTuristCamera();
+        else if (IsometricON.activeSelf)
             H_camera.ChangeCamera(ISOMETRIC);
         else
             H_camera.ChangeCamera(NORMAL);
+    }
+
+    // the tourist steps out where the camera left was looking (its pan point on the colony), at the tourist camera's
+    // walking height, where vehicles (PersTransp) and elevators can take the tourist
+    void SetTuristCamera()
+    {
+        H_camera turist = TURIST.GetComponent<H_camera>();
+        if (H_camera.CurCamera != turist)
+        {
+            turist.PaningX = H_camera.CurCamera.PaningX;
+            turist.PaningZ = H_camera.CurCamera.PaningZ;
+        }
+        H_camera.ChangeCamera(TURIST);
+    }
+
+    // the depth of field's focus (TargetDof, DofPoint; PeopSquare shows its crowd by it): the point the current camera
+    // looks at, where a ray along its forward meets the ground (RaycastDOF; over the megapolis RaycastDOF_Megapolis);
+    // while it looks at no ground the focus stays where it was
+    void FollowDofPoint()
+    {
+        Transform cam = H_camera.CurCamera.transform;
+        int ground = CurrentTerra != null && CurrentTerra.ID == 11 ? (int)RaycastDOF_Megapolis : (int)RaycastDOF;
+        if (Physics.Raycast(cam.position, cam.forward, out RaycastHit hit, cam.GetComponent<Camera>().farClipPlane, ground))
+        {
+            TargetDof.position = DofPoint.position = hit.point;
+        }
     }
 
     public void ToggleIngamePause()
