@@ -24,7 +24,10 @@ public static class Scene
 		h.Settings_AddDepth = Slide("Settings_AddDepth", h.Menu.transform, 0f);
 		h.Settings_CamSens = Slide("Settings_CamSens", h.Menu.transform, 0.5f);
 		h.Settings_EyeDst = Slide("Settings_EyeDst", h.Menu.transform, 0.05f);
+		// the UI size: H_UI_resizer makes the canvas 1000 - this wide, from 1000 (0) to 500 (500: the UI twice as big)
 		h.Settings_UIsize = Slide("Settings_UIsize", h.Menu.transform, 1f);
+		h.Settings_UIsize.maxValue = 500f;
+		h.Settings_UIsize.wholeNumbers = true;
 		h.Settings_Cutscenes = Tog("Settings_Cutscenes", h.Menu.transform, false);
 		h.Settings_DetailRender = Tog("Settings_DetailRender", h.Menu.transform, true);
 		h.Settings_EdgeMove = Tog("Settings_EdgeMove", h.Menu.transform, false);
@@ -59,6 +62,7 @@ public static class Scene
 		H_camera cinematic = Cam("H_Camera_Cinematic", new Vector3(0f, 100f, -200f), false);
 		resizer.MainCamera = normal.GetComponent<Camera>();
 		resizer.MainCameraISOMETRIC = isometric.GetComponent<Camera>();
+		h.Settings_UIsize.onValueChanged.AddListener(v => resizer.CallFixedUpdate());
 		foreach (H_camera c in new H_camera[] { normal, isometric, turist })
 		{
 			c.Pan_By_LMB_or_Finger = c.Pan_By_Keyboard = c.Rot_By_RMB_or_TwoFingers = c.Zoom_By_Keyboard = c.Pan_Limit = true;
@@ -410,11 +414,13 @@ public static class Scene
 			ui.UnivIcons[i] = Obj("UnivIcon" + i, panels);
 			Add<Image>("Fill", ui.UnivIcons[i].transform).fillAmount = 0f;
 		}
-		ui.GammaFog = Colors(5, new Color(0.5f, 0.6f, 0.7f));
-		ui.GammaLight = Colors(5, new Color(1f, 0.95f, 0.9f));
-		ui.GammaShadow = Colors(5, new Color(0.4f, 0.4f, 0.45f));
-		ui.GammaOfficeEmmision = Colors(5, Color.white);
-		ui.GammaCloudsEmmision = Colors(5, Color.white);
+		// the day's colours (SetGammaColor blends them through each phase): fog and sky, sunlight, ambient shade; office
+		// windows lit by night and dark by day; clouds dark by night, rosy at dawn and dusk, white by day
+		ui.GammaFog = Day(new Color(0.05f, 0.07f, 0.15f), new Color(0.85f, 0.6f, 0.45f), new Color(0.5f, 0.6f, 0.7f), new Color(0.6f, 0.35f, 0.3f));
+		ui.GammaLight = Day(new Color(0.3f, 0.35f, 0.55f), new Color(1f, 0.75f, 0.55f), new Color(1f, 0.95f, 0.9f), new Color(1f, 0.6f, 0.4f));
+		ui.GammaShadow = Day(new Color(0.08f, 0.09f, 0.15f), new Color(0.35f, 0.3f, 0.3f), new Color(0.4f, 0.4f, 0.45f), new Color(0.3f, 0.22f, 0.25f));
+		ui.GammaOfficeEmmision = Day(new Color(1f, 0.9f, 0.7f), new Color(0.4f, 0.36f, 0.28f), Color.black, new Color(0.6f, 0.54f, 0.42f));
+		ui.GammaCloudsEmmision = Day(new Color(0.15f, 0.15f, 0.25f), new Color(0.9f, 0.7f, 0.6f), Color.white, new Color(0.9f, 0.55f, 0.45f));
 		ui.GammaReflectIntens = new float[] { 0.3f, 1f, 1f, 0.6f, 0.3f };
 		ui.SunFlares = Many<SpriteRenderer>("SunFlare", 1, ui.SunLight.transform);
 		ui.StartColorSun = Colors(1, Color.white);
@@ -770,6 +776,12 @@ public static class Scene
 		Color[] a = new Color[n];
 		for (int i = 0; i < n; i++) a[i] = c;
 		return a;
+	}
+
+	// a colour for each day phase's start: midnight, 6:00, noon, 18:00, and midnight again
+	static Color[] Day(Color night, Color dawn, Color noon, Color dusk)
+	{
+		return new Color[] { night, dawn, noon, dusk, night };
 	}
 
 	static float[] Floats(int n, float v)

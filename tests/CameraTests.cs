@@ -113,17 +113,20 @@ public class CameraTests
 		Assert.Same(UI.NORMAL.GetComponent<H_camera>(), H_camera.CurCamera);
 	}
 
-	// J29: the day's light follows the clock, weather effects start and stop, a lightning flash and a put light fade
-	// back, a fire's light flickers around its colour.
+	// J29: the day's light and its colours follow the clock, weather effects start and stop, a lightning flash and a put
+	// light fade back, a fire's light flickers around its colour.
 	[Fact]
 	public void LightFollowsTheClockAndTheWeather()
 	{
 		World.NewGame();
 		float refl = RenderSettings.reflectionIntensity;
+		Color morning = RenderSettings.fogColor, light = UI.SunLight.color;
 		Time.timeScale = 20f;
 		World.RunHours(5);
 		Time.timeScale = 1f;
 		Assert.NotEqual(refl, RenderSettings.reflectionIntensity);
+		Assert.NotEqual(morning, RenderSettings.fogColor);
+		Assert.NotEqual(light, UI.SunLight.color);
 		Assert.Equal(RenderSettings.fogColor, UI.NORMAL.backgroundColor);
 
 		UI.SET_OWERRIDE_FX(1);
@@ -223,23 +226,31 @@ public class CameraTests
 	}
 
 	// J26 H_UI_resizer: the canvas is 1000 - the UI-size setting wide at the screen's aspect, and follows a new
-	// resolution; with 3D TV on, the UI goes to the 3D UI camera while the mouse is in the lower half of the screen.
+	// resolution and a move of the setting's slider (0-500); 3D TV on gives the camera its two eyes (off drops them), and
+	// the UI goes to the 3D UI camera while the mouse is in the lower half of the screen.
 	[Fact]
 	public void UiResizerFitsTheCanvasAndPicksTheUiCamera()
 	{
 		World.Build();
 		H_UI_resizer r = H_UI_resizer.singletone;
+		Slider size = H.singletone.Settings_UIsize;
 		EngineLoop.Frame();
 		Assert.Equal(new Vector2(999f, 999 * 1080 / 1920), r.GetComponent<RectTransform>().sizeDelta);
 		Screen.SetResolution(1000, 1000, true);
 		EngineLoop.Frame();
 		Assert.Equal(new Vector2(999f, 999f), r.GetComponent<RectTransform>().sizeDelta);
+		size.value = 900f;
+		EngineLoop.Frame();
+		Assert.Equal(new Vector2(500f, 500f), r.GetComponent<RectTransform>().sizeDelta);
 		H.singletone.Settings_TV3D.isOn = true;
+		Assert.Equal(new Rect(0f, 0f, 1f, 0.5f), H_camera.CurCamera.SecondEyeCamera.GetComponent<Camera>().rect);
 		Input.mousePosition = new Vector3(500f, 100f, 0f);
 		EngineLoop.Frame();
 		Assert.Same(r.CameraUI_3D, r.GetComponent<Canvas>().worldCamera);
 		Input.mousePosition = new Vector3(500f, 900f, 0f);
 		EngineLoop.Frame();
 		Assert.Same(r.CameraUI, r.GetComponent<Canvas>().worldCamera);
+		H.singletone.Settings_TV3D.isOn = false;
+		Assert.True(H_camera.CurCamera.FirstEyeCamera == null);
 	}
 }

@@ -89,6 +89,8 @@ public class H : MonoBehaviour
         singletone = this;
         MessageYes.onClick.AddListener(() => MessageAnswer(true));
         MessageNo.onClick.AddListener(() => MessageAnswer(false));
+        // 3D TV on or off: the current camera makes or drops its two eye cameras, as H_camera.ChangeCamera has it do
+        Settings_TV3D.onValueChanged.AddListener(on => H_camera.CurCamera.ResetStereo3D());
     }
 
     void Update()
