@@ -135,6 +135,10 @@ public static class Scene
 			foreach (int[] off in new int[][] { terra[i].Portal_SellMore, terra[i].Bridge1_SellMore, terra[i].Bridge2_SellMore, terra[i].Space_SellMore })
 				for (int t = 0; t < 15; t++) off[t] = 77777;
 			terra[i].ConsRate_Food = terra[i].ConsRate_Water = 0.01f;
+			// the other goods TERRA's people use: 3 and 13, 11 and 12 half as often as food (by law 0 or 1, 3 or 11 at the
+			// _bad rate, a third as often), 8, 7 and 9 (law 9: a quarter less of 7 and 9) and 14 less often still
+			terra[i].ConsRate_Food2 = terra[i].ConsRate_Food2_bad = 0.005f;
+			terra[i].ConsRate_Meb = terra[i].ConsRate_Tec = terra[i].ConsRate_Gad = terra[i].ConsRate_Wine = 0.003f;
 			Wire(terra[i], cliff[i].transform);
 			if (i <= 9)
 			{
@@ -468,7 +472,11 @@ public static class Scene
 		ui.Prestige = Many<Image>("Prestige", 20, panels);
 		ui.Grid = Objs("Grid", 13, panels);
 		ui.ReourceBarText = Many<Text>("ReourceBarText", 15, panels);
+		// the notes' icons (H.Notify_add): money, a medal, each good; blank placeholders for the game's pictures
+		ui.ICmoneyIcon = Blank();
+		ui.MedalIcon = Blank();
 		ui.TovIcon = new Sprite[30];
+		for (int i = 0; i < 30; i++) ui.TovIcon[i] = Blank();
 		ui.Spec_GradeID = new int[4];
 		ui.Spec_DomeTOGL = Toggler("Spec_DomeTOGL", panels);
 		ui.Spec_NorteDameTOGL = Toggler("Spec_NorteDameTOGL", panels);
@@ -776,6 +784,11 @@ public static class Scene
 		Color[] a = new Color[n];
 		for (int i = 0; i < n; i++) a[i] = c;
 		return a;
+	}
+
+	static Sprite Blank()
+	{
+		return Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), Vector2.zero, 100f);
 	}
 
 	// a colour for each day phase's start: midnight, 6:00, noon, 18:00, and midnight again

@@ -94,6 +94,30 @@ public class EconomyTests : IDisposable
 		Assert.Equal(290, t.PopulationBEZROB);
 	}
 
+	// J7, J10: in a day colonies of 300 use the other goods too (3 with 13 and 11 with 12, as one), 7, 8, 9 and 14; where
+	// laws 0, 1 and 9 are signed they use less of 3, 11 and 7.
+	[Fact]
+	public void ColoniesUseTheOtherGoodsAndLawsCutSome()
+	{
+		TERRA t = NewGame(), other = Ui.TerraFuncLink[1];
+		t.PopulationCount = t.PopulationCountVirt = other.PopulationCount = other.PopulationCountVirt = 300;
+		Ui.SetCameraCliffBTN(0);
+		t.AdminCount = 1;
+		Ui.TOGGLE_MAIN_ADMIN();
+		Rex laws = UnityEngine.Object.FindObjectOfType<Rex>();
+		foreach (int law in new int[] { 0, 1, 9 })
+		{
+			laws.SetLawID(law);
+			laws.SignOnOff(true);
+		}
+		Hours(24);
+		int[] used = other.Stats_TovConsumeHumans, less = t.Stats_TovConsumeHumans;
+		Assert.True(used[3] > 0 && used[11] > 0 && used[7] > 0 && used[8] > 0 && used[9] > 0 && used[14] > 0);
+		Assert.Equal(used[3], used[13]);
+		Assert.Equal(used[11], used[12]);
+		Assert.True(less[3] < less[13] && less[11] < less[12] && less[7] < less[8]);
+	}
+
 	// each hour the population wish moves into the houses' free places (5 houses of 20), none into full houses
 	[Fact]
 	public void PopulationWishMovesIntoFreePlaces()

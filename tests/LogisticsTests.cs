@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class LogisticsTests
@@ -241,7 +242,8 @@ public class LogisticsTests
 	}
 
 	// J20: the cryo thaw (UnfrostPeop, answered yes) takes 5000 and the core's 100 water, 100 food, 50 salad, 50 gadgets,
-	// wakes 70 colonists and empties the first cryo cell; short of one gadget it says "noresour", short of money "nomoney".
+	// wakes 70 colonists and empties the first cryo cell, noting what it took with the money's and the goods' icons; short
+	// of one gadget it says "noresour", short of money "nomoney".
 	[Fact]
 	public void CryoThawPaysWithTheCoresGoodsAndRefusesWhenShort()
 	{
@@ -268,6 +270,9 @@ public class LogisticsTests
 		Assert.Equal(0, core.Tov[2] + core.Tov[1] + core.Tov[12] + core.TovVIRT[9]);
 		Assert.False(ui.CrioCELLS[0].activeSelf);
 		Assert.True(ui.CrioCELLS[1].activeSelf);
+		Sprite[] notes = System.Array.ConvertAll(System.Array.FindAll(Object.FindObjectsOfType<Image>(), i => i.name == "Icon"), i => i.sprite);
+		Assert.DoesNotContain(null, notes);
+		Assert.Equal(new[] { ui.ICmoneyIcon, ui.TovIcon[2], ui.TovIcon[1], ui.TovIcon[12], ui.TovIcon[9] }, notes);
 		ui.UnfrostPeop();
 		h.MessageYes.onClick.Invoke();
 		Assert.Equal(H_Localization.GetTextLang("nomoney", "nomoney"), h.MessageText.text);
