@@ -31,8 +31,9 @@ public class AmbientTests
 		Transform arm = square.Find("Arm");
 		H_IK_solver ik = arm.GetComponent<H_IK_solver>();
 		EngineLoop.Run(40);
+		Vector3 look = UI.TargetDof.position - cam.transform.position;
 		Assert.Equal(0f, UI.TargetDof.position.y, 3);
-		Assert.True(Vector3.Dot(UI.TargetDof.position - cam.transform.position, cam.transform.forward) > 0.99f * Vector3.Distance(UI.TargetDof.position, cam.transform.position));
+		Assert.True(Vector3.Dot(look.normalized, cam.transform.forward) > 0.999f);
 		Assert.Contains(UI.PeopPregen.Concat(UI.PeopPregenLOD), p => p.activeSelf && (p.transform.position - at).magnitude < 5f);
 		Assert.NotEqual(Vector3.zero, square.Find("Printer/HeadYZ").localPosition);
 		Assert.True(Vector3.Distance(ik.Ending.position, ik.Current.position) < 0.2f);

@@ -177,6 +177,7 @@ public class LogisticsTests
 		USER_UI ui = USER_UI.singletone;
 		FakeAnims traffic = NewCore().GetComponent<FakeAnims>();
 		BLD port = World.Place(153, ui.TerraFuncLink[0], Up + Vector3.forward * 40f, 5);
+		ui.SetCameraCliffBTN(0);
 		ui.BuildListCallNew(port);
 		ui.SetShuttleTarg(0);
 		port.Tov[4] = port.TovVIRT[4] = 8;

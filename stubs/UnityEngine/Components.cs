@@ -133,8 +133,8 @@ namespace UnityEngine
 	{
 		public float speed = 1f;
 		public RuntimeAnimatorController runtimeAnimatorController;
-		AnimatorState m_State;
-		float m_Start, m_Done;
+		[NonSerialized] AnimatorState m_State;
+		[NonSerialized] float m_Start, m_Done;
 
 		AnimatorState Current
 		{

@@ -63,7 +63,6 @@ namespace UnityEngine.UI
 		[SerializeField] float m_MinValue, m_MaxValue = 1f, m_Value;
 		[SerializeField] bool m_WholeNumbers;
 		public float value { get => m_Value; set => Set(value, true); }
-		public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value, true); } }
 		public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value, true); } }
 		public bool wholeNumbers { get => m_WholeNumbers; set { m_WholeNumbers = value; Set(m_Value, true); } }
 		void Set(float input, bool notify)
