@@ -114,7 +114,7 @@ public class CampaignTests
 			}
 			if (id == 1 || id == 8)
 			{
-				Assert.NotEqual(ui.GammaFog[0], ui.NORMAL.backgroundColor);
+				Assert.True(Distance(Color.Lerp(ui.GammaFog[ui.lightID], ui.GammaFog[ui.lightID + 1], (USER_UI.MinutesOfDay % 360) / 360f), ui.NORMAL.backgroundColor) > 0.01f);
 				Time.timeScale = 1f;
 				Assert.True(World.RunUntil(() => H_Weather.singletone.enabled, 600));
 				EngineLoop.Frame();
@@ -132,9 +132,15 @@ public class CampaignTests
 			(c.RewardBtn.activeSelf ? c.RewardBtn : c.ShtrafBtn).GetComponent<Button>().onClick.Invoke();
 			Assert.True(World.RunUntil(() => ui.OWERRIDEID == 0, 100));
 			Assert.False(System.Array.Exists(ui.WaetherFX, p => p.enableEmission) || rainSound.enabled);
-			Assert.Equal(ui.GammaLight[0], ui.SunLight.color);
-			Assert.Equal(ui.GammaFog[0], ui.NORMAL.backgroundColor);
+			float phase = (USER_UI.MinutesOfDay % 360) / 360f;
+			Assert.InRange(Distance(Color.Lerp(ui.GammaLight[ui.lightID], ui.GammaLight[ui.lightID + 1], phase), ui.SunLight.color), 0f, 0.01f);
+			Assert.InRange(Distance(Color.Lerp(ui.GammaFog[ui.lightID], ui.GammaFog[ui.lightID + 1], phase), ui.NORMAL.backgroundColor), 0f, 0.01f);
 		}
+	}
+
+	static float Distance(Color a, Color b)
+	{
+		return Mathf.Abs(a.r - b.r) + Mathf.Abs(a.g - b.g) + Mathf.Abs(a.b - b.b);
 	}
 
 	static void Fast()
