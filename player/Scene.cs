@@ -52,6 +52,8 @@ public static class Scene
 		resizer.CameraUI_3D = Add<Camera>("CameraUI_3D", null, false);
 		Cam("H_Camera_Menu", new Vector3(0f, 120f, -250f), true);
 		H_camera normal = Cam("H_Camera_Main", new Vector3(0f, 120f, -250f), false);
+		// the main camera looks down on the colonies at 40 degrees, the middle of its pitch range (SetStartupCamera)
+		normal.transform.rotation = Quaternion.Euler(40f, 0f, 0f);
 		H_camera isometric = Cam("H_Camera_Isometric", new Vector3(0f, 300f, -300f), false);
 		H_camera turist = Cam("H_Camera_Turist", new Vector3(0f, 10f, -50f), false);
 		H_camera cinematic = Cam("H_Camera_Cinematic", new Vector3(0f, 100f, -200f), false);
@@ -112,6 +114,11 @@ public static class Scene
 			cliff[i].tag = "Terra" + i;
 			cliff[i].transform.position = i == 10 ? new Vector3(-1000f, 0f, 0f) : i == 11 ? new Vector3(1000f, 0f, 0f) : new Vector3(i * 200f - 900f, -0.5f, 400f);
 			cliff[i].AddComponent<MeshRenderer>();
+			// the colony's ground (layer 8, RaycastTERRAonly): the pointer's point where a ghost goes
+			BoxCollider ground = cliff[i].AddComponent<BoxCollider>();
+			ground.size = new Vector3(170f, 1f, 170f);
+			ground.center = new Vector3(0f, -0.5f, 0f);
+			cliff[i].layer = 8;
 			Add<AudioSource>("CitySound", cliff[i].transform);
 			terra[i] = cliff[i].AddComponent<TERRA>();
 			terra[i].ID = i;
@@ -165,6 +172,10 @@ public static class Scene
 			b.BuildPrice_ICmoney = 100;
 			b.BuildPrice_Metal = 5;
 			b.BldSizeID = i == 24 || i == 62 ? 2 : 1;
+			// the ground plan on the 5 m grid and the turns the size allows (as MOD_LOADER sets them: 1x1 any, 2x1 half turns)
+			bld[i].AddComponent<BoxCollider>().size = b.BldSizeID == 2 ? new Vector3(10f, 1f, 5f) : new Vector3(5f, 1f, 5f);
+			b.CanRot90 = b.BldSizeID == 1;
+			b.CanRot180 = true;
 			b.TakePartInDelivery = true;
 			b.AllowSleep = true;
 			b.ParkingPlace = Obj("ParkingPlace", bld[i].transform, true, new Vector3(0f, 0f, -3f)).transform;
@@ -178,16 +189,20 @@ public static class Scene
 		Storage(bld[216], 200);
 		Storage(bld[217], 300);
 		Storage(bld[218], 400);
+		// an upgrade hands its goods out as a storage does: TERRA pairs an upgrade as a source only with goods it doesn't ask for
+		for (int i = 216; i <= 218; i++)
+			for (int t = 0; t < 20; t++) bld[i].GetComponent<BLD>().Tov_REQVIRT[t] = false;
 		// the orbital station's core (J20): Campain takes 20 of a good from it when within 200 of its room; its FakeAnims fly the shuttles
 		Storage(bld[254], 1000);
 		Wire(bld[254].AddComponent<FakeAnims>(), bld[254].transform);
-		bld[0].AddComponent<firstStorage>();
 		Set(bld[0].AddComponent<grader>(), "BuildHere", bld[0].GetComponent<BLD>());
 		for (int i = 216; i <= 218; i++) bld[i].AddComponent<firstStorageAsUpgr>();
 		// a drone hub (research 73 frees 7 of its 9 workers), a cathedral with its bells, a factory with its cargo cups, a wind generator's rotor
 		bld[155].GetComponent<BLD>().Humans = -9;
 		bld[155].AddComponent<DroneHubGrader>().MyBuild = bld[155].GetComponent<BLD>();
 		AudioSource bells = bld[156].AddComponent<AudioSource>();
+		// a wonder: more than a new colony's money
+		bld[156].GetComponent<BLD>().BuildPrice_ICmoney = 12000;
 		bells.clip = Clips("Bells", 1)[0];
 		bells.loop = true;
 		FabricCup cup = Obj("Cups", bld[79].transform).AddComponent<FabricCup>();
@@ -196,12 +211,13 @@ public static class Scene
 		bld[12].GetComponent<BLD>().WorkAsWindGener = true;
 		H_RotationWind rotor = Obj("Rotor", bld[12].transform.GetChild(0)).AddComponent<H_RotationWind>();
 		rotor.Decr_Speed_RotX = rotor.Decr_Speed_RotZ = 10f;
-		rotor._Ter = terra[0];
 		foreach (int i in new int[] { 16, 17, 18, 19, 20, 21, 189 })
 		{
 			bld[i].GetComponent<BLD>().Humans = 20;
 			bld[i].GetComponent<BLD>().TakePartInDelivery = false;
 		}
+		// production: a metal mine (1), a water plant (3) and a farm (9) that waters its fields, each with 10 workers on 5 energy,
+		// 1 good each 10 s of work; the mine digs the colony's metal, the water plant its water, the farm its ground
 		foreach (int i in new int[] { 1, 9, 3 })
 		{
 			BLD b = bld[i].GetComponent<BLD>();
@@ -210,7 +226,15 @@ public static class Scene
 			b.Tov_PROD[i == 1 ? 0 : i == 9 ? 2 : 1] = 1;
 			b.TovMax[i == 1 ? 0 : i == 9 ? 2 : 1] = 10;
 			b.Prod_REQ_Seconds = 10;
+			b.Prod_AffectPopultion = b.Prod_AffectEnergy = true;
+			b.Prod_AffectMatter = i == 1;
+			b.Prod_AffectWater = i == 3;
+			b.Prod_AffectGround = i == 9;
 		}
+		BLD farm = bld[9].GetComponent<BLD>();
+		farm.Tov_REQ[1] = 1;
+		farm.Tov_REQVIRT[1] = true;
+		farm.TovMax[1] = 10;
 		BLD sun = bld[4].GetComponent<BLD>();
 		sun.Energy = 10;
 		sun.WorkAsSolarPanel = true;
@@ -247,6 +271,9 @@ public static class Scene
 		Enemy[] ships = new Enemy[103];
 		for (int i = 99; i <= 102; i++)
 		{
+			// no building of the build list: no price, no ground plan
+			bld[i].GetComponent<BLD>().BuildPrice_ICmoney = 0;
+			UnityEngine.Object.DestroyImmediate(bld[i].GetComponent<BoxCollider>());
 			bld[i].GetComponent<BLD>().TakePartInDelivery = false;
 			ships[i] = bld[i].transform.GetChild(0).gameObject.AddComponent<Enemy>();
 			ships[i].MyRig = ships[i].gameObject.AddComponent<Rigidbody>();
@@ -279,6 +306,8 @@ public static class Scene
 			for (int t = 0; t < 15; t++) b.TovMax[t] = 100;
 			foreach (ResType r in new ResType[] { ResType.Metall, ResType.Water, ResType.Zerno, ResType.PumpCrystall, ResType.Engine, ResType.ZernoGrapes, ResType.ZernoSalad, ResType.ZernoFruit }) b.Tov_REQVIRT[(int)r] = true;
 			b.ParkingPlace = underConstruct[i].transform;
+			// the sites of the sizes 1 and 2 take the ground plan of their building
+			if (i <= 1) underConstruct[i].AddComponent<BoxCollider>().size = i == 0 ? new Vector3(5f, 1f, 5f) : new Vector3(10f, 1f, 5f);
 			b.Grid = Obj("Grid", underConstruct[i].transform);
 			b.Grid.AddComponent<UnityEngine.EventSystems.EventTrigger>();
 			b.Grid.AddComponent<grid>().BuildHere = b;
@@ -295,6 +324,7 @@ public static class Scene
 				b.gameObject.tag = terra[i].tag;
 				b.MyTerra = terra[i];
 				for (int t = 0; t < 15 && k == 0; t++) b.Tov[t] = b.TovVIRT[t] = t == 1 || t == 2 ? 50 : 20;
+				if (k == 0) b.gameObject.AddComponent<firstStorage>();
 			}
 		}
 
@@ -448,7 +478,6 @@ public static class Scene
 		ui.Grid = Objs("Grid", 13, panels);
 		ui.ReourceBarText = Many<Text>("ReourceBarText", 15, panels);
 		ui.TovIcon = new Sprite[30];
-		ui.Spec_GradeID = new int[4];
 		ui.Spec_DomeTOGL = Toggler("Spec_DomeTOGL", panels);
 		ui.Spec_NorteDameTOGL = Toggler("Spec_NorteDameTOGL", panels);
 		ui.Spec_DronesStationTOGL = Toggler("Spec_DronesStationTOGL", panels);
@@ -478,7 +507,31 @@ public static class Scene
 		// the orbital station's 40 cryo cells, frozen until thawed (J20)
 		ui.CrioCELLS = new GameObject[40];
 		for (int i = 0; i < 40; i++) ui.CrioCELLS[i] = Obj("CrioCELL" + i, cliff[10].transform);
+		ui.RaycastTERRAonly = 1 << 8;
+		ui.RaycastBLDonly = 1;
+		ui.Spec_GradeID = new int[] { 216, 217, 218 };
+		ui.Spec_GradeBtns = new Image[3];
+		for (int i = 0; i < 3; i++)
+		{
+			int up = i;
+			ui.Spec_GradeBtns[i] = Add<Image>("Spec_GradeBtn" + i, panels);
+			ui.Spec_GradeBtns[i].gameObject.AddComponent<Button>().onClick.AddListener(() => ui.GradeTo(up));
+		}
 		Wire(ui, panels, "GhostOfPrebuild");
+		// the build panel's cancel button answers Escape and a right click
+		Button cancel = Add<Button>("Cancel", ui.BuildPanel.transform);
+		Wire(cancel.gameObject.AddComponent<H_Escape_key>(), cancel.transform);
+		cancel.onClick.AddListener(ui.CancelBuild);
+		// the build list (opened by BuildNewBtn): a button for each building with a price
+		ui.BuildNewBtn.gameObject.AddComponent<Button>().onClick.AddListener(() => ui.BuildList.SetActive(true));
+		for (int i = 0; i < bld.Length; i++)
+		{
+			if (bld[i].GetComponent<BLD>().BuildPrice_ICmoney <= 0) continue;
+			int id = i;
+			Button choose = Add<Button>("Build" + i, ui.BuildList.transform);
+			Add<Text>("Name", choose.transform).text = "Name" + i;
+			choose.onClick.AddListener(() => ui.BuildListChoose(id));
+		}
 		Rex laws = Obj("Laws", ui.MAIN_ADMIN.transform).AddComponent<Rex>();
 		laws.DocIconSetup = Objs("DocIcon", 15, laws.transform);
 		Wire(laws, laws.transform);
@@ -713,7 +766,7 @@ public static class Scene
 	{
 		BLD b = prefab.GetComponent<BLD>();
 		b.Storage = true;
-		prefab.AddComponent<BoxCollider>().size = new Vector3(10f, 10f, 10f);
+		prefab.GetComponent<BoxCollider>().size = new Vector3(10f, 10f, 10f);
 		for (int t = 0; t < 20; t++)
 		{
 			b.TovMax[t] = max;

@@ -6,39 +6,65 @@ using Object = UnityEngine.Object;
 
 public class BuildingTests
 {
-	// J11: the build list's choice (BldID), GhostBuild, the ghost over the colony, then ConfirmBuildFromGhost: a construction
-	// site with the building's prices joins the colony's registry; CancelBuild puts the ghost away.
+	// J11: the build list's button puts up the building's ghost; it follows the pointer on the colony's grid and R turns it;
+	// a click on the storage's place builds nothing, on a free place a site turned as the ghost with the building's prices;
+	// Escape puts the ghost away. The drones bring the goods and the site becomes its building, paid once, as a second
+	// building placed the same way; a cathedral that costs more than the colony has waits with its goods in.
 	[Fact]
-	public void GhostConfirmGivesASiteTheColonyTakesIn()
+	public void BuildListGhostAndClickGiveSitesThatBecomeTheirBuildings()
 	{
 		TERRA t = Colony();
-		BLD site = Site(1, t, 10f);
-		Assert.Contains(site, t.AllBlds);
-		Assert.True(site.ImUndeConstruct);
+		USER_UI ui = USER_UI.singletone;
+		Choose(3);
+		Assert.False(ui.BuildList.activeSelf);
+		Point(t, new Vector3(11f, 0f, 31f));
+		Assert.True((ui.GridOfPrebuild.position - t.transform.position - new Vector3(12.5f, 0f, 32.5f)).magnitude < 0.01f);
+		Assert.True(ui.GhostOfPrebuild.position == ui.GridOfPrebuild.position);
+		World.Press(KeyCode.R);
+		Assert.Equal(90f, ui.GhostOfPrebuild.rotation.eulerAngles.y, 1);
+		Point(t, World.FirstStorage(t).transform.position - t.transform.position);
+		Click();
+		Assert.DoesNotContain(t.AllBlds, b => b.BuildIt != -1);
+		Point(t, new Vector3(11f, 0f, 31f));
+		Click();
+		World.Press(KeyCode.Escape);
+		EngineLoop.Run(2);
+		Assert.Equal(-1, USER_UI.BldID);
+		Assert.True(ui.GhostOfPrebuild == null);
+		BLD site = Assert.Single(t.AllBlds, b => b.BuildIt == 3);
+		Assert.Equal(90f, site.transform.rotation.eulerAngles.y, 1);
 		Assert.Equal(5, site.Tov_REQ[(int)ResType.Metall]);
 		Assert.Equal(100, site.Prod_REQ_ICmoney);
-		USER_UI.singletone.CancelBuild();
-		EngineLoop.Frame();
-		Assert.Equal(-1, USER_UI.BldID);
-		Assert.False(USER_UI.singletone.BuildPanel.activeSelf);
-		Assert.True(USER_UI.singletone.GhostOfPrebuild == null);
+		Assert.NotNull(World.Construct(1, t, new Vector3(-11f, 0f, 31f)));
+		Assert.True(World.RunUntil(() => site == null, 3000));
+		EngineLoop.Run(3);
+		BLD plant = Assert.Single(t.AllBlds, b => b.BuildID == 3);
+		Assert.Equal(90f, plant.transform.rotation.eulerAngles.y, 1);
+		Assert.Equal(200, t.Stats_RESERVED1[0]);
+		BLD church = Site(156, t, new Vector3(0f, 0f, 50f));
+		Assert.True(World.RunUntil(() => church.Tov[(int)ResType.Metall] == 5, 3000));
+		EngineLoop.Run(100);
+		Assert.True(church != null);
+		Assert.Equal(200, t.Stats_RESERVED1[0]);
 	}
 
 	// J12: ResetBldArrayPhase1/ResetBldArray take in what carries the colony's tag, storages into AllStrg, and FormateTable
-	// pairs the site's request with the storage that holds its goods; a destroyed building leaves the registry.
+	// pairs the placed site's request with the storage that holds its goods; the finished site leaves the registry and the
+	// table, its building joins the registry.
 	[Fact]
 	public void RegistryAndDeliveryTablePairTheSiteWithTheStorage()
 	{
 		TERRA t = Colony();
-		BLD storage = World.Place(0, t, new Vector3(-10f, 0f, 30f), 3);
-		BLD site = Site(1, t, 10f);
+		BLD storage = World.FirstStorage(t);
+		BLD site = Site(1, t, new Vector3(11f, 0f, 31f));
 		Assert.Contains(storage, t.AllStrg);
 		Assert.True(Pair(t, site, storage, (int)ResType.Metall) >= 0);
 		Assert.DoesNotContain(site, t.DRN_From);
-		storage.BuildDestroy(false);
+		Assert.True(World.RunUntil(() => site == null, 3000));
 		EngineLoop.Run(3);
-		Assert.DoesNotContain(storage, t.AllBlds);
+		Assert.DoesNotContain(site, t.AllBlds);
 		Assert.Equal(-1, Pair(t, site, storage, (int)ResType.Metall));
+		Assert.Contains(t.AllBlds, b => b.BuildID == 1 && (b.transform.position - t.transform.position - new Vector3(12.5f, 0f, 32.5f)).magnitude < 0.01f);
 	}
 
 	// J13: the grid's right click (PointerUp with the right button) puts the building to sleep and shows its ZZZ;
@@ -64,8 +90,8 @@ public class BuildingTests
 	{
 		TERRA t = Colony();
 		BLD storage = World.Place(0, t, new Vector3(-10f, 0f, 30f), 3);
-		BLD first = Site(1, t, 10f);
-		BLD second = Site(1, t, 20f);
+		BLD first = Site(1, t, new Vector3(11f, 0f, -31f));
+		BLD second = Site(1, t, new Vector3(21f, 0f, -31f));
 		Assert.True(Pair(t, first, storage, 0) < Pair(t, second, storage, 0));
 		USER_UI.singletone.BuildListCallNew(second);
 		USER_UI.singletone.PriorBtnAct();
@@ -77,39 +103,45 @@ public class BuildingTests
 		Assert.True(Pair(t, first, storage, 0) < Pair(t, second, storage, 0));
 	}
 
-	// J15: GradeTo pays the new building's price and puts it in place of the old one with its goods (less 2) and priority.
+	// J15: on the storage's panel, priority II and the first grade button: GradeTo pays the upgrade's price and puts it in
+	// place of the storage with its goods (less 2) and priority; the upgrade hands its goods out: a site placed from the
+	// build list gets paired with it for its metal.
 	[Fact]
-	public void GradeToReplacesTheBuildingForItsPrice()
+	public void GradeButtonReplacesTheStorageForItsPrice()
 	{
 		TERRA t = Colony();
-		BLD old = World.Place(0, t, new Vector3(0f, 0f, 30f), 3);
-		old.Tov[2] = old.TovVIRT[2] = 30;
-		old.Prior = 2;
 		USER_UI ui = USER_UI.singletone;
+		BLD old = World.FirstStorage(t);
 		ui.BuildListCallNew(old);
-		ui.Spec_GradeID[0] = 216;
-		int money = t.ICmoney;
-		ui.GradeTo(0);
+		ui.PriorBtnAct();
+		ui.PriorBtnAct();
+		Assert.Equal("II", ui.PriorVal.text);
+		int food = old.Tov[2], money = t.ICmoney;
+		ui.Spec_GradeBtns[0].GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 		EngineLoop.Run(3);
 		Assert.Equal(money - 100, t.ICmoney);
 		Assert.True(old == null);
 		BLD up = Assert.Single(t.AllBlds, b => b.BuildID == 216);
-		Assert.Equal(28, up.Tov[2]);
+		Assert.Equal(food - 2, up.Tov[2]);
 		Assert.Equal(2, up.Prior);
+		BLD site = Site(1, t, new Vector3(11f, 0f, 31f));
+		Assert.True(Pair(t, site, up, (int)ResType.Metall) >= 0);
 	}
 
-	// J16: after 13.5 s the colony's first storage sends out three drones at its parking place; a second storage sends
-	// none, as its colony has some.
+	// J16: after 13.5 s the colony's first storage sends out three drones at its parking place; a storage built from the
+	// build list sends none, as its colony has some.
 	[Fact]
 	public void FirstStorageSendsThreeDrones()
 	{
 		TERRA t = Colony();
 		BLD storage = World.FirstStorage(t);
-		World.Place(0, t, new Vector3(10f, 0f, 30f), 3);
 		Time.timeScale = 10f;
 		EngineLoop.Run(70);
 		Assert.Equal(3, t.DronesCnt);
 		Assert.Contains(Object.FindObjectsOfType<TECH>(), d => d.MyTerra == t && (d.transform.position - storage.ParkingPlace.position).magnitude < 5f);
+		Time.timeScale = 1f;
+		Assert.NotNull(World.Construct(0, t, new Vector3(0f, 0f, 30f)));
+		Assert.Equal(3, t.DronesCnt);
 	}
 
 	// Not enough money: GradeTo, GradeGardenTo, ModularUp and ModularRep show "nomoney", take nothing and place nothing.
@@ -145,7 +177,7 @@ public class BuildingTests
 		Input.SetMouseButton(1, true);
 		Grid(b).OnPointerUp(null);
 		Assert.False(b.Sleep);
-		BLD site = Site(3, t, 10f);
+		BLD site = Site(3, t, new Vector3(11f, 0f, -31f));
 		Grid(site).OnPointerEnter(null);
 		Assert.Equal("Building 3 (under construction)", USER_UI.singletone.BldHintName.text);
 		EngineLoop.Frame();
@@ -269,8 +301,7 @@ public class BuildingTests
 		Assert.True(sub.transform.Find("SubBridge0").gameObject.activeSelf);
 		H_RotationWind rotor = World.Place(12, t, new Vector3(60f, 0f, 30f), 3).GetComponentInChildren<H_RotationWind>();
 		rotor._Ter.WindPower = 1f;
-		USER_UI.BldID = 12;
-		USER_UI.singletone.GhostBuild();
+		Choose(12);
 		EngineLoop.Run(5);
 		Assert.NotEqual(0f, rotor.RotX);
 		Assert.Equal(0f, USER_UI.singletone.GhostOfPrebuild.GetComponentInChildren<H_RotationWind>().RotX);
@@ -283,15 +314,40 @@ public class BuildingTests
 		return USER_UI.singletone.CurrentTerra;
 	}
 
-	// the build list's button for the building sets BldID, GhostBuild, the pointer over the colony, the confirm button
-	static BLD Site(int id, TERRA t, float x)
+	// a site placed as a player places it: the build list's button for the building, the pointer on the place, a click;
+	// the ghost stays up
+	static BLD Site(int id, TERRA t, Vector3 offset)
 	{
-		USER_UI.BldID = id;
-		USER_UI.singletone.GhostBuild();
-		USER_UI.singletone.GridOfPrebuild.position = t.transform.position + new Vector3(x, 0f, -30f);
-		USER_UI.singletone.ConfirmBuildFromGhost();
+		Choose(id);
+		Point(t, offset);
+		Click();
 		EngineLoop.Run(3);
 		return Array.Find(t.AllBlds, b => b.BuildIt == id && b.transform.position == USER_UI.singletone.GridOfPrebuild.position);
+	}
+
+	// BuildNewBtn opens the build list, the building's button there puts up its ghost
+	static void Choose(int id)
+	{
+		USER_UI.singletone.BuildNewBtn.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		USER_UI.singletone.BuildList.transform.Find("Build" + id).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+	}
+
+	// the pointer on the colony's ground, offset from its centre, while the camera settles
+	static void Point(TERRA t, Vector3 offset)
+	{
+		for (int i = 0; i < 50; i++)
+		{
+			Input.mousePosition = H_camera.CurCamera.GetComponent<Camera>().WorldToScreenPoint(t.transform.position + offset);
+			EngineLoop.Frame();
+		}
+	}
+
+	static void Click()
+	{
+		Input.SetMouseButton(0, true);
+		EngineLoop.Frame();
+		Input.SetMouseButton(0, false);
+		EngineLoop.Frame();
 	}
 
 	static EventTrigger Grid(BLD b)

@@ -3,22 +3,32 @@ using Xunit;
 
 public class LogisticsTests
 {
-	// J17: the colony's first storage gets its starter drones (firstStorage); the delivery table pairs it with a
-	// metal mine, and a drone carries the mine's metal over: stock and reservations end equal on both sides.
+	// J17: the colony's first storage gets its starter drones (firstStorage); the colony's metal mine digs its metal over
+	// in-game hours (its production cycle), the delivery table pairs it with the storage and the drones carry the metal
+	// over: stock and reservations end equal on both sides.
 	[Fact]
-	public void DroneCarriesTheMinesMetalToTheStorage()
+	public void DronesCarryTheMinesMetalToTheStorage()
 	{
 		World.NewGame();
 		TERRA colony = USER_UI.singletone.TerraFuncLink[0];
 		BLD storage = World.FirstStorage(colony);
+		BLD mine = System.Array.Find(colony.AllBlds, b => b.BuildID == 1);
 		int metal = storage.Tov[0];
-		BLD mine = World.Place(1, colony, Beside(storage));
-		mine.Tov[0] = mine.TovVIRT[0] = 2;
-		Assert.True(World.RunUntil(() => storage.Tov[0] == metal + 2, 3000));
+		EngineLoop.FrameStep = 0.2f;
+		try
+		{
+			World.RunHours(1);
+			Assert.Equal(0, colony.Stats_TovProduced[0]);
+			Assert.True(World.RunUntil(() => colony.Stats_TovProduced[0] >= 2 && storage.Tov[0] == metal + colony.Stats_TovProduced[0], 3000));
+		}
+		finally
+		{
+			EngineLoop.FrameStep = 0.02f;
+		}
 		Assert.Equal(3, colony.DronesCnt);
 		Assert.Equal(0, mine.Tov[0]);
 		Assert.Equal(0, mine.TovVIRT[0]);
-		Assert.Equal(metal + 2, storage.TovVIRT[0]);
+		Assert.Equal(storage.Tov[0], storage.TovVIRT[0]);
 	}
 
 	// J18: the colony's portal panel opens with every field empty (off); typing "buy while below 15" and confirming sets

@@ -68,6 +68,32 @@ public static class World
 		return b;
 	}
 
+	// Builds the building on the surface colony as a player does: the colony's button, the build list's button for it, the
+	// pointer on the place (offset from the colony's centre), a left click, Escape; then runs the clock (at most max frames)
+	// until the drones have brought its goods and it stands finished there. Null if it doesn't.
+	public static BLD Construct(int id, TERRA colony, Vector3 offset, int max = 20000)
+	{
+		USER_UI ui = USER_UI.singletone;
+		ui.SetCameraCliffBTN(Array.IndexOf(ui.TerraFuncLink, colony));
+		ui.BuildNewBtn.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		ui.BuildList.transform.Find("Build" + id).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Vector3 at = colony.transform.position + offset;
+		for (int i = 0; i < 4; i++)
+		{
+			if (i == 2) Input.SetMouseButton(0, true);
+			if (i == 3) Input.SetMouseButton(0, false);
+			for (int f = 0; f < (i == 0 ? 100 : 1); f++)
+			{
+				Input.mousePosition = H_camera.CurCamera.GetComponent<Camera>().WorldToScreenPoint(at);
+				EngineLoop.Frame();
+			}
+		}
+		Press(KeyCode.Escape);
+		BLD built = null;
+		RunUntil(() => (built = Array.Find(UnityEngine.Object.FindObjectsOfType<BLD>(), b => b.BuildID == id && (b.transform.position - at).magnitude < 5f)) != null, max);
+		return built;
+	}
+
 	// the first storage that the scene gives each surface colony
 	public static BLD FirstStorage(TERRA colony)
 	{

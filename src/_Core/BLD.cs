@@ -31,6 +31,12 @@ public class BLD : MonoBehaviour
 		}
 		base.gameObject.tag = this.MyTerra.gameObject.tag;
 		this.MyTerra.RequestBldReset = 3;
+		// a wind rotor turns with the wind of the colony its building stands on (a ghost has no BLD and keeps its rotor still)
+		H_RotationWind rotor = base.GetComponentInChildren<H_RotationWind>();
+		if (rotor != null)
+		{
+			rotor._Ter = this.MyTerra;
+		}
 		// J10/J21: StorageCount (storage panel, shuttle target), J19: PortalCount (SetupTradingRequest_portal divides by it)
 		// J24: the campaign counts the storages built since the task began (ActivateQwest zeroes it; nothing else sets it)
 		if (this.Storage)
@@ -99,12 +105,36 @@ public class BLD : MonoBehaviour
 			this.Side_B_wait = stop >= 2;
 			this.RozgruzFirst = stop % 2 == 0;
 		}
+		if (this.BuildIt != -1)
+		{
+			this.SiteUpdate();
+		}
+		else
+		{
+			this.Produce();
+		}
 	}
 
 	public void BuildDestroy(bool a, bool b = false, bool c = false, bool d = false)
 	{
 		// a..d: every caller (grader, Enemy, GradeTo, GradeGardenTo) passes false; no caller settles their effect, so they change nothing
-		// the colony finds its buildings by its tag (ResetBldArrayPhase1); a storage on the Enemy's hooks is already untagged and uncounted
+		this.Leave();
+		UnityEngine.Object.Destroy(base.gameObject);
+	}
+
+	// a building that goes without BuildDestroy (a raider shot down, ModularRep's Destroy) leaves its colony the same way
+	private void OnDestroy()
+	{
+		if (this.MyTerra != null && base.gameObject.tag == this.MyTerra.gameObject.tag)
+		{
+			this.Leave();
+		}
+	}
+
+	// The building leaves its colony: the colony's counts of it go down and the colony rebuilds its building list.
+	// The colony finds its buildings by its tag (ResetBldArrayPhase1); a storage on the Enemy's hooks is already untagged and uncounted.
+	private void Leave()
+	{
 		if (base.gameObject.tag == this.MyTerra.gameObject.tag)
 		{
 			if (this.Storage)
@@ -120,7 +150,7 @@ public class BLD : MonoBehaviour
 				this.MyTerra.ShuttleCount--;
 			}
 		}
-		// J20: without its core the orbit trades as before it had one; J22: the other end of a bridge stops trading
+		// without its core the orbit trades as before it had one; the other end of a bridge stops trading
 		if (USER_UI.OrbCoreLink == this)
 		{
 			USER_UI.OrbCoreLink = null;
@@ -131,8 +161,108 @@ public class BLD : MonoBehaviour
 			this.HaveBridgeThere.HaveBridgeThereBOOL = this.HaveBridgeThere.Side_A_wait = this.HaveBridgeThere.Side_B_wait = false;
 		}
 		base.gameObject.tag = "Untagged";
-		this.MyTerra.RequestBldReset = 3;
-		UnityEngine.Object.Destroy(base.gameObject);
+		// a rebuild whose first phase is still to come already misses the untagged building
+		if (this.MyTerra.RequestBldReset < 2)
+		{
+			this.MyTerra.RequestBldReset = 3;
+		}
+	}
+
+	// A construction site (ConfirmBuildFromGhost gave it BuildIt, Tov_REQ and the price in Prod_REQ_ICmoney): once the drones
+	// have brought all its goods and its colony can pay the price, the colony pays and the building takes the site's place,
+	// turned as the site and with its priority (as GradeTo keeps them); while the colony can't pay, the site waits.
+	private void SiteUpdate()
+	{
+		for (int t = 0; t < this.Tov_REQ.Length; t++)
+		{
+			if (this.Tov[t] < this.Tov_REQ[t])
+			{
+				return;
+			}
+		}
+		if (this.MyTerra.ICmoney < this.Prod_REQ_ICmoney)
+		{
+			return;
+		}
+		this.MyTerra.ICmoney -= this.Prod_REQ_ICmoney;
+		this.MyTerra.Stats_RESERVED1[0] += this.Prod_REQ_ICmoney;
+		BLD building = UnityEngine.Object.Instantiate<GameObject>(USER_UI.singletone.BuildPrefabs[this.BuildIt], base.transform.position, base.transform.rotation).GetComponent<BLD>();
+		building.Prior = this.Prior;
+		USER_UI.TerraCheck = 50f;
+		this.BuildDestroy(false);
+	}
+
+	// What the colony gives this building to work with: 1, times each colony factor that a Prod_Affect flag names;
+	// 0 while it sleeps. The conveyors (DeliveryNode) run at this pace too.
+	private float WorkFactor()
+	{
+		if (this.Sleep)
+		{
+			return 0f;
+		}
+		TERRA t = this.MyTerra;
+		float f = 1f;
+		if (this.Prod_AffectEnergy) f *= t.EnergyAffect;
+		if (this.Prod_AffectPopultion) f *= t.PopulationAffect;
+		if (this.Prod_AffectTourists) f *= t.GlobalTouristsPlace > 0 ? Mathf.Clamp01((float)t.PopulationTourists / t.GlobalTouristsPlace) : 0f;
+		if (this.Prod_AffectVisitors) f *= t.VisitorsAffect;
+		// energy beyond the need speeds it up
+		if (this.Prod_AffectOverEnergy) f *= (t.EnergyProduce + 1f) / (t.EnergyRequire + 1f);
+		if (this.Prod_AffectEnergyGround) f *= TERRA.EnergyAffectDown;
+		if (this.Prod_AffectWind) f *= t.WindPower + TERRA.WindADD;
+		if (this.Prod_AffectWater) f *= t.Water;
+		// the sun as the solar panels take it: by day, always on the orbit
+		if (this.Prod_AffectSun) f *= (t.Sunny + TERRA.SolarADD) * (t.ID == 10 ? 1f : USER_UI.DayNightSunFactor);
+		if (this.Prod_AffectGround) f *= t.Ground;
+		if (this.Prod_AffectUran) f *= t.Uran + TERRA.UranADD;
+		if (this.Prod_AffectMatter) f *= t.Metal + TERRA.MetalADD;
+		return Mathf.Max(0f, f);
+	}
+
+	// The production cycle of a finished building: Seconds count up with the game time at the building's work factor; at
+	// Prod_REQ_Seconds, when it holds its inputs (Tov_REQ, which the drones fill up to TovMax), has room under TovMax for its
+	// goods (Tov_PROD) and its colony can pay the running cost (Prod_REQ_ICmoney), it takes the inputs and the cost, adds its
+	// goods and its income (Prod_INC_ICmoney), counts them in the colony's stats and starts again; until then it waits.
+	private void Produce()
+	{
+		this.EfectSummar = this.WorkFactor();
+		if (this.Prod_REQ_Seconds <= 0)
+		{
+			return;
+		}
+		if (this.Seconds < this.Prod_REQ_Seconds)
+		{
+			this.Seconds += Time.deltaTime * this.EfectSummar;
+			return;
+		}
+		for (int t = 0; t < this.Tov.Length; t++)
+		{
+			if ((this.Tov_REQ[t] > 0 && this.Tov[t] < this.Tov_REQ[t]) || (this.Tov_PROD[t] > 0 && this.Tov[t] + this.Tov_PROD[t] > this.TovMax[t]))
+			{
+				return;
+			}
+		}
+		if (this.MyTerra.ICmoney < this.Prod_REQ_ICmoney)
+		{
+			return;
+		}
+		for (int t = 0; t < this.Tov.Length; t++)
+		{
+			if (this.Tov_REQ[t] > 0)
+			{
+				this.Tov[t] -= this.Tov_REQ[t];
+				this.TovVIRT[t] -= this.Tov_REQ[t];
+				this.MyTerra.Stats_TovConsumeProd[t] += this.Tov_REQ[t];
+			}
+			if (this.Tov_PROD[t] > 0)
+			{
+				this.Tov[t] += this.Tov_PROD[t];
+				this.TovVIRT[t] += this.Tov_PROD[t];
+				this.MyTerra.Stats_TovProduced[t] += this.Tov_PROD[t];
+			}
+		}
+		this.MyTerra.ICmoney += this.Prod_INC_ICmoney - this.Prod_REQ_ICmoney;
+		this.Seconds = 0f;
 	}
 
 	public void RefreshStorageVis()

@@ -93,6 +93,8 @@ public partial class USER_UI : MonoBehaviour
             }
         }
 
+        GhostFollow();
+
         if (!H.Main_Gameplay || !Mode_Selected || H.Pause)
         {
             HourPass = false;
@@ -212,6 +214,7 @@ public partial class USER_UI : MonoBehaviour
         BuildHere = bld;
         BuildProperties.SetActive(true);
         BuildDescr.text = H_Localization.GetTextLang("Name" + bld.BuildID.ToString(), "");
+        PriorSetVal();
         bool trade = bld.BuildID == 40 || bld.BuildID == 153 || bld.BuildID == 24;
         Spec_TradeNew.SetActive(trade);
         Spec_Portal.SetActive(bld.BuildID == 40);

@@ -42,6 +42,22 @@ namespace UnityEngine
 		}
 		public Vector3 ViewportToScreenPoint(Vector3 p) { Rect r = pixelRect; return new Vector3(r.x + p.x * r.width, r.y + p.y * r.height, p.z); }
 		public Vector3 WorldToScreenPoint(Vector3 position) => ViewportToScreenPoint(WorldToViewportPoint(position));
+		// the ray from the camera through a screen point (the inverse of WorldToScreenPoint)
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			Rect r = pixelRect;
+			float vx = (position.x - r.x) / r.width - 0.5f, vy = (position.y - r.y) / r.height - 0.5f;
+			if (orthographic)
+				return new Ray(transform.position + transform.rotation * new Vector3(vx * 2f * orthographicSize * aspect, vy * 2f * orthographicSize, 0f), transform.forward);
+			return new Ray(transform.position, transform.rotation * new Vector3(vx * 2f * TanHalf * aspect, vy * 2f * TanHalf, 1f));
+		}
+	}
+
+	public struct Ray
+	{
+		public Vector3 origin { get; set; }
+		public Vector3 direction { get; set; }
+		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
 	}
 
 	public class Canvas : Behaviour
@@ -73,6 +89,8 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
+		// as in Unity: on by default, the source plays its clip when its object becomes active
+		public bool playOnAwake = true;
 		public float volume = 1f;
 		public float pitch = 1f;
 		public float spatialBlend;
@@ -303,12 +321,15 @@ namespace UnityEngine
 	{
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
+		// the world box that holds the turned box, as in Unity
 		public override Bounds bounds
 		{
 			get
 			{
 				Vector3 s = transform.lossyScale;
-				return new Bounds(transform.TransformPoint(center), new Vector3(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y), Mathf.Abs(size.z * s.z)));
+				Quaternion q = transform.rotation;
+				Vector3 a = q * new Vector3(size.x * s.x, 0f, 0f), b = q * new Vector3(0f, size.y * s.y, 0f), c = q * new Vector3(0f, 0f, size.z * s.z);
+				return new Bounds(transform.TransformPoint(center), new Vector3(Mathf.Abs(a.x) + Mathf.Abs(b.x) + Mathf.Abs(c.x), Mathf.Abs(a.y) + Mathf.Abs(b.y) + Mathf.Abs(c.y), Mathf.Abs(a.z) + Mathf.Abs(b.z) + Mathf.Abs(c.z)));
 			}
 		}
 	}

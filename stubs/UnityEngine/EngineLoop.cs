@@ -156,6 +156,7 @@ namespace UnityEngine
 		{
 			foreach (Component c in g.m_Components.ToArray())
 			{
+				if (c is AudioSource a && a.enabled && a.playOnAwake) a.Play();
 				if (!(c is MonoBehaviour mb) || mb.m_Destroyed) continue;
 				if (!g.activeInHierarchy) return;
 				if (!mb.m_Awoken) { mb.m_Awoken = true; Call(mb, Msg.Awake); }
@@ -188,6 +189,8 @@ namespace UnityEngine
 		internal static void EndScene()
 		{
 			s_Loading = false;
+			foreach (Object o in Find(typeof(AudioSource), false))
+				if (((AudioSource)o).enabled && ((AudioSource)o).playOnAwake) ((AudioSource)o).Play();
 			List<MonoBehaviour> list = new List<MonoBehaviour>();
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
 				if (!mb.m_Destroyed && !mb.m_Awoken && mb.m_GameObject.activeInHierarchy) { mb.m_Awoken = true; list.Add(mb); Call(mb, Msg.Awake); }
