@@ -201,16 +201,39 @@ public static class Scene
 		bld[155].GetComponent<BLD>().Humans = -9;
 		bld[155].AddComponent<DroneHubGrader>().MyBuild = bld[155].GetComponent<BLD>();
 		AudioSource bells = bld[156].AddComponent<AudioSource>();
-		// a wonder: more than a new colony's money
-		bld[156].GetComponent<BLD>().BuildPrice_ICmoney = 12000;
 		bells.clip = Clips("Bells", 1)[0];
 		bells.loop = true;
+		// the cathedral is a wonder: it costs more than a new colony's money
+		bld[156].GetComponent<BLD>().BuildPrice_ICmoney = 12000;
 		FabricCup cup = Obj("Cups", bld[79].transform).AddComponent<FabricCup>();
 		cup.MyBlled = bld[79].GetComponent<BLD>();
 		cup.Childs = new Transform[] { cup.transform, Obj("Cup1", cup.transform).transform, Obj("Cup2", cup.transform).transform };
 		bld[12].GetComponent<BLD>().WorkAsWindGener = true;
 		H_RotationWind rotor = Obj("Rotor", bld[12].transform.GetChild(0)).AddComponent<H_RotationWind>();
 		rotor.Decr_Speed_RotX = rotor.Decr_Speed_RotZ = 10f;
+		// the carriers besides the colony's drones: the drone hub's two day drones (they take an accumulator of its stock each
+		// morning; DronesStationTOGL sends them out or keeps them in) and its two work drones (FireDrones), the bus of a bus
+		// station (209, to the other stations), a drone to the underground level at each storage upgrade (an uranium a day
+		// from its stock), and the factory's conveyor, which runs while its work light is on
+		BLD hub = bld[155].GetComponent<BLD>();
+		hub.Tov_REQ[5] = 1;
+		hub.Tov_REQVIRT[5] = true;
+		hub.TovMax[5] = 10;
+		for (int i = 0; i < 2; i++) Carrier<TECH_UNSAVED_DAY>("DayDrone", bld[155].transform).DockStation = hub;
+		hub.FireDrones = new GameObject[] { Carrier<TECH_UNSAVE>("WorkDrone", bld[155].transform).gameObject, Carrier<TECH_UNSAVE>("WorkDrone", bld[155].transform).gameObject };
+		Carrier<TECH_UNSAVED_BUS>("Bus", bld[209].transform).DockStation = bld[209].GetComponent<BLD>();
+		for (int i = 216; i <= 218; i++) Carrier<TECH_DOWN>("DownDrone", bld[i].transform).DockStation = bld[i].GetComponent<BLD>();
+		BLD fabric = bld[79].GetComponent<BLD>();
+		fabric.AlwaysLight = new GameObject[] { Obj("WorkLight", bld[79].transform) };
+		DeliveryNode belt = Carrier<DeliveryNode>("Conveyor", bld[79].transform);
+		Set(belt, "mybld", fabric);
+		Set(belt, "From", Obj("From", belt.transform).transform);
+		Set(belt, "To", Obj("To", belt.transform, true, new Vector3(0f, 0f, 4f)).transform);
+		// a single conveyor: its links are itself, always free
+		Set(belt, "MyConveyer2", belt);
+		Set(belt, "MyConveyer3", belt);
+		Set(belt, "AllowConv2", -1f);
+		Set(belt, "AllowConv3", -1f);
 		foreach (int i in new int[] { 16, 17, 18, 19, 20, 21, 189 })
 		{
 			bld[i].GetComponent<BLD>().Humans = 20;
@@ -760,6 +783,25 @@ public static class Scene
 		Set(t, "BuyPlash", Add<TextMesh>("BuyPlash", go.transform, false).gameObject);
 		Wire(t, go.transform);
 		return go;
+	}
+
+	// a carrier of goods on a building: its body, a model for each good it carries (with a second load's model) and its
+	// sale and purchase signs, where the script has them
+	static T Carrier<T>(string name, Transform building) where T : MonoBehaviour
+	{
+		GameObject go = Obj(name, building, true, new Vector3(0f, 2f, 0f));
+		Obj("Body", go.transform, false);
+		T c = go.AddComponent<T>();
+		if (Field(c, "TovVis") != null)
+		{
+			GameObject[] models = Objs("TovVis", 30, go.transform);
+			foreach (GameObject m in models) { Obj("Load", m.transform); Obj("Load2", m.transform, false); }
+			Set(c, "TovVis", models);
+		}
+		foreach (string sign in new string[] { "SellPlash", "BuyPlash" })
+			if (Field(c, sign) != null) Set(c, sign, Add<TextMesh>(sign, go.transform, false).gameObject);
+		Wire(c, go.transform);
+		return c;
 	}
 
 	static void Storage(GameObject prefab, int max)

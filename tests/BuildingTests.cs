@@ -35,17 +35,23 @@ public class BuildingTests
 		Assert.Equal(90f, site.transform.rotation.eulerAngles.y, 1);
 		Assert.Equal(5, site.Tov_REQ[(int)ResType.Metall]);
 		Assert.Equal(100, site.Prod_REQ_ICmoney);
-		Assert.NotNull(World.Construct(1, t, new Vector3(-11f, 0f, 31f)));
-		Assert.True(World.RunUntil(() => site == null, 3000));
-		EngineLoop.Run(3);
+		BLD church = Site(156, t, new Vector3(0f, 0f, 50f));
+		World.Press(KeyCode.Escape);
+		EngineLoop.FrameStep = 0.2f;
+		try
+		{
+			Assert.NotNull(World.Construct(1, t, new Vector3(-11f, 0f, 31f)));
+			Assert.True(World.RunUntil(() => site == null && church.Tov[(int)ResType.Metall] == 5, 1500));
+			EngineLoop.Run(20);
+		}
+		finally
+		{
+			EngineLoop.FrameStep = 0.02f;
+		}
 		BLD plant = Assert.Single(t.AllBlds, b => b.BuildID == 3);
 		Assert.Equal(90f, plant.transform.rotation.eulerAngles.y, 1);
 		Assert.Equal(200, t.Stats_RESERVED1[0]);
-		BLD church = Site(156, t, new Vector3(0f, 0f, 50f));
-		Assert.True(World.RunUntil(() => church.Tov[(int)ResType.Metall] == 5, 3000));
-		EngineLoop.Run(100);
 		Assert.True(church != null);
-		Assert.Equal(200, t.Stats_RESERVED1[0]);
 	}
 
 	// J12: ResetBldArrayPhase1/ResetBldArray take in what carries the colony's tag, storages into AllStrg, and FormateTable
@@ -60,7 +66,15 @@ public class BuildingTests
 		Assert.Contains(storage, t.AllStrg);
 		Assert.True(Pair(t, site, storage, (int)ResType.Metall) >= 0);
 		Assert.DoesNotContain(site, t.DRN_From);
-		Assert.True(World.RunUntil(() => site == null, 3000));
+		EngineLoop.FrameStep = 0.2f;
+		try
+		{
+			Assert.True(World.RunUntil(() => site == null, 1500));
+		}
+		finally
+		{
+			EngineLoop.FrameStep = 0.02f;
+		}
 		EngineLoop.Run(3);
 		Assert.DoesNotContain(site, t.AllBlds);
 		Assert.Equal(-1, Pair(t, site, storage, (int)ResType.Metall));
@@ -113,6 +127,7 @@ public class BuildingTests
 		USER_UI ui = USER_UI.singletone;
 		BLD old = World.FirstStorage(t);
 		ui.BuildListCallNew(old);
+		Assert.Equal("-", ui.PriorVal.text);
 		ui.PriorBtnAct();
 		ui.PriorBtnAct();
 		Assert.Equal("II", ui.PriorVal.text);
@@ -165,6 +180,19 @@ public class BuildingTests
 		EngineLoop.Frame();
 		Assert.True(b != null);
 		Assert.Equal(new[] { b }, Array.FindAll(Object.FindObjectsOfType<BLD>(), x => x.transform.position == b.transform.position));
+	}
+
+	// A building that goes without BuildDestroy (ModularRep destroys it) leaves its colony too: the storage count goes down
+	// and the colony's list drops it.
+	[Fact]
+	public void ReplacedStorageLeavesTheColonysCountAndList()
+	{
+		TERRA t = Colony();
+		USER_UI.singletone.BuildListCallNew(World.FirstStorage(t));
+		USER_UI.singletone.ModularRep(1);
+		EngineLoop.Run(4);
+		Assert.Equal(0, t.StorageCount);
+		Assert.DoesNotContain(t.AllBlds, b => b.Storage);
 	}
 
 	// Sleep only where AllowSleep; the hint of a site names what it builds, the ghost's grid hides the hint.
@@ -246,7 +274,7 @@ public class BuildingTests
 		ui.DomeTOGL();
 		Assert.True(dome.transform.GetChild(0).gameObject.activeSelf);
 		BLD church = World.Place(156, t, new Vector3(10f, 0f, 30f), 3);
-		church.GetComponent<AudioSource>().Play();
+		Assert.True(church.GetComponent<AudioSource>().isPlaying);
 		ui.BuildListCallNew(church);
 		ui.NotreDamTOGL();
 		Assert.Equal(1, church.Prior);
@@ -300,6 +328,7 @@ public class BuildingTests
 		EngineLoop.Frame();
 		Assert.True(sub.transform.Find("SubBridge0").gameObject.activeSelf);
 		H_RotationWind rotor = World.Place(12, t, new Vector3(60f, 0f, 30f), 3).GetComponentInChildren<H_RotationWind>();
+		Assert.Same(t, rotor._Ter);
 		rotor._Ter.WindPower = 1f;
 		Choose(12);
 		EngineLoop.Run(5);

@@ -31,6 +31,27 @@ public class LogisticsTests
 		Assert.Equal(storage.Tov[0], storage.TovVIRT[0]);
 	}
 
+	// The drone hub's own carriers work by the colony's delivery table like its drones: its work drones (TECH_UNSAVE) from the
+	// start, its day drones (TECH_UNSAVED_DAY) once an accumulator of the hub's stock, which the drones bring, fuels them.
+	[Fact]
+	public void DroneHubsCarriersTakeGoods()
+	{
+		World.NewGame();
+		EngineLoop.FrameStep = 0.2f;
+		try
+		{
+			BLD hub = World.Construct(155, USER_UI.singletone.TerraFuncLink[0], new Vector3(11f, 0f, 31f));
+			TECH_UNSAVE work = hub.GetComponentInChildren<TECH_UNSAVE>();
+			TECH_UNSAVED_DAY day = hub.GetComponentInChildren<TECH_UNSAVED_DAY>();
+			Assert.True(World.RunUntil(() => work.State == 1, 500));
+			Assert.True(World.RunUntil(() => day.State == 1 && day.Tov_GetPut >= 0, 3000));
+		}
+		finally
+		{
+			EngineLoop.FrameStep = 0.02f;
+		}
+	}
+
 	// J18: the colony's portal panel opens with every field empty (off); typing "buy while below 15" and confirming sets
 	// Portal_BuyLess and asks the portal for the missing 5, the untouched sell field staying off (77777).
 	[Fact]
