@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 
 public class BuildingTests
 {
-	// J11: the build list's button puts up the building's ghost; it follows the pointer on the colony's grid and R turns it;
+	// The build list's button puts up the building's ghost; it follows the pointer on the colony's grid and R turns it;
 	// a click on the storage's place builds nothing, on a free place a site turned as the ghost with the building's prices;
 	// Escape puts the ghost away. The drones bring the goods and the site becomes its building, paid once, as a second
 	// building placed the same way; a cathedral that costs more than the colony has waits with its goods in.
@@ -117,7 +117,7 @@ public class BuildingTests
 		Assert.True(Pair(t, first, storage, 0) < Pair(t, second, storage, 0));
 	}
 
-	// J15: on the storage's panel, priority II and the first grade button: GradeTo pays the upgrade's price and puts it in
+	// On the storage's panel, priority II and the first grade button: GradeTo pays the upgrade's price and puts it in
 	// place of the storage with its goods (less 2) and priority; the upgrade hands its goods out: a site placed from the
 	// build list gets paired with it for its metal.
 	[Fact]
@@ -143,7 +143,7 @@ public class BuildingTests
 		Assert.True(Pair(t, site, up, (int)ResType.Metall) >= 0);
 	}
 
-	// J16: after 13.5 s the colony's first storage sends out three drones at its parking place; a storage built from the
+	// After 13.5 s the colony's first storage sends out three drones at its parking place; a storage built from the
 	// build list sends none, as its colony has some.
 	[Fact]
 	public void FirstStorageSendsThreeDrones()

@@ -3,7 +3,7 @@ using Xunit;
 
 public class LogisticsTests
 {
-	// J17: the colony's first storage gets its starter drones (firstStorage); the colony's metal mine digs its metal over
+	// The colony's first storage gets its starter drones (firstStorage); the colony's metal mine digs its metal over
 	// in-game hours (its production cycle), the delivery table pairs it with the storage and the drones carry the metal
 	// over: stock and reservations end equal on both sides.
 	[Fact]
