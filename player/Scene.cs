@@ -541,20 +541,6 @@ public static class Scene
 			ui.Spec_GradeBtns[i].gameObject.AddComponent<Button>().onClick.AddListener(() => ui.GradeTo(up));
 		}
 		Wire(ui, panels, "GhostOfPrebuild");
-		// the build panel's cancel button answers Escape and a right click
-		Button cancel = Add<Button>("Cancel", ui.BuildPanel.transform);
-		Wire(cancel.gameObject.AddComponent<H_Escape_key>(), cancel.transform);
-		cancel.onClick.AddListener(ui.CancelBuild);
-		// the build list (opened by BuildNewBtn): a button for each building with a price
-		ui.BuildNewBtn.gameObject.AddComponent<Button>().onClick.AddListener(() => ui.BuildList.SetActive(true));
-		for (int i = 0; i < bld.Length; i++)
-		{
-			if (bld[i].GetComponent<BLD>().BuildPrice_ICmoney <= 0) continue;
-			int id = i;
-			Button choose = Add<Button>("Build" + i, ui.BuildList.transform);
-			Add<Text>("Name", choose.transform).text = "Name" + i;
-			choose.onClick.AddListener(() => ui.BuildListChoose(id));
-		}
 		Rex laws = Obj("Laws", ui.MAIN_ADMIN.transform).AddComponent<Rex>();
 		laws.DocIconSetup = Objs("DocIcon", 15, laws.transform);
 		Wire(laws, laws.transform);
@@ -650,6 +636,20 @@ public static class Scene
 		h.MessageNo.transform.SetParent(h.MessageWindow.transform);
 		h.MessageYes.gameObject.AddComponent<H_Enter_key>();
 		h.MessageNo.gameObject.AddComponent<H_Escape_key>();
+		// the build panel's cancel button answers Escape and a right click
+		Button cancel = Add<Button>("Cancel", ui.BuildPanel.transform);
+		Wire(cancel.gameObject.AddComponent<H_Escape_key>(), cancel.transform);
+		cancel.onClick.AddListener(ui.CancelBuild);
+		// the build list (opened by BuildNewBtn): a button for each building with a price
+		ui.BuildNewBtn.gameObject.AddComponent<Button>().onClick.AddListener(() => ui.BuildList.SetActive(true));
+		for (int i = 0; i < bld.Length; i++)
+		{
+			if (bld[i].GetComponent<BLD>().BuildPrice_ICmoney <= 0) continue;
+			int id = i;
+			Button choose = Add<Button>("Build" + i, ui.BuildList.transform);
+			Add<Text>("Name", choose.transform).text = "Name" + i;
+			choose.onClick.AddListener(() => ui.BuildListChoose(id));
+		}
 		Obj("Spinner", Obj("Loader", canvas).transform).transform.parent.gameObject.AddComponent<H_loader>();
 		foreach (FadeTextUI[] pops in new FadeTextUI[][] { ui.IncCredit, ui.DecCredit, ui.DecSteal })
 			foreach (FadeTextUI f in pops)
