@@ -120,10 +120,12 @@ public static class Scene
 			cliff[i].tag = "Terra" + i;
 			cliff[i].transform.position = i == 10 ? new Vector3(-1000f, 0f, 0f) : i == 11 ? new Vector3(1000f, 0f, 0f) : new Vector3(i * 200f - 900f, -0.5f, 400f);
 			cliff[i].AddComponent<MeshRenderer>();
-			// the colony's ground (170 m across, its top at y 0 where the buildings stand), in RaycastDOF; the megapolis's
-			// on its own layer 20, in RaycastDOF_Megapolis
-			cliff[i].AddComponent<BoxCollider>().size = new Vector3(170f, 1f, 170f);
-			if (i == 11) cliff[i].layer = 20;
+			// the colony's ground (170 m across, its top where the buildings stand): layer 8 (RaycastTERRAonly, where the
+			// pointer puts a ghost; in RaycastDOF), the megapolis's on its own layer 20 (RaycastDOF_Megapolis)
+			BoxCollider ground = cliff[i].AddComponent<BoxCollider>();
+			ground.size = new Vector3(170f, 1f, 170f);
+			ground.center = new Vector3(0f, -0.5f, 0f);
+			cliff[i].layer = i == 11 ? 20 : 8;
 			Add<AudioSource>("CitySound", cliff[i].transform);
 			terra[i] = cliff[i].AddComponent<TERRA>();
 			terra[i].ID = i;
@@ -181,6 +183,10 @@ public static class Scene
 			b.BuildPrice_ICmoney = 100;
 			b.BuildPrice_Metal = 5;
 			b.BldSizeID = i == 24 || i == 62 ? 2 : 1;
+			// the ground plan on the 5 m grid and the turns the size allows (as MOD_LOADER sets them: 1x1 any, 2x1 half turns)
+			bld[i].AddComponent<BoxCollider>().size = b.BldSizeID == 2 ? new Vector3(10f, 1f, 5f) : new Vector3(5f, 1f, 5f);
+			b.CanRot90 = b.BldSizeID == 1;
+			b.CanRot180 = true;
 			b.TakePartInDelivery = true;
 			b.AllowSleep = true;
 			b.ParkingPlace = Obj("ParkingPlace", bld[i].transform, true, new Vector3(0f, 0f, -3f)).transform;
@@ -194,6 +200,9 @@ public static class Scene
 		Storage(bld[216], 200);
 		Storage(bld[217], 300);
 		Storage(bld[218], 400);
+		// an upgrade hands its goods out as a storage does: TERRA pairs an upgrade as a source only with goods it doesn't ask for
+		for (int i = 216; i <= 218; i++)
+			for (int t = 0; t < 20; t++) bld[i].GetComponent<BLD>().Tov_REQVIRT[t] = false;
 		// the orbital station's core (J20): Campain takes 20 of a good from it when within 200 of its room; its FakeAnims fly the shuttles
 		Storage(bld[254], 1000);
 		// its traffic: three imperial ships, capsules and shuttles, each idle (speed 0) until its 30 s "Fly" plays
@@ -202,7 +211,6 @@ public static class Scene
 		traffic.Imperials = Flyers("Imperial", bld[254].transform, flight);
 		traffic.Capsules = Flyers("Capsule", bld[254].transform, flight);
 		traffic.Shuttle = Flyers("Shuttle", bld[254].transform, flight);
-		bld[0].AddComponent<firstStorage>();
 		Set(bld[0].AddComponent<grader>(), "BuildHere", bld[0].GetComponent<BLD>());
 		for (int i = 216; i <= 218; i++) bld[i].AddComponent<firstStorageAsUpgr>();
 		// a drone hub (research 73 frees 7 of its 9 workers), a cathedral with its bells, a factory with its cargo cups, a wind generator's rotor
@@ -211,18 +219,44 @@ public static class Scene
 		AudioSource bells = bld[156].AddComponent<AudioSource>();
 		bells.clip = Clips("Bells", 1)[0];
 		bells.loop = true;
+		// the cathedral is a wonder: it costs more than a new colony's money
+		bld[156].GetComponent<BLD>().BuildPrice_ICmoney = 12000;
 		FabricCup cup = Obj("Cups", bld[79].transform).AddComponent<FabricCup>();
 		cup.MyBlled = bld[79].GetComponent<BLD>();
 		cup.Childs = new Transform[] { cup.transform, Obj("Cup1", cup.transform).transform, Obj("Cup2", cup.transform).transform };
 		bld[12].GetComponent<BLD>().WorkAsWindGener = true;
 		H_RotationWind rotor = Obj("Rotor", bld[12].transform.GetChild(0)).AddComponent<H_RotationWind>();
 		rotor.Decr_Speed_RotX = rotor.Decr_Speed_RotZ = 10f;
-		rotor._Ter = terra[0];
+		// the carriers besides the colony's drones: the drone hub's two day drones (they take an accumulator of its stock each
+		// morning; DronesStationTOGL sends them out or keeps them in) and its two work drones (FireDrones), the bus of a bus
+		// station (209, to the other stations), a drone to the underground level at each storage upgrade (an uranium a day
+		// from its stock), and the factory's conveyor, which runs while its work light is on
+		BLD hub = bld[155].GetComponent<BLD>();
+		hub.Tov_REQ[5] = 1;
+		hub.Tov_REQVIRT[5] = true;
+		hub.TovMax[5] = 10;
+		for (int i = 0; i < 2; i++) Carrier<TECH_UNSAVED_DAY>("DayDrone", bld[155].transform).DockStation = hub;
+		hub.FireDrones = new GameObject[] { Carrier<TECH_UNSAVE>("WorkDrone", bld[155].transform).gameObject, Carrier<TECH_UNSAVE>("WorkDrone", bld[155].transform).gameObject };
+		Carrier<TECH_UNSAVED_BUS>("Bus", bld[209].transform).DockStation = bld[209].GetComponent<BLD>();
+		for (int i = 216; i <= 218; i++) Carrier<TECH_DOWN>("DownDrone", bld[i].transform).DockStation = bld[i].GetComponent<BLD>();
+		BLD fabric = bld[79].GetComponent<BLD>();
+		fabric.AlwaysLight = new GameObject[] { Obj("WorkLight", bld[79].transform) };
+		DeliveryNode belt = Carrier<DeliveryNode>("Conveyor", bld[79].transform);
+		Set(belt, "mybld", fabric);
+		Set(belt, "From", Obj("From", belt.transform).transform);
+		Set(belt, "To", Obj("To", belt.transform, true, new Vector3(0f, 0f, 4f)).transform);
+		// a single conveyor: its links are itself, always free
+		Set(belt, "MyConveyer2", belt);
+		Set(belt, "MyConveyer3", belt);
+		Set(belt, "AllowConv2", -1f);
+		Set(belt, "AllowConv3", -1f);
 		foreach (int i in new int[] { 16, 17, 18, 19, 20, 21, 189 })
 		{
 			bld[i].GetComponent<BLD>().Humans = 20;
 			bld[i].GetComponent<BLD>().TakePartInDelivery = false;
 		}
+		// production: a metal mine (1), a water plant (3) and a farm (9) that waters its fields, each with 10 workers on 5 energy,
+		// 1 good each 10 s of work; the mine digs the colony's metal, the water plant its water, the farm its ground
 		foreach (int i in new int[] { 1, 9, 3 })
 		{
 			BLD b = bld[i].GetComponent<BLD>();
@@ -231,7 +265,15 @@ public static class Scene
 			b.Tov_PROD[i == 1 ? 0 : i == 9 ? 2 : 1] = 1;
 			b.TovMax[i == 1 ? 0 : i == 9 ? 2 : 1] = 10;
 			b.Prod_REQ_Seconds = 10;
+			b.Prod_AffectPopultion = b.Prod_AffectEnergy = true;
+			b.Prod_AffectMatter = i == 1;
+			b.Prod_AffectWater = i == 3;
+			b.Prod_AffectGround = i == 9;
 		}
+		BLD farm = bld[9].GetComponent<BLD>();
+		farm.Tov_REQ[1] = 1;
+		farm.Tov_REQVIRT[1] = true;
+		farm.TovMax[1] = 10;
 		BLD sun = bld[4].GetComponent<BLD>();
 		sun.Energy = 10;
 		sun.WorkAsSolarPanel = true;
@@ -269,6 +311,9 @@ public static class Scene
 		Enemy[] ships = new Enemy[103];
 		for (int i = 99; i <= 102; i++)
 		{
+			// no building of the build list: no price, no ground plan
+			bld[i].GetComponent<BLD>().BuildPrice_ICmoney = 0;
+			UnityEngine.Object.DestroyImmediate(bld[i].GetComponent<BoxCollider>());
 			bld[i].GetComponent<BLD>().TakePartInDelivery = false;
 			ships[i] = bld[i].transform.GetChild(0).gameObject.AddComponent<Enemy>();
 			ships[i].MyRig = ships[i].gameObject.AddComponent<Rigidbody>();
@@ -301,6 +346,8 @@ public static class Scene
 			for (int t = 0; t < 15; t++) b.TovMax[t] = 100;
 			foreach (ResType r in new ResType[] { ResType.Metall, ResType.Water, ResType.Zerno, ResType.PumpCrystall, ResType.Engine, ResType.ZernoGrapes, ResType.ZernoSalad, ResType.ZernoFruit }) b.Tov_REQVIRT[(int)r] = true;
 			b.ParkingPlace = underConstruct[i].transform;
+			// the sites of the sizes 1 and 2 take the ground plan of their building
+			if (i <= 1) underConstruct[i].AddComponent<BoxCollider>().size = i == 0 ? new Vector3(5f, 1f, 5f) : new Vector3(10f, 1f, 5f);
 			b.Grid = Obj("Grid", underConstruct[i].transform);
 			b.Grid.AddComponent<UnityEngine.EventSystems.EventTrigger>();
 			b.Grid.AddComponent<grid>().BuildHere = b;
@@ -317,6 +364,7 @@ public static class Scene
 				b.gameObject.tag = terra[i].tag;
 				b.MyTerra = terra[i];
 				for (int t = 0; t < 15 && k == 0; t++) b.Tov[t] = b.TovVIRT[t] = t == 1 || t == 2 ? 50 : 20;
+				if (k == 0) b.gameObject.AddComponent<firstStorage>();
 			}
 		}
 
@@ -393,7 +441,7 @@ public static class Scene
 		ui.OblomokPrefab = new GameObject[] { Obj("Oblomok0", prefabs), Obj("Oblomok1", prefabs), Obj("Oblomok2", prefabs) };
 		// the ground far below the cliffs: DropOblomok lays the wreckage there (layer Default, in RaycastDOF)
 		Obj("Ground", null, true, new Vector3(0f, -151f, 0f)).AddComponent<BoxCollider>().size = new Vector3(3000f, 2f, 3000f);
-		ui.RaycastDOF = 1;
+		ui.RaycastDOF = 1 | 1 << 8;
 		// the cinematic of the debris storm looks at the wreck (its shots 47-49 sit on it)
 		ui.SpecOblom = Obj("SpecOblom", null).transform;
 		ui.RaycastDOF_Megapolis = 1 << 20;
@@ -501,7 +549,6 @@ public static class Scene
 		ui.MedalIcon = Blank();
 		ui.TovIcon = new Sprite[30];
 		for (int i = 0; i < 30; i++) ui.TovIcon[i] = Blank();
-		ui.Spec_GradeID = new int[4];
 		ui.Spec_DomeTOGL = Toggler("Spec_DomeTOGL", panels);
 		ui.Spec_NorteDameTOGL = Toggler("Spec_NorteDameTOGL", panels);
 		ui.Spec_DronesStationTOGL = Toggler("Spec_DronesStationTOGL", panels);
@@ -531,6 +578,16 @@ public static class Scene
 		// the orbital station's 40 cryo cells, frozen until thawed (J20)
 		ui.CrioCELLS = new GameObject[40];
 		for (int i = 0; i < 40; i++) ui.CrioCELLS[i] = Obj("CrioCELL" + i, cliff[10].transform);
+		ui.RaycastTERRAonly = 1 << 8;
+		ui.RaycastBLDonly = 1;
+		ui.Spec_GradeID = new int[] { 216, 217, 218 };
+		ui.Spec_GradeBtns = new Image[3];
+		for (int i = 0; i < 3; i++)
+		{
+			int up = i;
+			ui.Spec_GradeBtns[i] = Add<Image>("Spec_GradeBtn" + i, panels);
+			ui.Spec_GradeBtns[i].gameObject.AddComponent<Button>().onClick.AddListener(() => ui.GradeTo(up));
+		}
 		Wire(ui, panels, "GhostOfPrebuild");
 		// labels and window titles hold their localization keys, each title the one its window first shows
 		ui.SpeedUpStatus.text = "Normal";
@@ -663,6 +720,20 @@ public static class Scene
 		h.MessageNo.transform.SetParent(h.MessageWindow.transform);
 		h.MessageYes.gameObject.AddComponent<H_Enter_key>();
 		h.MessageNo.gameObject.AddComponent<H_Escape_key>();
+		// the build panel's cancel button answers Escape and a right click
+		Button cancel = Add<Button>("Cancel", ui.BuildPanel.transform);
+		Wire(cancel.gameObject.AddComponent<H_Escape_key>(), cancel.transform);
+		cancel.onClick.AddListener(ui.CancelBuild);
+		// the build list (opened by BuildNewBtn): a button for each building with a price
+		ui.BuildNewBtn.gameObject.AddComponent<Button>().onClick.AddListener(() => ui.BuildList.SetActive(true));
+		for (int i = 0; i < bld.Length; i++)
+		{
+			if (bld[i].GetComponent<BLD>().BuildPrice_ICmoney <= 0) continue;
+			int id = i;
+			Button choose = Add<Button>("Build" + i, ui.BuildList.transform);
+			Add<Text>("Name", choose.transform).text = "Name" + i;
+			choose.onClick.AddListener(() => ui.BuildListChoose(id));
+		}
 		Obj("Spinner", Obj("Loader", canvas).transform).transform.parent.gameObject.AddComponent<H_loader>();
 		foreach (FadeTextUI[] pops in new FadeTextUI[][] { ui.IncCredit, ui.DecCredit, ui.DecSteal })
 			foreach (FadeTextUI f in pops)
@@ -814,11 +885,30 @@ public static class Scene
 		f.OwnedByDrone = ownedByDrone;
 	}
 
+	// a carrier of goods on a building: its body, a model for each good it carries (with a second load's model) and its
+	// sale and purchase signs, where the script has them
+	static T Carrier<T>(string name, Transform building) where T : MonoBehaviour
+	{
+		GameObject go = Obj(name, building, true, new Vector3(0f, 2f, 0f));
+		Obj("Body", go.transform, false);
+		T c = go.AddComponent<T>();
+		if (Field(c, "TovVis") != null)
+		{
+			GameObject[] models = Objs("TovVis", 30, go.transform);
+			foreach (GameObject m in models) { Obj("Load", m.transform); Obj("Load2", m.transform, false); }
+			Set(c, "TovVis", models);
+		}
+		foreach (string sign in new string[] { "SellPlash", "BuyPlash" })
+			if (Field(c, sign) != null) Set(c, sign, Add<TextMesh>(sign, go.transform, false).gameObject);
+		Wire(c, go.transform);
+		return c;
+	}
+
 	static void Storage(GameObject prefab, int max)
 	{
 		BLD b = prefab.GetComponent<BLD>();
 		b.Storage = true;
-		prefab.AddComponent<BoxCollider>().size = new Vector3(10f, 10f, 10f);
+		prefab.GetComponent<BoxCollider>().size = new Vector3(10f, 10f, 10f);
 		for (int t = 0; t < 20; t++)
 		{
 			b.TovMax[t] = max;

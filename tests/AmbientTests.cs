@@ -16,7 +16,7 @@ public class AmbientTests
 		World.NewGame();
 		UI.SetCameraCliffBTN(0);
 		UI.CurrentTerra.PopulationCount = 400;
-		Transform square = World.Place(121, UI.CurrentTerra, new Vector3(0f, 0.5f, 0f)).transform;
+		Transform square = World.Place(121, UI.CurrentTerra, Vector3.zero).transform;
 		Vector3 at = square.Find("Crowd").position;
 		ParticleSystem fireworks = square.Find("Fireworks").GetComponent<ParticleSystem>();
 		EngineLoop.Run(40);
@@ -32,7 +32,7 @@ public class AmbientTests
 		H_IK_solver ik = arm.GetComponent<H_IK_solver>();
 		EngineLoop.Run(40);
 		Vector3 look = UI.TargetDof.position - cam.transform.position;
-		Assert.Equal(0f, UI.TargetDof.position.y, 3);
+		Assert.Equal(UI.CurrentTerra.transform.position.y, UI.TargetDof.position.y, 3);
 		Assert.True(Vector3.Dot(look.normalized, cam.transform.forward) > 0.999f);
 		Assert.Contains(UI.PeopPregen.Concat(UI.PeopPregenLOD), p => p.activeSelf && (p.transform.position - at).magnitude < 5f);
 		Assert.NotEqual(Vector3.zero, square.Find("Printer/HeadYZ").localPosition);

@@ -4,27 +4,54 @@ using Xunit;
 
 public class LogisticsTests
 {
-	// J17: the colony's first storage gets its starter drones (firstStorage); the delivery table pairs it with a
-	// metal mine, and the drones carry the mine's metal over: stock and reservations end equal on both sides. A spaceport
-	// ranked first in the table (priority I) holds none of their searches up.
+	// The colony's first storage gets its starter drones (firstStorage); the colony's metal mine digs its metal over
+	// in-game hours (its production cycle), the delivery table pairs it with the storage and the drones carry the metal
+	// over: stock and reservations end equal on both sides.
 	[Fact]
-	public void DroneCarriesTheMinesMetalToTheStorage()
+	public void DronesCarryTheMinesMetalToTheStorage()
 	{
 		World.NewGame();
 		USER_UI ui = USER_UI.singletone;
 		TERRA colony = ui.TerraFuncLink[0];
 		BLD storage = World.FirstStorage(colony);
+		BLD mine = System.Array.Find(colony.AllBlds, b => b.BuildID == 1);
 		int metal = storage.Tov[0];
-		ui.SetCameraCliffBTN(0);
-		ui.BuildListCallNew(World.Place(153, colony, Up + Vector3.forward * 40f, 5));
-		ui.PriorBtnAct();
-		BLD mine = World.Place(1, colony, Beside(storage));
-		mine.Tov[0] = mine.TovVIRT[0] = 6;
-		Assert.True(World.RunUntil(() => storage.Tov[0] == metal + 6, 1400));
+		EngineLoop.FrameStep = 0.2f;
+		try
+		{
+			World.RunHours(1);
+			Assert.Equal(0, colony.Stats_TovProduced[0]);
+			Assert.True(World.RunUntil(() => colony.Stats_TovProduced[0] >= 2 && storage.Tov[0] == metal + colony.Stats_TovProduced[0], 3000));
+		}
+		finally
+		{
+			EngineLoop.FrameStep = 0.02f;
+		}
 		Assert.Equal(3, colony.DronesCnt);
 		Assert.Equal(0, mine.Tov[0]);
 		Assert.Equal(0, mine.TovVIRT[0]);
-		Assert.Equal(metal + 6, storage.TovVIRT[0]);
+		Assert.Equal(storage.Tov[0], storage.TovVIRT[0]);
+	}
+
+	// The drone hub's own carriers work by the colony's delivery table like its drones: its work drones (TECH_UNSAVE) from the
+	// start, its day drones (TECH_UNSAVED_DAY) once an accumulator of the hub's stock, which the drones bring, fuels them.
+	[Fact]
+	public void DroneHubsCarriersTakeGoods()
+	{
+		World.NewGame();
+		EngineLoop.FrameStep = 0.2f;
+		try
+		{
+			BLD hub = World.Construct(155, USER_UI.singletone.TerraFuncLink[0], new Vector3(11f, 0f, 31f));
+			TECH_UNSAVE work = hub.GetComponentInChildren<TECH_UNSAVE>();
+			TECH_UNSAVED_DAY day = hub.GetComponentInChildren<TECH_UNSAVED_DAY>();
+			Assert.True(World.RunUntil(() => work.State == 1, 500));
+			Assert.True(World.RunUntil(() => day.State == 1 && day.Tov_GetPut >= 0, 3000));
+		}
+		finally
+		{
+			EngineLoop.FrameStep = 0.02f;
+		}
 	}
 
 	// J18: the colony's portal panel opens with every field empty (off); typing "buy while below 15" and confirming sets
@@ -85,6 +112,9 @@ public class LogisticsTests
 		ui.SetCameraCliffBTN(0);
 		ui.AutoOpenShuttleUI();
 		Assert.Same(shuttle, ui.BuildHere);
+		// the spaceport asks for the 15 goods it trades: ranked first, the drones' searches go through it without an error
+		ui.PriorBtnAct();
+		Assert.DoesNotContain("Exception", World.Log(() => EngineLoop.Run(800)));
 		colony.Bridge1_BuyLess[1] = colony.Bridge2_OnceSell[1] = colony.Bridge1_OnceBuy[2] = 5;
 		ui.BridgeClearByGrade(colony);
 		Assert.Equal(5, colony.Bridge1_BuyLess[1]);
