@@ -528,6 +528,8 @@ public static class Scene
 			ui.BtnSelectShuttleTarg[i] = Obj("ShuttleTarg" + i, panels).transform;
 			Add<Text>("Name", ui.BtnSelectShuttleTarg[i]);
 			Add<Text>("Fuel", ui.BtnSelectShuttleTarg[i]);
+			int target = i;
+			ui.BtnSelectShuttleTarg[i].gameObject.AddComponent<Button>().onClick.AddListener(() => ui.SetShuttleTarg(target));
 		}
 		ui.PrefSellFade = Add<TextMesh>("PrefSellFade", prefabs).gameObject;
 		ui.PrefBuyFade = Add<TextMesh>("PrefBuyFade", prefabs).gameObject;

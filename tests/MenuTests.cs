@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class MenuTests
@@ -53,25 +54,48 @@ public class MenuTests
 		Assert.True(menu.SaveBtnWhole[3].activeSelf);
 	}
 
-	// J4: the autosave writes slot 8 while playing; a new start lists it, and clicking it brings that state back.
+	// J4: a game played from the start in tower defence: the campaign's first task done (a storage built from the build
+	// list, its reward taken), a spaceport sent to the neighbour, a cryo cell thawed, a cathedral's site with its goods in
+	// (waiting for the money) and a water plant's site just placed; the clock's autosave writes slot 8. A new start lists
+	// it, and clicking it brings the game back: the colonies, buildings and sites with their goods, the drones, the
+	// shuttle's target and fuel, the cell, the wave bar, task 1; and it plays on: the water plant gets built, the shuttle
+	// takes off.
 	[Fact]
 	public void AutosaveLoadsBackFromItsSlot()
 	{
-		World.NewGame();
+		World.Build();
+		Program.Play();
 		USER_UI U = USER_UI.singletone;
-		TERRA T = U.TerraFuncLink[0];
-		// the player's game: a building with stock, money, a later date, a law, a research, authority
-		BLD b = World.Place(1, T, new Vector3(10f, 0f, 5f));
-		b.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
-		EngineLoop.Frame();
-		b.Tov[0] = 7;
-		T.ICmoney = 4321;
-		U.DayOfRule = 17;
-		T.LActive[3] = true;
-		U.UnivDone[5] = true;
-		USER_UI.PointsOfAuthority = 9;
-		// almost five minutes of play
-		USER_UI.AutoSaveTimer = 295f;
+		Campain c = Campain.singletone;
+		U.SetMode(2);
+		U.OkMode();
+		TERRA T = U.TerraFuncLink[0], orbit = U.AllTERRA[10];
+		int neighbour = U.TerraFuncLink[1].ID;
+		EngineLoop.FrameStep = 0.2f;
+		try
+		{
+			Assert.NotNull(World.Construct(0, T, new Vector3(11f, 0f, 31f)));
+			Assert.True(World.RunUntil(() => c.RewardBtn.activeSelf, 100));
+			c.RewardBtn.GetComponent<Button>().onClick.Invoke();
+			BLD port = World.Construct(153, T, new Vector3(-11f, 0f, 31f));
+			Assert.True(World.RunUntil(() => Array.IndexOf(T.AllBlds, port) >= 0, 20));
+			U.SetCameraCliffBTN(0);
+			U.AutoOpenShuttleUI();
+			U.BtnSelectShuttleTarg[2].GetComponent<Button>().onClick.Invoke();
+			World.Construct(156, T, new Vector3(-11f, 0f, -31f), 0);
+			// the orbit's core with the goods and money a thaw takes (the orbit has no drones to build or fill it)
+			BLD core = World.Place(254, orbit, Vector3.up * 0.5f, 2);
+			foreach (int t in new int[] { 1, 2, 12, 9 }) core.Tov[t] = core.TovVIRT[t] = 100;
+			orbit.ICmoney = 5000;
+			U.UnfrostPeop();
+			H.singletone.MessageYes.onClick.Invoke();
+			Assert.True(World.RunUntil(() => USER_UI.AutoSaveTimer > 295f, 5000));
+		}
+		finally
+		{
+			EngineLoop.FrameStep = 0.02f;
+		}
+		World.Construct(3, T, new Vector3(11f, 0f, -31f), 0);
 		string save = World.SaveDir + "/save138.save";
 		while (!File.Exists(save))
 			EngineLoop.Frame();
@@ -87,10 +111,31 @@ public class MenuTests
 		Assert.NotNull(menu.SaveIcons[8].sprite);
 		menu.CLickOnSlot(8);
 		Assert.True(World.RunUntil(() => H.Main_Gameplay, 500));
+		EngineLoop.Run(3);
 		string loaded = State();
 		Assert.Equal(state, loaded);
-		Assert.StartsWith("17.1.2100", loaded);
-		Assert.Contains("4321", loaded);
+		Assert.Contains("TrueFalse True Wave 1 ", loaded);
+		Assert.Contains(" task 1 ", loaded);
+		Assert.Contains("cryo 1", loaded);
+		Assert.Contains("shuttle " + neighbour + " 2 drones 3 storages 2", loaded);
+		U = USER_UI.singletone;
+		c = Campain.singletone;
+		T = U.TerraFuncLink[0];
+		Assert.Contains(T.AllBlds, b => b != null && b.BuildIt == 156 && b.Tov[0] == 5 && b.Prod_REQ_ICmoney == 12000);
+		Assert.Contains(T.AllBlds, b => b != null && b.BuildIt == 3 && b.Tov_REQ[0] == 5);
+		Assert.True(c.Taskbar.activeSelf);
+		Assert.Equal(H_Localization.GetTextLang("TaskTitle1"), c.TitleTask.text);
+		Shuttle shuttle = Array.Find(T.AllBlds, b => b != null && b.BuildID == 153).GetComponent<Shuttle>();
+		EngineLoop.FrameStep = 0.2f;
+		try
+		{
+			Assert.True(World.RunUntil(() => Array.Exists(T.AllBlds, b => b != null && b.BuildID == 3), 1500));
+			Assert.True(World.RunUntil(() => shuttle.State == 5, 1500));
+		}
+		finally
+		{
+			EngineLoop.FrameStep = 0.02f;
+		}
 	}
 
 	// The player opens the slot window with save files (picture and save) in the given slots.
@@ -107,18 +152,27 @@ public class MenuTests
 		return menu;
 	}
 
-	// What a save keeps: date, clock, modes, authority, research, and each colony's place, money, laws and buildings.
+	// What a save keeps and shows: date, clock, modes with the wave bar, authority, research, the campaign's task and
+	// counters, the cryo cells; each colony's place, money, laws, shuttle target and fuel, drones, and its buildings and
+	// sites with their goods (a site's building, goods asked for and price).
 	static string State()
 	{
 		USER_UI U = USER_UI.singletone;
 		string s = U.DayOfRule + "." + U.MonOfRule + "." + U.YerOfRule + " " + USER_UI.MinutesOfDay + " " + USER_UI.Allow_AllBlds + USER_UI.Allow_Disaster
-			+ USER_UI.SIMULATION + " " + USER_UI.PointsOfAuthority + " " + string.Join("", Array.ConvertAll(U.UnivDone, d => d ? "1" : "0"));
+			+ USER_UI.Allow_TOWER_DEFENCE_MODE + USER_UI.SIMULATION + " " + U.TD_BottomBar.activeSelf + " " + U.TD_WaveNumOut.text + " " + USER_UI.PointsOfAuthority
+			+ " " + string.Join("", Array.ConvertAll(U.UnivDone, d => d ? "1" : "0")) + " task " + Campain.CurrentTaskID + " " + Campain.BuildStorageCnt
+			+ " cryo " + Array.FindIndex(U.CrioCELLS, g => g.activeSelf);
 		foreach (TERRA T in U.AllTERRA)
 		{
-			s += "\n" + T.name + " " + U.NewCliff[T.ID].activeSelf + " " + T.transform.position + " " + T.ICmoney + " " + T.PopulationCount + " " + string.Join("", Array.ConvertAll(T.LActive, d => d ? "1" : "0"));
+			s += "\n" + T.name + " " + U.NewCliff[T.ID].activeSelf + " " + T.transform.position + " " + T.ICmoney + " " + T.PopulationCount + " " + string.Join("", Array.ConvertAll(T.LActive, d => d ? "1" : "0"))
+				+ " shuttle " + T.Stats_RESERVED1[28] + " " + T.Stats_RESERVED1[29] + " drones " + T.DronesCnt + " storages " + T.StorageCount;
 			foreach (GameObject g in GameObject.FindGameObjectsWithTag(T.tag))
-				if (g.GetComponent<BLD>() != null)
-					s += " | " + g.GetComponent<BLD>().BuildID + " " + g.transform.position + " " + g.transform.eulerAngles.y + " " + string.Join(",", g.GetComponent<BLD>().Tov);
+			{
+				BLD b = g.GetComponent<BLD>();
+				if (b != null)
+					s += "\n  " + b.BuildID + " " + g.transform.position + " " + g.transform.eulerAngles.y + " " + string.Join(",", b.Tov)
+						+ (b.BuildIt == -1 ? "" : " site of " + b.BuildIt + " " + string.Join(",", b.Tov_REQ) + " " + b.Prod_REQ_ICmoney);
+			}
 		}
 		return s;
 	}

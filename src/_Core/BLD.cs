@@ -53,6 +53,7 @@ public class BLD : MonoBehaviour
 		{
 			this.MyTerra.ShuttleCount++;
 		}
+		this.Counted = true;
 		// J20: the orbital station's core, what SellToOrbit/BuyFromOrbit/GetFromOrbit and the cryo thaw trade with: BuildID 254,
 		// the one storage that a raid never takes as its target nor carries off (USER_UI.cs[Assembly-CSharp]:157, Enemy.cs:152)
 		if (this.BuildID == 254)
@@ -79,12 +80,17 @@ public class BLD : MonoBehaviour
 			{
 				this.HaveBridgeThere.HaveBridgeThere = this;
 				this.HaveBridgeThereBOOL = this.HaveBridgeThere.HaveBridgeThereBOOL = true;
-				int couple = 1;
-				foreach (BLD b in all)
+				// a loaded bridge keeps the settings it had
+				int couple = this.BridgeCouple;
+				if (couple == 0)
 				{
-					if (b.BuildID == 24 && b.BridgeCouple == 1 && b != this && b != this.HaveBridgeThere && (b.MyTerra == this.MyTerra || b.MyTerra == this.HaveBridgeThere.MyTerra))
+					couple = 1;
+					foreach (BLD b in all)
 					{
-						couple = 2;
+						if (b.BuildID == 24 && b.BridgeCouple == 1 && b != this && b != this.HaveBridgeThere && (b.MyTerra == this.MyTerra || b.MyTerra == this.HaveBridgeThere.MyTerra))
+						{
+							couple = 2;
+						}
 					}
 				}
 				this.BridgeCouple = this.HaveBridgeThere.BridgeCouple = couple;
@@ -133,10 +139,11 @@ public class BLD : MonoBehaviour
 	}
 
 	// The building leaves its colony: the colony's counts of it go down and the colony rebuilds its building list.
-	// The colony finds its buildings by its tag (ResetBldArrayPhase1); a storage on the Enemy's hooks is already untagged and uncounted.
+	// The colony finds its buildings by its tag (ResetBldArrayPhase1); a storage on the Enemy's hooks is already untagged and uncounted,
+	// a building that never started (a colony's first buildings that a loaded game replaces) never counted itself.
 	private void Leave()
 	{
-		if (base.gameObject.tag == this.MyTerra.gameObject.tag)
+		if (this.Counted && base.gameObject.tag == this.MyTerra.gameObject.tag)
 		{
 			if (this.Storage)
 			{
@@ -168,6 +175,9 @@ public class BLD : MonoBehaviour
 			this.MyTerra.RequestBldReset = 3;
 		}
 	}
+
+	// Start has counted the building in its colony
+	private bool Counted;
 
 	// A construction site (ConfirmBuildFromGhost gave it BuildIt, Tov_REQ and the price in Prod_REQ_ICmoney): once the drones
 	// have brought all its goods and its colony can pay the price, the colony pays and the building takes the site's place,

@@ -45,6 +45,10 @@ public class H_SAVE_LOAD : MonoBehaviour
         sav.WriteLine(TERRA.WindADD);
         sav.WriteLine(TERRA.MetalADD);
         sav.WriteLine(TERRA.UranADD);
+        //map: the first colony placed (the default camera and the weather look at it)
+        sav.WriteLine(U.FirstCliff);
+        sav.WriteLine(U.InvokePartyAtNight);
+        SaveCampaign(sav, U);
         //colonies
         for (int t = 0; t < U.AllTERRA.Length; t++)
         {
@@ -74,6 +78,7 @@ public class H_SAVE_LOAD : MonoBehaviour
             SaveArr(sav, T.Bridge2_SellMore); SaveArr(sav, T.Bridge2_BuyLess); SaveArr(sav, T.Bridge2_OnceSell); SaveArr(sav, T.Bridge2_OnceBuy);
             SaveArr(sav, T.Space_SellMore); SaveArr(sav, T.Space_BuyLess); SaveArr(sav, T.Space_OnceSell); SaveArr(sav, T.Space_OnceBuy);
             SaveArr(sav, T.Ice_SellMore); SaveArr(sav, T.Ice_BuyLess); SaveArr(sav, T.Ice_OnceSell); SaveArr(sav, T.Ice_OnceBuy);
+            SaveColony(sav, T);
             //buildings: as ResetBldArrayPhase1 finds them, by the colony's tag
             BLD[] blds = Blds(T);
             sav.WriteLine(blds.Length);
@@ -85,6 +90,7 @@ public class H_SAVE_LOAD : MonoBehaviour
                 sav.WriteLine(blds[b].transform.position.z);
                 sav.WriteLine(blds[b].transform.rotation.eulerAngles.y);
                 SaveArr(sav, blds[b].Tov);
+                SaveBuilding(sav, blds[b]);
             }
         }
         sav.Close();
@@ -96,6 +102,9 @@ public class H_SAVE_LOAD : MonoBehaviour
     public static void LOAD(bool a, bool b)
     {
         USER_UI U = USER_UI.singletone;
+        // the game UI comes up first, as for a new game (USER_UI.OnEnable: the startup cameras and build lists), then the
+        // save sets the date and the rest
+        H.singletone.UserUI.SetActive(true);
         StreamReader sav = new StreamReader(Application.persistentDataPath + "/save13" + SAVESLOT + ".save");
         //date
         U.DayOfRule = int.Parse(sav.ReadLine());
@@ -123,6 +132,9 @@ public class H_SAVE_LOAD : MonoBehaviour
         TERRA.WindADD = float.Parse(sav.ReadLine());
         TERRA.MetalADD = float.Parse(sav.ReadLine());
         TERRA.UranADD = float.Parse(sav.ReadLine());
+        U.FirstCliff = int.Parse(sav.ReadLine());
+        U.InvokePartyAtNight = bool.Parse(sav.ReadLine());
+        LoadCampaign(sav, U);
         U.Mode_Selected = true;
         USER_UI.AutoSaveTimer = 0;
         //colonies
@@ -152,26 +164,37 @@ public class H_SAVE_LOAD : MonoBehaviour
             LoadArr(sav, T.Bridge2_SellMore); LoadArr(sav, T.Bridge2_BuyLess); LoadArr(sav, T.Bridge2_OnceSell); LoadArr(sav, T.Bridge2_OnceBuy);
             LoadArr(sav, T.Space_SellMore); LoadArr(sav, T.Space_BuyLess); LoadArr(sav, T.Space_OnceSell); LoadArr(sav, T.Space_OnceBuy);
             LoadArr(sav, T.Ice_SellMore); LoadArr(sav, T.Ice_BuyLess); LoadArr(sav, T.Ice_OnceSell); LoadArr(sav, T.Ice_OnceBuy);
+            int drones = LoadColony(sav, T);
             //buildings: the old ones go, the saved ones are placed as USER_UI.GradeTo places a building
             BLD[] old = Blds(T);
             for (int i = 0; i < old.Length; i++) old[i].BuildDestroy(false);
             int cnt = int.Parse(sav.ReadLine());
+            Transform parking = null;
             for (int i = 0; i < cnt; i++)
             {
                 int id = int.Parse(sav.ReadLine());
                 Vector3 pos = new Vector3(float.Parse(sav.ReadLine()), float.Parse(sav.ReadLine()), float.Parse(sav.ReadLine()));
                 float yRot = float.Parse(sav.ReadLine());
-                GameObject item = Instantiate(U.BuildPrefabs[id], pos, Quaternion.Euler(0, yRot, 0));
+                GameObject item = Instantiate(Prefab(U, id), pos, Quaternion.Euler(0, yRot, 0));
                 BLD bld = item.GetComponent<BLD>();
                 bld.MyTerra = T;
                 item.tag = T.gameObject.tag;
                 for (int j = 0; j < bld.Tov.Length; j++) { bld.Tov[j] = int.Parse(sav.ReadLine()); bld.TovVIRT[j] = bld.Tov[j]; }
+                LoadBuilding(sav, bld);
                 bld.RefreshStorageVis();
+                // a storage counts itself again as it starts (BLD.Start): the campaign's count keeps the saved number
+                if (bld.Storage)
+                {
+                    Campain.BuildStorageCnt--;
+                    if (parking == null) parking = bld.ParkingPlace;
+                }
             }
+            LoadDrones(U, T, drones, parking);
             T.RequestBldReset = 3;
         }
         sav.Close();
         U.RefillFuncArray();
+        ShowLoaded(U);
         U.RefreshDate();
         U.SetGameCamera();
         H.Show_Cursor();
@@ -179,6 +202,178 @@ public class H_SAVE_LOAD : MonoBehaviour
         U.transform.GetChild(0).gameObject.SetActive(true);
         U.SetCamDefault();
         H_Sound_Music.playTrack(0);
+    }
+
+    // The campaign: the task, its days of calm (the forecast and the calm timer read them), the days of a disaster under way
+    // and its weather, the pool of disasters still to deal, and the counters its goals add up while it runs (BLD.Start,
+    // the drones', the bridge train's and the shuttle's sales) or keep (the adapted size, the seconds of a timed task);
+    // the other goals Campain.Update counts anew each second from the colonies.
+    static void SaveCampaign(StreamWriter sav, USER_UI U)
+    {
+        sav.WriteLine(Campain.CurrentTaskID);
+        sav.WriteLine(Campain.WAIT_DAYS_PROGNOUSE);
+        sav.WriteLine(Campain.SPEC_OWERRIDE_DAYS);
+        SaveArr(sav, Campain.EvntPool);
+        sav.WriteLine(Campain.BuildStorageCnt);
+        sav.WriteLine(Campain.GainTrainCOINS);
+        sav.WriteLine(Campain.GainPortalCOINS);
+        sav.WriteLine(Campain.SalePortalENGINE);
+        sav.WriteLine(Campain.SalePortalGADGET);
+        sav.WriteLine(Campain.SalePortalACCUM);
+        sav.WriteLine(Campain.SalePortalFOOD);
+        sav.WriteLine(Campain.SalePortalWATER);
+        sav.WriteLine(Campain.SalePortalURAN);
+        sav.WriteLine(Campain.SalePortalMATTER);
+        sav.WriteLine(Campain.SalePortalSALAD);
+        sav.WriteLine(Campain.SalePortalAPPLE);
+        sav.WriteLine(Campain.SalePortalGRAPE);
+        sav.WriteLine(Campain.QuestAdaptSaver);
+        sav.WriteLine(Campain.TimeToDone);
+        sav.WriteLine(U.TARGET_OWERRIDE);
+        sav.WriteLine(U.OWERRIDEID);
+        sav.WriteLine(U.OWER_FADE);
+    }
+    static void LoadCampaign(StreamReader sav, USER_UI U)
+    {
+        Campain.CurrentTaskID = int.Parse(sav.ReadLine());
+        Campain.WAIT_DAYS_PROGNOUSE = int.Parse(sav.ReadLine());
+        Campain.SPEC_OWERRIDE_DAYS = int.Parse(sav.ReadLine());
+        LoadArr(sav, Campain.EvntPool);
+        Campain.BuildStorageCnt = int.Parse(sav.ReadLine());
+        Campain.GainTrainCOINS = int.Parse(sav.ReadLine());
+        Campain.GainPortalCOINS = int.Parse(sav.ReadLine());
+        Campain.SalePortalENGINE = int.Parse(sav.ReadLine());
+        Campain.SalePortalGADGET = int.Parse(sav.ReadLine());
+        Campain.SalePortalACCUM = int.Parse(sav.ReadLine());
+        Campain.SalePortalFOOD = int.Parse(sav.ReadLine());
+        Campain.SalePortalWATER = int.Parse(sav.ReadLine());
+        Campain.SalePortalURAN = int.Parse(sav.ReadLine());
+        Campain.SalePortalMATTER = int.Parse(sav.ReadLine());
+        Campain.SalePortalSALAD = int.Parse(sav.ReadLine());
+        Campain.SalePortalAPPLE = int.Parse(sav.ReadLine());
+        Campain.SalePortalGRAPE = int.Parse(sav.ReadLine());
+        Campain.QuestAdaptSaver = int.Parse(sav.ReadLine());
+        Campain.TimeToDone = int.Parse(sav.ReadLine());
+        U.TARGET_OWERRIDE = int.Parse(sav.ReadLine());
+        U.OWERRIDEID = int.Parse(sav.ReadLine());
+        U.OWER_FADE = float.Parse(sav.ReadLine());
+    }
+
+    // A colony's name, the resources GenLocation dealt it (authority changes some), its statistics (the money and goods
+    // books, the births counter, the shuttle's target and fuel in Stats_RESERVED1[28]/[29], the cryo cells thawed in
+    // Stats_Reserved2[8]) with their 30-day histories, and its drones.
+    static void SaveColony(StreamWriter sav, TERRA T)
+    {
+        sav.WriteLine(T.CustomName);
+        sav.WriteLine(T.Water); sav.WriteLine(T.Metal); sav.WriteLine(T.Uran); sav.WriteLine(T.WindPower);
+        sav.WriteLine(T.Fish); sav.WriteLine(T.Ground); sav.WriteLine(T.Sunny);
+        sav.WriteLine(T.StartFish); sav.WriteLine(T.StartWater); sav.WriteLine(T.StartWindPower); sav.WriteLine(T.StartGround); sav.WriteLine(T.StartSunny);
+        SaveArr(sav, T.Stats_RESERVED1); SaveArr(sav, T.Stats_Reserved2); SaveArr(sav, T.Stats_Reserved3);
+        SaveArr(sav, T.Stats_TovProduced); SaveArr(sav, T.Stats_TovBuys); SaveArr(sav, T.Stats_TovConsumeProd);
+        SaveArr(sav, T.Stats_TovConsumeHumans); SaveArr(sav, T.Stats_TovSales); SaveArr(sav, T.Stats_TovOnBuilding);
+        SaveArr(sav, T.Stats_Finances); SaveArr(sav, T.Stats_Population);
+        for (int i = 0; i < T.Stats_Prestige.Length; i++) sav.WriteLine(T.Stats_Prestige[i]);
+        sav.WriteLine(T.DronesCnt);
+    }
+    // gives the colony's number of drones
+    static int LoadColony(StreamReader sav, TERRA T)
+    {
+        T.CustomName = sav.ReadLine();
+        T.Water = float.Parse(sav.ReadLine()); T.Metal = float.Parse(sav.ReadLine()); T.Uran = float.Parse(sav.ReadLine()); T.WindPower = float.Parse(sav.ReadLine());
+        T.Fish = float.Parse(sav.ReadLine()); T.Ground = float.Parse(sav.ReadLine()); T.Sunny = float.Parse(sav.ReadLine());
+        T.StartFish = float.Parse(sav.ReadLine()); T.StartWater = float.Parse(sav.ReadLine()); T.StartWindPower = float.Parse(sav.ReadLine());
+        T.StartGround = float.Parse(sav.ReadLine()); T.StartSunny = float.Parse(sav.ReadLine());
+        LoadArr(sav, T.Stats_RESERVED1); LoadArr(sav, T.Stats_Reserved2); LoadArr(sav, T.Stats_Reserved3);
+        LoadArr(sav, T.Stats_TovProduced); LoadArr(sav, T.Stats_TovBuys); LoadArr(sav, T.Stats_TovConsumeProd);
+        LoadArr(sav, T.Stats_TovConsumeHumans); LoadArr(sav, T.Stats_TovSales); LoadArr(sav, T.Stats_TovOnBuilding);
+        LoadArr(sav, T.Stats_Finances); LoadArr(sav, T.Stats_Population);
+        for (int i = 0; i < T.Stats_Prestige.Length; i++) T.Stats_Prestige[i] = float.Parse(sav.ReadLine());
+        return int.Parse(sav.ReadLine());
+    }
+
+    // The colony's drones come back at the parking place of its first storage (as firstStorage sends its three); each
+    // counts itself in its colony as it starts (TECH.Start).
+    static void LoadDrones(USER_UI U, TERRA T, int drones, Transform parking)
+    {
+        Vector3 at = parking != null ? parking.position : T.transform.position;
+        for (int i = 0; i < drones; i++)
+        {
+            TECH drone = Instantiate(U.AviationPrefab[1], at + Vector3.left * 2.5f * (i % 3 - 1) + Vector3.up, H.ZeroAngle).GetComponent<TECH>();
+            drone.MyTerra = T;
+        }
+    }
+
+    // What a building holds besides its goods: a construction site its building (BuildIt), the goods it asks for and its
+    // price (Tov_REQ, Prod_REQ_ICmoney, set by ConfirmBuildFromGhost); each its delivery priority, sleep, production
+    // progress, health and its bridge's settings (Bridge1_/Bridge2_, BridgeCouple).
+    static void SaveBuilding(StreamWriter sav, BLD b)
+    {
+        sav.WriteLine(b.BuildIt);
+        if (b.BuildIt != -1)
+        {
+            SaveArr(sav, b.Tov_REQ);
+            sav.WriteLine(b.Prod_REQ_ICmoney);
+        }
+        sav.WriteLine(b.Prior);
+        sav.WriteLine(b.Sleep);
+        sav.WriteLine(b.Seconds);
+        sav.WriteLine(b.HP);
+        sav.WriteLine(b.BridgeCouple);
+    }
+    static void LoadBuilding(StreamReader sav, BLD b)
+    {
+        b.BuildIt = int.Parse(sav.ReadLine());
+        if (b.BuildIt != -1)
+        {
+            LoadArr(sav, b.Tov_REQ);
+            b.Prod_REQ_ICmoney = int.Parse(sav.ReadLine());
+        }
+        b.Prior = int.Parse(sav.ReadLine());
+        b.Sleep = bool.Parse(sav.ReadLine());
+        if (b.MyZZZAsAllowSleep != null) b.MyZZZAsAllowSleep.SetActive(b.Sleep);
+        b.Seconds = float.Parse(sav.ReadLine());
+        b.HP = int.Parse(sav.ReadLine());
+        b.BridgeCouple = int.Parse(sav.ReadLine());
+    }
+
+    // the prefab of a saved building: BuildPrefabs by its BuildID, or the construction site (BuildUnderConstructPrefab)
+    // whose BuildID it has
+    static GameObject Prefab(USER_UI U, int id)
+    {
+        if (id < U.BuildPrefabs.Length && U.BuildPrefabs[id].GetComponent<BLD>().BuildID == id) return U.BuildPrefabs[id];
+        for (int i = 0; i < U.BuildUnderConstructPrefab.Length; i++)
+            if (U.BuildUnderConstructPrefab[i].GetComponent<BLD>().BuildID == id) return U.BuildUnderConstructPrefab[i];
+        return null;
+    }
+
+    // The loaded game shows what it holds, as OkMode shows the modes when a game begins: the research done, the authority
+    // and what it unlocks, the simulation's locks, the tower-defence bar with its wave; then the cryo cells thawed, the
+    // shuttles' targets and fuel, the campaign's task and the weather of its disaster.
+    static void ShowLoaded(USER_UI U)
+    {
+        U.LocaRegenBTN.SetActive(!USER_UI.SIMULATION);
+        U.ModeWindow.SetActive(false);
+        for (int i = 0; i < U.UnivDone.Length; i++)
+            if (U.UnivDone[i]) U.UnivIcons[i].transform.GetChild(0).gameObject.GetComponent<UnityEngine.UI.Image>().fillAmount = 1f;
+        U.UranFilterLock.SetActive(!U.UnivDone[54]);
+        U.DroneStationLock.SetActive(!U.UnivDone[49]);
+        U.FekalijLock.SetActive(!U.UnivDone[51]);
+        U.SuperbankLock.SetActive(!U.UnivDone[59]);
+        U.Honor_refresh();
+        for (int i = 0; i < U.LockInMegapolis.Length; i++) U.LockInMegapolis[i].interactable = true;
+        for (int i = 0; i < U.LockInSimulation.Length && USER_UI.SIMULATION; i++) U.LockInSimulation[i].interactable = false;
+        for (int i = 0; i < U.LockInMegapolisAsHide.Length; i++) U.LockInMegapolisAsHide[i].SetActive(!USER_UI.SIMULATION);
+        for (int i = 0; i < U.LockInMegapolisAsShow.Length; i++) U.LockInMegapolisAsShow[i].SetActive(USER_UI.SIMULATION);
+        U.TD_BottomBar.SetActive(USER_UI.Allow_TOWER_DEFENCE_MODE);
+        U.TD_WaveNumOut.text = H_Localization.GetTextLang("Wave", "") + " " + (U.TOWERDEF_WAVE + 1).ToString();
+
+        U.CrioRefresh();
+        for (int t = 0; t < U.AllTERRA.Length; t++)
+            U.SetShuttleTargT(U.AllTERRA[t], U.AllTERRA[t].Stats_RESERVED1[28], U.AllTERRA[t].Stats_RESERVED1[29]);
+        Campain c = Campain.singletone;
+        c.SkipTutBtn.SetActive(Campain.CurrentTaskID < 24);
+        if (Campain.CurrentTaskID != -1) c.RefreshTaskWindow();
+        U.SET_OWERRIDE_FX(U.TARGET_OWERRIDE);
     }
 
     static BLD[] Blds(TERRA T)

@@ -39,6 +39,8 @@ public partial class USER_UI : MonoBehaviour
 
     // map generation, events
     public int LastSpounedID;
+    // the first colony GenLocation placed (the default camera and the weather look at it), as the save keeps it
+    public int FirstCliff { get { return FirstInitedCliff; } set { FirstInitedCliff = value; } }
     public Vector3 LastEventCoord;
     public static float EnemySignal;
 
