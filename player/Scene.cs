@@ -614,6 +614,7 @@ public static class Scene
 			a.AddComponent<Image>();
 			a.AddComponent<FadeLoop>();
 		}
+		ui.EventButton.AddComponent<Button>().onClick.AddListener(ui.ClickLastEventBtn);
 		ui.EventButtonNew.AddComponent<Image>();
 		H_Pulsar pulse = ui.EventButtonNew.AddComponent<H_Pulsar>();
 		pulse.AmpitudeMul = pulse.AmpitudeOffset = 0.5f;

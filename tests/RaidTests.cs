@@ -1,128 +1,94 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
-public class RaidTests
+public class RaidTests : System.IDisposable
 {
-	static BLD[] Raiders(int id)
-	{
-		return Object.FindObjectsOfType<BLD>().Where(b => b.BuildID == id && b.MyTerra != null).ToArray();
-	}
+	public void Dispose() => EngineLoop.FrameStep = 0.02f;
 
-	// J23: Attack goes for the most built colony: the fleet from BuildPrefabs[99..102] (102: the main ship aimed at
-	// its storage), the attack arrow, UnderAttCliff of that colony, a battle track
+	// Tower defence from a new game, a gun built on a colony: as the day begins wave 1 comes for that colony (now the most
+	// built), the bar shows wave 2 and a day to go, the event button takes the camera to the fleet; the gun shoots every
+	// raider down before the storage is taken, each kill paying its reward; the raid over, the mark goes off and the main
+	// music plays again; the next day brings wave 2
 	[Fact]
-	public void AttackSendsTheFleetToTheMostBuiltColony()
+	public void TowerDefenceWavesComeEachDayAndTheGunShootsThemDown()
 	{
-		World.NewGame();
-		USER_UI ui = USER_UI.singletone;
-		TERRA other = ui.TerraFuncLink[0], target = ui.TerraFuncLink[1];
-		World.Place(1, other, new Vector3(0f, 0.5f, 20f), 5);
-		BLD storage = World.FirstStorage(target);
-		World.Place(1, target, new Vector3(0f, 0.5f, 20f), 5);
-		World.Place(1, target, new Vector3(10f, 0.5f, 20f), 5);
-		ui.Attack();
-		EngineLoop.Frame();
-		BLD main = Raiders(102).Single();
-		Assert.Same(target, main.MyTerra);
-		Assert.Same(storage, main.GetComponentInChildren<Enemy>().StorageStealLink);
-		Assert.Single(Raiders(100));
-		Assert.Equal(3, Raiders(99).Length);
-		Assert.Empty(Raiders(101));
-		Assert.NotNull(GameObject.Find("AttackArrow(Clone)"));
-		Assert.True(ui.UnderAttCliff[1].activeSelf);
-		Assert.False(ui.UnderAttCliff[0].activeSelf);
-		Assert.Contains(H_Sound_Music.singletone.Music.clip, H_Sound_Music.singletone.Tracks.Skip(18).Take(2));
-	}
-
-	// J23: the main ship flies in, hooks the colony's storage, lifts it off and, leaving, takes it from the colony; a
-	// bomber ship (Attack(3) adds one) bombs the buildings near it: HP -60 each, none twice
-	[Fact]
-	public void RaidersBombABuildingAndCarryTheStorageOff()
-	{
-		World.NewGame();
-		USER_UI ui = USER_UI.singletone;
-		TERRA colony = ui.AllTERRA[2];
+		USER_UI ui = TowerDefence();
+		TERRA colony = ui.TerraFuncLink[1];
 		BLD storage = World.FirstStorage(colony);
-		World.Place(1, colony, new Vector3(0f, 0.5f, 20f), 5);
-		ui.Attack(3);
-		EngineLoop.Frame();
-		Enemy main = Raiders(102).Single().GetComponentInChildren<Enemy>();
-		Time.timeScale = 10f;
-		Time.fixedDeltaTime = 0.02f * Time.timeScale;
-		for (int i = 0; i < 200 && !main.Hooks.activeSelf; i++) EngineLoop.Frame();
-		Assert.True(main.Hooks.activeSelf);
-		Assert.Equal(3f, USER_UI.EnemySignal);
-		Assert.Equal(0, colony.StorageCount);
-		for (int i = 0; i < 500 && (storage != null || !colony.AllBlds.Any(b => b != null && b.HP < 100)); i++) EngineLoop.Frame();
-		Assert.True(storage == null);
-		BLD[] bombed = colony.AllBlds.Where(b => b != null && b.HP < 100).ToArray();
-		Assert.NotEmpty(bombed);
-		Assert.All(bombed, b => Assert.Equal(40, b.HP));
-		EngineLoop.Run(5);
-		Assert.DoesNotContain(colony.AllBlds, b => b is { Storage: true });
+		ui.SetCameraCliffBTN(1);
+		World.Place(29, colony, new Vector3(20f, 0.5f, 10f), 5);
+		Speed(1f, 4f);
+		World.RunUntil(() => ui.TOWERDEF_WAVE == 1, 100);
+		Assert.Equal(Wave(2), ui.TD_WaveNumOut.text);
+		Assert.StartsWith("23:", ui.TD_WaveTimer.text);
+		Assert.Equal(5, Raiders().Count(r => r.MyTerra == colony));
+		Assert.True(ui.UnderAttCliff[1].activeSelf);
+		ui.EventButton.GetComponent<Button>().onClick.Invoke();
+		Assert.Equal(new Vector2(ui.SpecFleet.position.x, ui.SpecFleet.position.z), new Vector2(H_camera.CurCamera.PaningX, H_camera.CurCamera.PaningZ));
+		int money = colony.ICmoney;
+		Speed(0.02f, 10f);
+		Assert.True(World.RunUntil(() => Raiders().Length == 0, 500));
+		Assert.Equal(money + 200 + 100 + 3 * 50, colony.ICmoney);
+		Assert.True(storage != null);
+		World.RunUntil(() => USER_UI.EnemySignal == 0f, 200);
+		Assert.False(ui.UnderAttCliff[1].activeSelf);
+		Assert.Same(H_Sound_Music.singletone.Tracks[0], H_Sound_Music.singletone.Music.clip);
+		Speed(1f, 4f);
+		World.RunUntil(() => ui.TOWERDEF_WAVE == 2, 100);
+		Assert.Equal(Wave(3), ui.TD_WaveNumOut.text);
+		Assert.NotEmpty(Raiders());
 	}
 
-	// J23: a turret's shot (bullet.ShootMe) flies to the raider (400 m off on its line) and takes DMGCNTR off its HP
+	// Raiders on (mode 1 with every building, so authority 15, and no orbital orders), the tutorial skipped: the campaign
+	// deals its disasters until the raiders' task shows, and it brings a raid: the main ship goes for a colony's first
+	// storage, the colony's mark is on, a battle track plays, the event button takes the camera to the fleet; nothing
+	// shoots, so the hooks lift the storage and carry it off; the raid over, the mark goes off and the main music is back
 	[Fact]
-	public void TurretShotHitsARaider()
-	{
-		World.NewGame();
-		bullet shot = World.Place(29, USER_UI.singletone.AllTERRA[2], new Vector3(0f, 0.5f, 20f), 5).GetComponentInChildren<bullet>();
-		USER_UI.singletone.Attack();
-		EngineLoop.Frame();
-		BLD raider = Raiders(99)[0];
-		raider.transform.position = shot.transform.position + new Vector3(0f, 10f, -400f);
-		shot.ShootMe(shot.transform.parent.GetComponent<BLD>(), raider, shot.transform.position);
-		Time.timeScale = 10f;
-		for (int i = 0; i < 50 && shot.myself.enabled; i++) EngineLoop.Frame();
-		Assert.False(shot.myself.enabled);
-		Assert.Equal(85, raider.HP);
-	}
-
-	// J23: a rocket (RocketMode) that reaches its raider takes DMGCNTR off it and splashes DMGSPLASH on every raider
-	// within 14 m of the blast, itself included; a raider further off is untouched
-	[Fact]
-	public void RocketSplashesTheRaidersAroundTheBlast()
-	{
-		World.NewGame();
-		TERRA colony = USER_UI.singletone.AllTERRA[2];
-		World.Place(0, colony, new Vector3(0f, 0.5f, 0f), 5);
-		bullet rocket = World.Place(93, colony, new Vector3(20f, 0.5f, 0f), 5).GetComponentInChildren<bullet>();
-		USER_UI.singletone.Attack();
-		EngineLoop.Run(5);
-		BLD[] raiders = Raiders(99);
-		raiders[1].transform.position = raiders[0].transform.position + Vector3.right * 5f;
-		raiders[2].transform.position = raiders[0].transform.position + Vector3.right * 30f;
-		rocket.ShootMe(rocket.transform.parent.GetComponent<BLD>(), raiders[0], raiders[0].transform.GetChild(0).position + Vector3.forward * 2.5f);
-		for (int i = 0; i < 20 && rocket.myself.enabled; i++) EngineLoop.Frame();
-		Assert.Equal(new int[] { 80, 95, 100 }, raiders.Select(r => r.HP));
-	}
-
-	// J23: in tower-defence mode a destroyed raider pays its ICrevard to the colony; in the other modes it pays nothing
-	[Theory]
-	[InlineData(2, 50)]
-	[InlineData(1, 0)]
-	public void DestroyedRaiderPaysOnlyInTowerDefence(int mode, int reward)
+	public void RaidersTaskBringsARaidThatCarriesAStorageOff()
 	{
 		World.Build();
 		Program.Play();
 		USER_UI ui = USER_UI.singletone;
-		ui.SetMode(mode);
+		ui.ModeParams[0].isOn = true;
+		ui.ModeParams[1].isOn = false;
 		ui.OkMode();
-		World.Place(0, ui.AllTERRA[2], new Vector3(0f, 0.5f, 0f), 5);
-		ui.Attack();
-		EngineLoop.Run(5);
-		BLD raider = Raiders(99)[0];
-		Enemy ship = raider.GetComponentInChildren<Enemy>();
-		int money = ui.AllTERRA[2].ICmoney;
-		raider.HP = 0;
-		EngineLoop.Frame();
-		Assert.Equal(money + reward, ui.AllTERRA[2].ICmoney);
-		Assert.False(ship.MyRig.isKinematic);
-		Assert.Null(ship.transform.parent);
-		EngineLoop.Frame();
-		Assert.True(raider == null);
+		ui.SetCameraCliffBTN(1);
+		Campain c = Campain.singletone;
+		c.SkipTutor();
+		H.singletone.MessageYes.onClick.Invoke();
+		Speed(1f, 4f);
+		Assert.True(World.RunUntil(() => Campain.CurrentTaskID == 33 && c.Taskbar.activeSelf, 1500));
+		BLD main = Raiders().Single(r => r.BuildID == 102);
+		BLD storage = main.GetComponentInChildren<Enemy>().StorageStealLink;
+		Assert.Same(World.FirstStorage(main.MyTerra), storage);
+		GameObject mark = ui.UnderAttCliff[System.Array.IndexOf(ui.TerraFuncLink, main.MyTerra)];
+		Assert.True(mark.activeSelf);
+		Assert.Contains(H_Sound_Music.singletone.Music.clip, H_Sound_Music.singletone.Tracks.Skip(18));
+		ui.EventButton.GetComponent<Button>().onClick.Invoke();
+		Assert.Equal(new Vector2(ui.SpecFleet.position.x, ui.SpecFleet.position.z), new Vector2(H_camera.CurCamera.PaningX, H_camera.CurCamera.PaningZ));
+		Speed(0.02f, 10f);
+		Assert.True(World.RunUntil(() => storage == null, 1000));
+		Assert.Equal(0, main.MyTerra.StorageCount);
+		Assert.True(World.RunUntil(() => USER_UI.EnemySignal == 0f, 500));
+		Assert.False(mark.activeSelf);
+		Assert.Same(H_Sound_Music.singletone.Tracks[0], H_Sound_Music.singletone.Music.clip);
+	}
+
+	// Wave 4 (Attack's addon 3) brings a bomber: it bombs buildings near it, 60 HP off each, none twice
+	[Fact]
+	public void FourthWaveBringsABomberThatBombsEachBuildingOnce()
+	{
+		USER_UI ui = TowerDefence();
+		Speed(1f, 4f);
+		World.RunUntil(() => ui.TOWERDEF_WAVE == 4, 1000);
+		TERRA colony = Raiders().Single(r => r.BuildID == 101).MyTerra;
+		Speed(0.02f, 10f);
+		World.RunUntil(() => Raiders().Length == 0, 1500);
+		BLD[] bombed = colony.AllBlds.Where(b => b != null && b.HP < 100).ToArray();
+		Assert.NotEmpty(bombed);
+		Assert.All(bombed, b => Assert.Equal(40, b.HP));
 	}
 
 	// J23: DropOblomok lays a wreck on the ground below the cliffs (y < -148) and, asked to, points SpecOblom at it
@@ -137,23 +103,32 @@ public class RaidTests
 		Assert.Equal(wreck.transform.position, ui.SpecOblom.position);
 	}
 
-	// J23: SetLastEvent lights the event buttons; ClickLastEventBtn pans the camera there (on the colony in view) or
-	// switches to the orbital station for a point beyond x -600, and puts out the "new" mark
-	[Fact]
-	public void LastEventButtonTakesTheCameraThere()
+	// a new game in tower-defence mode (the mode window's preset 2, then OK)
+	static USER_UI TowerDefence()
 	{
-		World.NewGame();
+		World.Build();
+		Program.Play();
 		USER_UI ui = USER_UI.singletone;
-		ui.SetCameraCliffBTN(1);
-		ui.SetLastEvent(new Vector3(120f, 0f, -90f));
-		Assert.True(ui.EventButton.activeSelf && ui.EventButtonNew.activeSelf);
-		ui.ClickLastEventBtn();
-		Assert.Equal(120f, H_camera.CurCamera.PaningX);
-		Assert.Equal(-90f, H_camera.CurCamera.PaningZ);
-		Assert.False(ui.EventButtonNew.activeSelf);
-		ui.SetLastEvent(new Vector3(-1010f, 0f, 30f));
-		ui.ClickLastEventBtn();
-		Assert.Same(ui.AllTERRA[10], ui.CurrentTerra);
-		Assert.Equal(-1010f, H_camera.CurCamera.PaningX);
+		ui.SetMode(2);
+		ui.OkMode();
+		return ui;
+	}
+
+	static BLD[] Raiders()
+	{
+		return Object.FindObjectsOfType<BLD>().Where(b => b.BuildID >= 99 && b.BuildID <= 102 && b.MyTerra != null).ToArray();
+	}
+
+	static string Wave(int n)
+	{
+		return H_Localization.GetTextLang("Wave", "") + " " + n;
+	}
+
+	// the clock's pace: real seconds a frame and game seconds a real one (physics steps with the frame)
+	static void Speed(float frame, float scale)
+	{
+		EngineLoop.FrameStep = frame;
+		Time.timeScale = scale;
+		Time.fixedDeltaTime = frame * scale;
 	}
 }

@@ -31,6 +31,8 @@ public class BLD : MonoBehaviour
 		}
 		base.gameObject.tag = this.MyTerra.gameObject.tag;
 		this.MyTerra.RequestBldReset = 3;
+		// a defence building's shot (the guns' bullet, the rocket launchers' rocket)
+		this.Gun = base.GetComponentInChildren<bullet>();
 		// J10/J21: StorageCount (storage panel, shuttle target), J19: PortalCount (SetupTradingRequest_portal divides by it)
 		// J24: the campaign counts the storages built since the task began (ActivateQwest zeroes it; nothing else sets it)
 		if (this.Storage)
@@ -99,7 +101,41 @@ public class BLD : MonoBehaviour
 			this.Side_B_wait = stop >= 2;
 			this.RozgruzFirst = stop % 2 == 0;
 		}
+		// while raiders fly (Enemy holds EnemySignal up), a finished, awake defence building fires its idle shot
+		if (this.Gun != null && USER_UI.EnemySignal > 0f && !this.Gun.myself.enabled && this.BuildIt == -1 && !this.Sleep)
+		{
+			this.FireAtRaider();
+		}
 	}
+
+	// The shot goes for the nearest raider (BuildIDs 99..102, as the rocket's splash finds them) over the building's
+	// colony within ShotRange; the bullet flies from its place on the building and comes back there after each hit.
+	private void FireAtRaider()
+	{
+		BLD target = null;
+		float nearest = BLD.ShotRange * BLD.ShotRange;
+		foreach (BLD b in this.MyTerra.AllBlds)
+		{
+			if (b != null && b.BuildID >= 99 && b.BuildID <= 102 && b.HP > 0)
+			{
+				float dist = (b.transform.position - base.transform.position).sqrMagnitude;
+				if (dist < nearest)
+				{
+					nearest = dist;
+					target = b;
+				}
+			}
+		}
+		if (target != null)
+		{
+			this.Gun.ShootMe(this, target, this.Gun.transform.position);
+		}
+	}
+
+	// a defence building's reach: the 140 m from a colony's centre within which raiders slow down over it (Enemy.Update)
+	private const float ShotRange = 140f;
+
+	private bullet Gun;
 
 	public void BuildDestroy(bool a, bool b = false, bool c = false, bool d = false)
 	{

@@ -201,8 +201,13 @@ public partial class USER_UI : MonoBehaviour
                 TaxIsLessZero.gameObject.SetActive(false);
             }
         }
-        // Enemy holds it at 3 while a raider lives
-        if (EnemySignal > 0f) EnemySignal = Mathf.Max(0f, EnemySignal - Time.deltaTime);
+        // Enemy holds it at 3 while a raider lives: run out, the raid is over
+        if (EnemySignal > 0f)
+        {
+            EnemySignal = Mathf.Max(0f, EnemySignal - Time.deltaTime);
+            if (EnemySignal == 0f) RaidEnds();
+        }
+        if (Allow_TOWER_DEFENCE_MODE) TowerDefenceClock(dayBegins, dayMinutes);
 
         SetGammaColor((dayMinutes - lightID * MinutesPerPhase) / MinutesPerPhase);
     }

@@ -1313,6 +1313,8 @@ public class Campain : MonoBehaviour {
                     Taskbar.transform.parent.GetComponent<Animation>().Play();
                     Taskbar.SetActive(true);
                     Prognoz.SetActive(false);
+                    // the raiders' task comes with its raid
+                    if (CurrentTaskID == 33) USER_UI.singletone.Raid();
 
                 }
             }
