@@ -25,7 +25,10 @@ public static class Scene
 		h.Settings_AddDepth = Slide("Settings_AddDepth", h.Menu.transform, 0f);
 		h.Settings_CamSens = Slide("Settings_CamSens", h.Menu.transform, 0.5f);
 		h.Settings_EyeDst = Slide("Settings_EyeDst", h.Menu.transform, 0.05f);
+		// the UI size: H_UI_resizer makes the canvas 1000 - this wide, from 1000 (0) to 500 (500: the UI twice as big)
 		h.Settings_UIsize = Slide("Settings_UIsize", h.Menu.transform, 1f);
+		h.Settings_UIsize.maxValue = 500f;
+		h.Settings_UIsize.wholeNumbers = true;
 		h.Settings_Cutscenes = Tog("Settings_Cutscenes", h.Menu.transform, false);
 		h.Settings_DetailRender = Tog("Settings_DetailRender", h.Menu.transform, true);
 		h.Settings_EdgeMove = Tog("Settings_EdgeMove", h.Menu.transform, false);
@@ -53,12 +56,15 @@ public static class Scene
 		resizer.CameraUI_3D = Add<Camera>("CameraUI_3D", null, false);
 		// the menu's camera only looks at the background: no pan, turn or zoom (its controls read the game UI)
 		Cam("H_Camera_Menu", new Vector3(0f, 120f, -250f), true).LockCameraControl = true;
-		H_camera normal = Cam("H_Camera_Main", new Vector3(0f, 120f, -250f), false);
-		H_camera isometric = Cam("H_Camera_Isometric", new Vector3(0f, 300f, -300f), false);
-		H_camera turist = Cam("H_Camera_Turist", new Vector3(0f, 10f, -50f), false);
+		// the game cameras look down on the colonies: the normal one 40 degrees, the isometric one 50
+		H_camera normal = Cam("H_Camera_Main", new Vector3(0f, 120f, -250f), false, 40f);
+		H_camera isometric = Cam("H_Camera_Isometric", new Vector3(0f, 300f, -300f), false, 50f);
+		// the tourist's eyes: 1 m over the ground the buildings stand on (y 0), as the vehicle's and the elevator's stops
+		H_camera turist = Cam("H_Camera_Turist", new Vector3(0f, 1f, -50f), false);
 		H_camera cinematic = Cam("H_Camera_Cinematic", new Vector3(0f, 100f, -200f), false);
 		resizer.MainCamera = normal.GetComponent<Camera>();
 		resizer.MainCameraISOMETRIC = isometric.GetComponent<Camera>();
+		h.Settings_UIsize.onValueChanged.AddListener(v => resizer.CallFixedUpdate());
 		foreach (H_camera c in new H_camera[] { normal, isometric, turist })
 		{
 			c.Pan_By_LMB_or_Finger = c.Pan_By_Keyboard = c.Rot_By_RMB_or_TwoFingers = c.Zoom_By_Keyboard = c.Pan_Limit = true;
@@ -114,6 +120,10 @@ public static class Scene
 			cliff[i].tag = "Terra" + i;
 			cliff[i].transform.position = i == 10 ? new Vector3(-1000f, 0f, 0f) : i == 11 ? new Vector3(1000f, 0f, 0f) : new Vector3(i * 200f - 900f, -0.5f, 400f);
 			cliff[i].AddComponent<MeshRenderer>();
+			// the colony's ground (170 m across, its top at y 0 where the buildings stand), in RaycastDOF; the megapolis's
+			// on its own layer 20, in RaycastDOF_Megapolis
+			cliff[i].AddComponent<BoxCollider>().size = new Vector3(170f, 1f, 170f);
+			if (i == 11) cliff[i].layer = 20;
 			Add<AudioSource>("CitySound", cliff[i].transform);
 			terra[i] = cliff[i].AddComponent<TERRA>();
 			terra[i].ID = i;
@@ -127,6 +137,10 @@ public static class Scene
 			foreach (int[] off in new int[][] { terra[i].Portal_SellMore, terra[i].Bridge1_SellMore, terra[i].Bridge2_SellMore, terra[i].Space_SellMore })
 				for (int t = 0; t < 15; t++) off[t] = 77777;
 			terra[i].ConsRate_Food = terra[i].ConsRate_Water = 0.01f;
+			// the other goods TERRA's people use: 3 and 13, 11 and 12 half as often as food (by law 0 or 1, 3 or 11 at the
+			// _bad rate, a third as often), 8, 7 and 9 (law 9: a quarter less of 7 and 9) and 14 less often still
+			terra[i].ConsRate_Food2 = terra[i].ConsRate_Food2_bad = 0.005f;
+			terra[i].ConsRate_Meb = terra[i].ConsRate_Tec = terra[i].ConsRate_Gad = terra[i].ConsRate_Wine = 0.003f;
 			Wire(terra[i], cliff[i].transform);
 			if (i <= 9)
 			{
@@ -182,7 +196,12 @@ public static class Scene
 		Storage(bld[218], 400);
 		// the orbital station's core (J20): Campain takes 20 of a good from it when within 200 of its room; its FakeAnims fly the shuttles
 		Storage(bld[254], 1000);
-		Wire(bld[254].AddComponent<FakeAnims>(), bld[254].transform);
+		// its traffic: three imperial ships, capsules and shuttles, each idle (speed 0) until its 30 s "Fly" plays
+		FakeAnims traffic = bld[254].AddComponent<FakeAnims>();
+		RuntimeAnimatorController flight = new RuntimeAnimatorController { states = new AnimatorState[] { new AnimatorState { name = "Idle", speed = 0f }, new AnimatorState { name = "Fly", length = 30f } } };
+		traffic.Imperials = Flyers("Imperial", bld[254].transform, flight);
+		traffic.Capsules = Flyers("Capsule", bld[254].transform, flight);
+		traffic.Shuttle = Flyers("Shuttle", bld[254].transform, flight);
 		bld[0].AddComponent<firstStorage>();
 		Set(bld[0].AddComponent<grader>(), "BuildHere", bld[0].GetComponent<BLD>());
 		for (int i = 216; i <= 218; i++) bld[i].AddComponent<firstStorageAsUpgr>();
@@ -234,7 +253,8 @@ public static class Scene
 			bld[24].GetComponent<BLD>().TovMax[t] = 50;
 			bld[24].GetComponent<BLD>().Tov_REQVIRT[t] = true;
 		}
-		for (int t = 0; t < 20; t++)
+		// the spaceport asks for the 15 goods its panel trades (Space_ arrays)
+		for (int t = 0; t < 15; t++)
 		{
 			bld[153].GetComponent<BLD>().TovMax[t] = 50;
 			bld[153].GetComponent<BLD>().Tov_REQVIRT[t] = true;
@@ -312,6 +332,8 @@ public static class Scene
 		car.Eyes = Obj("Eyes", car.transform, true, new Vector3(0f, 0.5f, 0f)).transform;
 		car.EngineWork = car.gameObject.AddComponent<AudioSource>();
 		car.OnEngine = car.OffEngine = Clips("Engine", 1)[0];
+		car.EngineWork.clip = Clips("EngineWork", 1)[0];
+		car.EngineWork.loop = true;
 		// J29, J32: a square with its crowd, a printer, a robot arm, a fire light, a camera rig, a fountain's effect
 		Transform square = bld[121].transform;
 		PeopSquare crowd = Add<MeshRenderer>("Crowd", square).gameObject.AddComponent<PeopSquare>();
@@ -372,6 +394,9 @@ public static class Scene
 		// the ground far below the cliffs: DropOblomok lays the wreckage there (layer Default, in RaycastDOF)
 		Obj("Ground", null, true, new Vector3(0f, -151f, 0f)).AddComponent<BoxCollider>().size = new Vector3(3000f, 2f, 3000f);
 		ui.RaycastDOF = 1;
+		// the cinematic of the debris storm looks at the wreck (its shots 47-49 sit on it)
+		ui.SpecOblom = Obj("SpecOblom", null).transform;
+		ui.RaycastDOF_Megapolis = 1 << 20;
 		ui.AttackArrowPref = Obj("AttackArrow", prefabs);
 		ui.NORMAL = normal.GetComponent<Camera>();
 		ui.ISOMETRIC = isometric.GetComponent<Camera>();
@@ -400,21 +425,34 @@ public static class Scene
 			ui.UnivIcons[i] = Obj("UnivIcon" + i, panels);
 			Add<Image>("Fill", ui.UnivIcons[i].transform).fillAmount = 0f;
 		}
-		ui.GammaFog = Colors(5, new Color(0.5f, 0.6f, 0.7f));
-		ui.GammaLight = Colors(5, new Color(1f, 0.95f, 0.9f));
-		ui.GammaShadow = Colors(5, new Color(0.4f, 0.4f, 0.45f));
-		ui.GammaOfficeEmmision = Colors(5, Color.white);
-		ui.GammaCloudsEmmision = Colors(5, Color.white);
+		// the day's colours (SetGammaColor blends them through each phase): fog and sky, sunlight, ambient shade; office
+		// windows lit by night and dark by day; clouds dark by night, rosy at dawn and dusk, white by day
+		ui.GammaFog = Day(new Color(0.05f, 0.07f, 0.15f), new Color(0.85f, 0.6f, 0.45f), new Color(0.5f, 0.6f, 0.7f), new Color(0.6f, 0.35f, 0.3f));
+		ui.GammaLight = Day(new Color(0.3f, 0.35f, 0.55f), new Color(1f, 0.75f, 0.55f), new Color(1f, 0.95f, 0.9f), new Color(1f, 0.6f, 0.4f));
+		ui.GammaShadow = Day(new Color(0.08f, 0.09f, 0.15f), new Color(0.35f, 0.3f, 0.3f), new Color(0.4f, 0.4f, 0.45f), new Color(0.3f, 0.22f, 0.25f));
+		ui.GammaOfficeEmmision = Day(new Color(1f, 0.9f, 0.7f), new Color(0.4f, 0.36f, 0.28f), Color.black, new Color(0.6f, 0.54f, 0.42f));
+		ui.GammaCloudsEmmision = Day(new Color(0.15f, 0.15f, 0.25f), new Color(0.9f, 0.7f, 0.6f), Color.white, new Color(0.9f, 0.55f, 0.45f));
 		ui.GammaReflectIntens = new float[] { 0.3f, 1f, 1f, 0.6f, 0.3f };
 		ui.SunFlares = Many<SpriteRenderer>("SunFlare", 1, ui.SunLight.transform);
 		ui.StartColorSun = Colors(1, Color.white);
 		ui.LightCustom = Many<Slider>("LightCustom", 12, panels);
 		ui.WaetherFX = Many<ParticleSystem>("WaetherFX", 10, null);
-		ui.WaetherFX[1].gameObject.AddComponent<AudioSource>();
+		ui.WaetherFX[1].gameObject.AddComponent<AudioSource>().enabled = false;
+		// the weather effects are off until a campaign disaster's weather comes (SET_OWERRIDE_FX)
+		foreach (ParticleSystem p in ui.WaetherFX) p.enableEmission = false;
 		ui.SpeechWoman = Clips("SpeechWoman", 7);
 		ui.SpeecHwomanQueue = new int[] { -1, -1, -1, -1, -1 };
 		ui.OtherSound = Clips("OtherSound", 2);
 		ui.FlashSound = Clips("FlashSound", 2);
+		// a lightning hit: a short flare with a light, then gone
+		H_FX flash = Add<ParticleSystem>("FlashHit", prefabs).gameObject.AddComponent<H_FX>();
+		flash.PlayOnAwake = flash.PutLight = flash.DeleteWhenNoParticles = true;
+		flash.PlayOnAwake_Sec = 0.5f;
+		flash.CameraShake_Pow = 10f;
+		flash.Light_Intens = 8f;
+		flash.Light_Radius = 40f;
+		flash.Light_Color = new Color(0.8f, 0.85f, 1f);
+		ui.FlashHitPref = flash.gameObject;
 		ui.TerrasName = new Text[5];
 		for (int i = 0; i < 5; i++) ui.TerrasName[i] = Add<Text>("TerraName", Obj("TerraBtn" + i, panels).transform);
 		ui.TerrasMoney = Many<Text>("TerrasMoney", 5, panels);
@@ -458,7 +496,11 @@ public static class Scene
 		ui.Prestige = Many<Image>("Prestige", 20, panels);
 		ui.Grid = Objs("Grid", 13, panels);
 		ui.ReourceBarText = Many<Text>("ReourceBarText", 15, panels);
+		// the notes' icons (H.Notify_add): money, a medal, each good; blank placeholders for the game's pictures
+		ui.ICmoneyIcon = Blank();
+		ui.MedalIcon = Blank();
 		ui.TovIcon = new Sprite[30];
+		for (int i = 0; i < 30; i++) ui.TovIcon[i] = Blank();
 		ui.Spec_GradeID = new int[4];
 		ui.Spec_DomeTOGL = Toggler("Spec_DomeTOGL", panels);
 		ui.Spec_NorteDameTOGL = Toggler("Spec_NorteDameTOGL", panels);
@@ -493,6 +535,11 @@ public static class Scene
 		// labels and window titles hold their localization keys, each title the one its window first shows
 		ui.SpeedUpStatus.text = "Normal";
 		ui.TerraListFuncTitle.text = "Give1000to";
+		// the camera-mode button: the tourist's view on (the isometric one off) and off again
+		Toggle turistMode = Add<Toggle>("TuristMode", panels);
+		turistMode.onValueChanged.AddListener(ui.TuristON.SetActive);
+		turistMode.onValueChanged.AddListener(on => ui.IsometricON.SetActive(false));
+		turistMode.onValueChanged.AddListener(on => ui.SetGameCamera());
 		Rex laws = Obj("Laws", ui.MAIN_ADMIN.transform).AddComponent<Rex>();
 		laws.DocIconSetup = Objs("DocIcon", 15, laws.transform);
 		Wire(laws, laws.transform);
@@ -515,13 +562,28 @@ public static class Scene
 			t.ORBITAL_ORDER = i >= 35;
 			if (i >= 24)
 			{
+				// the tasks after the tutorial have five minutes (two days' light) for their goal
 				t.TASK_TEXT2 = "TaskTime";
-				t.TimeToDone = 60;
+				t.TimeToDone = 300;
 			}
 			if (i == 0) t.BuildStorageCnt = 1;
 			else if (i == 1) t.BuildWaterCnt = 1;
 			else if (i == 2) t.GainPopulation = 20;
+			// an orbital order: a new storage
+			else if (i >= 35) t.BuildStorageCnt = 1;
+			// the others: 60 people in a colony (it has 100 places; an empty one passes 60 in two days)
+			else if (i >= 24) t.GainPopulation = 60;
 			else t.GainPopulation = 50 * i;
+			// the disasters 24-31 bring a weather for two days (33, the raid, and 32, which turns into it from authority
+			// 20, bring none): a storm, clear skies, sickness, fog, clear skies, the harsh one, the debris storm with its
+			// cinematic on the wreck, a storm again
+			if (i >= 24 && i <= 31)
+			{
+				t.SPEC_OWERRIDE_ID = new int[] { 1, 2, 3, 4, 5, 7, 8, 1 }[i - 24];
+				t.SPEC_OWERRIDE_DAYS = 2;
+				t.TASK_TEXT3 = "TaskDays";
+				if (i == 30) t.CINEMATIC_ID = 11;
+			}
 			campain.TASKS[i] = t;
 		}
 		campain.TutorsBlocks = Objs("TutorBlock", 39, campain.transform);
@@ -535,6 +597,9 @@ public static class Scene
 		campain.TaskProgressText = Many<Text>("TaskProgressText", 3, campain.transform);
 		Wire(campain, campain.transform);
 		campain.TitleTask.text = "TaskTitle0";
+		campain.SkipTutBtn.AddComponent<Button>().onClick.AddListener(campain.SkipTutor);
+		campain.RewardBtn.AddComponent<Button>().onClick.AddListener(() => campain.GetRevard(true));
+		campain.ShtrafBtn.AddComponent<Button>().onClick.AddListener(() => campain.GetRevard(false));
 		SpecTaskManage spec = Obj("SpecQwestPanel", uiObj.transform, false).AddComponent<SpecTaskManage>();
 		spec.SpecQwestPanel = spec.gameObject;
 		spec.ReqCnt1 = new int[15];
@@ -575,6 +640,13 @@ public static class Scene
 			cinema.From[i] = Obj("ShotFrom" + i, null, true, new Vector3(i * 10f, 60f, -200f)).transform;
 			cinema.To[i] = Obj("ShotTo" + i, null, true, new Vector3(i * 10f + 50f, 40f, -150f)).transform;
 		}
+		for (int i = 47; i <= 49; i++)
+		{
+			cinema.From[i].SetParent(ui.SpecOblom, false);
+			cinema.To[i].SetParent(ui.SpecOblom, false);
+			cinema.From[i].localPosition = new Vector3(-60f + (i - 47) * 40f, 50f, -90f);
+			cinema.To[i].localPosition = new Vector3(-30f + (i - 47) * 40f, 20f, -50f);
+		}
 		cinema.TimeFly = Floats(50, 5f);
 		cinema.FogDens = Floats(50, 0.0019f);
 		cinema.RegularShake = Floats(50, 0f);
@@ -602,13 +674,12 @@ public static class Scene
 				f.FadeSpeed = 1f;
 				f.transform.localPosition = new Vector3(0f, 30f, 0f);
 			}
+		// the price signs over a text's sprite: the drones' SellPlash/BuyPlash (TECH lights them, they hide when faded) and
+		// the shuttle's PrefSellFade/PrefBuyFade (Instantiate makes them, they are gone when faded)
 		foreach (GameObject d in ui.AviationPrefab)
-		{
-			GameObject ft = Obj("FadeText", d.transform, true, Vector3.up * 3f);
-			ft.AddComponent<TextMesh>();
-			Add<SpriteRenderer>("BG", ft.transform);
-			ft.AddComponent<FadeText>().FadeSpeed = 1f;
-		}
+			foreach (string plash in new string[] { "SellPlash", "BuyPlash" }) Fading(d.transform.Find(plash).gameObject, true);
+		Fading(ui.PrefSellFade, false);
+		Fading(ui.PrefBuyFade, false);
 		foreach (GameObject a in ui.UnderAttCliff)
 		{
 			a.AddComponent<Image>();
@@ -704,9 +775,10 @@ public static class Scene
 		return b;
 	}
 
-	static H_camera Cam(string name, Vector3 pos, bool initial)
+	static H_camera Cam(string name, Vector3 pos, bool initial, float pitch = 0f)
 	{
 		GameObject go = Obj(name, null, true, pos);
+		go.transform.rotation = Quaternion.Euler(pitch, 0f, 0f);
 		go.AddComponent<Camera>();
 		go.AddComponent<AudioListener>();
 		H_camera c = go.AddComponent<H_camera>();
@@ -725,6 +797,22 @@ public static class Scene
 		Set(t, "BuyPlash", Add<TextMesh>("BuyPlash", go.transform, false).gameObject);
 		Wire(t, go.transform);
 		return go;
+	}
+
+	static Animator[] Flyers(string name, Transform parent, RuntimeAnimatorController controller)
+	{
+		Animator[] a = Many<Animator>(name, 3, parent);
+		foreach (Animator f in a) f.runtimeAnimatorController = controller;
+		return a;
+	}
+
+	static void Fading(GameObject text, bool ownedByDrone)
+	{
+		Add<SpriteRenderer>("BG", text.transform);
+		FadeText f = text.AddComponent<FadeText>();
+		f.FadeSpeed = 0.5f;
+		f.SpeedMoveUp = 0.5f;
+		f.OwnedByDrone = ownedByDrone;
 	}
 
 	static void Storage(GameObject prefab, int max)
@@ -752,6 +840,17 @@ public static class Scene
 		Color[] a = new Color[n];
 		for (int i = 0; i < n; i++) a[i] = c;
 		return a;
+	}
+
+	static Sprite Blank()
+	{
+		return Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), Vector2.zero, 100f);
+	}
+
+	// a colour for each day phase's start: midnight, 6:00, noon, 18:00, and midnight again
+	static Color[] Day(Color night, Color dawn, Color noon, Color dusk)
+	{
+		return new Color[] { night, dawn, noon, dusk, night };
 	}
 
 	static float[] Floats(int n, float v)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class CameraTests
@@ -75,63 +76,60 @@ public class CameraTests
 		Assert.False(UI.CinamaticUI.activeSelf);
 	}
 
-	// J28: in tourist mode the tourist walks up to a vehicle, Enter gets in, the move keys drive it with the view, Enter
-	// gets out; then an elevator takes the tourist up and gives achievement 9.
+	// J28: the camera-mode button puts the tourist at walking height where the camera looked on the colony: the elevator
+	// there takes the tourist up (achievement 9) and back down; walked to the vehicle, Enter gets in and starts its
+	// engine, the move keys drive it with the view, Enter gets out. The button again gives the game camera back.
 	[Fact]
-	public void TouristDrivesAVehicleAndRidesAnElevator()
+	public void TouristRidesAnElevatorAndDrivesAVehicle()
 	{
 		World.NewGame();
-		Transform tower = World.Place(120, UI.TerraFuncLink[0], new Vector3(10f, 0.5f, 10f)).transform;
-		UI.TuristON.SetActive(true);
-		H_camera.ChangeCamera(UI.TURIST);
+		UI.SetCameraCliffBTN(0);
+		Transform tower = World.Place(120, UI.CurrentTerra, new Vector3(0f, 0.5f, 0f)).transform;
+		Toggle mode = GameObject.Find("TuristMode").GetComponent<Toggle>();
+		mode.isOn = true;
 		H_camera cam = H_camera.CurCamera;
+		Assert.Same(UI.TURIST.GetComponent<H_camera>(), cam);
+		Elevator lift = tower.GetComponentInChildren<Elevator>();
+		float down = lift.StartPos.position.y;
+		Assert.True(World.RunUntil(() => H.singletone.Achieve_Btn[9].interactable, 999));
+		Assert.True(cam.PaningY > down + 4f);
+		Assert.True(World.RunUntil(() => !cam.Pan_As_Align_Active, 999));
+		Assert.InRange(cam.PaningY, down, down + 0.1f);
+
 		PersTransp car = tower.GetComponentInChildren<PersTransp>();
 		Vector3 start = car.transform.position;
-		cam.PaningX = start.x; cam.PaningY = start.y; cam.PaningZ = start.z;
-		EngineLoop.Run(2);
-		Assert.True(UI.EnterExitVehicle.activeSelf);
+		Input.SetKey(KeyCode.D, true);
+		Assert.True(World.RunUntil(() => UI.EnterExitVehicle.activeSelf, 100));
+		Input.SetKey(KeyCode.D, false);
 		World.Press(KeyCode.Return);
-		Assert.True(PersTransp.InsideVehicle);
+		Assert.True(PersTransp.InsideVehicle && car.EngineWork.isPlaying);
 		Input.SetKey(KeyCode.W, true);
 		EngineLoop.Run(50);
 		Input.SetKey(KeyCode.W, false);
 		Assert.True(Vector3.Distance(car.transform.position, start) > 3f);
 		Assert.Equal(car.Eyes.position.x, cam.PaningX, 3);
 		World.Press(KeyCode.Return);
-		Assert.False(PersTransp.InsideVehicle);
+		Assert.False(PersTransp.InsideVehicle || car.EngineWork.isPlaying);
 		Assert.Equal(start, car.transform.position);
-
-		Elevator lift = tower.GetComponentInChildren<Elevator>();
-		Vector3 down = lift.transform.position;
-		cam.PaningX = down.x; cam.PaningY = down.y; cam.PaningZ = down.z;
-		Assert.True(World.RunUntil(() => H.singletone.Achieve_Btn[9].interactable, 999));
-		Assert.True(cam.PaningY > down.y + 4f);
+		mode.isOn = false;
+		Assert.Same(UI.NORMAL.GetComponent<H_camera>(), H_camera.CurCamera);
 	}
 
-	// J29: the day's light follows the clock, weather effects start and stop, a lightning flash and a put light fade
-	// back, a fire's light flickers around its colour.
+	// J29: the day's light and its colours follow the clock, a put light fades back, a fire's light flickers around its
+	// colour (the weather and its lightning: CampaignTests.DisastersAreForecastBringTheirWeatherAndEnd).
 	[Fact]
-	public void LightFollowsTheClockAndTheWeather()
+	public void LightFollowsTheClockAndLightsFade()
 	{
 		World.NewGame();
 		float refl = RenderSettings.reflectionIntensity;
+		Color morning = RenderSettings.fogColor, light = UI.SunLight.color;
 		Time.timeScale = 20f;
 		World.RunHours(5);
 		Time.timeScale = 1f;
 		Assert.NotEqual(refl, RenderSettings.reflectionIntensity);
+		Assert.NotEqual(morning, RenderSettings.fogColor);
+		Assert.NotEqual(light, UI.SunLight.color);
 		Assert.Equal(RenderSettings.fogColor, UI.NORMAL.backgroundColor);
-
-		UI.SET_OWERRIDE_FX(1);
-		Assert.True(UI.WaetherFX[1].enableEmission && UI.WaetherFX[1].GetComponent<AudioSource>().enabled);
-		UI.SET_OWERRIDE_FX(0);
-		Assert.False(UI.WaetherFX[0].enableEmission || UI.WaetherFX[1].GetComponent<AudioSource>().enabled);
-
-		Color sun = UI.SunLight.color;
-		H_Weather.FlashLight(0.5f, 0.5f);
-		EngineLoop.Frame();
-		Assert.True(UI.SunLight.color.b > sun.b);
-		EngineLoop.Run(30);
-		Assert.False(H_Weather.singletone.enabled);
 
 		H_light.PutLight(new Vector3(5f, 6f, 7f), 10f, 8f, Color.red);
 		Light put = System.Array.Find(Object.FindObjectsOfType<Light>(), l => l.enabled && l.color == Color.red);
@@ -218,23 +216,31 @@ public class CameraTests
 	}
 
 	// J26 H_UI_resizer: the canvas is 1000 - the UI-size setting wide at the screen's aspect, and follows a new
-	// resolution; with 3D TV on, the UI goes to the 3D UI camera while the mouse is in the lower half of the screen.
+	// resolution and a move of the setting's slider (0-500); 3D TV on gives the camera its two eyes (off drops them), and
+	// the UI goes to the 3D UI camera while the mouse is in the lower half of the screen.
 	[Fact]
 	public void UiResizerFitsTheCanvasAndPicksTheUiCamera()
 	{
 		World.Build();
 		H_UI_resizer r = H_UI_resizer.singletone;
+		Slider size = H.singletone.Settings_UIsize;
 		EngineLoop.Frame();
 		Assert.Equal(new Vector2(999f, 999 * 1080 / 1920), r.GetComponent<RectTransform>().sizeDelta);
 		Screen.SetResolution(1000, 1000, true);
 		EngineLoop.Frame();
 		Assert.Equal(new Vector2(999f, 999f), r.GetComponent<RectTransform>().sizeDelta);
+		size.value = 900f;
+		EngineLoop.Frame();
+		Assert.Equal(new Vector2(500f, 500f), r.GetComponent<RectTransform>().sizeDelta);
 		H.singletone.Settings_TV3D.isOn = true;
+		Assert.Equal(new Rect(0f, 0f, 1f, 0.5f), H_camera.CurCamera.SecondEyeCamera.GetComponent<Camera>().rect);
 		Input.mousePosition = new Vector3(500f, 100f, 0f);
 		EngineLoop.Frame();
 		Assert.Same(r.CameraUI_3D, r.GetComponent<Canvas>().worldCamera);
 		Input.mousePosition = new Vector3(500f, 900f, 0f);
 		EngineLoop.Frame();
 		Assert.Same(r.CameraUI, r.GetComponent<Canvas>().worldCamera);
+		H.singletone.Settings_TV3D.isOn = false;
+		Assert.True(H_camera.CurCamera.FirstEyeCamera == null);
 	}
 }

@@ -1,24 +1,30 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class LogisticsTests
 {
 	// J17: the colony's first storage gets its starter drones (firstStorage); the delivery table pairs it with a
-	// metal mine, and a drone carries the mine's metal over: stock and reservations end equal on both sides.
+	// metal mine, and the drones carry the mine's metal over: stock and reservations end equal on both sides. A spaceport
+	// ranked first in the table (priority I) holds none of their searches up.
 	[Fact]
 	public void DroneCarriesTheMinesMetalToTheStorage()
 	{
 		World.NewGame();
-		TERRA colony = USER_UI.singletone.TerraFuncLink[0];
+		USER_UI ui = USER_UI.singletone;
+		TERRA colony = ui.TerraFuncLink[0];
 		BLD storage = World.FirstStorage(colony);
 		int metal = storage.Tov[0];
+		ui.SetCameraCliffBTN(0);
+		ui.BuildListCallNew(World.Place(153, colony, Up + Vector3.forward * 40f, 5));
+		ui.PriorBtnAct();
 		BLD mine = World.Place(1, colony, Beside(storage));
-		mine.Tov[0] = mine.TovVIRT[0] = 2;
-		Assert.True(World.RunUntil(() => storage.Tov[0] == metal + 2, 3000));
+		mine.Tov[0] = mine.TovVIRT[0] = 6;
+		Assert.True(World.RunUntil(() => storage.Tov[0] == metal + 6, 1400));
 		Assert.Equal(3, colony.DronesCnt);
 		Assert.Equal(0, mine.Tov[0]);
 		Assert.Equal(0, mine.TovVIRT[0]);
-		Assert.Equal(metal + 2, storage.TovVIRT[0]);
+		Assert.Equal(metal + 6, storage.TovVIRT[0]);
 	}
 
 	// J18: the colony's portal panel opens with every field empty (off); typing "buy while below 15" and confirming sets
@@ -120,7 +126,8 @@ public class LogisticsTests
 	}
 
 	// J21: the spaceport's panel sets the neighbour colony as target (fuel 2 uranium); on the hour the loaded shuttle
-	// burns its fuel, flies to the neighbour's storage, sells its food there and comes back (frames of 0.2 s).
+	// burns its fuel, flies to the neighbour's storage, sells its food there (its price signs rise and fade) and comes
+	// back (frames of 0.2 s).
 	[Fact]
 	public void ShuttleBurnsFuelSellsToTheNeighbourAndReturns()
 	{
@@ -147,16 +154,41 @@ public class LogisticsTests
 			Assert.True(World.RunUntil(() => shuttle.State == 3, 200));
 			Assert.Equal(0, port.Tov[4]);
 			Assert.True(World.RunUntil(() => shuttle.State == 9, 300));
+			Assert.Contains(Object.FindObjectsOfType<TextMesh>(), m => m.name == "PrefSellFade(Clone)" && m.text.StartsWith("+"));
 			Assert.Equal(food + 3, storage.Tov[2] + neighbour.Stats_TovConsumeHumans[2]);
 			Assert.Equal(0, port.Tov[2]);
 			Assert.True(Money(home) > homeMoney);
 			Assert.Equal(neighbourMoney - (Money(home) - homeMoney), Money(neighbour));
 			Assert.True(World.RunUntil(() => shuttle.State == 0, 300));
+			Assert.DoesNotContain(Object.FindObjectsOfType<TextMesh>(), m => m.name.EndsWith("Fade(Clone)"));
 		}
 		finally
 		{
 			EngineLoop.FrameStep = 0.02f;
 		}
+	}
+
+	// J21 to the orbit, J32: with the orbital core standing, the spaceport's panel sets the orbit as target (8 uranium);
+	// when the shuttle takes off, one of the core's shuttles flies its 30 s "Fly" to meet it, then idles again.
+	[Fact]
+	public void ShuttleToTheOrbitCallsOneOfTheCoresShuttles()
+	{
+		World.NewGame();
+		USER_UI ui = USER_UI.singletone;
+		FakeAnims traffic = NewCore().GetComponent<FakeAnims>();
+		BLD port = World.Place(153, ui.TerraFuncLink[0], Up + Vector3.forward * 40f, 5);
+		ui.SetCameraCliffBTN(0);
+		ui.BuildListCallNew(port);
+		ui.SetShuttleTarg(0);
+		port.Tov[4] = port.TovVIRT[4] = 8;
+		Assert.DoesNotContain(traffic.Shuttle, a => a.GetCurrentAnimatorStateInfo(0).speed > 0f);
+		Assert.True(World.RunUntil(() => port.GetComponent<Shuttle>().State == 5, 1500));
+		Animator flying = System.Array.Find(traffic.Shuttle, a => a.GetCurrentAnimatorStateInfo(0).speed == 1f);
+		Assert.NotNull(flying);
+		EngineLoop.Run(1450);
+		Assert.Equal(1f, flying.GetCurrentAnimatorStateInfo(0).speed);
+		EngineLoop.Run(100);
+		Assert.Equal(0f, flying.GetCurrentAnimatorStateInfo(0).speed);
 	}
 
 	// J20: with the orbital core (BuildID 254) standing on the orbit, a one-off sale of 4 water on the portal panel: at the
@@ -211,7 +243,8 @@ public class LogisticsTests
 	}
 
 	// J20: the cryo thaw (UnfrostPeop, answered yes) takes 5000 and the core's 100 water, 100 food, 50 salad, 50 gadgets,
-	// wakes 70 colonists and empties the first cryo cell; short of one gadget it says "noresour", short of money "nomoney".
+	// wakes 70 colonists and empties the first cryo cell, noting what it took with the money's and the goods' icons; short
+	// of one gadget it says "noresour", short of money "nomoney".
 	[Fact]
 	public void CryoThawPaysWithTheCoresGoodsAndRefusesWhenShort()
 	{
@@ -238,15 +271,19 @@ public class LogisticsTests
 		Assert.Equal(0, core.Tov[2] + core.Tov[1] + core.Tov[12] + core.TovVIRT[9]);
 		Assert.False(ui.CrioCELLS[0].activeSelf);
 		Assert.True(ui.CrioCELLS[1].activeSelf);
+		Sprite[] notes = System.Array.ConvertAll(System.Array.FindAll(Object.FindObjectsOfType<Image>(), i => i.name == "Icon"), i => i.sprite);
+		Assert.DoesNotContain(null, notes);
+		Assert.Equal(new[] { ui.ICmoneyIcon, ui.TovIcon[2], ui.TovIcon[1], ui.TovIcon[12], ui.TovIcon[9] }, notes);
 		ui.UnfrostPeop();
 		h.MessageYes.onClick.Invoke();
 		Assert.Equal(H_Localization.GetTextLang("nomoney", "nomoney"), h.MessageText.text);
 		Assert.Equal(1, orbit.Stats_Reserved2[8]);
 	}
 
-	// J22: a bridge between the colony and its neighbour; its panel sets a one-off sale of 2 food. While the train loads at
-	// this end (morning) the colony's drones load it and the colony earns (3 x neighbour's price + own price) / 4 a unit;
-	// while it is unloaded at the far end (day) the neighbour's drones carry the food to their storage and pay the same.
+	// J22: a bridge between the colony and its neighbour; its panel sets a one-off sale of 2 food at 11:30. The train
+	// waits at this end (morning) until the colony's drones have loaded it, the colony earning (3 x neighbour's price +
+	// own price) / 4 a unit; then at the far end (day) the neighbour's drones carry the food to their storage and pay the
+	// same: 2 sold, 2 bought, and each colony's money moves by what its books say. The drones' price signs fade out.
 	[Fact]
 	public void BridgeTrainSellsFoodToTheNeighbourWhoPays()
 	{
@@ -264,20 +301,28 @@ public class LogisticsTests
 			Assert.True(World.RunUntil(() => home.DronesCnt == 3 && neighbour.DronesCnt == 3, 100));
 			Assert.Same(far, bridge.HaveBridgeThere);
 			Assert.Same(bridge, far.HaveBridgeThere);
+			int homeMoney = Money(home), neighbourMoney = Money(neighbour);
+			USER_UI.MinutesOfDay = 11 * 60 + 30;
 			ui.BuildListCallNew(bridge);
 			ui.OnceSell[2].text = "2";
 			ui.ChangeTradingSettings();
 			Assert.Equal(2, home.Bridge1_OnceSell[2]);
-			USER_UI.MinutesOfDay = 6 * 60;
-			Assert.True(World.RunUntil(() => bridge.Tov[2] == 2, 100));
 			int unit = (neighbour.TovPrice[2] * 3 + home.TovPrice[2]) / 4;
-			Assert.Equal(2 * unit, home.Stats_RESERVED1[16]);
-			Assert.Equal(0, home.Bridge1_OnceSell[2]);
+			Assert.True(World.RunUntil(() => bridge.Tov[2] == 2, 100));
+			Assert.Contains(Object.FindObjectsOfType<TextMesh>(), m => m.name == "SellPlash" && m.text.StartsWith("+"));
 			Assert.Equal(food, farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2]);
-			USER_UI.MinutesOfDay = 12 * 60;
 			Assert.True(World.RunUntil(() => farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2] == food + 2, 800));
+			EngineLoop.Run(200);
+			Assert.DoesNotContain(Object.FindObjectsOfType<TextMesh>(), m => m.name.EndsWith("Plash"));
+			Assert.Equal(0, bridge.Tov[2] + far.Tov[2]);
+			Assert.Equal(food + 2, farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2]);
+			Assert.Equal(0, home.Bridge1_OnceSell[2]);
+			Assert.Equal(2, home.Stats_TovSales[2]);
+			Assert.Equal(2, neighbour.Stats_TovBuys[2]);
+			Assert.Equal(2 * unit, home.Stats_RESERVED1[16]);
 			Assert.Equal(2 * unit, neighbour.Stats_RESERVED1[2]);
-			Assert.Equal(0, bridge.Tov[2]);
+			Assert.Equal(homeMoney + 2 * unit, Money(home));
+			Assert.Equal(neighbourMoney - 2 * unit, Money(neighbour));
 		}
 		finally
 		{
