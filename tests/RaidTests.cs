@@ -41,8 +41,8 @@ public class RaidTests : System.IDisposable
 		Assert.NotEmpty(Raiders());
 	}
 
-	// Raiders on (mode 1 with every building, so authority 15, and no orbital orders), the tutorial skipped: the campaign
-	// deals its disasters until the raiders' task shows, and it brings a raid: the main ship goes for a colony's first
+	// Raiders on (mode 1 with every building, so authority 15, and no orbital orders), the tutorial skipped, each task
+	// settled with its button as it ends: the campaign deals its disasters until the raiders' task shows with a raid: the main ship goes for a colony's first
 	// storage, the colony's mark is on, a battle track plays, the event button takes the camera to the fleet; nothing
 	// shoots, so the hooks lift the storage and carry it off; the raid over, the mark goes off and the main music is back
 	[Fact]
@@ -56,10 +56,16 @@ public class RaidTests : System.IDisposable
 		ui.OkMode();
 		ui.SetCameraCliffBTN(1);
 		Campain c = Campain.singletone;
-		c.SkipTutor();
+		c.SkipTutBtn.GetComponent<Button>().onClick.Invoke();
 		H.singletone.MessageYes.onClick.Invoke();
-		Speed(1f, 4f);
-		Assert.True(World.RunUntil(() => Campain.CurrentTaskID == 33 && c.Taskbar.activeSelf, 1500));
+		Speed(2f, 16f);
+		for (int i = 0; i < 3000 && !(Campain.CurrentTaskID == 33 && c.Taskbar.activeSelf); i++)
+		{
+			EngineLoop.Frame();
+			foreach (GameObject settle in new[] { c.RewardBtn, c.ShtrafBtn })
+				if (settle.activeSelf) settle.GetComponent<Button>().onClick.Invoke();
+		}
+		Assert.True(Campain.CurrentTaskID == 33 && c.Taskbar.activeSelf);
 		BLD main = Raiders().Single(r => r.BuildID == 102);
 		BLD storage = main.GetComponentInChildren<Enemy>().StorageStealLink;
 		Assert.Same(World.FirstStorage(main.MyTerra), storage);
