@@ -17,8 +17,7 @@ public class RaidTests : System.IDisposable
 		USER_UI ui = TowerDefence();
 		TERRA colony = ui.TerraFuncLink[1];
 		BLD storage = World.FirstStorage(colony);
-		ui.SetCameraCliffBTN(1);
-		World.Place(29, colony, new Vector3(20f, 0.5f, 10f), 5);
+		Assert.NotNull(World.Construct(29, colony, new Vector3(20f, 0f, 10f)));
 		Speed(1f, 4f);
 		World.RunUntil(() => ui.TOWERDEF_WAVE == 1, 100);
 		Assert.Equal(Wave(2), ui.TD_WaveNumOut.text);
