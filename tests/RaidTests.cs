@@ -41,9 +41,10 @@ public class RaidTests : System.IDisposable
 	}
 
 	// Raiders on (mode 1 with every building, so authority 15, and no orbital orders), the tutorial skipped, each task
-	// settled with its button as it ends: the campaign deals its disasters until the raiders' task shows with a raid: the main ship goes for a colony's first
-	// storage, the colony's mark is on, a battle track plays, the event button takes the camera to the fleet; nothing
-	// shoots, so the hooks lift the storage and carry it off; the raid over, the mark goes off and the main music is back
+	// settled with its button as it ends: the campaign deals its disasters until the raiders' task shows with a raid: the
+	// main ship goes for a colony's first storage, the colony's mark is on, a battle track plays, the event button takes
+	// the camera to the fleet; nothing shoots, so the hooks lift the storage and carry it off; the raid over, the mark
+	// goes off and the main music is back
 	[Fact]
 	public void RaidersTaskBringsARaidThatCarriesAStorageOff()
 	{
