@@ -250,13 +250,16 @@ public static class Scene
 		Set(belt, "MyConveyer3", belt);
 		Set(belt, "AllowConv2", -1f);
 		Set(belt, "AllowConv3", -1f);
+		// the houses: 20 places each, a night light
 		foreach (int i in new int[] { 16, 17, 18, 19, 20, 21, 189 })
 		{
 			bld[i].GetComponent<BLD>().Humans = 20;
 			bld[i].GetComponent<BLD>().TakePartInDelivery = false;
+			bld[i].GetComponent<BLD>().NightLight = new GameObject[] { Obj("NightLight", bld[i].transform, false) };
 		}
 		// production: a metal mine (1), a water plant (3) and a farm (9) that waters its fields, each with 10 workers on 5 energy,
-		// 1 good each 10 s of work; the mine digs the colony's metal, the water plant its water, the farm its ground
+		// 1 good each 10 s of work, a work effect while they work; the mine digs the colony's metal, the water plant its water,
+		// the farm its ground
 		foreach (int i in new int[] { 1, 9, 3 })
 		{
 			BLD b = bld[i].GetComponent<BLD>();
@@ -269,7 +272,15 @@ public static class Scene
 			b.Prod_AffectMatter = i == 1;
 			b.Prod_AffectWater = i == 3;
 			b.Prod_AffectGround = i == 9;
+			b.WorkEmmision = new ParticleSystem[] { Add<ParticleSystem>("WorkFX", bld[i].transform) };
 		}
+		// the mine's drill: its animation and its sound while it digs
+		BLD mine = bld[1].GetComponent<BLD>();
+		mine.Prod_REQ_Animation = Add<Animation>("Drill", bld[1].transform);
+		mine.MyWorkSound = mine.Prod_REQ_Animation.gameObject.AddComponent<AudioSource>();
+		mine.MyWorkSound.clip = Clips("Drill", 1)[0];
+		mine.MyWorkSound.loop = true;
+		mine.MyWorkSound.playOnAwake = false;
 		BLD farm = bld[9].GetComponent<BLD>();
 		farm.Tov_REQ[1] = 1;
 		farm.Tov_REQVIRT[1] = true;
@@ -383,6 +394,7 @@ public static class Scene
 		car.EngineWork.clip = Clips("EngineWork", 1)[0];
 		car.EngineWork.loop = true;
 		// J29, J32: a square with its crowd, a printer, a robot arm, a fire light, a camera rig, a fountain's effect
+		// that plays while the square's night light is lit
 		Transform square = bld[121].transform;
 		PeopSquare crowd = Add<MeshRenderer>("Crowd", square).gameObject.AddComponent<PeopSquare>();
 		crowd.transform.localScale = new Vector3(8f, 8f, 1f);
@@ -407,7 +419,9 @@ public static class Scene
 		Obj("RigCam", Obj("CamRig", square).AddComponent<CamDisabler>().transform);
 		getEnaEmHere fountain = Add<ParticleSystem>("Fountain", square).gameObject.AddComponent<getEnaEmHere>();
 		fountain.MySelf = fountain.GetComponent<ParticleSystem>();
-		fountain.FromHere = Obj("FountainOn", square, false);
+		BLD squareBld = bld[121].GetComponent<BLD>();
+		squareBld.NightLight = new GameObject[] { Obj("NightLight", square, false) };
+		fountain.FromHere = squareBld.NightLight[0];
 		H_FX fx = Add<ParticleSystem>("Fireworks", square).gameObject.AddComponent<H_FX>();
 		fx.PlayOnAwake = fx.PutLight = true;
 		fx.PlayOnAwake_Sec = 1f;

@@ -9,7 +9,7 @@ public class AmbientTests
 	// J32: a built square comes to life: the fireworks effect plays once with its light; once the game camera is zoomed in
 	// on it, its crowd takes people from the pools as the colony's population allows (the depth of field's focus on the
 	// ground where the camera looks), the printer head moves, the robot arm reaches its target, the heart sits in its
-	// place, the camera rig is off, the fountain's particles follow their switch.
+	// place, the camera rig is off, the fountain's particles play by night with the square's night light.
 	[Fact]
 	public void ABuiltSquareComesToLife()
 	{
@@ -41,7 +41,7 @@ public class AmbientTests
 		Assert.False(square.Find("CamRig/RigCam").gameObject.activeSelf);
 		ParticleSystem fountain = square.Find("Fountain").GetComponent<ParticleSystem>();
 		Assert.False(fountain.enableEmission);
-		square.Find("FountainOn").gameObject.SetActive(true);
+		Assert.True(World.RunUntil(() => USER_UI.HourOut == 19, 5000));
 		EngineLoop.Run(2);
 		Assert.True(fountain.enableEmission);
 	}

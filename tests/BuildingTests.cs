@@ -97,6 +97,33 @@ public class BuildingTests
 		Assert.Equal("Building 1", USER_UI.singletone.BldHintName.text);
 	}
 
+	// A house's night light is out by day and lit at night; the mine's work effect, drill animation and sound run while it
+	// digs and stop when the grid's right click puts it to sleep.
+	[Fact]
+	public void NightLightsFollowTheClockAndWorkEffectsTheWork()
+	{
+		TERRA t = Colony();
+		BLD house = Array.Find(t.AllBlds, b => b.BuildID == 16), mine = Array.Find(t.AllBlds, b => b.BuildID == 1);
+		EngineLoop.FrameStep = 0.2f;
+		try
+		{
+			World.RunHours(3);
+			Assert.False(house.NightLight[0].activeSelf);
+			Assert.True(mine.WorkEmmision[0].enableEmission && mine.Prod_REQ_Animation.isPlaying && mine.MyWorkSound.isPlaying);
+			Input.SetMouseButton(1, true);
+			Grid(mine).OnPointerUp(null);
+			Input.SetMouseButton(1, false);
+			EngineLoop.Frame();
+			Assert.False(mine.WorkEmmision[0].enableEmission || mine.Prod_REQ_Animation.isPlaying || mine.MyWorkSound.isPlaying);
+			World.RunHours(8);
+			Assert.True(house.NightLight[0].activeSelf);
+		}
+		finally
+		{
+			EngineLoop.FrameStep = 0.02f;
+		}
+	}
+
 	// J14: the priority button cycles 0 -> 3 (shown "I") and the delivery table serves higher priorities first;
 	// the reset button sets every priority back to 0.
 	[Fact]

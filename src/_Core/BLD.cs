@@ -112,7 +112,11 @@ public class BLD : MonoBehaviour
 		}
 		else
 		{
+			float seconds = this.Seconds;
 			this.Produce();
+			// it works while its colony gives it what it needs (not while it sleeps) and its production, if it has one, runs:
+			// it counted on or produced; it doesn't while it waits for its goods, room or money at the end of a cycle
+			this.SwitchLightsAndWork(this.EfectSummar > 0f && (this.Prod_REQ_Seconds <= 0 || seconds < this.Prod_REQ_Seconds || this.Seconds < this.Prod_REQ_Seconds));
 		}
 	}
 
@@ -266,6 +270,46 @@ public class BLD : MonoBehaviour
 		this.Seconds = 0f;
 	}
 
+	// The night lights are lit while the sun is down (the evening and night phases, 18 to 6 o'clock); the work effects, the
+	// production animation and the work sound run while the building works.
+	private void SwitchLightsAndWork(bool works)
+	{
+		bool night = USER_UI.DayNightSunFactor <= 0f;
+		for (int i = 0; i < this.NightLight.Length; i++)
+		{
+			if (this.NightLight[i].activeSelf != night)
+			{
+				this.NightLight[i].SetActive(night);
+			}
+		}
+		for (int i = 0; i < this.WorkEmmision.Length; i++)
+		{
+			this.WorkEmmision[i].enableEmission = works;
+		}
+		if (this.Prod_REQ_Animation != null && this.Prod_REQ_Animation.isPlaying != works)
+		{
+			if (works)
+			{
+				this.Prod_REQ_Animation.Play();
+			}
+			else
+			{
+				this.Prod_REQ_Animation.Stop();
+			}
+		}
+		if (this.MyWorkSound != null && this.MyWorkSound.isPlaying != works)
+		{
+			if (works)
+			{
+				this.MyWorkSound.Play();
+			}
+			else
+			{
+				this.MyWorkSound.Stop();
+			}
+		}
+	}
+
 	public void RefreshStorageVis()
 	{
 		// one model a unit: V_DET_1..9 for goods 20..28, V_ACCUM for goods 29 (as TECH_DOWN flies to V_DET_n[TovVIRT[19+n]])
@@ -387,6 +431,8 @@ public class BLD : MonoBehaviour
 	public GameObject MyZZZAsAllowSleep;
 
 	public ParticleSystem[] WorkEmmision;
+
+	public AudioSource MyWorkSound;
 
 	public bool AllowDelete = true;
 

@@ -202,6 +202,7 @@ namespace UnityEngine
 		Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
 		bool m_Playing;
 
+		public bool isPlaying => m_Playing;
 		public AnimationState this[string name]
 		{
 			get
