@@ -37,6 +37,8 @@ public class BLD : MonoBehaviour
 		{
 			rotor._Ter = this.MyTerra;
 		}
+		// a defence building's shot (the guns' bullet, the rocket launchers' rocket)
+		this.Gun = base.GetComponentInChildren<bullet>();
 		// J10/J21: StorageCount (storage panel, shuttle target), J19: PortalCount (SetupTradingRequest_portal divides by it)
 		// J24: the campaign counts the storages built since the task began (ActivateQwest zeroes it; nothing else sets it)
 		if (this.Storage)
@@ -118,9 +120,47 @@ public class BLD : MonoBehaviour
 		}
 		else
 		{
+			float seconds = this.Seconds;
 			this.Produce();
+			// it works while its colony gives it what it needs (not while it sleeps) and its production, if it has one, runs:
+			// it counted on or produced; it doesn't while it waits for its goods, room or money at the end of a cycle
+			this.SwitchLightsAndWork(this.EfectSummar > 0f && (this.Prod_REQ_Seconds <= 0 || seconds < this.Prod_REQ_Seconds || this.Seconds < this.Prod_REQ_Seconds));
+		}
+		// while raiders fly (Enemy holds EnemySignal up), a finished, awake defence building fires its idle shot
+		if (this.Gun != null && USER_UI.EnemySignal > 0f && !this.Gun.myself.enabled && this.BuildIt == -1 && !this.Sleep)
+		{
+			this.FireAtRaider();
 		}
 	}
+
+	// The shot goes for the nearest raider (BuildIDs 99..102, as the rocket's splash finds them) over the building's
+	// colony within ShotRange; the bullet flies from its place on the building and comes back there after each hit.
+	private void FireAtRaider()
+	{
+		BLD target = null;
+		float nearest = BLD.ShotRange * BLD.ShotRange;
+		foreach (BLD b in this.MyTerra.AllBlds)
+		{
+			if (b != null && b.BuildID >= 99 && b.BuildID <= 102 && b.HP > 0)
+			{
+				float dist = (b.transform.position - base.transform.position).sqrMagnitude;
+				if (dist < nearest)
+				{
+					nearest = dist;
+					target = b;
+				}
+			}
+		}
+		if (target != null)
+		{
+			this.Gun.ShootMe(this, target, this.Gun.transform.position);
+		}
+	}
+
+	// a defence building's reach: the 140 m from a colony's centre within which raiders slow down over it (Enemy.Update)
+	private const float ShotRange = 140f;
+
+	private bullet Gun;
 
 	public void BuildDestroy(bool a, bool b = false, bool c = false, bool d = false)
 	{
@@ -276,6 +316,46 @@ public class BLD : MonoBehaviour
 		this.Seconds = 0f;
 	}
 
+	// The night lights are lit while the sun is down (the evening and night phases, 18 to 6 o'clock); the work effects, the
+	// production animation and the work sound run while the building works.
+	private void SwitchLightsAndWork(bool works)
+	{
+		bool night = USER_UI.DayNightSunFactor <= 0f;
+		for (int i = 0; i < this.NightLight.Length; i++)
+		{
+			if (this.NightLight[i].activeSelf != night)
+			{
+				this.NightLight[i].SetActive(night);
+			}
+		}
+		for (int i = 0; i < this.WorkEmmision.Length; i++)
+		{
+			this.WorkEmmision[i].enableEmission = works;
+		}
+		if (this.Prod_REQ_Animation != null && this.Prod_REQ_Animation.isPlaying != works)
+		{
+			if (works)
+			{
+				this.Prod_REQ_Animation.Play();
+			}
+			else
+			{
+				this.Prod_REQ_Animation.Stop();
+			}
+		}
+		if (this.MyWorkSound != null && this.MyWorkSound.isPlaying != works)
+		{
+			if (works)
+			{
+				this.MyWorkSound.Play();
+			}
+			else
+			{
+				this.MyWorkSound.Stop();
+			}
+		}
+	}
+
 	public void RefreshStorageVis()
 	{
 		// one model a unit: V_DET_1..9 for goods 20..28, V_ACCUM for goods 29 (as TECH_DOWN flies to V_DET_n[TovVIRT[19+n]])
@@ -397,6 +477,8 @@ public class BLD : MonoBehaviour
 	public GameObject MyZZZAsAllowSleep;
 
 	public ParticleSystem[] WorkEmmision;
+
+	public AudioSource MyWorkSound;
 
 	public bool AllowDelete = true;
 
