@@ -54,12 +54,12 @@ public class MenuTests
 		Assert.True(menu.SaveBtnWhole[3].activeSelf);
 	}
 
-	// J4: a game played from the start in tower defence: the campaign's first task done (a storage built from the build
-	// list, its reward taken), a spaceport sent to the neighbour, a cryo cell thawed, a cathedral's site with its goods in
-	// (waiting for the money) and a water plant's site just placed; the clock's autosave writes slot 8. A new start lists
-	// it, and clicking it brings the game back: the colonies, buildings and sites with their goods, the drones, the
-	// shuttle's target and fuel, the cell, the wave bar, task 1; and it plays on: the water plant gets built, the shuttle
-	// takes off.
+	// J4: a game played from the start in tower defence: a gun that shoots the daily waves down and a storage built from
+	// the build list (the campaign's first task: its reward taken), a spaceport sent to the neighbour, a cryo cell thawed,
+	// a cathedral's site with its goods in (waiting for the money) and a water plant's site just placed; the clock's
+	// autosave writes slot 8 in the third day. A new start lists it, and clicking it brings the game back: the colonies,
+	// buildings and sites with their goods, the drones, the shuttle's target and fuel, the cell, the bar with wave 3 and its
+	// timer, task 1; and it plays on: the water plant gets built, the shuttle takes off.
 	[Fact]
 	public void AutosaveLoadsBackFromItsSlot()
 	{
@@ -74,6 +74,7 @@ public class MenuTests
 		EngineLoop.FrameStep = 0.2f;
 		try
 		{
+			Assert.NotNull(World.Construct(29, T, new Vector3(-11f, 0f, 16f)));
 			Assert.NotNull(World.Construct(0, T, new Vector3(11f, 0f, 31f)));
 			Assert.True(World.RunUntil(() => c.RewardBtn.activeSelf, 100));
 			c.RewardBtn.GetComponent<Button>().onClick.Invoke();
@@ -114,7 +115,7 @@ public class MenuTests
 		EngineLoop.Run(3);
 		string loaded = State();
 		Assert.Equal(state, loaded);
-		Assert.Contains("TrueFalse True Wave 1 ", loaded);
+		Assert.Contains("TrueFalse True Wave 3 14:00 ", loaded);
 		Assert.Contains(" task 1 ", loaded);
 		Assert.Contains("cryo 1", loaded);
 		Assert.Contains("shuttle " + neighbour + " 2 drones 3 storages 2", loaded);
@@ -159,7 +160,7 @@ public class MenuTests
 	{
 		USER_UI U = USER_UI.singletone;
 		string s = U.DayOfRule + "." + U.MonOfRule + "." + U.YerOfRule + " " + USER_UI.MinutesOfDay + " " + USER_UI.Allow_AllBlds + USER_UI.Allow_Disaster
-			+ USER_UI.Allow_TOWER_DEFENCE_MODE + USER_UI.SIMULATION + " " + U.TD_BottomBar.activeSelf + " " + U.TD_WaveNumOut.text + " " + USER_UI.PointsOfAuthority
+			+ USER_UI.Allow_TOWER_DEFENCE_MODE + USER_UI.SIMULATION + " " + U.TD_BottomBar.activeSelf + " " + U.TD_WaveNumOut.text + " " + U.TD_WaveTimer.text + " " + USER_UI.PointsOfAuthority
 			+ " " + string.Join("", Array.ConvertAll(U.UnivDone, d => d ? "1" : "0")) + " task " + Campain.CurrentTaskID + " " + Campain.BuildStorageCnt
 			+ " cryo " + Array.FindIndex(U.CrioCELLS, g => g.activeSelf);
 		foreach (TERRA T in U.AllTERRA)
