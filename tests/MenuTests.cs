@@ -139,6 +139,55 @@ public class MenuTests
 		}
 	}
 
+	// J4 with the campaign's disasters (raiders and orbital orders off, the tutorial skipped): the autosave comes while a
+	// disaster is under way; the new start loads it with its task, weather and days so far and the disasters still in the
+	// pool, without starting it anew, and it ends on its day.
+	[Fact]
+	public void DisasterUnderWayLoadsWithItsWeatherAndDays()
+	{
+		World.Build();
+		Program.Play();
+		USER_UI U = USER_UI.singletone;
+		Campain c = Campain.singletone;
+		U.ModeParams[1].isOn = U.ModeParams[3].isOn = false;
+		U.OkMode();
+		U.SetCameraCliffBTN(1);
+		c.SkipTutBtn.GetComponent<Button>().onClick.Invoke();
+		H.singletone.MessageYes.onClick.Invoke();
+		Time.timeScale = 200f;
+		Time.fixedDeltaTime = 0.02f * Time.timeScale;
+		Assert.True(World.RunUntil(() => U.TARGET_OWERRIDE != 0, 500));
+		string save = World.SaveDir + "/save138.save";
+		File.Delete(save);
+		Assert.True(World.RunUntil(() => File.Exists(save), 100));
+		string state = Campaign();
+		Assert.Contains(" days 1 ", state);
+		string text = File.ReadAllText(save);
+
+		World.Build();
+		File.WriteAllText(World.SaveDir + "/save138.save", text);
+		File.WriteAllBytes(World.SaveDir + "/save138.jpg", new byte[0]);
+		Open().CLickOnSlot(8);
+		Assert.True(World.RunUntil(() => H.Main_Gameplay, 500));
+		EngineLoop.Frame();
+		Assert.Equal(state, Campaign());
+		c = Campain.singletone;
+		Assert.True(c.Taskbar.activeSelf && !c.Prognoz.activeSelf);
+		Time.timeScale = 200f;
+		Time.fixedDeltaTime = 0.02f * Time.timeScale;
+		Assert.True(World.RunUntil(() => c.RewardBtn.activeSelf || c.ShtrafBtn.activeSelf, 500));
+		Assert.Equal("2 / 2", c.TaskProgressText[2].text);
+	}
+
+	// the campaign's task, its days of calm and of the disaster, the pool, the weather and its effects
+	static string Campaign()
+	{
+		USER_UI U = USER_UI.singletone;
+		return "task " + Campain.CurrentTaskID + " calm " + Campain.WAIT_DAYS_PROGNOUSE + " days " + Campain.SPEC_OWERRIDE_DAYS + " pool "
+			+ string.Join(",", Campain.EvntPool) + " weather " + U.TARGET_OWERRIDE + " " + U.OWERRIDEID + " "
+			+ string.Join("", Array.ConvertAll(U.WaetherFX, p => p.enableEmission ? "1" : "0"));
+	}
+
 	// The player opens the slot window with save files (picture and save) in the given slots.
 	static ShowSaveGames Open(params int[] slots)
 	{

@@ -47,6 +47,8 @@ public class H_SAVE_LOAD : MonoBehaviour
         sav.WriteLine(TERRA.UranADD);
         //map: the first colony placed (the default camera and the weather look at it)
         sav.WriteLine(U.FirstCliff);
+        //whether the map can still be dealt anew (GhostBuild takes the button away with the first building)
+        sav.WriteLine(U.LocaRegenBTN.activeSelf);
         sav.WriteLine(U.InvokePartyAtNight);
         SaveCampaign(sav, U);
         //colonies
@@ -133,6 +135,7 @@ public class H_SAVE_LOAD : MonoBehaviour
         TERRA.MetalADD = float.Parse(sav.ReadLine());
         TERRA.UranADD = float.Parse(sav.ReadLine());
         U.FirstCliff = int.Parse(sav.ReadLine());
+        U.LocaRegenBTN.SetActive(bool.Parse(sav.ReadLine()));
         U.InvokePartyAtNight = bool.Parse(sav.ReadLine());
         LoadCampaign(sav, U);
         U.Mode_Selected = true;
@@ -346,19 +349,18 @@ public class H_SAVE_LOAD : MonoBehaviour
         return null;
     }
 
-    // The loaded game shows what it holds, as OkMode shows the modes when a game begins: the research done, the authority
-    // and what it unlocks, the simulation's locks, the tower-defence bar with its wave; then the cryo cells thawed, the
-    // shuttles' targets and fuel, the campaign's task and the weather of its disaster.
+    // The loaded game shows what it holds, as OkMode shows the modes when a game begins: the research done (and the
+    // buildings it unlocks), the authority and what it unlocks, the simulation's locks, the tower-defence bar with its
+    // wave; then the cryo cells thawed, the shuttles' targets and fuel, the campaign's task and the weather of its disaster.
     static void ShowLoaded(USER_UI U)
     {
-        U.LocaRegenBTN.SetActive(!USER_UI.SIMULATION);
         U.ModeWindow.SetActive(false);
         for (int i = 0; i < U.UnivDone.Length; i++)
             if (U.UnivDone[i]) U.UnivIcons[i].transform.GetChild(0).gameObject.GetComponent<UnityEngine.UI.Image>().fillAmount = 1f;
-        U.UranFilterLock.SetActive(!U.UnivDone[54]);
-        U.DroneStationLock.SetActive(!U.UnivDone[49]);
-        U.FekalijLock.SetActive(!U.UnivDone[51]);
-        U.SuperbankLock.SetActive(!U.UnivDone[59]);
+        if (U.UnivDone[54]) U.UranFilterLock.SetActive(false);
+        if (U.UnivDone[49]) U.DroneStationLock.SetActive(false);
+        if (U.UnivDone[51]) U.FekalijLock.SetActive(false);
+        if (U.UnivDone[59]) U.SuperbankLock.SetActive(false);
         U.Honor_refresh();
         for (int i = 0; i < U.LockInMegapolis.Length; i++) U.LockInMegapolis[i].interactable = true;
         for (int i = 0; i < U.LockInSimulation.Length && USER_UI.SIMULATION; i++) U.LockInSimulation[i].interactable = false;
