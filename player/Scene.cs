@@ -196,6 +196,8 @@ public static class Scene
 			b.Grid.AddComponent<grid>().BuildHere = b;
 			b.MyZZZAsAllowSleep = Obj("ZZZ", bld[i].transform, false);
 		}
+		// the administration (33), the bank (34), the university (35) and the other kinds that USER_UI counts by their BuildID
+		// (src/_Core/USER_UI.Counters.cs) are plain buildings of the build list
 		Storage(bld[0], 100);
 		Storage(bld[216], 200);
 		Storage(bld[217], 300);
@@ -238,6 +240,10 @@ public static class Scene
 		for (int i = 0; i < 2; i++) Carrier<TECH_UNSAVED_DAY>("DayDrone", bld[155].transform).DockStation = hub;
 		hub.FireDrones = new GameObject[] { Carrier<TECH_UNSAVE>("WorkDrone", bld[155].transform).gameObject, Carrier<TECH_UNSAVE>("WorkDrone", bld[155].transform).gameObject };
 		Carrier<TECH_UNSAVED_BUS>("Bus", bld[209].transform).DockStation = bld[209].GetComponent<BLD>();
+		// the bus station's bus is its colony's social transport, an airport's (45) zeppelin the colony's air transport: the
+		// administration's list sends them to another colony
+		bld[209].transform.Find("Bus").gameObject.AddComponent<TRANSP_SOC>();
+		Obj("Zeppelin", bld[45].transform, true, new Vector3(0f, 20f, 0f)).AddComponent<TRANSP_ZEP>();
 		for (int i = 216; i <= 218; i++) Carrier<TECH_DOWN>("DownDrone", bld[i].transform).DockStation = bld[i].GetComponent<BLD>();
 		BLD fabric = bld[79].GetComponent<BLD>();
 		fabric.AlwaysLight = new GameObject[] { Obj("WorkLight", bld[79].transform) };
@@ -512,6 +518,8 @@ public static class Scene
 		ui.Spec_CreditValue = Many<Text>("Spec_CreditValue", 5, panels);
 		ui.Spec_CreditIt = Many<Button>("Spec_CreditIt", 5, panels);
 		ui.Spec_AdminLimitGained = Many<Image>("Spec_AdminLimitGained", 5, panels);
+		// the limit signs are hidden until TerraFunction lights one
+		foreach (Image sign in ui.Spec_AdminLimitGained) sign.gameObject.SetActive(false);
 		ui.AdminFade = new float[5];
 		ui.IncCredit = Wired<FadeTextUI>("IncCredit", 5, panels);
 		ui.DecCredit = Wired<FadeTextUI>("DecCredit", 5, panels);

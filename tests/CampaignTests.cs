@@ -5,7 +5,7 @@ using Xunit;
 public class CampaignTests
 {
 	// J24: the first task shows its title, goal and outlook with progress; a storage built fulfils it, the reward button
-	// pays REVARD_COINS to the colony in view and the next task comes
+	// pays REVARD_COINS to the colony in view and the next task comes: a water plant, which the one built fulfils
 	[Fact]
 	public void TaskShowsProgressAndPaysItsReward()
 	{
@@ -32,6 +32,9 @@ public class CampaignTests
 		EngineLoop.Frame();
 		Assert.True(c.Taskbar.activeSelf);
 		Assert.Equal("0 / 1", c.TaskProgressText[0].text);
+		Assert.NotNull(World.Construct(3, colony, new Vector3(11f, 0f, 31f)));
+		Assert.True(World.RunUntil(() => c.RewardBtn.activeSelf, 200));
+		Assert.Equal("1 / 1", c.TaskProgressText[0].text);
 	}
 
 	// J24: SkipTutor asks first ("no" keeps the tutorial); "yes" jumps to the pool of orders (both kinds allowed:

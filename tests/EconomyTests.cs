@@ -30,6 +30,13 @@ public class EconomyTests : IDisposable
 
 	static string Loca(string key) => H_Localization.GetTextLang(key, key);
 
+	// builds the building on the colony from the build list, then runs until the colonies' counters have taken it in
+	static void Build(int id, TERRA t, float x, float z)
+	{
+		Assert.NotNull(World.Construct(id, t, new Vector3(x, 0f, z)));
+		Assert.True(World.RunUntil(() => USER_UI.TerraCheck == 0f, 100));
+	}
+
 	public void Dispose() => EngineLoop.FrameStep = 0.02f;
 
 	// J6: SetMode(2) (tower defence) on the mode window, then OK: its flags apply and the wave bar shows "Wave 1".
@@ -61,6 +68,23 @@ public class EconomyTests : IDisposable
 		Assert.False(Ui.NewCliff[11].activeSelf);
 		Assert.Equal(15, USER_UI.PointsOfAuthority);
 		Assert.True(Array.TrueForAll(Ui.UnivDone, d => d));
+	}
+
+	// the unlimited-money mode ticked on the mode window: a colony's money doesn't run short, a cathedral dearer than a new
+	// colony's money is paid and built
+	[Fact]
+	public void UnlimitedMoneyPaysForTheCathedral()
+	{
+		World.Build();
+		Program.Play();
+		Ui.ModeParams[5].isOn = true;
+		Ui.OkMode();
+		EngineLoop.FrameStep = Time.fixedDeltaTime = 0.1f;
+		TERRA t = Ui.TerraFuncLink[0];
+		Assert.NotNull(World.Construct(156, t, new Vector3(11f, 0f, 31f)));
+		Assert.True(t.Stats_RESERVED1[0] >= 12000);
+		EngineLoop.Frame();
+		Assert.True(t.ICmoney >= 12000);
 	}
 
 	// raiders and tower defence both ticked: OK drops the raiders
@@ -95,14 +119,14 @@ public class EconomyTests : IDisposable
 	}
 
 	// J7, J10: in a day colonies of 300 use the other goods too (3 with 13 and 11 with 12, as one), 7, 8, 9 and 14; where
-	// laws 0, 1 and 9 are signed they use less of 3, 11 and 7.
+	// laws 0, 1 and 9 are signed (in the administration built there) they use less of 3, 11 and 7.
 	[Fact]
 	public void ColoniesUseTheOtherGoodsAndLawsCutSome()
 	{
 		TERRA t = NewGame(), other = Ui.TerraFuncLink[1];
+		Build(33, t, 11f, 31f);
 		t.PopulationCount = t.PopulationCountVirt = other.PopulationCount = other.PopulationCountVirt = 300;
 		Ui.SetCameraCliffBTN(0);
-		t.AdminCount = 1;
 		Ui.TOGGLE_MAIN_ADMIN();
 		Rex laws = UnityEngine.Object.FindObjectOfType<Rex>();
 		foreach (int law in new int[] { 0, 1, 9 })
@@ -218,21 +242,34 @@ public class EconomyTests : IDisposable
 		Assert.Equal(8500, t.Stats_RESERVED1[25]);
 	}
 
-	// J10: on the first colony the storage opens, the bank is refused, the administration opens once one stands; there
-	// the workplaces are put to sleep at once and a law is signed with the date.
+	// J10: on the first colony the storage opens; the bank, the administration and the university are locked and refused
+	// until one is built from the build list, then each opens its window. In the administration the workplaces are put to
+	// sleep at once and a law is signed with the date.
 	[Fact]
-	public void AdministrationSleepsGroupsAndSignsLaws()
+	public void BuiltAdministrationBankAndUniversityOpenTheirWindows()
 	{
 		TERRA t = NewGame();
 		Ui.SetCameraCliffBTN(0);
 		Assert.False(Ui.LOCK_STORAGE.activeSelf);
-		Assert.True(Ui.LOCK_ADMIN.activeSelf);
+		Assert.True(Ui.LOCK_ADMIN.activeSelf && Ui.LOCK_BANK.activeSelf && Ui.LOCK_UNIVER.activeSelf);
 		Ui.TOGGLE_MAIN_STORAGE();
 		Assert.True(Ui.MAIN_STORAGE.activeSelf);
 		Ui.TOGGLE_MAIN_BANK();
 		Assert.False(Ui.MAIN_STORAGE.activeSelf || Ui.MAIN_BANK.activeSelf);
 		Assert.Equal(Loca("NoBank"), H.singletone.MessageText.text);
-		t.AdminCount = 1;
+		Ui.TOGGLE_MAIN_UNIVER();
+		Assert.Equal(Loca("NoUniver"), H.singletone.MessageText.text);
+		Ui.TOGGLE_MAIN_ADMIN();
+		Assert.Equal(Loca("NoAdmin"), H.singletone.MessageText.text);
+		Assert.False(Ui.MAIN_ADMIN.activeSelf || Ui.MAIN_UNIVER.activeSelf);
+		Build(33, t, 11f, 31f);
+		Build(34, t, -11f, 31f);
+		Build(35, t, 11f, -31f);
+		Assert.False(Ui.LOCK_ADMIN.activeSelf || Ui.LOCK_BANK.activeSelf || Ui.LOCK_UNIVER.activeSelf);
+		Ui.TOGGLE_MAIN_BANK();
+		Assert.True(Ui.MAIN_BANK.activeSelf);
+		Ui.TOGGLE_MAIN_UNIVER();
+		Assert.True(Ui.MAIN_UNIVER.activeSelf && !Ui.MAIN_BANK.activeSelf);
 		Ui.TOGGLE_MAIN_ADMIN();
 		Assert.True(Ui.MAIN_ADMIN.activeSelf && Ui.Admin_OnFlag[5].activeSelf);
 		Ui.MassOnOff(5);
@@ -242,7 +279,7 @@ public class EconomyTests : IDisposable
 		laws.SetLawID(14);
 		laws.SignOnOff(true);
 		Assert.True(t.LActive[14] && laws.LawSign.activeSelf);
-		Assert.Equal(1, t.LSignDateD[14]);
+		Assert.Equal(Ui.DayOfRule, t.LSignDateD[14]);
 		Assert.Equal(Loca("LawTit14"), laws.LawTitle.text);
 		Assert.Equal(Loca("LawDes14"), laws.LawDescr.text);
 		t.Stats_RESERVED1[3] = t.Stats_TovConsumeHumans[1] = 5;
@@ -251,50 +288,78 @@ public class EconomyTests : IDisposable
 		Assert.Equal(0, t.Stats_RESERVED1[3] + t.Stats_TovConsumeHumans[1]);
 	}
 
-	// a drone of the first storage's three is sold to another colony for 200
+	// J10: the administration's list sends drones to another colony for 200 each until the colony is down to its last one,
+	// where its limit sign lights and fades; then the airport's zeppelin for 500 and the bus station's bus for 100
 	[Fact]
-	public void DroneSoldToAnotherColony()
+	public void AdministrationListSendsDronesZeppelinAndBus()
 	{
 		TERRA t = NewGame();
 		TERRA other = Ui.TerraFuncLink[1];
-		EngineLoop.Run(150);
+		Build(33, t, 11f, 31f);
+		Build(45, t, -11f, 31f);
+		Build(209, t, 11f, -31f);
 		Assert.Equal(3, t.DronesCnt);
-		t.AdminCount = 1;
+		Assert.True(t.ZeppelinTransport == 1 && t.SocialTransport == 1 && t.BusStopCnt == 1);
 		Ui.SetCameraCliffBTN(0);
 		Ui.TOGGLE_MAIN_ADMIN();
+		int money = t.ICmoney, otherMoney = other.ICmoney;
 		Ui.SetTerraListFunc(1);
 		Ui.TerraFunction(1);
-		Assert.Equal(2, t.DronesCnt);
-		Assert.Equal(4, other.DronesCnt);
-		Assert.Equal(7200, t.ICmoney);
-		Assert.Equal(6800, other.ICmoney);
+		Ui.TerraFunction(1);
+		Assert.Equal(1, t.DronesCnt);
+		Assert.Equal(5, other.DronesCnt);
+		Assert.Equal(money + 400, t.ICmoney);
+		Assert.Equal(otherMoney - 400, other.ICmoney);
+		Assert.False(Ui.Spec_AdminLimitGained[0].gameObject.activeSelf);
+		Ui.TerraFunction(1);
+		Assert.Equal(1, t.DronesCnt);
+		Assert.True(Ui.Spec_AdminLimitGained[0].gameObject.activeSelf);
+		EngineLoop.Run(6);
+		Assert.InRange(Ui.Spec_AdminLimitGained[0].color.a, 0.3f, 0.7f);
+		EngineLoop.Run(6);
+		Assert.False(Ui.Spec_AdminLimitGained[0].gameObject.activeSelf);
+		money = t.ICmoney;
+		otherMoney = other.ICmoney;
+		Ui.SetTerraListFunc(4);
+		Ui.TerraFunction(1);
+		Ui.SetTerraListFunc(5);
+		Ui.TerraFunction(1);
+		Assert.True(t.ZeppelinTransport == 0 && t.SocialTransport == 0);
+		Assert.True(other.ZeppelinTransport == 1 && other.SocialTransport == 1);
+		Assert.Same(other, UnityEngine.Object.FindObjectOfType<TRANSP_ZEP>().MyTerra);
+		Assert.Equal(money + 600, t.ICmoney);
+		Assert.Equal(otherMoney - 600, other.ICmoney);
 	}
 
-	// 2500 lent to another colony and paid back; too little money or a loan from a third colony is refused with its message
+	// a capitol opens the administration in every colony: there 2500 lent to another colony and paid back; too little
+	// money or a loan from a third colony is refused with its message
 	[Fact]
 	public void CreditBetweenColonies()
 	{
 		TERRA t = NewGame();
 		TERRA other = Ui.TerraFuncLink[1], third = Ui.TerraFuncLink[2];
-		t.AdminCount = third.AdminCount = 1;
+		Build(39, t, 11f, 31f);
+		int money = t.ICmoney, otherMoney = other.ICmoney, thirdMoney = third.ICmoney;
 		Ui.SetCameraCliffBTN(0);
 		Ui.TOGGLE_MAIN_ADMIN();
+		Assert.True(Ui.MAIN_ADMIN.activeSelf);
 		Ui.SetTerraListFunc(0);
 		Assert.Equal(Loca("Give1000to"), Ui.TerraListFuncTitle.text);
 		Ui.TerraFunction(1);
-		Assert.Equal(4500, t.ICmoney);
-		Assert.Equal(9500, other.ICmoney);
+		Assert.Equal(money - 2500, t.ICmoney);
+		Assert.Equal(otherMoney + 2500, other.ICmoney);
 		Assert.Equal(2500, other.Credit);
 		Assert.Equal(t.ID, other.CreditorTerra);
 		t.ICmoney = 2499;
 		Ui.TerraFunction(2);
 		Assert.Equal(Loca("nomoney"), H.singletone.MessageText.text);
-		Assert.Equal(7000, third.ICmoney);
+		Assert.Equal(thirdMoney, third.ICmoney);
 		Ui.SetCameraCliffBTN(2);
+		Assert.False(Ui.LOCK_ADMIN.activeSelf);
 		Ui.TOGGLE_MAIN_ADMIN();
 		Ui.TerraFunction(1);
 		Assert.Equal(Loca("CredByOther"), H.singletone.MessageText.text);
-		Assert.Equal(7000, third.ICmoney);
+		Assert.Equal(thirdMoney, third.ICmoney);
 		Ui.SetCameraCliffBTN(1);
 		Ui.CreditBack();
 		Assert.Equal(0, other.Credit);

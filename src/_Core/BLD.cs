@@ -31,6 +31,21 @@ public class BLD : MonoBehaviour
 		}
 		base.gameObject.tag = this.MyTerra.gameObject.tag;
 		this.MyTerra.RequestBldReset = 3;
+		// a change of the colony's buildings: USER_UI recounts the kinds of buildings once the lists are rebuilt
+		USER_UI.TerraCheck = 50f;
+		// an airport's zeppelin and a bus station's transport serve the building's colony from the start (the
+		// administration's list can send them to another colony)
+		TRANSP_ZEP zeppelin = base.GetComponentInChildren<TRANSP_ZEP>();
+		if (zeppelin != null)
+		{
+			zeppelin.MyTerra = this.MyTerra;
+			zeppelin.AtHome = true;
+		}
+		TRANSP_SOC transport = base.GetComponentInChildren<TRANSP_SOC>();
+		if (transport != null)
+		{
+			transport.MyTerra = this.MyTerra;
+		}
 		// a wind rotor turns with the wind of the colony its building stands on (a ghost has no BLD and keeps its rotor still)
 		H_RotationWind rotor = base.GetComponentInChildren<H_RotationWind>();
 		if (rotor != null)
@@ -132,7 +147,8 @@ public class BLD : MonoBehaviour
 		}
 	}
 
-	// The building leaves its colony: the colony's counts of it go down and the colony rebuilds its building list.
+	// The building leaves its colony: the colony's counts of it go down, the colony rebuilds its building list and USER_UI
+	// recounts the kinds of buildings.
 	// The colony finds its buildings by its tag (ResetBldArrayPhase1); a storage on the Enemy's hooks is already untagged and uncounted.
 	private void Leave()
 	{
@@ -162,6 +178,7 @@ public class BLD : MonoBehaviour
 			this.HaveBridgeThere.HaveBridgeThereBOOL = this.HaveBridgeThere.Side_A_wait = this.HaveBridgeThere.Side_B_wait = false;
 		}
 		base.gameObject.tag = "Untagged";
+		USER_UI.TerraCheck = 50f;
 		// a rebuild whose first phase is still to come already misses the untagged building
 		if (this.MyTerra.RequestBldReset < 2)
 		{

@@ -208,6 +208,8 @@ public partial class USER_UI : MonoBehaviour
         }
         // Enemy holds it at 3 while a raider lives
         if (EnemySignal > 0f) EnemySignal = Mathf.Max(0f, EnemySignal - Time.deltaTime);
+        // the building counters after a building change, the refresh, the limit sign, the unlimited money
+        CountersUpdate();
 
         CampaignWeather();
         SetGammaColor((dayMinutes - lightID * MinutesPerPhase) / MinutesPerPhase);
