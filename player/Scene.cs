@@ -205,7 +205,7 @@ public static class Scene
 		// an upgrade hands its goods out as a storage does: TERRA pairs an upgrade as a source only with goods it doesn't ask for
 		for (int i = 216; i <= 218; i++)
 			for (int t = 0; t < 20; t++) bld[i].GetComponent<BLD>().Tov_REQVIRT[t] = false;
-		// the orbital station's core (J20): Campain takes 20 of a good from it when within 200 of its room; its FakeAnims fly the shuttles
+		// the orbital station's core: Campain takes 20 of a good from it when within 200 of its room; its FakeAnims fly the shuttles
 		Storage(bld[254], 1000);
 		// its traffic: three imperial ships, capsules and shuttles, each idle (speed 0) until its 30 s "Fly" plays
 		FakeAnims traffic = bld[254].AddComponent<FakeAnims>();
@@ -306,7 +306,7 @@ public static class Scene
 		portal.BargeAppearFx = Many<ParticleSystem>("BargeAppearFx", 1, bld[40].transform);
 		portal.BargeFX = Many<ParticleSystem>("BargeFX", 6, portal.Barge.transform);
 		Wire(portal, bld[40].transform);
-		// a bridge end (J22) takes and holds the 15 goods its panel trades (Bridge1_/Bridge2_ arrays) for its train
+		// a bridge end takes and holds the 15 goods its panel trades (Bridge1_/Bridge2_ arrays) for its train
 		for (int t = 0; t < 15; t++)
 		{
 			bld[24].GetComponent<BLD>().TovMax[t] = 50;
@@ -385,7 +385,7 @@ public static class Scene
 			}
 		}
 
-		// J28: a tower with an elevator and a vehicle for tourists
+		// a tower with an elevator and a vehicle for tourists
 		Transform tower = bld[120].transform;
 		Elevator lift = Obj("Elevator", tower).AddComponent<Elevator>();
 		lift.StartPos = Obj("LiftDown", tower, true, new Vector3(0f, 1f, 0f)).transform;
@@ -399,7 +399,7 @@ public static class Scene
 		car.OnEngine = car.OffEngine = Clips("Engine", 1)[0];
 		car.EngineWork.clip = Clips("EngineWork", 1)[0];
 		car.EngineWork.loop = true;
-		// J29, J32: a square with its crowd, a printer, a robot arm, a fire light, a camera rig, a fountain's effect
+		// a square with its crowd, a printer, a robot arm, a fire light, a camera rig, a fountain's effect
 		// that plays while the square's night light is lit
 		Transform square = bld[121].transform;
 		PeopSquare crowd = Add<MeshRenderer>("Crowd", square).gameObject.AddComponent<PeopSquare>();
@@ -597,7 +597,7 @@ public static class Scene
 		for (int i = 0; i < 28; i++) ui.ModeBuildsList[i] = Obj("ModeBuild" + i, panels);
 		ui.AssetBunldMOD = new AssetBundle[28];
 		ui.MODE_LOADED = new GameObject[28];
-		// the orbital station's 40 cryo cells, frozen until thawed (J20)
+		// the orbital station's 40 cryo cells, frozen until thawed
 		ui.CrioCELLS = new GameObject[40];
 		for (int i = 0; i < 40; i++) ui.CrioCELLS[i] = Obj("CrioCELL" + i, cliff[10].transform);
 		ui.RaycastTERRAonly = 1 << 8;

@@ -6,7 +6,7 @@ public class AmbientTests
 {
 	static USER_UI UI => USER_UI.singletone;
 
-	// J32: a built square comes to life: the fireworks effect plays once with its light; once the game camera is zoomed in
+	// a built square comes to life: the fireworks effect plays once with its light; once the game camera is zoomed in
 	// on it, its crowd takes people from the pools as the colony's population allows (the depth of field's focus on the
 	// ground where the camera looks), the printer head moves, the robot arm reaches its target, the heart sits in its
 	// place, the camera rig is off, the fountain's particles play by night with the square's night light.
@@ -46,7 +46,7 @@ public class AmbientTests
 		Assert.True(fountain.enableEmission);
 	}
 
-	// J32: a second dam or dome dam removes itself; the orbit spawns asteroids as the hours pass.
+	// a second dam or dome dam removes itself; the orbit spawns asteroids as the hours pass.
 	[Fact]
 	public void DuplicateDamsGoAndAsteroidsComeWithTheHours()
 	{
@@ -85,7 +85,7 @@ public class AmbientTests
 		Assert.True(UI.NewCliff[10].activeSelf && UI.NewCliff[11].activeSelf && !UI.NewCliff[12].activeSelf);
 	}
 
-	// J36: a new game's map: three surface colonies linked to the colony buttons, centred on the origin, with the
+	// a new game's map: three surface colonies linked to the colony buttons, centred on the origin, with the
 	// resource budget split among them; the orbital station and the megapolis on, the simulation map off.
 	// Regenerating makes other such maps; the double cliff 8 brings its second colony 9 along as the third colony.
 	[Fact]
@@ -112,7 +112,7 @@ public class AmbientTests
 		return s;
 	}
 
-	// J36, J26: the menu shows cliffs 2, 3, 5 and 7 at their places and nothing else as its background, and the menu
+	// the menu shows cliffs 2, 3, 5 and 7 at their places and nothing else as its background, and the menu
 	// camera runs without an exception before Play.
 	[Fact]
 	public void MenuBackgroundShowsFourCliffs()

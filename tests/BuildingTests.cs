@@ -54,7 +54,7 @@ public class BuildingTests
 		Assert.True(church != null);
 	}
 
-	// J12: ResetBldArrayPhase1/ResetBldArray take in what carries the colony's tag, storages into AllStrg, and FormateTable
+	// ResetBldArrayPhase1/ResetBldArray take in what carries the colony's tag, storages into AllStrg, and FormateTable
 	// pairs the placed site's request with the storage that holds its goods; the finished site leaves the registry and the
 	// table, its building joins the registry.
 	[Fact]
@@ -81,7 +81,7 @@ public class BuildingTests
 		Assert.Contains(t.AllBlds, b => b.BuildID == 1 && (b.transform.position - t.transform.position - new Vector3(12.5f, 0f, 32.5f)).magnitude < 0.01f);
 	}
 
-	// J13: the grid's right click (PointerUp with the right button) puts the building to sleep and shows its ZZZ;
+	// the grid's right click (PointerUp with the right button) puts the building to sleep and shows its ZZZ;
 	// the hover (PointerEnter) shows BldHint with the building's localized name.
 	[Fact]
 	public void GridRightClickSleepsAndHoverNamesTheBuilding()
@@ -124,7 +124,7 @@ public class BuildingTests
 		}
 	}
 
-	// J14: the priority button cycles 0 -> 3 (shown "I") and the delivery table serves higher priorities first;
+	// the priority button cycles 0 -> 3 (shown "I") and the delivery table serves higher priorities first;
 	// the reset button sets every priority back to 0.
 	[Fact]
 	public void PriorityButtonsOrderTheDeliveryTable()

@@ -28,7 +28,7 @@ public class CameraTests
 		EngineLoop.Frame();
 	}
 
-	// J26: in a new game the main camera, set up as at startup (its layers), pans with a left-button drag and the move
+	// in a new game the main camera, set up as at startup (its layers), pans with a left-button drag and the move
 	// keys, turns with a right-button drag and the rotate keys, and zooms with the zoom keys.
 	[Fact]
 	public void MouseAndKeysMoveTheGameCamera()
@@ -56,7 +56,7 @@ public class CameraTests
 		Assert.True(cam.transform.localPosition.z > -150f + 5f);
 	}
 
-	// J27: with cutscenes on, a new game opens with cinematic 0: the cinematic camera flies shots 0-4 with subtitles,
+	// with cutscenes on, a new game opens with cinematic 0: the cinematic camera flies shots 0-4 with subtitles,
 	// then the black screen returns the game camera.
 	[Fact]
 	public void NewGameIntroFliesTheShotsThenReturnsTheGameCamera()
@@ -76,7 +76,7 @@ public class CameraTests
 		Assert.False(UI.CinamaticUI.activeSelf);
 	}
 
-	// J28: the camera-mode button puts the tourist at walking height where the camera looked on the colony: the elevator
+	// the camera-mode button puts the tourist at walking height where the camera looked on the colony: the elevator
 	// there takes the tourist up (achievement 9) and back down; walked to the vehicle, Enter gets in and starts its
 	// engine, the move keys drive it with the view, Enter gets out. The button again gives the game camera back.
 	[Fact]
@@ -115,7 +115,7 @@ public class CameraTests
 		Assert.Same(UI.NORMAL.GetComponent<H_camera>(), H_camera.CurCamera);
 	}
 
-	// J29: the day's light and its colours follow the clock, a put light fades back, a fire's light flickers around its
+	// the day's light and its colours follow the clock, a put light fades back, a fire's light flickers around its
 	// colour (the weather and its lightning: CampaignTests.DisastersAreForecastBringTheirWeatherAndEnd).
 	[Fact]
 	public void LightFollowsTheClockAndLightsFade()
@@ -215,7 +215,7 @@ public class CameraTests
 		Assert.Same(UI.NORMAL.GetComponent<H_camera>(), H_camera.CurCamera);
 	}
 
-	// J26 H_UI_resizer: the canvas is 1000 - the UI-size setting wide at the screen's aspect, and follows a new
+	// H_UI_resizer: the canvas is 1000 - the UI-size setting wide at the screen's aspect, and follows a new
 	// resolution and a move of the setting's slider (0-500); 3D TV on gives the camera its two eyes (off drops them), and
 	// the UI goes to the 3D UI camera while the mouse is in the lower half of the screen.
 	[Fact]

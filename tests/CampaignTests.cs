@@ -4,7 +4,7 @@ using Xunit;
 
 public class CampaignTests
 {
-	// J24: the first task shows its title, goal and outlook with progress; a storage built fulfils it, the reward button
+	// the first task shows its title, goal and outlook with progress; a storage built fulfils it, the reward button
 	// pays REVARD_COINS to the colony in view and the next task comes: a water plant, which the one built fulfils
 	[Fact]
 	public void TaskShowsProgressAndPaysItsReward()
@@ -37,7 +37,7 @@ public class CampaignTests
 		Assert.Equal("1 / 1", c.TaskProgressText[0].text);
 	}
 
-	// J24: SkipTutor asks first ("no" keeps the tutorial); "yes" jumps to the pool of orders (both kinds allowed:
+	// SkipTutor asks first ("no" keeps the tutorial); "yes" jumps to the pool of orders (both kinds allowed:
 	// an orbital order 35..40), which waits its days of calm, shows at noon with its time line, and, its time run out with
 	// no new storage built, fails: the penalty takes half of 1.75 x REVARD_COINS
 	[Fact]
@@ -71,7 +71,7 @@ public class CampaignTests
 		Assert.Equal(money - 262, colony.ICmoney);
 	}
 
-	// J24/J29: with disasters only, the skipped tutorial leads from one disaster to the next. Each is forecast in its
+	// with disasters only, the skipped tutorial leads from one disaster to the next. Each is forecast in its
 	// calm, brings its weather when it shows, marks its place and counts its days as progress; paid, it takes the
 	// weather back. The storm rains with its sound; storms strike lightning (a flash, thunder, a hit on the colony in
 	// view); the debris storm drops a wreck and its cinematic looks at it.
@@ -152,7 +152,7 @@ public class CampaignTests
 		Time.fixedDeltaTime = 0.02f * Time.timeScale;
 	}
 
-	// J24: the tutorial pages step with SetTutorOther within the 39 blocks; pages past 24 keep text Tutor24
+	// the tutorial pages step with SetTutorOther within the 39 blocks; pages past 24 keep text Tutor24
 	[Fact]
 	public void TutorPagesStepWithinTheBlocks()
 	{
@@ -169,7 +169,7 @@ public class CampaignTests
 		Assert.Equal(H_Localization.GetTextLang("Tutor24"), c.TutorText.text);
 	}
 
-	// J24: GetFromPool deals the disasters 24..33 each once before refilling; orbital orders come from 35..40
+	// GetFromPool deals the disasters 24..33 each once before refilling; orbital orders come from 35..40
 	[Fact]
 	public void PoolDealsEachDisasterOnce()
 	{
@@ -183,7 +183,7 @@ public class CampaignTests
 		Assert.InRange(c.GetFromPool(true), 35, 40);
 	}
 
-	// J25: at authority 15 the special task 0 (population of the three colonies, ReqCnt1 100) shows with its
+	// at authority 15 the special task 0 (population of the three colonies, ReqCnt1 100) shows with its
 	// progress; reached, it raises authority to 16 (Honor_inc_spec: medal 16) and special task 1 follows.
 	// Honor_inc itself stops at 15
 	[Fact]
@@ -207,7 +207,7 @@ public class CampaignTests
 		Assert.Equal(H_Localization.GetTextLang("stask1"), spec.QwestTitle.text);
 	}
 
-	// J25: Honor_refresh opens what authority unlocks (side buildings at 3, down buildings at 7) and Honor_Clear
+	// Honor_refresh opens what authority unlocks (side buildings at 3, down buildings at 7) and Honor_Clear
 	// locks it all again
 	[Fact]
 	public void AuthorityUnlocksAndClearLocksAgain()
@@ -227,7 +227,7 @@ public class CampaignTests
 		Assert.False(ui.HonorPoints.activeSelf);
 	}
 
-	// J25: the medal window pages between medal 3 and the current authority
+	// the medal window pages between medal 3 and the current authority
 	[Fact]
 	public void MedalMessagePagesBetweenTheMedals()
 	{

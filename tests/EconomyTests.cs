@@ -39,7 +39,7 @@ public class EconomyTests : IDisposable
 
 	public void Dispose() => EngineLoop.FrameStep = 0.02f;
 
-	// J6: SetMode(2) (tower defence) on the mode window, then OK: its flags apply and the wave bar shows "Wave 1".
+	// SetMode(2) (tower defence) on the mode window, then OK: its flags apply and the wave bar shows "Wave 1".
 	[Fact]
 	public void TowerDefencePresetAppliesOnOk()
 	{
@@ -100,7 +100,7 @@ public class EconomyTests : IDisposable
 		Assert.True(USER_UI.Allow_Disaster);
 	}
 
-	// J7: a colony of 300 (10 jobs): in the first working hour it pays the unemployed, eats and drinks from its storage,
+	// a colony of 300 (10 jobs): in the first working hour it pays the unemployed, eats and drinks from its storage,
 	// and its stock totals, water price and needs follow.
 	[Fact]
 	public void ColonyEconomyTicksOnTheClock()
@@ -118,7 +118,7 @@ public class EconomyTests : IDisposable
 		Assert.Equal(290, t.PopulationBEZROB);
 	}
 
-	// J7, J10: in a day colonies of 300 use the other goods too (3 with 13 and 11 with 12, as one), 7, 8, 9 and 14; where
+	// in a day colonies of 300 use the other goods too (3 with 13 and 11 with 12, as one), 7, 8, 9 and 14; where
 	// laws 0, 1 and 9 are signed (in the administration built there) they use less of 3, 11 and 7.
 	[Fact]
 	public void ColoniesUseTheOtherGoodsAndLawsCutSome()
@@ -173,7 +173,7 @@ public class EconomyTests : IDisposable
 		Assert.Equal(money, t.ICmoney);
 	}
 
-	// J8: a new game shows 1 Month_1 2100 from its start; midnight turns the date on.
+	// a new game shows 1 Month_1 2100 from its start; midnight turns the date on.
 	[Fact]
 	public void CalendarStartsIn2100AndAdvancesAtMidnight()
 	{
@@ -199,7 +199,7 @@ public class EconomyTests : IDisposable
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType<Transform>(), f => f.name.StartsWith("Firework") && f.name.EndsWith("(Clone)"));
 	}
 
-	// J9: at midnight a loan of 1000 repays 3 (paid double to the creditor), the finance history moves on a day;
+	// at midnight a loan of 1000 repays 3 (paid double to the creditor), the finance history moves on a day;
 	// each hour the births counter gains a seventh of the population.
 	[Fact]
 	public void LoanBirthsAndHistoryRunOnTheClock()
@@ -242,7 +242,7 @@ public class EconomyTests : IDisposable
 		Assert.Equal(8500, t.Stats_RESERVED1[25]);
 	}
 
-	// J10: on the first colony the storage opens; the bank, the administration and the university are locked and refused
+	// on the first colony the storage opens; the bank, the administration and the university are locked and refused
 	// until one is built from the build list, then each opens its window. In the administration the workplaces are put to
 	// sleep at once and a law is signed with the date.
 	[Fact]
@@ -288,7 +288,7 @@ public class EconomyTests : IDisposable
 		Assert.Equal(0, t.Stats_RESERVED1[3] + t.Stats_TovConsumeHumans[1]);
 	}
 
-	// J10: the administration's list sends drones to another colony for 200 each until the colony is down to its last one,
+	// the administration's list sends drones to another colony for 200 each until the colony is down to its last one,
 	// where its limit sign lights and fades; then the airport's zeppelin for 500 and the bus station's bus for 100
 	[Fact]
 	public void AdministrationListSendsDronesZeppelinAndBus()

@@ -12,7 +12,7 @@ public class LocalizationTests
 		return t;
 	}
 
-	// J5: at start the scene's labels that hold a key (the dialog's yes, the speed status, a window title) show its
+	// at start the scene's labels that hold a key (the dialog's yes, the speed status, a window title) show its
 	// value in the chosen language, others keep their text; picking another language in the menu's list rewrites them.
 	[Fact]
 	public void LabelsShowTheChosenLanguage()

@@ -54,7 +54,7 @@ public class LogisticsTests
 		}
 	}
 
-	// J18: the colony's portal panel opens with every field empty (off); typing "buy while below 15" and confirming sets
+	// the colony's portal panel opens with every field empty (off); typing "buy while below 15" and confirming sets
 	// Portal_BuyLess and asks the portal for the missing 5, the untouched sell field staying off (77777).
 	[Fact]
 	public void PortalPanelSetsABuyRequestAndKeepsEmptyFieldsOff()
@@ -76,7 +76,7 @@ public class LogisticsTests
 		Assert.Equal(0, portal.Tov_REQ[3]);
 	}
 
-	// J18 rules: a sell threshold asks the portal for the stock above it, clearing the field turns it off again;
+	// a sell threshold asks the portal for the stock above it, clearing the field turns it off again;
 	// a one-off sale takes precedence and is capped at the portal's room.
 	[Fact]
 	public void PortalSellThresholdAndOneOffSale()
@@ -98,7 +98,7 @@ public class LogisticsTests
 		Assert.Equal(50, portal.Tov_REQ[2]);
 	}
 
-	// J18: AutoOpenShuttleUI opens the spaceport's panel once the colony has one; BridgeClearByGrade turns off the
+	// AutoOpenShuttleUI opens the spaceport's panel once the colony has one; BridgeClearByGrade turns off the
 	// bridge trade of water once research 44 is done.
 	[Fact]
 	public void ShuttlePanelOpensAndBridgeGradeClearsWater()
@@ -125,7 +125,7 @@ public class LogisticsTests
 		Assert.Equal(5, colony.Bridge1_OnceBuy[2]);
 	}
 
-	// J19: a one-off purchase of 2 water set on the portal panel; at 18:00 (lightID 3) the barge comes with
+	// a one-off purchase of 2 water set on the portal panel; at 18:00 (lightID 3) the barge comes with
 	// the water from orbit, a drone carries it to the storage and the colony pays; at midnight (phase 0) it leaves empty.
 	[Fact]
 	public void PortalBargeBringsBoughtWaterAtEveningAndLeavesAtNight()
@@ -155,7 +155,7 @@ public class LogisticsTests
 		Assert.False(barge.BargeHere);
 	}
 
-	// J21: the spaceport's panel sets the neighbour colony as target (fuel 2 uranium); on the hour the loaded shuttle
+	// the spaceport's panel sets the neighbour colony as target (fuel 2 uranium); on the hour the loaded shuttle
 	// burns its fuel, flies to the neighbour's storage, sells its food there (its price signs rise and fade) and comes
 	// back (frames of 0.2 s).
 	[Fact]
@@ -198,7 +198,7 @@ public class LogisticsTests
 		}
 	}
 
-	// J21 to the orbit, J32: with the orbital core standing, the spaceport's panel sets the orbit as target (8 uranium);
+	// with the orbital core standing, the spaceport's panel sets the orbit as target (8 uranium);
 	// when the shuttle takes off, one of the core's shuttles flies its 30 s "Fly" to meet it, then idles again.
 	[Fact]
 	public void ShuttleToTheOrbitCallsOneOfTheCoresShuttles()
@@ -221,7 +221,7 @@ public class LogisticsTests
 		Assert.Equal(0f, flying.GetCurrentAnimatorStateInfo(0).speed);
 	}
 
-	// J20: with the orbital core (BuildID 254) standing on the orbit, a one-off sale of 4 water on the portal panel: at the
+	// with the orbital core (BuildID 254) standing on the orbit, a one-off sale of 4 water on the portal panel: at the
 	// evening barge the drones carry it to the portal, SellToOrbit puts it in the core and the orbit pays the orbit's price.
 	[Fact]
 	public void PortalSaleGoesIntoTheOrbitalCoreAtTheOrbitsPrice()
@@ -243,7 +243,7 @@ public class LogisticsTests
 		Assert.NotEqual(8, orbit.TovPrice[1]);
 	}
 
-	// J20 rules: the barge brings no more than the core holds (GetFromOrbit: 1 of 3 bought), and what the colony pays for
+	// the barge brings no more than the core holds (GetFromOrbit: 1 of 3 bought), and what the colony pays for
 	// it goes to the orbit (BuyFromOrbit); an orbit that cannot pay buys nothing: the water stays in the portal unsold.
 	[Fact]
 	public void BargeBringsOnlyWhatTheCoreHoldsAndABrokeOrbitBuysNothing()
@@ -272,7 +272,7 @@ public class LogisticsTests
 		Assert.Equal(2, colony.Portal_OnceSell[2]);
 	}
 
-	// J20: the cryo thaw (UnfrostPeop, answered yes) takes 5000 and the core's 100 water, 100 food, 50 salad, 50 gadgets,
+	// the cryo thaw (UnfrostPeop, answered yes) takes 5000 and the core's 100 water, 100 food, 50 salad, 50 gadgets,
 	// wakes 70 colonists and empties the first cryo cell, noting what it took with the money's and the goods' icons; short
 	// of one gadget it says "noresour", short of money "nomoney".
 	[Fact]
@@ -310,7 +310,7 @@ public class LogisticsTests
 		Assert.Equal(1, orbit.Stats_Reserved2[8]);
 	}
 
-	// J22: a bridge between the colony and its neighbour; its panel sets a one-off sale of 2 food at 11:30. The train
+	// a bridge between the colony and its neighbour; its panel sets a one-off sale of 2 food at 11:30. The train
 	// waits at this end (morning) until the colony's drones have loaded it, the colony earning (3 x neighbour's price +
 	// own price) / 4 a unit; then at the far end (day) the neighbour's drones carry the food to their storage and pay the
 	// same: 2 sold, 2 bought, and each colony's money moves by what its books say. The drones' price signs fade out.
@@ -360,7 +360,7 @@ public class LogisticsTests
 		}
 	}
 
-	// J22 rules: the neighbour's own settings of a good lock that good on this end's panel; ResetBridgeSettings clears both
+	// the neighbour's own settings of a good lock that good on this end's panel; ResetBridgeSettings clears both
 	// colonies' settings of this bridge (Bridge1_) and leaves those of the neighbour's second bridge (Bridge2_) alone.
 	[Fact]
 	public void BridgePanelLocksTheNeighboursGoodsAndResetClearsBothEnds()

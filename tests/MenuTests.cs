@@ -5,7 +5,7 @@ using Xunit;
 
 public class MenuTests
 {
-	// J2: the slot window lists the slots whose picture exists, with the picture and its time, "Autosave: " on slot 8.
+	// the slot window lists the slots whose picture exists, with the picture and its time, "Autosave: " on slot 8.
 	[Fact]
 	public void SlotListShowsSavedSlots()
 	{
@@ -19,7 +19,7 @@ public class MenuTests
 		Assert.False(menu.SaveBtnWhole[0].activeSelf);
 	}
 
-	// J2's error paths: no picture -> the slot is hidden with the empty icon; a picture that isn't an image -> no sprite.
+	// the slot list's error paths: no picture -> the slot is hidden with the empty icon; a picture that isn't an image -> no sprite.
 	[Fact]
 	public void SlotListWithoutPictureOrWithBrokenPicture()
 	{
@@ -33,7 +33,7 @@ public class MenuTests
 		Assert.Null(menu.SaveIcons[5].sprite);
 	}
 
-	// J3: delete asks "ReallyDelete"; yes deletes both files and empties the slot, no keeps them.
+	// delete asks "ReallyDelete"; yes deletes both files and empties the slot, no keeps them.
 	[Fact]
 	public void DeleteAsksThenDeletesOnYesOnly()
 	{
@@ -53,7 +53,7 @@ public class MenuTests
 		Assert.True(menu.SaveBtnWhole[3].activeSelf);
 	}
 
-	// J4: the autosave writes slot 8 while playing; a new start lists it, and clicking it brings that state back.
+	// the autosave writes slot 8 while playing; a new start lists it, and clicking it brings that state back.
 	[Fact]
 	public void AutosaveLoadsBackFromItsSlot()
 	{

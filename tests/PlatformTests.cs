@@ -6,7 +6,7 @@ using Xunit;
 
 public class PlatformTests
 {
-	// J33: no Steam client runs, so the game is not owned: with language index 2 SteamTest quits the game after 100 s.
+	// no Steam client runs, so the game is not owned: with language index 2 SteamTest quits the game after 100 s.
 	[Fact]
 	public void SteamTestQuitsAfter100sWithLanguage2()
 	{
@@ -20,7 +20,7 @@ public class PlatformTests
 		Assert.True(EngineLoop.Quit);
 	}
 
-	// J33: other languages play on; an achievement unlocks in the game, Steam (not running) gets nothing.
+	// other languages play on; an achievement unlocks in the game, Steam (not running) gets nothing.
 	[Fact]
 	public void SteamTestKeepsOtherLanguagesAndAchievementsInGame()
 	{
@@ -36,7 +36,7 @@ public class PlatformTests
 		Assert.False(new Achievement("Achieve_3").State);
 	}
 
-	// J34: int_z keeps its value hidden: Set/Get, the operators, and a Save/Load round trip keep it valid.
+	// int_z keeps its value hidden: Set/Get, the operators, and a Save/Load round trip keep it valid.
 	[Fact]
 	public void IntZKeepsItsValueThroughOperatorsAndSaveLoad()
 	{
@@ -55,7 +55,7 @@ public class PlatformTests
 		Assert.False(H.WasHack);
 	}
 
-	// J34: a tampered value is caught: an operator resets it to the operand, a load resets it to 0; both set H.WasHack.
+	// a tampered value is caught: an operator resets it to the operand, a load resets it to 0; both set H.WasHack.
 	[Fact]
 	public void IntZTamperedValueResetsAndSetsWasHack()
 	{
@@ -73,7 +73,7 @@ public class PlatformTests
 		Assert.True(H.WasHack);
 	}
 
-	// J35: at start, without a MODS folder, the mods load nothing and the 28 mod buttons hide; the menu's Exit quits
+	// at start, without a MODS folder, the mods load nothing and the 28 mod buttons hide; the menu's Exit quits
 	// (ClearMOD_Data has nothing to unload).
 	[Fact]
 	public void ModLoaderWithoutModsFolderLoadsNothing()

@@ -20,7 +20,7 @@ public class PresentationTests
 		EngineLoop.Run(Mathf.CeilToInt(s / EngineLoop.FrameStep));
 	}
 
-	// J30: a narrator line plays at once; lines called meanwhile wait in the queue (a second barge line 5 is not
+	// a narrator line plays at once; lines called meanwhile wait in the queue (a second barge line 5 is not
 	// queued twice) and play one after another; each one-shot source is gone when its clip has ended.
 	[Fact]
 	public void NarratorLinesPlayInTurn()
@@ -54,7 +54,7 @@ public class PresentationTests
 		Assert.Equal(new[] { -1, -1, -1, -1, -1 }, USER_UI.singletone.SpeecHwomanQueue);
 	}
 
-	// J31 keys: with the dialog shown, Enter answers its Yes and Escape its No; with it hidden the keys do nothing.
+	// with the dialog shown, Enter answers its Yes and Escape its No; with it hidden the keys do nothing.
 	[Fact]
 	public void EnterAndEscapeAnswerTheDialog()
 	{
@@ -75,7 +75,7 @@ public class PresentationTests
 		Assert.True(H.singletone.MessageWindow.activeSelf);
 	}
 
-	// J31 fades: the start spinner turns for 1.5 s and hides; in a paused game (they run in real time) a credit
+	// the start spinner turns for 1.5 s and hides; in a paused game (they run in real time) a credit
 	// pop-up rises and fades out, and shows again from its place; the vehicle sign fades out and hides.
 	[Fact]
 	public void FadesRunInRealTimeAndHide()
@@ -108,7 +108,7 @@ public class PresentationTests
 		Assert.False(ui.EnterExitVehicle.activeSelf);
 	}
 
-	// J31 pulses: the new-event mark and a sleeping building's ZZZ pulse as sin(2t) / 2 + 1 / 2; the under-attack
+	// the new-event mark and a sleeping building's ZZZ pulse as sin(2t) / 2 + 1 / 2; the under-attack
 	// sign blinks red, falling and starting over when below -0.1.
 	[Fact]
 	public void MarksPulseAndBlink()
@@ -134,7 +134,7 @@ public class PresentationTests
 		Assert.Equal(0.122f, ui.EventButtonNew.GetComponent<Image>().color.a, 2);
 	}
 
-	// J31 hints: pointing at an achievement shows its hint after 0.2 s, fading in (not while the mouse is held);
+	// pointing at an achievement shows its hint after 0.2 s, fading in (not while the mouse is held);
 	// a click puts it off by 0.6 s; leaving hides it again.
 	[Fact]
 	public void HintShowsWhilePointedAt()
@@ -158,7 +158,7 @@ public class PresentationTests
 		Assert.Equal(0f, hint.GetComponentInChildren<Text>(true).color.a);
 	}
 
-	// J31 followers: the stars keep 120 above the camera, the billboard turns with it, the cliff mark sits on the
+	// the stars keep 120 above the camera, the billboard turns with it, the cliff mark sits on the
 	// cliff's screen point held inside the screen's border with its arrow, and in 3D TV mode a drawn cursor follows the mouse.
 	[Fact]
 	public void ObjectsFollowCameraAndMouse()

@@ -97,7 +97,7 @@ public class RaidTests : System.IDisposable
 		Assert.All(bombed, b => Assert.Equal(40, b.HP));
 	}
 
-	// J23: DropOblomok lays a wreck on the ground below the cliffs (y < -148) and, asked to, points SpecOblom at it
+	// DropOblomok lays a wreck on the ground below the cliffs (y < -148) and, asked to, points SpecOblom at it
 	[Fact]
 	public void DropOblomokLaysAWreckOnTheGround()
 	{

@@ -3,7 +3,7 @@ using Xunit;
 
 public class StartTests
 {
-	// J1: the menu's Play on an empty slot places the colonies, asks for music track 0, shows the mode window with
+	// the menu's Play on an empty slot places the colonies, asks for music track 0, shows the mode window with
 	// SetMode(1)'s preset, and from OK on the colonies tick with the clock.
 	[Fact]
 	public void NewGameFromPlayStartsTheColoniesTicking()

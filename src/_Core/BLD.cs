@@ -5,7 +5,7 @@ public class BLD : MonoBehaviour
 {
 	private void Start()
 	{
-		// J11/J15: a construction site or an upgrade made by Instantiate joins the colony it stands on (as TECH.Start finds its colony)
+		// a construction site or an upgrade made by Instantiate joins the colony it stands on (as TECH.Start finds its colony)
 		if (this.MyTerra == null)
 		{
 			if (USER_UI.SIMULATION)
@@ -54,8 +54,8 @@ public class BLD : MonoBehaviour
 		}
 		// a defence building's shot (the guns' bullet, the rocket launchers' rocket)
 		this.Gun = base.GetComponentInChildren<bullet>();
-		// J10/J21: StorageCount (storage panel, shuttle target), J19: PortalCount (SetupTradingRequest_portal divides by it)
-		// J24: the campaign counts the storages built since the task began (ActivateQwest zeroes it; nothing else sets it)
+		// StorageCount (storage panel, shuttle target), PortalCount (SetupTradingRequest_portal divides by it)
+		// the campaign counts the storages built since the task began (ActivateQwest zeroes it; nothing else sets it)
 		if (this.Storage)
 		{
 			this.MyTerra.StorageCount++;
@@ -65,19 +65,19 @@ public class BLD : MonoBehaviour
 		{
 			this.MyTerra.PortalCount++;
 		}
-		// J18: ShuttleCount (AutoOpenShuttleUI opens the spaceport's panel only when the colony has one)
+		// ShuttleCount (AutoOpenShuttleUI opens the spaceport's panel only when the colony has one)
 		if (this.BuildID == 153)
 		{
 			this.MyTerra.ShuttleCount++;
 		}
-		// J20: the orbital station's core, what SellToOrbit/BuyFromOrbit/GetFromOrbit and the cryo thaw trade with: BuildID 254,
+		// the orbital station's core, what SellToOrbit/BuyFromOrbit/GetFromOrbit and the cryo thaw trade with: BuildID 254,
 		// the one storage that a raid never takes as its target nor carries off (USER_UI.cs[Assembly-CSharp]:157, Enemy.cs:152)
 		if (this.BuildID == 254)
 		{
 			USER_UI.OrbCoreLink = this;
 			USER_UI.OrbCoreLinkAsBool = true;
 		}
-		// J22: a bridge is built as two ends 175 apart on two colonies (USER_UI.cs[Build_Assets]:287); an end pairs with the
+		// a bridge is built as two ends 175 apart on two colonies (USER_UI.cs[Build_Assets]:287); an end pairs with the
 		// nearest unpaired end already standing on another colony, and both take the settings (Bridge1_/Bridge2_ of each
 		// colony, BridgeCouple 1/2) that neither colony's other bridge uses
 		if (this.BuildID == 24 && !this.HaveBridgeThereBOOL)
