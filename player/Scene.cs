@@ -196,6 +196,8 @@ public static class Scene
 			b.Grid.AddComponent<grid>().BuildHere = b;
 			b.MyZZZAsAllowSleep = Obj("ZZZ", bld[i].transform, false);
 		}
+		// the administration (33), the bank (34), the university (35) and the other kinds that USER_UI counts by their BuildID
+		// (src/_Core/USER_UI.Counters.cs) are plain buildings of the build list
 		Storage(bld[0], 100);
 		Storage(bld[216], 200);
 		Storage(bld[217], 300);
@@ -203,7 +205,7 @@ public static class Scene
 		// an upgrade hands its goods out as a storage does: TERRA pairs an upgrade as a source only with goods it doesn't ask for
 		for (int i = 216; i <= 218; i++)
 			for (int t = 0; t < 20; t++) bld[i].GetComponent<BLD>().Tov_REQVIRT[t] = false;
-		// the orbital station's core (J20): Campain takes 20 of a good from it when within 200 of its room; its FakeAnims fly the shuttles
+		// the orbital station's core: Campain takes 20 of a good from it when within 200 of its room; its FakeAnims fly the shuttles
 		Storage(bld[254], 1000);
 		// its traffic: three imperial ships, capsules and shuttles, each idle (speed 0) until its 30 s "Fly" plays
 		FakeAnims traffic = bld[254].AddComponent<FakeAnims>();
@@ -238,6 +240,10 @@ public static class Scene
 		for (int i = 0; i < 2; i++) Carrier<TECH_UNSAVED_DAY>("DayDrone", bld[155].transform).DockStation = hub;
 		hub.FireDrones = new GameObject[] { Carrier<TECH_UNSAVE>("WorkDrone", bld[155].transform).gameObject, Carrier<TECH_UNSAVE>("WorkDrone", bld[155].transform).gameObject };
 		Carrier<TECH_UNSAVED_BUS>("Bus", bld[209].transform).DockStation = bld[209].GetComponent<BLD>();
+		// the bus station's bus is its colony's social transport, an airport's (45) zeppelin the colony's air transport: the
+		// administration's list sends them to another colony
+		bld[209].transform.Find("Bus").gameObject.AddComponent<TRANSP_SOC>();
+		Obj("Zeppelin", bld[45].transform, true, new Vector3(0f, 20f, 0f)).AddComponent<TRANSP_ZEP>();
 		for (int i = 216; i <= 218; i++) Carrier<TECH_DOWN>("DownDrone", bld[i].transform).DockStation = bld[i].GetComponent<BLD>();
 		BLD fabric = bld[79].GetComponent<BLD>();
 		fabric.AlwaysLight = new GameObject[] { Obj("WorkLight", bld[79].transform) };
@@ -300,7 +306,7 @@ public static class Scene
 		portal.BargeAppearFx = Many<ParticleSystem>("BargeAppearFx", 1, bld[40].transform);
 		portal.BargeFX = Many<ParticleSystem>("BargeFX", 6, portal.Barge.transform);
 		Wire(portal, bld[40].transform);
-		// a bridge end (J22) takes and holds the 15 goods its panel trades (Bridge1_/Bridge2_ arrays) for its train
+		// a bridge end takes and holds the 15 goods its panel trades (Bridge1_/Bridge2_ arrays) for its train
 		for (int t = 0; t < 15; t++)
 		{
 			bld[24].GetComponent<BLD>().TovMax[t] = 50;
@@ -379,7 +385,7 @@ public static class Scene
 			}
 		}
 
-		// J28: a tower with an elevator and a vehicle for tourists
+		// a tower with an elevator and a vehicle for tourists
 		Transform tower = bld[120].transform;
 		Elevator lift = Obj("Elevator", tower).AddComponent<Elevator>();
 		lift.StartPos = Obj("LiftDown", tower, true, new Vector3(0f, 1f, 0f)).transform;
@@ -393,7 +399,7 @@ public static class Scene
 		car.OnEngine = car.OffEngine = Clips("Engine", 1)[0];
 		car.EngineWork.clip = Clips("EngineWork", 1)[0];
 		car.EngineWork.loop = true;
-		// J29, J32: a square with its crowd, a printer, a robot arm, a fire light, a camera rig, a fountain's effect
+		// a square with its crowd, a printer, a robot arm, a fire light, a camera rig, a fountain's effect
 		// that plays while the square's night light is lit
 		Transform square = bld[121].transform;
 		PeopSquare crowd = Add<MeshRenderer>("Crowd", square).gameObject.AddComponent<PeopSquare>();
@@ -526,6 +532,8 @@ public static class Scene
 		ui.Spec_CreditValue = Many<Text>("Spec_CreditValue", 5, panels);
 		ui.Spec_CreditIt = Many<Button>("Spec_CreditIt", 5, panels);
 		ui.Spec_AdminLimitGained = Many<Image>("Spec_AdminLimitGained", 5, panels);
+		// the limit signs are hidden until TerraFunction lights one
+		foreach (Image sign in ui.Spec_AdminLimitGained) sign.gameObject.SetActive(false);
 		ui.AdminFade = new float[5];
 		ui.IncCredit = Wired<FadeTextUI>("IncCredit", 5, panels);
 		ui.DecCredit = Wired<FadeTextUI>("DecCredit", 5, panels);
@@ -591,7 +599,7 @@ public static class Scene
 		for (int i = 0; i < 28; i++) ui.ModeBuildsList[i] = Obj("ModeBuild" + i, panels);
 		ui.AssetBunldMOD = new AssetBundle[28];
 		ui.MODE_LOADED = new GameObject[28];
-		// the orbital station's 40 cryo cells, frozen until thawed (J20)
+		// the orbital station's 40 cryo cells, frozen until thawed
 		ui.CrioCELLS = new GameObject[40];
 		for (int i = 0; i < 40; i++) ui.CrioCELLS[i] = Obj("CrioCELL" + i, cliff[10].transform);
 		ui.RaycastTERRAonly = 1 << 8;

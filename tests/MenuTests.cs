@@ -6,7 +6,7 @@ using Xunit;
 
 public class MenuTests
 {
-	// J2: the slot window lists the slots whose picture exists, with the picture and its time, "Autosave: " on slot 8.
+	// the slot window lists the slots whose picture exists, with the picture and its time, "Autosave: " on slot 8.
 	[Fact]
 	public void SlotListShowsSavedSlots()
 	{
@@ -20,7 +20,7 @@ public class MenuTests
 		Assert.False(menu.SaveBtnWhole[0].activeSelf);
 	}
 
-	// J2's error paths: no picture -> the slot is hidden with the empty icon; a picture that isn't an image -> no sprite.
+	// the slot list's error paths: no picture -> the slot is hidden with the empty icon; a picture that isn't an image -> no sprite.
 	[Fact]
 	public void SlotListWithoutPictureOrWithBrokenPicture()
 	{
@@ -34,7 +34,7 @@ public class MenuTests
 		Assert.Null(menu.SaveIcons[5].sprite);
 	}
 
-	// J3: delete asks "ReallyDelete"; yes deletes both files and empties the slot, no keeps them.
+	// delete asks "ReallyDelete"; yes deletes both files and empties the slot, no keeps them.
 	[Fact]
 	public void DeleteAsksThenDeletesOnYesOnly()
 	{
@@ -54,12 +54,13 @@ public class MenuTests
 		Assert.True(menu.SaveBtnWhole[3].activeSelf);
 	}
 
-	// J4: a game played from the start in tower defence: a gun that shoots the daily waves down and a storage built from
-	// the build list (the campaign's first task: its reward taken), a spaceport sent to the neighbour, a cryo cell thawed,
-	// a cathedral's site with its goods in (waiting for the money) and a water plant's site just placed; the clock's
-	// autosave writes slot 8 in the third day. A new start lists it, and clicking it brings the game back: the colonies,
-	// buildings and sites with their goods, the drones, the shuttle's target and fuel, the cell, the bar with wave 3 and its
-	// timer, task 1; and it plays on: the water plant gets built, the shuttle takes off.
+	// A game played from the start in tower defence, built from the build list: a gun that shoots the daily waves down, a
+	// storage (the campaign's first task: its reward taken), a spaceport sent to the neighbour, an administration and an
+	// airport (its list sends a drone and the zeppelin to the neighbour); a cryo cell thawed, a cathedral's site with its
+	// goods in (waiting for the money) and a water plant's site just placed; the clock's autosave writes slot 8 on the
+	// fifth day. A new start lists it, and clicking it brings the game back: the colonies, buildings and sites with their
+	// goods, the drones and the zeppelin where they were sent, the shuttle's target and fuel, the cell, the bar with wave 5
+	// and its timer, task 1; and it plays on: the water plant gets built and fulfils task 1, the shuttle takes off.
 	[Fact]
 	public void AutosaveLoadsBackFromItsSlot()
 	{
@@ -84,6 +85,15 @@ public class MenuTests
 			U.AutoOpenShuttleUI();
 			U.BtnSelectShuttleTarg[2].GetComponent<Button>().onClick.Invoke();
 			World.Construct(156, T, new Vector3(-11f, 0f, -31f), 0);
+			// the administration's list sends a drone and the airport's zeppelin to the neighbour
+			Assert.NotNull(World.Construct(33, T, new Vector3(26f, 0f, 31f)));
+			Assert.NotNull(World.Construct(45, T, new Vector3(26f, 0f, -31f)));
+			EngineLoop.Run(60);
+			U.TOGGLE_MAIN_ADMIN();
+			U.SetTerraListFunc(1);
+			U.TerraFunction(1);
+			U.SetTerraListFunc(4);
+			U.TerraFunction(1);
 			// the orbit's core with the goods and money a thaw takes (the orbit has no drones to build or fill it)
 			BLD core = World.Place(254, orbit, Vector3.up * 0.5f, 2);
 			foreach (int t in new int[] { 1, 2, 12, 9 }) core.Tov[t] = core.TovVIRT[t] = 100;
@@ -98,6 +108,7 @@ public class MenuTests
 		}
 		World.Construct(3, T, new Vector3(11f, 0f, -31f), 0);
 		string save = World.SaveDir + "/save138.save";
+		File.Delete(save);
 		while (!File.Exists(save))
 			EngineLoop.Frame();
 		string state = State();
@@ -115,15 +126,17 @@ public class MenuTests
 		EngineLoop.Run(3);
 		string loaded = State();
 		Assert.Equal(state, loaded);
-		Assert.Contains("TrueFalse True Wave 3 14:00 ", loaded);
+		Assert.Contains("TrueFalse True Wave 5 11:58 ", loaded);
 		Assert.Contains(" task 1 ", loaded);
 		Assert.Contains("cryo 1", loaded);
-		Assert.Contains("shuttle " + neighbour + " 2 drones 3 storages 2", loaded);
+		Assert.Contains("shuttle " + neighbour + " 2 drones 2 storages 2", loaded);
+		Assert.Contains(" drones 4 ", loaded);
 		U = USER_UI.singletone;
 		c = Campain.singletone;
 		T = U.TerraFuncLink[0];
 		Assert.Contains(T.AllBlds, b => b != null && b.BuildIt == 156 && b.Tov[0] == 5 && b.Prod_REQ_ICmoney == 12000);
 		Assert.Contains(T.AllBlds, b => b != null && b.BuildIt == 3 && b.Tov_REQ[0] == 5);
+		Assert.Same(U.AllTERRA[neighbour], UnityEngine.Object.FindObjectOfType<TRANSP_ZEP>().MyTerra);
 		Assert.True(c.Taskbar.activeSelf);
 		Assert.Equal(H_Localization.GetTextLang("TaskTitle1"), c.TitleTask.text);
 		Shuttle shuttle = Array.Find(T.AllBlds, b => b != null && b.BuildID == 153).GetComponent<Shuttle>();
@@ -131,6 +144,8 @@ public class MenuTests
 		try
 		{
 			Assert.True(World.RunUntil(() => Array.Exists(T.AllBlds, b => b != null && b.BuildID == 3), 1500));
+			Assert.True(World.RunUntil(() => c.RewardBtn.activeSelf, 100));
+			Assert.Equal(1, U.AllTERRA[neighbour].ZeppelinTransport);
 			Assert.True(World.RunUntil(() => shuttle.State == 5, 1500));
 		}
 		finally
@@ -139,7 +154,7 @@ public class MenuTests
 		}
 	}
 
-	// J4 with the campaign's disasters (raiders and orbital orders off, the tutorial skipped): the autosave comes while a
+	// The autosave with the campaign's disasters (raiders and orbital orders off, the tutorial skipped): the autosave comes while a
 	// disaster is under way; the new start loads it with its task, weather and days so far and the disasters still in the
 	// pool, without starting it anew, and it ends on its day.
 	[Fact]

@@ -5,7 +5,7 @@ public class BLD : MonoBehaviour
 {
 	private void Start()
 	{
-		// J11/J15: a construction site or an upgrade made by Instantiate joins the colony it stands on (as TECH.Start finds its colony)
+		// a construction site or an upgrade made by Instantiate joins the colony it stands on (as TECH.Start finds its colony)
 		if (this.MyTerra == null)
 		{
 			if (USER_UI.SIMULATION)
@@ -31,6 +31,21 @@ public class BLD : MonoBehaviour
 		}
 		base.gameObject.tag = this.MyTerra.gameObject.tag;
 		this.MyTerra.RequestBldReset = 3;
+		// a change of the colony's buildings: USER_UI recounts the kinds of buildings once the lists are rebuilt
+		USER_UI.TerraCheck = 50f;
+		// an airport's zeppelin and a bus station's transport serve the building's colony from the start (the
+		// administration's list can send them to another colony; a loaded one serves the colony it served)
+		TRANSP_ZEP zeppelin = base.GetComponentInChildren<TRANSP_ZEP>();
+		if (zeppelin != null && zeppelin.MyTerra == null)
+		{
+			zeppelin.MyTerra = this.MyTerra;
+			zeppelin.AtHome = true;
+		}
+		TRANSP_SOC transport = base.GetComponentInChildren<TRANSP_SOC>();
+		if (transport != null && transport.MyTerra == null)
+		{
+			transport.MyTerra = this.MyTerra;
+		}
 		// a wind rotor turns with the wind of the colony its building stands on (a ghost has no BLD and keeps its rotor still)
 		H_RotationWind rotor = base.GetComponentInChildren<H_RotationWind>();
 		if (rotor != null)
@@ -39,8 +54,8 @@ public class BLD : MonoBehaviour
 		}
 		// a defence building's shot (the guns' bullet, the rocket launchers' rocket)
 		this.Gun = base.GetComponentInChildren<bullet>();
-		// J10/J21: StorageCount (storage panel, shuttle target), J19: PortalCount (SetupTradingRequest_portal divides by it)
-		// J24: the campaign counts the storages built since the task began (ActivateQwest zeroes it; nothing else sets it)
+		// StorageCount (storage panel, shuttle target), PortalCount (SetupTradingRequest_portal divides by it)
+		// the campaign counts the storages built since the task began (ActivateQwest zeroes it; nothing else sets it)
 		if (this.Storage)
 		{
 			this.MyTerra.StorageCount++;
@@ -50,20 +65,20 @@ public class BLD : MonoBehaviour
 		{
 			this.MyTerra.PortalCount++;
 		}
-		// J18: ShuttleCount (AutoOpenShuttleUI opens the spaceport's panel only when the colony has one)
+		// ShuttleCount (AutoOpenShuttleUI opens the spaceport's panel only when the colony has one)
 		if (this.BuildID == 153)
 		{
 			this.MyTerra.ShuttleCount++;
 		}
 		this.Counted = true;
-		// J20: the orbital station's core, what SellToOrbit/BuyFromOrbit/GetFromOrbit and the cryo thaw trade with: BuildID 254,
+		// the orbital station's core, what SellToOrbit/BuyFromOrbit/GetFromOrbit and the cryo thaw trade with: BuildID 254,
 		// the one storage that a raid never takes as its target nor carries off (USER_UI.cs[Assembly-CSharp]:157, Enemy.cs:152)
 		if (this.BuildID == 254)
 		{
 			USER_UI.OrbCoreLink = this;
 			USER_UI.OrbCoreLinkAsBool = true;
 		}
-		// J22: a bridge is built as two ends 175 apart on two colonies (USER_UI.cs[Build_Assets]:287); an end pairs with the
+		// a bridge is built as two ends 175 apart on two colonies (USER_UI.cs[Build_Assets]:287); an end pairs with the
 		// nearest unpaired end already standing on another colony, and both take the settings (Bridge1_/Bridge2_ of each
 		// colony, BridgeCouple 1/2) that neither colony's other bridge uses
 		if (this.BuildID == 24 && !this.HaveBridgeThereBOOL)
@@ -178,7 +193,8 @@ public class BLD : MonoBehaviour
 		}
 	}
 
-	// The building leaves its colony: the colony's counts of it go down and the colony rebuilds its building list.
+	// The building leaves its colony: the colony's counts of it go down, the colony rebuilds its building list and USER_UI
+	// recounts the kinds of buildings.
 	// The colony finds its buildings by its tag (ResetBldArrayPhase1); a storage on the Enemy's hooks is already untagged and uncounted,
 	// a building that never started (a colony's first buildings that a loaded game replaces) never counted itself.
 	private void Leave()
@@ -209,6 +225,7 @@ public class BLD : MonoBehaviour
 			this.HaveBridgeThere.HaveBridgeThereBOOL = this.HaveBridgeThere.Side_A_wait = this.HaveBridgeThere.Side_B_wait = false;
 		}
 		base.gameObject.tag = "Untagged";
+		USER_UI.TerraCheck = 50f;
 		// a rebuild whose first phase is still to come already misses the untagged building
 		if (this.MyTerra.RequestBldReset < 2)
 		{

@@ -308,7 +308,8 @@ public class H_SAVE_LOAD : MonoBehaviour
 
     // What a building holds besides its goods: a construction site its building (BuildIt), the goods it asks for and its
     // price (Tov_REQ, Prod_REQ_ICmoney, set by ConfirmBuildFromGhost); each its delivery priority, sleep, production
-    // progress, health and its bridge's settings (Bridge1_/Bridge2_, BridgeCouple).
+    // progress, health, its bridge's settings (Bridge1_/Bridge2_, BridgeCouple), and the colony its airport's zeppelin
+    // or its bus station's transport serves (the administration's list sends them to another colony).
     static void SaveBuilding(StreamWriter sav, BLD b)
     {
         sav.WriteLine(b.BuildIt);
@@ -322,6 +323,14 @@ public class H_SAVE_LOAD : MonoBehaviour
         sav.WriteLine(b.Seconds);
         sav.WriteLine(b.HP);
         sav.WriteLine(b.BridgeCouple);
+        TRANSP_ZEP zeppelin = b.gameObject.GetComponentInChildren<TRANSP_ZEP>(true);
+        if (zeppelin != null)
+        {
+            sav.WriteLine(zeppelin.MyTerra != null ? zeppelin.MyTerra.ID : -1);
+            sav.WriteLine(zeppelin.AtHome);
+        }
+        TRANSP_SOC transport = b.gameObject.GetComponentInChildren<TRANSP_SOC>(true);
+        if (transport != null) sav.WriteLine(transport.MyTerra != null ? transport.MyTerra.ID : -1);
     }
     static void LoadBuilding(StreamReader sav, BLD b)
     {
@@ -337,6 +346,18 @@ public class H_SAVE_LOAD : MonoBehaviour
         b.Seconds = float.Parse(sav.ReadLine());
         b.HP = int.Parse(sav.ReadLine());
         b.BridgeCouple = int.Parse(sav.ReadLine());
+        TRANSP_ZEP zeppelin = b.gameObject.GetComponentInChildren<TRANSP_ZEP>(true);
+        if (zeppelin != null)
+        {
+            zeppelin.MyTerra = Colony(int.Parse(sav.ReadLine()));
+            zeppelin.AtHome = bool.Parse(sav.ReadLine());
+        }
+        TRANSP_SOC transport = b.gameObject.GetComponentInChildren<TRANSP_SOC>(true);
+        if (transport != null) transport.MyTerra = Colony(int.Parse(sav.ReadLine()));
+    }
+    static TERRA Colony(int id)
+    {
+        return id >= 0 ? USER_UI.singletone.AllTERRA[id] : null;
     }
 
     // the prefab of a saved building: BuildPrefabs by its BuildID, or the construction site (BuildUnderConstructPrefab)
