@@ -493,6 +493,12 @@ public static class Scene
 			ui.UnivIcons[i] = Obj("UnivIcon" + i, panels);
 			Add<Image>("Fill", ui.UnivIcons[i].transform).fillAmount = 0f;
 		}
+		// what the modes lock (OkMode): buttons not for the simulation, buttons of the megapolis, what the simulation hides
+		// and what it shows
+		ui.LockInSimulation = Many<Button>("LockInSimulation", 2, panels);
+		ui.LockInMegapolis = Many<Button>("LockInMegapolis", 2, panels);
+		ui.LockInMegapolisAsHide = Objs("LockInMegapolisAsHide", 2, panels);
+		ui.LockInMegapolisAsShow = Objs("LockInMegapolisAsShow", 2, panels);
 		// the day's colours (SetGammaColor blends them through each phase): fog and sky, sunlight, ambient shade; office
 		// windows lit by night and dark by day; clouds dark by night, rosy at dawn and dusk, white by day
 		ui.GammaFog = Day(new Color(0.05f, 0.07f, 0.15f), new Color(0.85f, 0.6f, 0.45f), new Color(0.5f, 0.6f, 0.7f), new Color(0.6f, 0.35f, 0.3f));

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -156,7 +157,7 @@ public class MenuTests
 
 	// The autosave with the campaign's disasters (raiders and orbital orders off, the tutorial skipped): the autosave comes while a
 	// disaster is under way; the new start loads it with its task, weather and days so far and the disasters still in the
-	// pool, without starting it anew, and it ends on its day.
+	// pool and the event button on its place, without starting it anew, and it ends on its day.
 	[Fact]
 	public void DisasterUnderWayLoadsWithItsWeatherAndDays()
 	{
@@ -194,13 +195,47 @@ public class MenuTests
 		Assert.Equal("2 / 2", c.TaskProgressText[2].text);
 	}
 
-	// the campaign's task, its days of calm and of the disaster, the pool, the weather and its effects
+	// the campaign's task, its days of calm and of the disaster, the pool, the weather and its effects, the event button's place
 	static string Campaign()
 	{
 		USER_UI U = USER_UI.singletone;
 		return "task " + Campain.CurrentTaskID + " calm " + Campain.WAIT_DAYS_PROGNOUSE + " days " + Campain.SPEC_OWERRIDE_DAYS + " pool "
 			+ string.Join(",", Campain.EvntPool) + " weather " + U.TARGET_OWERRIDE + " " + U.OWERRIDEID + " "
-			+ string.Join("", Array.ConvertAll(U.WaetherFX, p => p.enableEmission ? "1" : "0"));
+			+ string.Join("", Array.ConvertAll(U.WaetherFX, p => p.enableEmission ? "1" : "0")) + " event " + U.LastEventCoord + " " + U.EventButtonNew.activeSelf;
+	}
+
+	// A sandbox game (the simulation map alone, every research done, authority 15) autosaved and loaded from the menu: the
+	// simulation map comes back alone in the colonies' slot, with the simulation's locks, the research shown done and what
+	// authority unlocks.
+	[Fact]
+	public void SandboxLoadsWithTheSimulationAndItsLocks()
+	{
+		World.Build();
+		Program.Play();
+		USER_UI.singletone.SetMode(0);
+		USER_UI.singletone.OkMode();
+		Time.timeScale = 200f;
+		Assert.True(World.RunUntil(() => File.Exists(World.SaveDir + "/save138.save"), 200));
+		string state = Sandbox();
+		Assert.StartsWith("True 12 12 False True", state);
+		string text = File.ReadAllText(World.SaveDir + "/save138.save");
+
+		World.Build();
+		File.WriteAllText(World.SaveDir + "/save138.save", text);
+		File.WriteAllBytes(World.SaveDir + "/save138.jpg", new byte[0]);
+		Open().CLickOnSlot(8);
+		Assert.True(World.RunUntil(() => H.Main_Gameplay, 500));
+		Assert.Equal(state, Sandbox());
+	}
+
+	// the simulation, the open cliffs, the third colony slot, the simulation's and megapolis's locks, the research shown done,
+	// authority and its locks
+	static string Sandbox()
+	{
+		USER_UI U = USER_UI.singletone;
+		return USER_UI.SIMULATION + " " + string.Join(",", Array.FindAll(U.AllTERRA, t => U.NewCliff[t.ID].activeSelf && t.ID != 10 && t.ID != 11).Select(t => t.ID))
+			+ " " + U.TerraFuncLink[2].ID + " " + U.LockInSimulation[0].interactable + " " + U.LockInMegapolisAsShow[0].activeSelf + " " + U.LockInMegapolisAsHide[0].activeSelf
+			+ " " + Array.FindAll(U.UnivIcons, i => i.transform.GetChild(0).GetComponent<Image>().fillAmount == 1f).Length + " " + U.HonorOut.text + " " + U.HonorLockSide.activeSelf;
 	}
 
 	// The player opens the slot window with save files (picture and save) in the given slots.

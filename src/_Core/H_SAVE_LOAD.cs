@@ -210,7 +210,7 @@ public class H_SAVE_LOAD : MonoBehaviour
     // The campaign: the task, its days of calm (the forecast and the calm timer read them), the days of a disaster under way
     // and its weather, the pool of disasters still to deal, and the counters its goals add up while it runs (BLD.Start,
     // the drones', the bridge train's and the shuttle's sales) or keep (the adapted size, the seconds of a timed task);
-    // the other goals Campain.Update counts anew each second from the colonies.
+    // the other goals Campain.Update counts anew each second from the colonies. Then the last event's place.
     static void SaveCampaign(StreamWriter sav, USER_UI U)
     {
         sav.WriteLine(Campain.CurrentTaskID);
@@ -235,6 +235,12 @@ public class H_SAVE_LOAD : MonoBehaviour
         sav.WriteLine(U.TARGET_OWERRIDE);
         sav.WriteLine(U.OWERRIDEID);
         sav.WriteLine(U.OWER_FADE);
+        //the place of the last event (a disaster's, a raid's) that the event button shows, and whether it is new
+        sav.WriteLine(U.LastEventCoord.x);
+        sav.WriteLine(U.LastEventCoord.y);
+        sav.WriteLine(U.LastEventCoord.z);
+        sav.WriteLine(U.EventButton.activeSelf);
+        sav.WriteLine(U.EventButtonNew.activeSelf);
     }
     static void LoadCampaign(StreamReader sav, USER_UI U)
     {
@@ -260,6 +266,9 @@ public class H_SAVE_LOAD : MonoBehaviour
         U.TARGET_OWERRIDE = int.Parse(sav.ReadLine());
         U.OWERRIDEID = int.Parse(sav.ReadLine());
         U.OWER_FADE = float.Parse(sav.ReadLine());
+        U.LastEventCoord = new Vector3(float.Parse(sav.ReadLine()), float.Parse(sav.ReadLine()), float.Parse(sav.ReadLine()));
+        U.EventButton.SetActive(bool.Parse(sav.ReadLine()));
+        U.EventButtonNew.SetActive(bool.Parse(sav.ReadLine()));
     }
 
     // A colony's name, the resources GenLocation dealt it (authority changes some), its statistics (the money and goods
