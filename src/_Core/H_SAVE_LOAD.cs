@@ -210,7 +210,7 @@ public class H_SAVE_LOAD : MonoBehaviour
     // The campaign: the task, its days of calm (the forecast and the calm timer read them), the days of a disaster under way
     // and its weather, the pool of disasters still to deal, and the counters its goals add up while it runs (BLD.Start,
     // the drones', the bridge train's and the shuttle's sales) or keep (the adapted size, the seconds of a timed task);
-    // the other goals Campain.Update counts anew each second from the colonies. Then the last event's place.
+    // the other goals Campain.Update counts anew each second from the colonies. Then the last event's place and the raids.
     static void SaveCampaign(StreamWriter sav, USER_UI U)
     {
         sav.WriteLine(Campain.CurrentTaskID);
@@ -241,6 +241,8 @@ public class H_SAVE_LOAD : MonoBehaviour
         sav.WriteLine(U.LastEventCoord.z);
         sav.WriteLine(U.EventButton.activeSelf);
         sav.WriteLine(U.EventButtonNew.activeSelf);
+        //the colonies a raid is on (their raiders are saved with the colony's buildings)
+        for (int i = 0; i < U.UnderAttCliff.Length; i++) sav.WriteLine(U.UnderAttCliff[i].activeSelf);
     }
     static void LoadCampaign(StreamReader sav, USER_UI U)
     {
@@ -269,6 +271,7 @@ public class H_SAVE_LOAD : MonoBehaviour
         U.LastEventCoord = new Vector3(float.Parse(sav.ReadLine()), float.Parse(sav.ReadLine()), float.Parse(sav.ReadLine()));
         U.EventButton.SetActive(bool.Parse(sav.ReadLine()));
         U.EventButtonNew.SetActive(bool.Parse(sav.ReadLine()));
+        for (int i = 0; i < U.UnderAttCliff.Length; i++) U.UnderAttCliff[i].SetActive(bool.Parse(sav.ReadLine()));
     }
 
     // A colony's name, the resources GenLocation dealt it (authority changes some), its statistics (the money and goods

@@ -77,8 +77,8 @@ public partial class USER_UI : MonoBehaviour
         singletone = this;
     }
 
-    // the game UI shows as a game starts; a new one (a loaded game has its mode chosen and its date from the save)
-    // begins on 1 January 2100 with the cameras and build lists as at startup
+    // the game UI shows as a game starts, new or loaded (H_SAVE_LOAD.LOAD then sets the saved date): it begins on
+    // 1 January 2100 with the cameras and build lists as at startup; shown again once the mode is chosen, it keeps them
     void OnEnable()
     {
         if (Mode_Selected) return;
