@@ -34,15 +34,15 @@ public class BLD : MonoBehaviour
 		// a change of the colony's buildings: USER_UI recounts the kinds of buildings once the lists are rebuilt
 		USER_UI.TerraCheck = 50f;
 		// an airport's zeppelin and a bus station's transport serve the building's colony from the start (the
-		// administration's list can send them to another colony)
+		// administration's list can send them to another colony; a loaded one serves the colony it served)
 		TRANSP_ZEP zeppelin = base.GetComponentInChildren<TRANSP_ZEP>();
-		if (zeppelin != null)
+		if (zeppelin != null && zeppelin.MyTerra == null)
 		{
 			zeppelin.MyTerra = this.MyTerra;
 			zeppelin.AtHome = true;
 		}
 		TRANSP_SOC transport = base.GetComponentInChildren<TRANSP_SOC>();
-		if (transport != null)
+		if (transport != null && transport.MyTerra == null)
 		{
 			transport.MyTerra = this.MyTerra;
 		}
@@ -70,6 +70,7 @@ public class BLD : MonoBehaviour
 		{
 			this.MyTerra.ShuttleCount++;
 		}
+		this.Counted = true;
 		// the orbital station's core, what SellToOrbit/BuyFromOrbit/GetFromOrbit and the cryo thaw trade with: BuildID 254,
 		// the one storage that a raid never takes as its target nor carries off (USER_UI.cs[Assembly-CSharp]:157, Enemy.cs:152)
 		if (this.BuildID == 254)
@@ -96,12 +97,17 @@ public class BLD : MonoBehaviour
 			{
 				this.HaveBridgeThere.HaveBridgeThere = this;
 				this.HaveBridgeThereBOOL = this.HaveBridgeThere.HaveBridgeThereBOOL = true;
-				int couple = 1;
-				foreach (BLD b in all)
+				// a loaded bridge keeps the settings it had
+				int couple = this.BridgeCouple;
+				if (couple == 0)
 				{
-					if (b.BuildID == 24 && b.BridgeCouple == 1 && b != this && b != this.HaveBridgeThere && (b.MyTerra == this.MyTerra || b.MyTerra == this.HaveBridgeThere.MyTerra))
+					couple = 1;
+					foreach (BLD b in all)
 					{
-						couple = 2;
+						if (b.BuildID == 24 && b.BridgeCouple == 1 && b != this && b != this.HaveBridgeThere && (b.MyTerra == this.MyTerra || b.MyTerra == this.HaveBridgeThere.MyTerra))
+						{
+							couple = 2;
+						}
 					}
 				}
 				this.BridgeCouple = this.HaveBridgeThere.BridgeCouple = couple;
@@ -189,10 +195,11 @@ public class BLD : MonoBehaviour
 
 	// The building leaves its colony: the colony's counts of it go down, the colony rebuilds its building list and USER_UI
 	// recounts the kinds of buildings.
-	// The colony finds its buildings by its tag (ResetBldArrayPhase1); a storage on the Enemy's hooks is already untagged and uncounted.
+	// The colony finds its buildings by its tag (ResetBldArrayPhase1); a storage on the Enemy's hooks is already untagged and uncounted,
+	// a building that never started (a colony's first buildings that a loaded game replaces) never counted itself.
 	private void Leave()
 	{
-		if (base.gameObject.tag == this.MyTerra.gameObject.tag)
+		if (this.Counted && base.gameObject.tag == this.MyTerra.gameObject.tag)
 		{
 			if (this.Storage)
 			{
@@ -225,6 +232,9 @@ public class BLD : MonoBehaviour
 			this.MyTerra.RequestBldReset = 3;
 		}
 	}
+
+	// Start has counted the building in its colony
+	private bool Counted;
 
 	// A construction site (ConfirmBuildFromGhost gave it BuildIt, Tov_REQ and the price in Prod_REQ_ICmoney): once the drones
 	// have brought all its goods and its colony can pay the price, the colony pays and the building takes the site's place,
