@@ -98,7 +98,7 @@ public static class Scene
 		// save slots
 		ShowSaveGames slots = Obj("SlotsWindow", h.Menu.transform).AddComponent<ShowSaveGames>();
 		slots.SlotsWindow = slots.gameObject;
-		slots.SaveIconEmpty = Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), Vector2.zero, 100f);
+		slots.SaveIconEmpty = Blank();
 		slots.SaveIcons = new Image[9];
 		slots.SaveDeleteBtns = new GameObject[9];
 		slots.SaveBtnWhole = new GameObject[9];
@@ -563,7 +563,7 @@ public static class Scene
 		ui.PrefBuyFade = Add<TextMesh>("PrefBuyFade", prefabs).gameObject;
 		ui.Fireworks = new GameObject[] { Obj("Firework0", prefabs), Obj("Firework1", prefabs) };
 		ui.ImagehonorList = new Sprite[31];
-		for (int i = 3; i < 31; i++) ui.ImagehonorList[i] = Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), Vector2.zero, 100f);
+		for (int i = 3; i < 31; i++) ui.ImagehonorList[i] = Blank();
 		ui.BuildListHIDE_ORB = Objs("BuildListHIDE_ORB", 15, panels);
 		// the orbital station's own build buttons (SetStartupCamera hides them for the surface)
 		ui.BuildListSHOW_ORB = Objs("BuildListSHOW_ORB", 4, panels);

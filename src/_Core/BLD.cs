@@ -256,7 +256,6 @@ public class BLD : MonoBehaviour
 		this.MyTerra.Stats_RESERVED1[0] += this.Prod_REQ_ICmoney;
 		BLD building = UnityEngine.Object.Instantiate<GameObject>(USER_UI.singletone.BuildPrefabs[this.BuildIt], base.transform.position, base.transform.rotation).GetComponent<BLD>();
 		building.Prior = this.Prior;
-		USER_UI.TerraCheck = 50f;
 		this.BuildDestroy(false);
 	}
 

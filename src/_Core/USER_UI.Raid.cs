@@ -26,14 +26,11 @@ public partial class USER_UI : MonoBehaviour
         TD_FillTimer.fillAmount = dayMinutes / MinutesPerDay;
     }
 
-    // the raid is over (EnemySignal run out): the colonies' "under attack" marks go off, the main music plays again and
-    // the colonies' building lists drop the raiders (Enemy destroys them without BuildDestroy, which asks for that)
+    // the raid is over (EnemySignal run out): the colonies' "under attack" marks go off, the main music plays again
     void RaidEnds()
     {
         for (int i = 0; i < UnderAttCliff.Length; i++)
             UnderAttCliff[i].SetActive(false);
         H_Sound_Music.playTrack(0);
-        for (int i = 0; i < AllTERRA.Length; i++)
-            AllTERRA[i].RequestBldReset = 3;
     }
 }

@@ -366,9 +366,7 @@ namespace UnityEngine
 			get
 			{
 				Vector3 s = transform.lossyScale;
-				Quaternion q = transform.rotation;
-				Vector3 a = q * new Vector3(size.x * s.x, 0f, 0f), b = q * new Vector3(0f, size.y * s.y, 0f), c = q * new Vector3(0f, 0f, size.z * s.z);
-				return new Bounds(transform.TransformPoint(center), new Vector3(Mathf.Abs(a.x) + Mathf.Abs(b.x) + Mathf.Abs(c.x), Mathf.Abs(a.y) + Mathf.Abs(b.y) + Mathf.Abs(c.y), Mathf.Abs(a.z) + Mathf.Abs(b.z) + Mathf.Abs(c.z)));
+				return new Bounds(transform.TransformPoint(center), Physics.Turned(transform.rotation, new Vector3(size.x * s.x, size.y * s.y, size.z * s.z)));
 			}
 		}
 	}
