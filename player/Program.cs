@@ -1,5 +1,5 @@
 // The start: does the Unity player's part for the game's main scene (Scene.Build), then plays as the menu's Play
-// button does: a new game on an empty save slot, OK on the mode window, and a number of in-game days.
+// button does: a new game on an empty save slot, OK on the mode window, a colony, and a number of in-game days.
 using System;
 using UnityEngine;
 
@@ -16,21 +16,30 @@ public static class Program
 		return 0;
 	}
 
-	// A new game: the menu's Play, then OK on the mode window.
+	// A new game: the menu's Play, then OK on the mode window and the first colony's button.
 	public static void NewGame()
 	{
 		Play();
-		USER_UI.singletone.OkMode();
+		Click("ModeOK");
+		Click("TerraBtn0");
 		EngineLoop.Frame();
 	}
 
-	// The menu's Play: ShowSaveGames.CLickOnSlot on the first empty slot, then the black screen's fade up to the mode window.
+	// The menu's Play: its button opens the save slots, the first empty slot's button starts a new game, then the black
+	// screen fades up to the mode window.
 	public static void Play()
 	{
+		Click("Menu_Play");
 		ShowSaveGames menu = UnityEngine.Object.FindObjectOfType<ShowSaveGames>();
-		menu.CLickOnSlot(Array.FindIndex(menu.SaveBtnWhole, b => !b.activeSelf));
+		Click("Slot" + Array.FindIndex(menu.SaveBtnWhole, b => !b.activeSelf));
 		for (int i = 0; i < 500 && !H.Main_Gameplay; i++)
 			EngineLoop.Frame();
+	}
+
+	// a click on the shown button of that name
+	static void Click(string name)
+	{
+		GameObject.Find(name).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 	}
 
 	// Runs frames until the given number of in-game days have begun, writing one line a day:

@@ -95,9 +95,11 @@ public static class Scene
 		}
 		loca.LangList.onValueChanged.AddListener(i => loca.SetLangDropDown());
 
-		// save slots
-		ShowSaveGames slots = Obj("SlotsWindow", h.Menu.transform).AddComponent<ShowSaveGames>();
+		// save slots (the menu's Play opens them): each slot's button starts a new game or, with its save shown on it, loads
+		// that one; its mark deletes the save
+		ShowSaveGames slots = Obj("SlotsWindow", h.Menu.transform, false).AddComponent<ShowSaveGames>();
 		slots.SlotsWindow = slots.gameObject;
+		h.Menu_Play.AddComponent<Button>().onClick.AddListener(() => slots.SlotsWindow.SetActive(true));
 		slots.SaveIconEmpty = Blank();
 		slots.SaveIcons = new Image[9];
 		slots.SaveDeleteBtns = new GameObject[9];
@@ -105,10 +107,14 @@ public static class Scene
 		slots.SaveTime = new Text[9];
 		for (int i = 0; i < 9; i++)
 		{
-			slots.SaveBtnWhole[i] = Obj("Slot" + i, slots.transform, false);
+			int slot = i;
+			Button choose = Add<Button>("Slot" + i, slots.transform);
+			choose.onClick.AddListener(() => slots.CLickOnSlot(slot));
+			slots.SaveBtnWhole[i] = Obj("Save", choose.transform, false);
 			slots.SaveIcons[i] = Add<Image>("SaveIcon", slots.SaveBtnWhole[i].transform);
 			slots.SaveTime[i] = Add<Text>("SaveTime", slots.SaveBtnWhole[i].transform);
 			slots.SaveDeleteBtns[i] = Obj("SaveDelete" + i, slots.transform, false);
+			slots.SaveDeleteBtns[i].AddComponent<Button>().onClick.AddListener(() => slots.ClickDelete(slot));
 		}
 
 		// colonies
@@ -529,6 +535,12 @@ public static class Scene
 		ui.FlashHitPref = flash.gameObject;
 		ui.TerrasName = new Text[5];
 		for (int i = 0; i < 5; i++) ui.TerrasName[i] = Add<Text>("TerraName", Obj("TerraBtn" + i, panels).transform);
+		// the colonies' buttons (the names' parents) take the camera to their colony
+		for (int i = 0; i < 5; i++)
+		{
+			int colony = i;
+			ui.TerrasName[i].transform.parent.gameObject.AddComponent<Button>().onClick.AddListener(() => ui.SetCameraCliffBTN(colony));
+		}
 		ui.TerrasMoney = Many<Text>("TerrasMoney", 5, panels);
 		ui.TerrasPrestige = Many<Image>("TerrasPrestige", 5, panels);
 		ui.TerrasSelected = Objs("TerrasSelected", 5, panels);
@@ -619,14 +631,32 @@ public static class Scene
 			ui.Spec_GradeBtns[i].gameObject.AddComponent<Button>().onClick.AddListener(() => ui.GradeTo(up));
 		}
 		Wire(ui, panels, "GhostOfPrebuild");
+		// the mode window's presets and its OK, the map's regenerate button, the speed and pause buttons, the authority
+		// button with the medal window's pages
+		for (int i = 0; i < 3; i++)
+		{
+			int mode = i;
+			Add<Button>("Mode" + i, ui.ModeWindow.transform).onClick.AddListener(() => ui.SetMode(mode));
+		}
+		Add<Button>("ModeOK", ui.ModeWindow.transform).onClick.AddListener(ui.OkMode);
+		ui.LocaRegenBTN.AddComponent<Button>().onClick.AddListener(ui.RegenLocation);
+		Add<Button>("SpeedBtn", panels).onClick.AddListener(ui.ToggleSpeedUp);
+		Add<Button>("PauseBtn", panels).onClick.AddListener(ui.ToggleIngamePause);
+		ui.HonorPoints.AddComponent<Button>().onClick.AddListener(ui.CallMedalMsgCurr);
+		ui.HonorMessageNext.AddComponent<Button>().onClick.AddListener(ui.CallMedalMsgNext);
+		ui.HonorMessagePrev.AddComponent<Button>().onClick.AddListener(ui.CallMedalMsgPrew);
 		// labels and window titles hold their localization keys, each title the one its window first shows
 		ui.SpeedUpStatus.text = "Normal";
 		ui.TerraListFuncTitle.text = "Give1000to";
-		// the camera-mode button: the tourist's view on (the isometric one off) and off again
+		// the camera-mode buttons: the tourist's view on (the isometric one off) and off again; the isometric view likewise
 		Toggle turistMode = Add<Toggle>("TuristMode", panels);
 		turistMode.onValueChanged.AddListener(ui.TuristON.SetActive);
 		turistMode.onValueChanged.AddListener(on => ui.IsometricON.SetActive(false));
 		turistMode.onValueChanged.AddListener(on => ui.SetGameCamera());
+		Toggle isometricMode = Add<Toggle>("IsometricMode", panels);
+		isometricMode.onValueChanged.AddListener(ui.IsometricON.SetActive);
+		isometricMode.onValueChanged.AddListener(on => ui.TuristON.SetActive(false));
+		isometricMode.onValueChanged.AddListener(on => ui.SetGameCamera());
 		Rex laws = Obj("Laws", ui.MAIN_ADMIN.transform).AddComponent<Rex>();
 		laws.DocIconSetup = Objs("DocIcon", 15, laws.transform);
 		Wire(laws, laws.transform);
@@ -687,6 +717,10 @@ public static class Scene
 		campain.SkipTutBtn.AddComponent<Button>().onClick.AddListener(campain.SkipTutor);
 		campain.RewardBtn.AddComponent<Button>().onClick.AddListener(() => campain.GetRevard(true));
 		campain.ShtrafBtn.AddComponent<Button>().onClick.AddListener(() => campain.GetRevard(false));
+		// the task bar's tutorial button shows the current task's page, the page's arrows the pages before and after
+		Add<Button>("TutorBtn", campain.Taskbar.transform).onClick.AddListener(campain.SetTutor);
+		campain.TutBack.AddComponent<Button>().onClick.AddListener(() => campain.SetTutorOther(-1));
+		campain.TutNext.AddComponent<Button>().onClick.AddListener(() => campain.SetTutorOther(1));
 		SpecTaskManage spec = Obj("SpecQwestPanel", uiObj.transform, false).AddComponent<SpecTaskManage>();
 		spec.SpecQwestPanel = spec.gameObject;
 		spec.ReqCnt1 = new int[15];

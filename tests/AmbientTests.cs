@@ -14,7 +14,6 @@ public class AmbientTests
 	public void ABuiltSquareComesToLife()
 	{
 		World.NewGame();
-		UI.SetCameraCliffBTN(0);
 		UI.CurrentTerra.PopulationCount = 400;
 		Transform square = World.Place(121, UI.CurrentTerra, Vector3.zero).transform;
 		Vector3 at = square.Find("Crowd").position;
@@ -97,7 +96,7 @@ public class AmbientTests
 		bool other = false, eight = false;
 		for (int i = 0; i < 100 && !(other && eight); i++)
 		{
-			UI.RegenLocation();
+			World.Click("LocaRegenBTN");
 			AssertMap();
 			other |= Map() != map;
 			eight |= System.Array.IndexOf(UI.TerraFuncLink, UI.AllTERRA[9]) >= 0 && UI.NewCliff[8].activeSelf;

@@ -366,7 +366,6 @@ public class BuildingTests
 	static TERRA Colony()
 	{
 		World.NewGame();
-		USER_UI.singletone.SetCameraCliffBTN(0);
 		return USER_UI.singletone.CurrentTerra;
 	}
 

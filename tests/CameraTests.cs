@@ -83,7 +83,6 @@ public class CameraTests
 	public void TouristRidesAnElevatorAndDrivesAVehicle()
 	{
 		World.NewGame();
-		UI.SetCameraCliffBTN(0);
 		Transform tower = World.Place(120, UI.CurrentTerra, new Vector3(0f, 0.5f, 0f)).transform;
 		Toggle mode = GameObject.Find("TuristMode").GetComponent<Toggle>();
 		mode.isOn = true;
@@ -113,6 +112,20 @@ public class CameraTests
 		Assert.Equal(start, car.transform.position);
 		mode.isOn = false;
 		Assert.Same(UI.NORMAL.GetComponent<H_camera>(), H_camera.CurCamera);
+	}
+
+	// the isometric view's button gives the isometric camera, looking where the game camera looked; again the game camera
+	[Fact]
+	public void IsometricButtonGivesTheIsometricView()
+	{
+		World.NewGame();
+		H_camera cam = H_camera.CurCamera;
+		Toggle mode = GameObject.Find("IsometricMode").GetComponent<Toggle>();
+		mode.isOn = true;
+		Assert.Same(UI.ISOMETRIC.GetComponent<H_camera>(), H_camera.CurCamera);
+		Assert.Equal(new Vector2(cam.PaningX, cam.PaningZ), new Vector2(H_camera.CurCamera.PaningX, H_camera.CurCamera.PaningZ));
+		mode.isOn = false;
+		Assert.Same(cam, H_camera.CurCamera);
 	}
 
 	// the day's light and its colours follow the clock, a put light fades back, a fire's light flickers around its
@@ -183,15 +196,15 @@ public class CameraTests
 	{
 		World.NewGame();
 		H_camera cam = H_camera.CurCamera;
-		UI.SetCameraCliffBTN(0);
+		World.Click("TerraBtn0");
 		cam.PaningX += 30f;
 		float left = cam.PaningX;
-		UI.SetCameraCliffBTN(3);
+		World.Click("TerraBtn3");
 		Assert.Equal(UI.AllTERRA[10].transform.position.x, cam.PaningX);
 		Assert.True(cam.Pan_Limit_X_min_max.x < -600f);
 		EngineLoop.Frame();
 		Assert.Equal(0.45f, USER_UI.singletone.NORMAL.GetComponent<bloomControl>().CtrlIt.bloomIntensity);
-		UI.SetCameraCliffBTN(0);
+		World.Click("TerraBtn0");
 		Assert.Equal(left, cam.PaningX);
 		Quaternion still = cam.transform.localRotation;
 		H_camera.ShakeOnce(30f);

@@ -12,7 +12,7 @@ public class CampaignTests
 		World.NewGame();
 		USER_UI ui = USER_UI.singletone;
 		Campain c = Campain.singletone;
-		ui.SetCameraCliffBTN(1);
+		World.Click("TerraBtn1");
 		TERRA colony = ui.CurrentTerra;
 		World.RunUntil(() => c.Taskbar.activeSelf, 10);
 		Assert.Equal(0, Campain.CurrentTaskID);
@@ -46,7 +46,7 @@ public class CampaignTests
 		World.NewGame();
 		USER_UI ui = USER_UI.singletone;
 		Campain c = Campain.singletone;
-		ui.SetCameraCliffBTN(1);
+		World.Click("TerraBtn1");
 		TERRA colony = ui.CurrentTerra;
 		EngineLoop.Frame();
 		c.SkipTutor();
@@ -83,9 +83,9 @@ public class CampaignTests
 		USER_UI ui = USER_UI.singletone;
 		Campain c = Campain.singletone;
 		ui.ModeParams[1].isOn = false;
-		ui.OkMode();
+		World.Click("ModeOK");
 		H.singletone.Settings_Cutscenes.isOn = true;
-		ui.SetCameraCliffBTN(1);
+		World.Click("TerraBtn1");
 		c.SkipTutBtn.GetComponent<Button>().onClick.Invoke();
 		H.singletone.MessageYes.onClick.Invoke();
 		AudioSource rainSound = ui.WaetherFX[1].GetComponent<AudioSource>();
@@ -152,21 +152,24 @@ public class CampaignTests
 		Time.fixedDeltaTime = 0.02f * Time.timeScale;
 	}
 
-	// the tutorial pages step with SetTutorOther within the 39 blocks; pages past 24 keep text Tutor24
+	// the task bar's tutorial button shows the current task's page; its arrows step through the 39 blocks and stop at
+	// the last; pages past 24 keep text Tutor24
 	[Fact]
 	public void TutorPagesStepWithinTheBlocks()
 	{
 		World.NewGame();
 		Campain c = Campain.singletone;
-		c.SetTutorOther(-5);
+		World.RunUntil(() => c.Taskbar.activeSelf, 10);
+		World.Click("TutorBtn");
 		Assert.True(c.TutorsBlocks[0].activeSelf);
 		Assert.False(c.TutBack.activeSelf);
 		Assert.Equal(H_Localization.GetTextLang("Tutor0"), c.TutorText.text);
-		c.SetTutorOther(100);
+		for (int i = 0; i < 40; i++) World.Click("TutNext");
 		Assert.True(c.TutorsBlocks[38].activeSelf);
 		Assert.False(c.TutorsBlocks[0].activeSelf);
-		Assert.True(c.TutBack.activeSelf);
 		Assert.Equal(H_Localization.GetTextLang("Tutor24"), c.TutorText.text);
+		World.Click("TutBack");
+		Assert.True(c.TutorsBlocks[37].activeSelf && !c.TutorsBlocks[38].activeSelf);
 	}
 
 	// GetFromPool deals the disasters 24..33 each once before refilling; orbital orders come from 35..40
@@ -227,22 +230,22 @@ public class CampaignTests
 		Assert.False(ui.HonorPoints.activeSelf);
 	}
 
-	// the medal window pages between medal 3 and the current authority
+	// the authority button opens the medal window on the current medal; its arrows page between medal 3 and it
 	[Fact]
 	public void MedalMessagePagesBetweenTheMedals()
 	{
 		World.NewGame();
 		USER_UI ui = USER_UI.singletone;
 		for (int i = 0; i < 5; i++) ui.Honor_inc();
-		ui.CallMedalMsgCurr();
+		World.Click("HonorPoints");
 		Assert.Same(ui.ImagehonorList[5], ui.ImageForHonMsg.sprite);
 		Assert.False(ui.HonorMessageNext.activeSelf);
-		ui.CallMedalMsgPrew();
-		ui.CallMedalMsgPrew();
+		World.Click("HonorMessagePrev");
+		World.Click("HonorMessagePrev");
 		Assert.Same(ui.ImagehonorList[3], ui.ImageForHonMsg.sprite);
 		Assert.False(ui.HonorMessagePrev.activeSelf);
 		Assert.True(ui.HonorMessageNext.activeSelf);
-		ui.CallMedalMsgNext();
+		World.Click("HonorMessageNext");
 		Assert.Same(ui.ImagehonorList[4], ui.ImageForHonMsg.sprite);
 		Assert.Equal(H_Localization.GetTextLang("MedalMsg4"), ui.TextForHonMsg.text);
 	}

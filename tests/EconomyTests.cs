@@ -45,8 +45,8 @@ public class EconomyTests : IDisposable
 	{
 		World.Build();
 		Program.Play();
-		Ui.SetMode(2);
-		Ui.OkMode();
+		World.Click("Mode2");
+		World.Click("ModeOK");
 		Assert.True(USER_UI.Allow_TOWER_DEFENCE_MODE);
 		Assert.False(USER_UI.Allow_Disaster || USER_UI.Allow_OrbitalOrder || USER_UI.Allow_UnlimMoney);
 		Assert.True(Ui.TD_BottomBar.activeSelf);
@@ -60,8 +60,8 @@ public class EconomyTests : IDisposable
 	{
 		World.Build();
 		Program.Play();
-		Ui.SetMode(0);
-		Ui.OkMode();
+		World.Click("Mode0");
+		World.Click("ModeOK");
 		Assert.True(USER_UI.SIMULATION && USER_UI.Allow_UnlimMoney && USER_UI.Allow_FreeBuild);
 		Assert.Same(Ui.AllTERRA[12], Ui.TerraFuncLink[2]);
 		Assert.True(Ui.NewCliff[12].activeSelf);
@@ -78,7 +78,7 @@ public class EconomyTests : IDisposable
 		World.Build();
 		Program.Play();
 		Ui.ModeParams[5].isOn = true;
-		Ui.OkMode();
+		World.Click("ModeOK");
 		EngineLoop.FrameStep = Time.fixedDeltaTime = 0.1f;
 		TERRA t = Ui.TerraFuncLink[0];
 		Assert.NotNull(World.Construct(156, t, new Vector3(11f, 0f, 31f)));
@@ -94,7 +94,7 @@ public class EconomyTests : IDisposable
 		World.Build();
 		Program.Play();
 		Ui.ModeParams[4].isOn = true;
-		Ui.OkMode();
+		World.Click("ModeOK");
 		Assert.True(USER_UI.Allow_TOWER_DEFENCE_MODE);
 		Assert.False(USER_UI.Allow_DisasterMaradeurs);
 		Assert.True(USER_UI.Allow_Disaster);
@@ -126,7 +126,7 @@ public class EconomyTests : IDisposable
 		TERRA t = NewGame(), other = Ui.TerraFuncLink[1];
 		Build(33, t, 11f, 31f);
 		t.PopulationCount = t.PopulationCountVirt = other.PopulationCount = other.PopulationCountVirt = 300;
-		Ui.SetCameraCliffBTN(0);
+		World.Click("TerraBtn0");
 		Ui.TOGGLE_MAIN_ADMIN();
 		Rex laws = UnityEngine.Object.FindObjectOfType<Rex>();
 		foreach (int law in new int[] { 0, 1, 9 })
@@ -249,7 +249,6 @@ public class EconomyTests : IDisposable
 	public void BuiltAdministrationBankAndUniversityOpenTheirWindows()
 	{
 		TERRA t = NewGame();
-		Ui.SetCameraCliffBTN(0);
 		Assert.False(Ui.LOCK_STORAGE.activeSelf);
 		Assert.True(Ui.LOCK_ADMIN.activeSelf && Ui.LOCK_BANK.activeSelf && Ui.LOCK_UNIVER.activeSelf);
 		Ui.TOGGLE_MAIN_STORAGE();
@@ -300,7 +299,7 @@ public class EconomyTests : IDisposable
 		Build(209, t, 11f, -31f);
 		Assert.Equal(3, t.DronesCnt);
 		Assert.True(t.ZeppelinTransport == 1 && t.SocialTransport == 1 && t.BusStopCnt == 1);
-		Ui.SetCameraCliffBTN(0);
+		World.Click("TerraBtn0");
 		Ui.TOGGLE_MAIN_ADMIN();
 		int money = t.ICmoney, otherMoney = other.ICmoney;
 		Ui.SetTerraListFunc(1);
@@ -340,7 +339,7 @@ public class EconomyTests : IDisposable
 		TERRA other = Ui.TerraFuncLink[1], third = Ui.TerraFuncLink[2];
 		Build(39, t, 11f, 31f);
 		int money = t.ICmoney, otherMoney = other.ICmoney, thirdMoney = third.ICmoney;
-		Ui.SetCameraCliffBTN(0);
+		World.Click("TerraBtn0");
 		Ui.TOGGLE_MAIN_ADMIN();
 		Assert.True(Ui.MAIN_ADMIN.activeSelf);
 		Ui.SetTerraListFunc(0);
@@ -354,13 +353,13 @@ public class EconomyTests : IDisposable
 		Ui.TerraFunction(2);
 		Assert.Equal(Loca("nomoney"), H.singletone.MessageText.text);
 		Assert.Equal(thirdMoney, third.ICmoney);
-		Ui.SetCameraCliffBTN(2);
+		World.Click("TerraBtn2");
 		Assert.False(Ui.LOCK_ADMIN.activeSelf);
 		Ui.TOGGLE_MAIN_ADMIN();
 		Ui.TerraFunction(1);
 		Assert.Equal(Loca("CredByOther"), H.singletone.MessageText.text);
 		Assert.Equal(thirdMoney, third.ICmoney);
-		Ui.SetCameraCliffBTN(1);
+		World.Click("TerraBtn1");
 		Ui.CreditBack();
 		Assert.Equal(0, other.Credit);
 		Assert.Equal(-1, other.CreditorTerra);

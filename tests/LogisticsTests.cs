@@ -63,7 +63,7 @@ public class LogisticsTests
 		USER_UI ui = USER_UI.singletone;
 		storage.Tov[2] = storage.TovVIRT[2] = 10;
 		Assert.True(World.RunUntil(() => colony.TovCntSuperAlllVirt[2] == 10, 100));
-		ui.SetCameraCliffBTN(0);
+		World.Click("TerraBtn0");
 		ui.AutoOpenPortalUI();
 		Assert.Same(portal, ui.BuildHere);
 		Assert.Equal("", ui.SellMore[2].text);
@@ -109,7 +109,7 @@ public class LogisticsTests
 		int blds = colony.AllBlds.Length;
 		BLD shuttle = World.Place(153, colony, Up);
 		Assert.True(World.RunUntil(() => colony.AllBlds.Length == blds + 1, 10));
-		ui.SetCameraCliffBTN(0);
+		World.Click("TerraBtn0");
 		ui.AutoOpenShuttleUI();
 		Assert.Same(shuttle, ui.BuildHere);
 		// the spaceport asks for the 15 goods it trades: ranked first, the drones' searches go through it without an error
@@ -207,7 +207,7 @@ public class LogisticsTests
 		USER_UI ui = USER_UI.singletone;
 		FakeAnims traffic = NewCore().GetComponent<FakeAnims>();
 		BLD port = World.Place(153, ui.TerraFuncLink[0], Up + Vector3.forward * 40f, 5);
-		ui.SetCameraCliffBTN(0);
+		World.Click("TerraBtn0");
 		ui.BuildListCallNew(port);
 		ui.SetShuttleTarg(0);
 		port.Tov[4] = port.TovVIRT[4] = 8;

@@ -41,7 +41,7 @@ public class MenuTests
 	{
 		World.Build();
 		ShowSaveGames menu = Open(1, 3);
-		menu.ClickDelete(1);
+		World.Click("SaveDelete1");
 		Assert.True(H.singletone.MessageWindow.activeSelf);
 		Assert.Equal(H_Localization.GetTextLang("ReallyDelete", "ReallyDelete"), H.singletone.MessageText.text);
 		H.singletone.MessageYes.onClick.Invoke();
@@ -49,7 +49,7 @@ public class MenuTests
 		Assert.False(menu.SaveBtnWhole[1].activeSelf);
 		Assert.False(menu.SaveDeleteBtns[1].activeSelf);
 		Assert.Same(menu.SaveIconEmpty, menu.SaveIcons[1].sprite);
-		menu.ClickDelete(3);
+		World.Click("SaveDelete3");
 		H.singletone.MessageNo.onClick.Invoke();
 		Assert.True(File.Exists(World.SaveDir + "/save133.jpg") && File.Exists(World.SaveDir + "/save133.save"));
 		Assert.True(menu.SaveBtnWhole[3].activeSelf);
@@ -69,8 +69,8 @@ public class MenuTests
 		Program.Play();
 		USER_UI U = USER_UI.singletone;
 		Campain c = Campain.singletone;
-		U.SetMode(2);
-		U.OkMode();
+		World.Click("Mode2");
+		World.Click("ModeOK");
 		TERRA T = U.TerraFuncLink[0], orbit = U.AllTERRA[10];
 		int neighbour = U.TerraFuncLink[1].ID;
 		EngineLoop.FrameStep = 0.2f;
@@ -82,7 +82,7 @@ public class MenuTests
 			c.RewardBtn.GetComponent<Button>().onClick.Invoke();
 			BLD port = World.Construct(153, T, new Vector3(-11f, 0f, 31f));
 			Assert.True(World.RunUntil(() => Array.IndexOf(T.AllBlds, port) >= 0, 20));
-			U.SetCameraCliffBTN(0);
+			World.Click("TerraBtn0");
 			U.AutoOpenShuttleUI();
 			U.BtnSelectShuttleTarg[2].GetComponent<Button>().onClick.Invoke();
 			World.Construct(156, T, new Vector3(-11f, 0f, -31f), 0);
@@ -122,7 +122,7 @@ public class MenuTests
 		ShowSaveGames menu = Open();
 		Assert.True(menu.SaveBtnWhole[8].activeSelf);
 		Assert.NotNull(menu.SaveIcons[8].sprite);
-		menu.CLickOnSlot(8);
+		World.Click("Slot8");
 		Assert.True(World.RunUntil(() => H.Main_Gameplay, 500));
 		EngineLoop.Run(3);
 		string loaded = State();
@@ -166,8 +166,8 @@ public class MenuTests
 		USER_UI U = USER_UI.singletone;
 		Campain c = Campain.singletone;
 		U.ModeParams[1].isOn = U.ModeParams[3].isOn = false;
-		U.OkMode();
-		U.SetCameraCliffBTN(1);
+		World.Click("ModeOK");
+		World.Click("TerraBtn1");
 		c.SkipTutBtn.GetComponent<Button>().onClick.Invoke();
 		H.singletone.MessageYes.onClick.Invoke();
 		Time.timeScale = 200f;
@@ -183,7 +183,8 @@ public class MenuTests
 		World.Build();
 		File.WriteAllText(World.SaveDir + "/save138.save", text);
 		File.WriteAllBytes(World.SaveDir + "/save138.jpg", new byte[0]);
-		Open().CLickOnSlot(8);
+		Open();
+		World.Click("Slot8");
 		Assert.True(World.RunUntil(() => H.Main_Gameplay, 500));
 		EngineLoop.Frame();
 		Assert.Equal(state, Campaign());
@@ -212,8 +213,8 @@ public class MenuTests
 	{
 		World.Build();
 		Program.Play();
-		USER_UI.singletone.SetMode(0);
-		USER_UI.singletone.OkMode();
+		World.Click("Mode0");
+		World.Click("ModeOK");
 		Time.timeScale = 200f;
 		Assert.True(World.RunUntil(() => File.Exists(World.SaveDir + "/save138.save"), 200));
 		string state = Sandbox();
@@ -223,7 +224,8 @@ public class MenuTests
 		World.Build();
 		File.WriteAllText(World.SaveDir + "/save138.save", text);
 		File.WriteAllBytes(World.SaveDir + "/save138.jpg", new byte[0]);
-		Open().CLickOnSlot(8);
+		Open();
+		World.Click("Slot8");
 		Assert.True(World.RunUntil(() => H.Main_Gameplay, 500));
 		Assert.Equal(state, Sandbox());
 	}
@@ -238,7 +240,7 @@ public class MenuTests
 			+ " " + Array.FindAll(U.UnivIcons, i => i.transform.GetChild(0).GetComponent<Image>().fillAmount == 1f).Length + " " + U.HonorOut.text + " " + U.HonorLockSide.activeSelf;
 	}
 
-	// The player opens the slot window with save files (picture and save) in the given slots.
+	// The menu's Play opens the slot window, with save files (picture and save) in the given slots.
 	static ShowSaveGames Open(params int[] slots)
 	{
 		foreach (int i in slots)
@@ -246,10 +248,8 @@ public class MenuTests
 			File.WriteAllBytes(World.SaveDir + "/save13" + i + ".jpg", Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAAAAAA6fptVAAAACklEQVR4nGNoAAAAggCBd81ytgAAAABJRU5ErkJggg=="));
 			File.WriteAllText(World.SaveDir + "/save13" + i + ".save", "");
 		}
-		ShowSaveGames menu = UnityEngine.Object.FindObjectOfType<ShowSaveGames>();
-		menu.SlotsWindow.SetActive(false);
-		menu.SlotsWindow.SetActive(true);
-		return menu;
+		World.Click("Menu_Play");
+		return UnityEngine.Object.FindObjectOfType<ShowSaveGames>();
 	}
 
 	// What a save keeps and shows: date, clock, modes with the wave bar, authority, research, the campaign's task and

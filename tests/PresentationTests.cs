@@ -90,7 +90,7 @@ public class PresentationTests
 
 		Program.NewGame();
 		USER_UI ui = USER_UI.singletone;
-		ui.ToggleIngamePause();
+		World.Click("PauseBtn");
 		FadeTextUI pop = ui.IncCredit[0];
 		pop.CallMe("+1000");
 		ui.EnterExitVehicle.SetActive(true);

@@ -53,8 +53,8 @@ public class RaidTests : System.IDisposable
 		USER_UI ui = USER_UI.singletone;
 		ui.ModeParams[0].isOn = true;
 		ui.ModeParams[1].isOn = false;
-		ui.OkMode();
-		ui.SetCameraCliffBTN(1);
+		World.Click("ModeOK");
+		World.Click("TerraBtn1");
 		Campain c = Campain.singletone;
 		c.SkipTutBtn.GetComponent<Button>().onClick.Invoke();
 		H.singletone.MessageYes.onClick.Invoke();
@@ -115,8 +115,8 @@ public class RaidTests : System.IDisposable
 		World.Build();
 		Program.Play();
 		USER_UI ui = USER_UI.singletone;
-		ui.SetMode(2);
-		ui.OkMode();
+		World.Click("Mode2");
+		World.Click("ModeOK");
 		return ui;
 	}
 

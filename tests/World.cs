@@ -92,7 +92,7 @@ public static class World
 	public static BLD Construct(int id, TERRA colony, Vector3 offset, int max = 20000)
 	{
 		USER_UI ui = USER_UI.singletone;
-		ui.SetCameraCliffBTN(Array.IndexOf(ui.TerraFuncLink, colony));
+		Click("TerraBtn" + Array.IndexOf(ui.TerraFuncLink, colony));
 		ui.BuildNewBtn.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 		ui.BuildList.transform.Find("Build" + id).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 		Vector3 at = colony.transform.position + offset;
@@ -116,6 +116,12 @@ public static class World
 	public static BLD FirstStorage(TERRA colony)
 	{
 		return Array.Find(colony.AllBlds, b => b != null && b.GetComponent<firstStorage>() != null);
+	}
+
+	// a click on the shown button of that name (the colonies' TerraBtn0-4, the mode window's Mode0-2 and ModeOK, ...)
+	public static void Click(string name)
+	{
+		GameObject.Find(name).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 	}
 
 	// a key pressed for one frame

@@ -343,24 +343,24 @@ public partial class USER_UI : MonoBehaviour
     public void SetGameCamera()
     {
         if (TuristON.activeSelf)
-            SetTuristCamera();
+            SetViewCamera(TURIST);
         else if (IsometricON.activeSelf)
-            H_camera.ChangeCamera(ISOMETRIC);
+            SetViewCamera(ISOMETRIC);
         else
             H_camera.ChangeCamera(NORMAL);
     }
 
-    // the tourist steps out where the camera left was looking (its pan point on the colony), at the tourist camera's
-    // walking height, where vehicles (PersTransp) and elevators can take the tourist
-    void SetTuristCamera()
+    // the tourist (at the tourist camera's walking height, where vehicles (PersTransp) and elevators can take the tourist)
+    // or the isometric view looks where the camera left was looking (its pan point on the colony)
+    void SetViewCamera(Camera view)
     {
-        H_camera turist = TURIST.GetComponent<H_camera>();
-        if (H_camera.CurCamera != turist)
+        H_camera cam = view.GetComponent<H_camera>();
+        if (H_camera.CurCamera != cam)
         {
-            turist.PaningX = H_camera.CurCamera.PaningX;
-            turist.PaningZ = H_camera.CurCamera.PaningZ;
+            cam.PaningX = H_camera.CurCamera.PaningX;
+            cam.PaningZ = H_camera.CurCamera.PaningZ;
         }
-        H_camera.ChangeCamera(TURIST);
+        H_camera.ChangeCamera(view);
     }
 
     // the depth of field's focus (TargetDof, DofPoint; PeopSquare shows its crowd by it): the point the current camera
@@ -374,6 +374,16 @@ public partial class USER_UI : MonoBehaviour
         {
             TargetDof.position = DofPoint.position = hit.point;
         }
+    }
+
+    // the speed button: three times the speed, again the normal one
+    public void ToggleSpeedUp()
+    {
+        SpeedUp = !SpeedUp;
+        SpeedUpStatus.text = SpeedUp ? H_Localization.GetTextLang("Fast", "Fast") : H_Localization.GetTextLang("Normal", "Normal");
+        SpeedON.SetActive(SpeedUp);
+        H.SetSlowMo(SpeedUp ? 3f : 1f);
+        if (H.Pause) Time.timeScale = 0f;
     }
 
     public void ToggleIngamePause()
