@@ -38,6 +38,7 @@ public class H_SAVE_LOAD : MonoBehaviour
         //research
         for (int i = 0; i < U.UnivDone.Length; i++) sav.WriteLine(U.UnivDone[i]);
         sav.WriteLine(U.UniverResearch);
+        sav.WriteLine(U.UnivIcons[U.UniverResearch].transform.GetChild(0).gameObject.GetComponent<UnityEngine.UI.Image>().fillAmount);
         sav.WriteLine(TERRA.WaterADD);
         sav.WriteLine(TERRA.EnterADD);
         sav.WriteLine(TERRA.FishADD);
@@ -127,6 +128,7 @@ public class H_SAVE_LOAD : MonoBehaviour
         //research
         for (int i = 0; i < U.UnivDone.Length; i++) U.UnivDone[i] = bool.Parse(sav.ReadLine());
         U.UniverResearch = int.Parse(sav.ReadLine());
+        U.UnivIcons[U.UniverResearch].transform.GetChild(0).gameObject.GetComponent<UnityEngine.UI.Image>().fillAmount = float.Parse(sav.ReadLine());
         TERRA.WaterADD = float.Parse(sav.ReadLine());
         TERRA.EnterADD = float.Parse(sav.ReadLine());
         TERRA.FishADD = float.Parse(sav.ReadLine());
@@ -394,6 +396,8 @@ public class H_SAVE_LOAD : MonoBehaviour
         if (U.UnivDone[49]) U.DroneStationLock.SetActive(false);
         if (U.UnivDone[51]) U.FekalijLock.SetActive(false);
         if (U.UnivDone[59]) U.SuperbankLock.SetActive(false);
+        // the research chosen
+        U.SetResearch(U.UniverResearch);
         U.Honor_refresh();
         for (int i = 0; i < U.LockInMegapolis.Length; i++) U.LockInMegapolis[i].interactable = true;
         for (int i = 0; i < U.LockInSimulation.Length && USER_UI.SIMULATION; i++) U.LockInSimulation[i].interactable = false;

@@ -215,6 +215,7 @@ public partial class USER_UI : MonoBehaviour
             if (EnemySignal == 0f) RaidEnds();
         }
         if (Allow_TOWER_DEFENCE_MODE) TowerDefenceClock(dayBegins, dayMinutes);
+        ResearchClock();
         // the building counters after a building change, the refresh, the limit sign, the unlimited money
         CountersUpdate();
 

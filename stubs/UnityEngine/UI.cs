@@ -79,6 +79,8 @@ namespace UnityEngine.UI
 	{
 		[Serializable] public class OnChangeEvent : UnityEvent<string> { }
 		public OnChangeEvent onValueChanged = new OnChangeEvent();
+		[Serializable] public class SubmitEvent : UnityEvent<string> { }
+		public SubmitEvent onEndEdit = new SubmitEvent();
 		public Text textComponent;
 		public int characterLimit;
 		[SerializeField] string m_Text = "";
