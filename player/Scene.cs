@@ -492,7 +492,11 @@ public static class Scene
 		{
 			ui.UnivIcons[i] = Obj("UnivIcon" + i, panels);
 			Add<Image>("Fill", ui.UnivIcons[i].transform).fillAmount = 0f;
+			int research = i;
+			ui.UnivIcons[i].AddComponent<Button>().onClick.AddListener(() => ui.SetResearch(research));
 		}
+		// research 0 is the one chosen at the start
+		ui.UnivSelected = Obj("UnivSelected", ui.UnivIcons[0].transform);
 		// what the modes lock (OkMode): buttons not for the simulation, buttons of the megapolis, what the simulation hides
 		// and what it shows
 		ui.LockInSimulation = Many<Button>("LockInSimulation", 2, panels);
@@ -534,7 +538,17 @@ public static class Scene
 		ui.TerrasSelected = Objs("TerrasSelected", 5, panels);
 		ui.TerraCustomName = Many<InputField>("TerraCustomName", 3, panels);
 		foreach (InputField f in ui.TerraCustomName) f.gameObject.SetActive(false);
-		ui.TerraNamesAdminList = Many<Text>("TerraNamesAdminList", 5, panels);
+		// a surface colony's rename button shows its name field, which renames it when typing ends
+		for (int i = 0; i < 3; i++)
+		{
+			int id = i;
+			InputField field = ui.TerraCustomName[i];
+			Button rename = Add<Button>("Rename", ui.TerrasName[i].transform.parent);
+			rename.onClick.AddListener(() => field.gameObject.SetActive(true));
+			rename.onClick.AddListener(() => ui.StartRenameCliff(id));
+			field.onEndEdit.AddListener(name => ui.RenameCliff(id));
+			field.onEndEdit.AddListener(name => field.gameObject.SetActive(false));
+		}
 		ui.Spec_CreditValue = Many<Text>("Spec_CreditValue", 5, panels);
 		ui.Spec_CreditIt = Many<Button>("Spec_CreditIt", 5, panels);
 		ui.Spec_AdminLimitGained = Many<Image>("Spec_AdminLimitGained", 5, panels);
@@ -545,7 +559,6 @@ public static class Scene
 		ui.DecCredit = Wired<FadeTextUI>("DecCredit", 5, panels);
 		ui.DecSteal = Wired<FadeTextUI>("DecSteal", 5, panels);
 		ui.UnderAttCliff = Objs("UnderAttCliff", 5, panels);
-		ui.Admin_OnFlag = Objs("Admin_OnFlag", 10, panels);
 		ui.SellMore = Many<InputField>("SellMore", 15, panels);
 		ui.BuyLess = Many<InputField>("BuyLess", 15, panels);
 		ui.OnceSell = Many<InputField>("OnceSell", 15, panels);
@@ -622,14 +635,68 @@ public static class Scene
 		// labels and window titles hold their localization keys, each title the one its window first shows
 		ui.SpeedUpStatus.text = "Normal";
 		ui.TerraListFuncTitle.text = "Give1000to";
+		// the colony bar's window buttons, each under its lock
+		GameObject[] locks = { ui.LOCK_STORAGE, ui.LOCK_BANK, ui.LOCK_ADMIN, ui.LOCK_UNIVER };
+		UnityEngine.Events.UnityAction[] windows = { ui.TOGGLE_MAIN_STORAGE, ui.TOGGLE_MAIN_BANK, ui.TOGGLE_MAIN_ADMIN, ui.TOGGLE_MAIN_UNIVER };
+		for (int i = 0; i < 4; i++)
+		{
+			Button open = Add<Button>("Open" + locks[i].name.Substring(5), panels);
+			locks[i].transform.SetParent(open.transform);
+			open.onClick.AddListener(windows[i]);
+		}
+		// the administration's buttons: each group of workplaces put to sleep or woken (its flag on while awake), the colony
+		// list's functions (money, drones of each kind, the zeppelin, the bus) and the list's rows, the statistics' reset and
+		// highlight (finances, population, prestige), the loan paid back; the storage's reset
+		ui.Admin_OnFlag = new GameObject[10];
+		for (int i = 0; i < 10; i++)
+		{
+			int grp = i;
+			Button group = Add<Button>("AdminGroup" + i, ui.MAIN_ADMIN.transform);
+			ui.Admin_OnFlag[i] = Obj("Admin_OnFlag", group.transform, false);
+			group.onClick.AddListener(() => ui.MassOnOff(grp));
+		}
+		for (int i = 0; i <= 5; i++)
+		{
+			int f = i;
+			Add<Button>("TerraListFunc" + i, ui.MAIN_ADMIN.transform).onClick.AddListener(() => ui.SetTerraListFunc(f));
+		}
+		ui.TerraNamesAdminList = new Text[5];
+		for (int i = 0; i < 5; i++)
+		{
+			int to = i;
+			Button row = Add<Button>("TerraListRow" + i, ui.TerraListFuncWindow.transform);
+			ui.TerraNamesAdminList[i] = Add<Text>("TerraNamesAdminList", row.transform);
+			row.onClick.AddListener(() => ui.TerraFunction(to));
+		}
+		for (int i = 0; i < 3; i++)
+		{
+			int n = i;
+			Add<Button>("HighlightStats" + i, ui.MAIN_ADMIN.transform).onClick.AddListener(() => ui.SetHighlightStats(n));
+		}
+		Add<Button>("ResetOfficeStats", ui.MAIN_ADMIN.transform).onClick.AddListener(ui.ResetOfficeStats);
+		Add<Button>("CreditBack", ui.MAIN_ADMIN.transform).onClick.AddListener(ui.CreditBack);
+		Add<Button>("ResetStorageStats", ui.MAIN_STORAGE.transform).onClick.AddListener(ui.ResetStorageStats);
+		// what research unlocks is locked until it is done
+		foreach (GameObject l in new GameObject[] { ui.UranFilterLock, ui.DroneStationLock, ui.FekalijLock, ui.SuperbankLock }) l.SetActive(true);
 		// the camera-mode button: the tourist's view on (the isometric one off) and off again
 		Toggle turistMode = Add<Toggle>("TuristMode", panels);
 		turistMode.onValueChanged.AddListener(ui.TuristON.SetActive);
 		turistMode.onValueChanged.AddListener(on => ui.IsometricON.SetActive(false));
 		turistMode.onValueChanged.AddListener(on => ui.SetGameCamera());
 		Rex laws = Obj("Laws", ui.MAIN_ADMIN.transform).AddComponent<Rex>();
-		laws.DocIconSetup = Objs("DocIcon", 15, laws.transform);
+		// each law's button in the list, its icon the mark of the law shown
+		laws.DocIconSetup = new GameObject[15];
+		for (int i = 0; i < 15; i++)
+		{
+			int law = i;
+			Button pick = Add<Button>("Law" + i, laws.transform);
+			laws.DocIconSetup[i] = Obj("DocIcon", pick.transform, false);
+			pick.onClick.AddListener(() => laws.SetLawID(law));
+			pick.onClick.AddListener(laws.Refresh);
+		}
 		Wire(laws, laws.transform);
+		laws.BtnSign.AddComponent<Button>().onClick.AddListener(() => laws.SignOnOff(true));
+		laws.BtnDeactivate.AddComponent<Button>().onClick.AddListener(() => laws.SignOnOff(false));
 		laws.LawTitle.text = "LawTit0";
 
 		// campaign and special tasks (part of the game UI)

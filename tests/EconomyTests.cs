@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class EconomyTests : IDisposable
@@ -36,6 +37,16 @@ public class EconomyTests : IDisposable
 		Assert.NotNull(World.Construct(id, t, new Vector3(x, 0f, z)));
 		Assert.True(World.RunUntil(() => USER_UI.TerraCheck == 0f, 100));
 	}
+
+	static void Click(Transform button) => button.GetComponent<Button>().onClick.Invoke();
+
+	// the colony bar's window button under the lock
+	static void Open(GameObject windowLock) => Click(windowLock.transform.parent);
+
+	static void Admin(string button) => Click(Ui.MAIN_ADMIN.transform.Find(button));
+
+	// a row of the administration's colony list
+	static void Row(int i) => Click(Ui.TerraNamesAdminList[i].transform.parent);
 
 	public void Dispose() => EngineLoop.FrameStep = 0.02f;
 
@@ -127,12 +138,12 @@ public class EconomyTests : IDisposable
 		Build(33, t, 11f, 31f);
 		t.PopulationCount = t.PopulationCountVirt = other.PopulationCount = other.PopulationCountVirt = 300;
 		Ui.SetCameraCliffBTN(0);
-		Ui.TOGGLE_MAIN_ADMIN();
+		Open(Ui.LOCK_ADMIN);
 		Rex laws = UnityEngine.Object.FindObjectOfType<Rex>();
 		foreach (int law in new int[] { 0, 1, 9 })
 		{
-			laws.SetLawID(law);
-			laws.SignOnOff(true);
+			Click(laws.transform.Find("Law" + law));
+			Click(laws.BtnSign.transform);
 		}
 		Hours(24);
 		int[] used = other.Stats_TovConsumeHumans, less = t.Stats_TovConsumeHumans;
@@ -244,7 +255,7 @@ public class EconomyTests : IDisposable
 
 	// on the first colony the storage opens; the bank, the administration and the university are locked and refused
 	// until one is built from the build list, then each opens its window. In the administration the workplaces are put to
-	// sleep at once and a law is signed with the date.
+	// sleep at once, a law chosen in the list is signed with the date and revoked; the statistics are reset.
 	[Fact]
 	public void BuiltAdministrationBankAndUniversityOpenTheirWindows()
 	{
@@ -252,39 +263,43 @@ public class EconomyTests : IDisposable
 		Ui.SetCameraCliffBTN(0);
 		Assert.False(Ui.LOCK_STORAGE.activeSelf);
 		Assert.True(Ui.LOCK_ADMIN.activeSelf && Ui.LOCK_BANK.activeSelf && Ui.LOCK_UNIVER.activeSelf);
-		Ui.TOGGLE_MAIN_STORAGE();
+		Open(Ui.LOCK_STORAGE);
 		Assert.True(Ui.MAIN_STORAGE.activeSelf);
-		Ui.TOGGLE_MAIN_BANK();
+		Open(Ui.LOCK_BANK);
 		Assert.False(Ui.MAIN_STORAGE.activeSelf || Ui.MAIN_BANK.activeSelf);
 		Assert.Equal(Loca("NoBank"), H.singletone.MessageText.text);
-		Ui.TOGGLE_MAIN_UNIVER();
+		Open(Ui.LOCK_UNIVER);
 		Assert.Equal(Loca("NoUniver"), H.singletone.MessageText.text);
-		Ui.TOGGLE_MAIN_ADMIN();
+		Open(Ui.LOCK_ADMIN);
 		Assert.Equal(Loca("NoAdmin"), H.singletone.MessageText.text);
 		Assert.False(Ui.MAIN_ADMIN.activeSelf || Ui.MAIN_UNIVER.activeSelf);
 		Build(33, t, 11f, 31f);
 		Build(34, t, -11f, 31f);
 		Build(35, t, 11f, -31f);
 		Assert.False(Ui.LOCK_ADMIN.activeSelf || Ui.LOCK_BANK.activeSelf || Ui.LOCK_UNIVER.activeSelf);
-		Ui.TOGGLE_MAIN_BANK();
+		Open(Ui.LOCK_BANK);
 		Assert.True(Ui.MAIN_BANK.activeSelf);
-		Ui.TOGGLE_MAIN_UNIVER();
+		Open(Ui.LOCK_UNIVER);
 		Assert.True(Ui.MAIN_UNIVER.activeSelf && !Ui.MAIN_BANK.activeSelf);
-		Ui.TOGGLE_MAIN_ADMIN();
+		Open(Ui.LOCK_ADMIN);
 		Assert.True(Ui.MAIN_ADMIN.activeSelf && Ui.Admin_OnFlag[5].activeSelf);
-		Ui.MassOnOff(5);
+		Click(Ui.Admin_OnFlag[5].transform.parent);
 		Assert.True(Array.Find(t.AllBlds, b => b.BuildID == 1).Sleep);
 		Assert.False(Ui.Admin_OnFlag[5].activeSelf);
 		Rex laws = UnityEngine.Object.FindObjectOfType<Rex>();
-		laws.SetLawID(14);
-		laws.SignOnOff(true);
-		Assert.True(t.LActive[14] && laws.LawSign.activeSelf);
-		Assert.Equal(Ui.DayOfRule, t.LSignDateD[14]);
+		Click(laws.transform.Find("Law14"));
 		Assert.Equal(Loca("LawTit14"), laws.LawTitle.text);
 		Assert.Equal(Loca("LawDes14"), laws.LawDescr.text);
+		Assert.True(laws.DocIconSetup[14].activeSelf && laws.BtnSign.activeSelf);
+		Click(laws.BtnSign.transform);
+		Assert.True(t.LActive[14] && laws.LawSign.activeSelf && laws.BtnDeactivate.activeSelf);
+		Assert.Equal(Ui.DayOfRule, t.LSignDateD[14]);
+		Click(laws.BtnDeactivate.transform);
+		Assert.False(t.LActive[14] || laws.LawSign.activeSelf);
 		t.Stats_RESERVED1[3] = t.Stats_TovConsumeHumans[1] = 5;
-		Ui.ResetOfficeStats();
-		Ui.ResetStorageStats();
+		Admin("ResetOfficeStats");
+		Open(Ui.LOCK_STORAGE);
+		Click(Ui.MAIN_STORAGE.transform.Find("ResetStorageStats"));
 		Assert.Equal(0, t.Stats_RESERVED1[3] + t.Stats_TovConsumeHumans[1]);
 	}
 
@@ -301,17 +316,17 @@ public class EconomyTests : IDisposable
 		Assert.Equal(3, t.DronesCnt);
 		Assert.True(t.ZeppelinTransport == 1 && t.SocialTransport == 1 && t.BusStopCnt == 1);
 		Ui.SetCameraCliffBTN(0);
-		Ui.TOGGLE_MAIN_ADMIN();
+		Open(Ui.LOCK_ADMIN);
 		int money = t.ICmoney, otherMoney = other.ICmoney;
-		Ui.SetTerraListFunc(1);
-		Ui.TerraFunction(1);
-		Ui.TerraFunction(1);
+		Admin("TerraListFunc1");
+		Row(1);
+		Row(1);
 		Assert.Equal(1, t.DronesCnt);
 		Assert.Equal(5, other.DronesCnt);
 		Assert.Equal(money + 400, t.ICmoney);
 		Assert.Equal(otherMoney - 400, other.ICmoney);
 		Assert.False(Ui.Spec_AdminLimitGained[0].gameObject.activeSelf);
-		Ui.TerraFunction(1);
+		Row(1);
 		Assert.Equal(1, t.DronesCnt);
 		Assert.True(Ui.Spec_AdminLimitGained[0].gameObject.activeSelf);
 		EngineLoop.Run(6);
@@ -320,10 +335,10 @@ public class EconomyTests : IDisposable
 		Assert.False(Ui.Spec_AdminLimitGained[0].gameObject.activeSelf);
 		money = t.ICmoney;
 		otherMoney = other.ICmoney;
-		Ui.SetTerraListFunc(4);
-		Ui.TerraFunction(1);
-		Ui.SetTerraListFunc(5);
-		Ui.TerraFunction(1);
+		Admin("TerraListFunc4");
+		Row(1);
+		Admin("TerraListFunc5");
+		Row(1);
 		Assert.True(t.ZeppelinTransport == 0 && t.SocialTransport == 0);
 		Assert.True(other.ZeppelinTransport == 1 && other.SocialTransport == 1);
 		Assert.Same(other, UnityEngine.Object.FindObjectOfType<TRANSP_ZEP>().MyTerra);
@@ -341,44 +356,75 @@ public class EconomyTests : IDisposable
 		Build(39, t, 11f, 31f);
 		int money = t.ICmoney, otherMoney = other.ICmoney, thirdMoney = third.ICmoney;
 		Ui.SetCameraCliffBTN(0);
-		Ui.TOGGLE_MAIN_ADMIN();
+		Open(Ui.LOCK_ADMIN);
 		Assert.True(Ui.MAIN_ADMIN.activeSelf);
-		Ui.SetTerraListFunc(0);
+		Admin("TerraListFunc0");
 		Assert.Equal(Loca("Give1000to"), Ui.TerraListFuncTitle.text);
-		Ui.TerraFunction(1);
+		Row(1);
 		Assert.Equal(money - 2500, t.ICmoney);
 		Assert.Equal(otherMoney + 2500, other.ICmoney);
 		Assert.Equal(2500, other.Credit);
 		Assert.Equal(t.ID, other.CreditorTerra);
 		t.ICmoney = 2499;
-		Ui.TerraFunction(2);
+		Row(2);
 		Assert.Equal(Loca("nomoney"), H.singletone.MessageText.text);
 		Assert.Equal(thirdMoney, third.ICmoney);
+		// the window closed, then opened on the third colony
+		Open(Ui.LOCK_ADMIN);
 		Ui.SetCameraCliffBTN(2);
 		Assert.False(Ui.LOCK_ADMIN.activeSelf);
-		Ui.TOGGLE_MAIN_ADMIN();
-		Ui.TerraFunction(1);
+		Open(Ui.LOCK_ADMIN);
+		Admin("TerraListFunc0");
+		Row(1);
 		Assert.Equal(Loca("CredByOther"), H.singletone.MessageText.text);
 		Assert.Equal(thirdMoney, third.ICmoney);
+		Open(Ui.LOCK_ADMIN);
 		Ui.SetCameraCliffBTN(1);
-		Ui.CreditBack();
+		Open(Ui.LOCK_ADMIN);
+		Admin("CreditBack");
 		Assert.Equal(0, other.Credit);
 		Assert.Equal(-1, other.CreditorTerra);
 		Assert.Equal(4999, t.ICmoney);
 	}
 
-	// a new name of more than one letter shows on the colony's button; a shorter one gives back the map's name
+	// the colony's rename button shows its name field: a new name of more than one letter shows on the colony's button,
+	// a shorter one gives back the map's name
 	[Fact]
 	public void RenameColony()
 	{
 		TERRA t = NewGame();
-		Ui.TerraCustomName[0].text = "Nova";
-		Ui.RenameCliff(0);
+		InputField field = Ui.TerraCustomName[0];
+		Transform rename = Ui.TerrasName[0].transform.parent.Find("Rename");
+		Click(rename);
+		Assert.True(field.gameObject.activeSelf);
+		field.text = "Nova";
+		field.onEndEdit.Invoke(field.text);
 		Assert.Equal("Nova", Ui.TerrasName[0].text);
-		Ui.StartRenameCliff(0);
-		Assert.Equal("Nova", Ui.TerraCustomName[0].text);
-		Ui.TerraCustomName[0].text = "N";
-		Ui.RenameCliff(0);
+		Assert.False(field.gameObject.activeSelf);
+		Click(rename);
+		Assert.Equal("Nova", field.text);
+		field.text = "N";
+		field.onEndEdit.Invoke(field.text);
 		Assert.Equal(H_Localization.GetTextLang("TerraName" + t.ID, ""), Ui.TerrasName[0].text);
+	}
+
+	// a university built from the build list: the research chosen on its icon fills in a day and is done, and the
+	// colonies' drone limit grows with research 35
+	[Fact]
+	public void UniversityResearchIsChosenFilledAndDone()
+	{
+		TERRA t = NewGame();
+		Build(35, t, 11f, 31f);
+		Open(Ui.LOCK_UNIVER);
+		Click(Ui.UnivIcons[35].transform);
+		Assert.Same(Ui.UnivIcons[35].transform, Ui.UnivSelected.transform.parent);
+		Hours(12);
+		Assert.InRange(Ui.UnivIcons[35].transform.GetChild(0).GetComponent<Image>().fillAmount, 0.45f, 0.55f);
+		Assert.False(Ui.UnivDone[35]);
+		Assert.Equal(10, t.LimDroneSimpl);
+		Hours(13);
+		Assert.True(Ui.UnivDone[35]);
+		Assert.Equal(1, Ui.doneCnt);
+		Assert.Equal(14, t.LimDroneSimpl);
 	}
 }

@@ -90,11 +90,12 @@ public class MenuTests
 			Assert.NotNull(World.Construct(33, T, new Vector3(26f, 0f, 31f)));
 			Assert.NotNull(World.Construct(45, T, new Vector3(26f, 0f, -31f)));
 			EngineLoop.Run(60);
-			U.TOGGLE_MAIN_ADMIN();
-			U.SetTerraListFunc(1);
-			U.TerraFunction(1);
-			U.SetTerraListFunc(4);
-			U.TerraFunction(1);
+			U.LOCK_ADMIN.transform.parent.GetComponent<Button>().onClick.Invoke();
+			foreach (string f in new string[] { "TerraListFunc1", "TerraListFunc4" })
+			{
+				U.MAIN_ADMIN.transform.Find(f).GetComponent<Button>().onClick.Invoke();
+				U.TerraNamesAdminList[1].transform.parent.GetComponent<Button>().onClick.Invoke();
+			}
 			// the orbit's core with the goods and money a thaw takes (the orbit has no drones to build or fill it)
 			BLD core = World.Place(254, orbit, Vector3.up * 0.5f, 2);
 			foreach (int t in new int[] { 1, 2, 12, 9 }) core.Tov[t] = core.TovVIRT[t] = 100;
