@@ -1,4 +1,5 @@
-// Stand-in for Unity's UnityEngine.EventSystems (EventSystem, EventTrigger, pointer events), not Unity itself.
+// Stand-in for Unity's UnityEngine.EventSystems (EventSystem with its standalone input module's pointer handling,
+// PhysicsRaycaster, EventTrigger, pointer events), not Unity itself.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -24,16 +25,83 @@ namespace UnityEngine.EventSystems
 		static EventSystem s_Current;
 		// Host-set: whether the pointer is over UI this frame.
 		public static bool PointerOverGui;
-		public static EventSystem current
-		{
-			get
-			{
-				if (s_Current == null) s_Current = new GameObject("EventSystem").AddComponent<EventSystem>();
-				return s_Current;
-			}
-		}
+		public static EventSystem current => s_Current;
 		public bool IsPointerOverGameObject() => PointerOverGui;
 		void OnEnable() { s_Current = this; }
+		void OnDisable() { if (s_Current == this) s_Current = null; }
+
+		GameObject m_Over;
+		readonly GameObject[] m_Pressed = new GameObject[3];
+
+		// Each frame, as the standalone input module: the 3D object under the pointer (none over UI) gets enter and exit,
+		// with the objects above it up to the one it shares with the last; each mouse button's press goes down to the
+		// object's event handler, its release goes up to the handler pressed and clicks it when still over it.
+		void Update()
+		{
+			GameObject over = PointerOverGui ? null : Raycast();
+			List<GameObject> was = Chain(m_Over), now = Chain(over);
+			m_Over = over;
+			foreach (GameObject g in was) if (!now.Contains(g)) Send(g, EventTriggerType.PointerExit);
+			foreach (GameObject g in now) if (!was.Contains(g)) Send(g, EventTriggerType.PointerEnter);
+			for (int b = 0; b < m_Pressed.Length; b++)
+			{
+				if (Input.GetMouseButtonDown(b))
+				{
+					m_Pressed[b] = Handler(now);
+					Send(m_Pressed[b], EventTriggerType.PointerDown);
+				}
+				if (Input.GetMouseButtonUp(b))
+				{
+					GameObject pressed = m_Pressed[b];
+					m_Pressed[b] = null;
+					Send(pressed, EventTriggerType.PointerUp);
+					if (pressed != null && pressed == Handler(now)) Send(pressed, EventTriggerType.PointerClick);
+				}
+			}
+		}
+
+		// the nearest hit of the enabled cameras' physics raycasters
+		static GameObject Raycast()
+		{
+			GameObject best = null;
+			float nearest = float.MaxValue;
+			foreach (Object o in Engine.Find(typeof(PhysicsRaycaster), false))
+			{
+				PhysicsRaycaster r = (PhysicsRaycaster)o;
+				Camera cam = r.GetComponent<Camera>();
+				if (!r.enabled || cam == null || !cam.enabled) continue;
+				Ray ray = cam.ScreenPointToRay(Input.mousePosition);
+				if (Physics.Raycast(ray.origin, ray.direction, out RaycastHit hit, cam.farClipPlane, cam.cullingMask & r.eventMask) && (hit.point - ray.origin).magnitude < nearest)
+				{
+					nearest = (hit.point - ray.origin).magnitude;
+					best = hit.collider.gameObject;
+				}
+			}
+			return best;
+		}
+
+		static List<GameObject> Chain(GameObject g)
+		{
+			List<GameObject> l = new List<GameObject>();
+			for (Transform t = g != null ? g.transform : null; t != null; t = t.parent) l.Add(t.gameObject);
+			return l;
+		}
+
+		static GameObject Handler(List<GameObject> chain) => chain.Find(g => g.GetComponent<EventTrigger>() != null);
+
+		static void Send(GameObject g, EventTriggerType id)
+		{
+			EventTrigger t = g != null ? g.GetComponent<EventTrigger>() : null;
+			if (t != null) t.Execute(id, new PointerEventData());
+		}
+	}
+
+	// On a camera: the event system finds the 3D objects under the pointer on the layers of the camera's culling mask
+	// and this event mask.
+	public class PhysicsRaycaster : MonoBehaviour
+	{
+		[SerializeField] LayerMask m_EventMask = -1;
+		public LayerMask eventMask { get => m_EventMask; set => m_EventMask = value; }
 	}
 
 	public class EventTrigger : MonoBehaviour
@@ -51,7 +119,7 @@ namespace UnityEngine.EventSystems
 		[SerializeField] List<Entry> m_Delegates;
 		public List<Entry> triggers => m_Delegates ?? (m_Delegates = new List<Entry>());
 
-		void Execute(EventTriggerType id, BaseEventData eventData)
+		internal void Execute(EventTriggerType id, BaseEventData eventData)
 		{
 			foreach (Entry e in triggers.ToArray())
 				if (e.eventID == id && e.callback != null) e.callback.Invoke(eventData);

@@ -78,7 +78,10 @@ namespace UnityEngine.UI
 	public class InputField : Selectable
 	{
 		[Serializable] public class OnChangeEvent : UnityEvent<string> { }
+		[Serializable] public class SubmitEvent : UnityEvent<string> { }
 		public OnChangeEvent onValueChanged = new OnChangeEvent();
+		// when the typing ends (the host invokes it as the player leaves the field)
+		public SubmitEvent onEndEdit = new SubmitEvent();
 		public Text textComponent;
 		public int characterLimit;
 		[SerializeField] string m_Text = "";
