@@ -76,7 +76,10 @@ public static class Scene
 			c.Rot_By_Keyboard = true;
 			c.ZoomIn_key = KeyCode.KeypadPlus;
 			c.ZoomOut_key = KeyCode.KeypadMinus;
+			// the pointer's events go to the buildings' grids (layer 9) under it
+			c.gameObject.AddComponent<UnityEngine.EventSystems.PhysicsRaycaster>().eventMask = 1 << 9;
 		}
+		Obj("EventSystem", null).AddComponent<UnityEngine.EventSystems.EventSystem>();
 		turist.Zoom = turist.Zoom_min = turist.Zoom_max = 0f;
 		turist.Pan_As_Align_Active = false;
 
@@ -202,6 +205,9 @@ public static class Scene
 		Storage(bld[216], 200);
 		Storage(bld[217], 300);
 		Storage(bld[218], 400);
+		// the modular storage: ModularUp puts a module (58) on its place 0, its roof; ModularRep puts a 59 in its place
+		Storage(bld[57], 100);
+		bld[57].transform.GetChild(0).localPosition = new Vector3(0f, 5f, 0f);
 		// an upgrade hands its goods out as a storage does: TERRA pairs an upgrade as a source only with goods it doesn't ask for
 		for (int i = 216; i <= 218; i++)
 			for (int t = 0; t < 20; t++) bld[i].GetComponent<BLD>().Tov_REQVIRT[t] = false;
@@ -213,6 +219,15 @@ public static class Scene
 		traffic.Imperials = Flyers("Imperial", bld[254].transform, flight);
 		traffic.Capsules = Flyers("Capsule", bld[254].transform, flight);
 		traffic.Shuttle = Flyers("Shuttle", bld[254].transform, flight);
+		// the core is paid in money alone (the orbit has no drones to bring it goods), then sends the orbit's drones
+		bld[254].GetComponent<BLD>().BuildPrice_Metal = 0;
+		bld[254].AddComponent<firstStorageAsUpgr>();
+		// the orbital station's free places (253, not in the build list): a place's panel takes the build list's choice
+		// (GhostBuild turns the place into a site of its building)
+		BLD place = bld[253].GetComponent<BLD>();
+		place.BuildPrice_ICmoney = 0;
+		place.TakePartInDelivery = place.AllowSleep = place.AllowPrior = false;
+		bld[253].GetComponent<BoxCollider>().size = new Vector3(10f, 1f, 10f);
 		Set(bld[0].AddComponent<grader>(), "BuildHere", bld[0].GetComponent<BLD>());
 		for (int i = 216; i <= 218; i++) bld[i].AddComponent<firstStorageAsUpgr>();
 		// a drone hub (research 73 frees 7 of its 9 workers), a cathedral with its bells, a factory with its cargo cups, a wind generator's rotor
@@ -363,12 +378,22 @@ public static class Scene
 			for (int t = 0; t < 15; t++) b.TovMax[t] = 100;
 			foreach (ResType r in new ResType[] { ResType.Metall, ResType.Water, ResType.Zerno, ResType.PumpCrystall, ResType.Engine, ResType.ZernoGrapes, ResType.ZernoSalad, ResType.ZernoFruit }) b.Tov_REQVIRT[(int)r] = true;
 			b.ParkingPlace = underConstruct[i].transform;
-			// the sites of the sizes 1 and 2 take the ground plan of their building
+			// the sites of the sizes 1 and 2 take the ground plan of their building, the orbit's (13) its place's
 			if (i <= 1) underConstruct[i].AddComponent<BoxCollider>().size = i == 0 ? new Vector3(5f, 1f, 5f) : new Vector3(10f, 1f, 5f);
+			if (i == 13) underConstruct[i].AddComponent<BoxCollider>().size = new Vector3(10f, 1f, 10f);
 			b.Grid = Obj("Grid", underConstruct[i].transform);
 			b.Grid.AddComponent<UnityEngine.EventSystems.EventTrigger>();
 			b.Grid.AddComponent<grid>().BuildHere = b;
 		}
+		// a building's grid takes the pointer's events on its ground plan
+		foreach (GameObject[] set in new GameObject[][] { bld, underConstruct })
+			foreach (GameObject p in set)
+			{
+				BoxCollider plan = p.GetComponent<BoxCollider>();
+				GameObject g = p.GetComponent<BLD>().Grid;
+				g.layer = 9;
+				g.AddComponent<BoxCollider>().size = plan != null ? plan.size : new Vector3(5f, 1f, 5f);
+			}
 		// the surface colonies' starting buildings, finished (BuildIt -1): the first storage with 50 water and food and 20 of
 		// each other good (accumulators give the energy), five houses (20 places each) and a workplace (10 workers, 5 energy)
 		for (int i = 0; i <= 9; i++)
@@ -383,6 +408,14 @@ public static class Scene
 				for (int t = 0; t < 15 && k == 0; t++) b.Tov[t] = b.TovVIRT[t] = t == 1 || t == 2 ? 50 : 20;
 				if (k == 0) b.gameObject.AddComponent<firstStorage>();
 			}
+		}
+		// the orbital station's eight free places, two rows of four
+		for (int k = 0; k < 8; k++)
+		{
+			BLD b = UnityEngine.Object.Instantiate(bld[253], terra[10].transform).GetComponent<BLD>();
+			b.transform.localPosition = new Vector3(k % 4 * 15f - 22.5f, 0f, k / 4 * 15f - 7.5f);
+			b.gameObject.tag = terra[10].tag;
+			b.MyTerra = terra[10];
 		}
 
 		// a tower with an elevator and a vehicle for tourists
@@ -550,6 +583,9 @@ public static class Scene
 		ui.BuyLess = Many<InputField>("BuyLess", 15, panels);
 		ui.OnceSell = Many<InputField>("OnceSell", 15, panels);
 		ui.OnceBuy = Many<InputField>("OnceBuy", 15, panels);
+		// the trade settings take the fields when typing ends
+		foreach (InputField[] fields in new InputField[][] { ui.SellMore, ui.BuyLess, ui.OnceSell, ui.OnceBuy })
+			foreach (InputField f in fields) f.onEndEdit.AddListener(text => ui.ChangeTradingSettings());
 		ui.BtnSelectShuttleTarg = new Transform[4];
 		for (int i = 0; i < 4; i++)
 		{
@@ -582,6 +618,9 @@ public static class Scene
 		ui.Spec_DomeTOGL = Toggler("Spec_DomeTOGL", panels);
 		ui.Spec_NorteDameTOGL = Toggler("Spec_NorteDameTOGL", panels);
 		ui.Spec_DronesStationTOGL = Toggler("Spec_DronesStationTOGL", panels);
+		ui.Spec_DomeTOGL.onClick.AddListener(ui.DomeTOGL);
+		ui.Spec_NorteDameTOGL.onClick.AddListener(ui.NotreDamTOGL);
+		ui.Spec_DronesStationTOGL.onClick.AddListener(ui.DronesStationTOGL);
 		ui.EnterExitVehicle = Add<Image>("EnterExitVehicle", panels, false).gameObject;
 		Wire(ui.EnterExitVehicle.AddComponent<fadeout>(), ui.EnterExitVehicle.transform);
 		Transform people = Obj("People", null).transform;
@@ -601,6 +640,9 @@ public static class Scene
 		Set(reactors, "IDcheck", new int[] { 13, 43 });
 		Set(reactors, "Self", Add<Text>("Count", reactors.transform));
 		Set(reactors, "HighlightButton", Obj("HighlightBtn", reactors.transform, false));
+		reactors.transform.Find("HighlightBtn").gameObject.AddComponent<Button>().onClick.AddListener(reactors.ToggleHighlight);
+		// the energy bar's toggle shows the count
+		Add<Toggle>("ReactorsCountBtn", panels).onValueChanged.AddListener(reactors.gameObject.SetActive);
 		ui.ModeBuildsList = new GameObject[28];
 		for (int i = 0; i < 28; i++) ui.ModeBuildsList[i] = Obj("ModeBuild" + i, panels);
 		ui.AssetBunldMOD = new AssetBundle[28];
@@ -619,6 +661,28 @@ public static class Scene
 			ui.Spec_GradeBtns[i].gameObject.AddComponent<Button>().onClick.AddListener(() => ui.GradeTo(up));
 		}
 		Wire(ui, panels, "GhostOfPrebuild");
+		// the building panel's buttons: the priority and its reset, the turns, the parts' buttons in their parts
+		ui.Prior.AddComponent<Button>().onClick.AddListener(ui.PriorBtnAct);
+		Add<Button>("ResetPrior", ui.BuildProperties.transform).onClick.AddListener(ui.ResetPriorBtnAct);
+		ui.Rot90.AddComponent<Button>().onClick.AddListener(() => ui.RotateOn(90));
+		ui.Rot_90.AddComponent<Button>().onClick.AddListener(() => ui.RotateOn(-90));
+		ui.Rot180.AddComponent<Button>().onClick.AddListener(() => ui.RotateOn(180));
+		foreach (Image b in ui.Spec_GradeBtns) b.transform.SetParent(ui.Spec_GradeAny.transform);
+		ui.Spec_DomeTOGL.transform.SetParent(ui.Spec_Dome.transform);
+		ui.Spec_NorteDameTOGL.transform.SetParent(ui.Spec_NorteDame.transform);
+		ui.Spec_DronesStationTOGL.transform.SetParent(ui.Spec_DronesStation.transform);
+		ui.Spec_GardenChange = Variants(ui, ui.Spec_GradeGardenSmall, 199);
+		ui.Spec_CottageChange = Variants(ui, ui.Spec_GradeCottegeSmall, 16);
+		ui.Spec_RomanChange = Variants(ui, ui.Spec_GradeRoman, 129);
+		ui.Spec_EuropChange = Variants(ui, ui.Spec_GradeEurope, 193);
+		Add<Button>("ModularUp58", ui.Spec_MODULAR.transform).onClick.AddListener(() => ui.ModularUp(58));
+		Add<Button>("ModularRep59", ui.Spec_MODULAR.transform).onClick.AddListener(() => ui.ModularRep(59));
+		Add<Button>("ResetBridge", ui.Spec_Bridge.transform).onClick.AddListener(ui.ResetBridgeSettings);
+		// the colony bar's trade buttons (CheckLockMainButtons shows them where the colony has a portal, a spaceport) and
+		// the orbit's cryo thaw
+		ui.LOCK_TRADE_PORTAL.AddComponent<Button>().onClick.AddListener(ui.AutoOpenPortalUI);
+		ui.LOCK_TRADE_SHUTTLE.AddComponent<Button>().onClick.AddListener(ui.AutoOpenShuttleUI);
+		ui.CrioBlock.AddComponent<Button>().onClick.AddListener(ui.UnfrostPeop);
 		// labels and window titles hold their localization keys, each title the one its window first shows
 		ui.SpeedUpStatus.text = "Normal";
 		ui.TerraListFuncTitle.text = "Give1000to";
@@ -865,6 +929,18 @@ public static class Scene
 		Toggle t = Add<Toggle>(name, parent);
 		t.isOn = on;
 		return t;
+	}
+
+	// a house part's six buttons, each switching the house to a variant of its group (GradeGardenTo)
+	static Button[] Variants(USER_UI ui, GameObject part, int first)
+	{
+		Button[] a = Many<Button>("Variant", 6, part.transform);
+		for (int i = 0; i < a.Length; i++)
+		{
+			int id = first + i;
+			a[i].onClick.AddListener(() => ui.GradeGardenTo(id));
+		}
+		return a;
 	}
 
 	// a toggle button whose child 1 is its "off" mark

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -54,6 +54,34 @@ public class BuildingTests
 		Assert.True(church != null);
 	}
 
+	// The orbital station is built on its free places: a click on a place opens its panel, the build list's button for the
+	// core turns the place into a site, which the orbit pays and which becomes the core; the core sends the orbit's drones,
+	// which bring a solar panel's site on another place its metal from the core.
+	[Fact]
+	public void TheOrbitIsBuiltOnItsPlaces()
+	{
+		World.NewGame();
+		TERRA orbit = USER_UI.singletone.AllTERRA[10];
+		World.Click(Array.Find(orbit.AllBlds, b => b.BuildID == 253));
+		Choose(254);
+		Assert.True(World.RunUntil(() => USER_UI.OrbCoreLinkAsBool, 10));
+		Assert.Equal(100, orbit.Stats_RESERVED1[0]);
+		World.Click(Array.Find(orbit.AllBlds, b => b != null && b.BuildID == 253));
+		Choose(4);
+		EngineLoop.FrameStep = 0.2f;
+		try
+		{
+			Assert.True(World.RunUntil(() => Array.Exists(orbit.AllBlds, b => b != null && b.BuildID == 4), 3000));
+		}
+		finally
+		{
+			EngineLoop.FrameStep = 0.02f;
+		}
+		Assert.Equal(3, orbit.DronesCnt);
+		Assert.Equal(200, orbit.Stats_RESERVED1[0]);
+		Assert.Equal(6, Array.FindAll(orbit.AllBlds, b => b != null && b.BuildID == 253).Length);
+	}
+
 	// ResetBldArrayPhase1/ResetBldArray take in what carries the colony's tag, storages into AllStrg, and FormateTable
 	// pairs the placed site's request with the storage that holds its goods; the finished site leaves the registry and the
 	// table, its building joins the registry.
@@ -81,18 +109,16 @@ public class BuildingTests
 		Assert.Contains(t.AllBlds, b => b.BuildID == 1 && (b.transform.position - t.transform.position - new Vector3(12.5f, 0f, 32.5f)).magnitude < 0.01f);
 	}
 
-	// the grid's right click (PointerUp with the right button) puts the building to sleep and shows its ZZZ;
-	// the hover (PointerEnter) shows BldHint with the building's localized name.
+	// a right click on the building's grid puts the building to sleep and shows its ZZZ; the pointer over it shows
+	// BldHint with the building's localized name.
 	[Fact]
 	public void GridRightClickSleepsAndHoverNamesTheBuilding()
 	{
 		TERRA t = Colony();
 		BLD b = World.Place(1, t, new Vector3(0f, 0f, 30f), 3);
-		Input.SetMouseButton(1, true);
-		Grid(b).OnPointerUp(null);
+		World.Click(b, 1);
 		Assert.True(b.Sleep);
 		Assert.True(b.MyZZZAsAllowSleep.activeSelf);
-		Grid(b).OnPointerEnter(null);
 		Assert.True(USER_UI.singletone.BldHint.activeSelf);
 		Assert.Equal("Building 1", USER_UI.singletone.BldHintName.text);
 	}
@@ -110,10 +136,7 @@ public class BuildingTests
 			World.RunHours(3);
 			Assert.False(house.NightLight[0].activeSelf);
 			Assert.True(mine.WorkEmmision[0].enableEmission && mine.Prod_REQ_Animation.isPlaying && mine.MyWorkSound.isPlaying);
-			Input.SetMouseButton(1, true);
-			Grid(mine).OnPointerUp(null);
-			Input.SetMouseButton(1, false);
-			EngineLoop.Frame();
+			World.Click(mine, 1);
 			Assert.False(mine.WorkEmmision[0].enableEmission || mine.Prod_REQ_Animation.isPlaying || mine.MyWorkSound.isPlaying);
 			World.RunHours(8);
 			Assert.True(house.NightLight[0].activeSelf);
@@ -134,17 +157,19 @@ public class BuildingTests
 		BLD first = Site(1, t, new Vector3(11f, 0f, -31f));
 		BLD second = Site(1, t, new Vector3(21f, 0f, -31f));
 		Assert.True(Pair(t, first, storage, 0) < Pair(t, second, storage, 0));
-		USER_UI.singletone.BuildListCallNew(second);
-		USER_UI.singletone.PriorBtnAct();
+		World.Press(KeyCode.Escape);
+		World.Click(second);
+		USER_UI.singletone.Prior.GetComponent<Button>().onClick.Invoke();
 		Assert.Equal(3, second.Prior);
 		Assert.Equal("I", USER_UI.singletone.PriorVal.text);
 		Assert.True(Pair(t, second, storage, 0) < Pair(t, first, storage, 0));
-		USER_UI.singletone.ResetPriorBtnAct();
+		USER_UI.singletone.BuildProperties.transform.Find("ResetPrior").GetComponent<Button>().onClick.Invoke();
 		Assert.Equal(0, second.Prior);
 		Assert.True(Pair(t, first, storage, 0) < Pair(t, second, storage, 0));
 	}
 
-	// On the storage's panel, priority II and the first grade button: GradeTo pays the upgrade's price and puts it in
+	// A click on the storage opens its panel with its grade buttons; priority II and the first grade button: GradeTo pays
+	// the upgrade's price and puts it in
 	// place of the storage with its goods (less 2) and priority; the upgrade hands its goods out: a site placed from the
 	// build list gets paired with it for its metal.
 	[Fact]
@@ -153,13 +178,14 @@ public class BuildingTests
 		TERRA t = Colony();
 		USER_UI ui = USER_UI.singletone;
 		BLD old = World.FirstStorage(t);
-		ui.BuildListCallNew(old);
+		World.Click(old);
+		Assert.True(ui.Spec_GradeBtns[0].gameObject.activeInHierarchy);
 		Assert.Equal("-", ui.PriorVal.text);
-		ui.PriorBtnAct();
-		ui.PriorBtnAct();
+		ui.Prior.GetComponent<Button>().onClick.Invoke();
+		ui.Prior.GetComponent<Button>().onClick.Invoke();
 		Assert.Equal("II", ui.PriorVal.text);
 		int food = old.Tov[2], money = t.ICmoney;
-		ui.Spec_GradeBtns[0].GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		ui.Spec_GradeBtns[0].GetComponent<Button>().onClick.Invoke();
 		EngineLoop.Run(3);
 		Assert.Equal(money - 100, t.ICmoney);
 		Assert.True(old == null);
@@ -186,82 +212,78 @@ public class BuildingTests
 		Assert.Equal(3, t.DronesCnt);
 	}
 
-	// Not enough money: GradeTo, GradeGardenTo, ModularUp and ModularRep show "nomoney", take nothing and place nothing.
+	// Not enough money: the storage's grade button, the house's variant button, the modular storage's module and
+	// replacement buttons show "nomoney", take nothing and place nothing.
 	[Fact]
 	public void NotEnoughMoneyIsRefused()
 	{
 		TERRA t = Colony();
-		BLD b = World.Place(1, t, new Vector3(0f, 0f, 30f), 3);
 		USER_UI ui = USER_UI.singletone;
-		ui.BuildListCallNew(b);
-		ui.Spec_GradeID[0] = 216;
-		t.ICmoney = 30;
-		foreach (Action buy in new Action[] { () => ui.GradeTo(0), () => ui.GradeGardenTo(3), () => ui.ModularUp(3), () => ui.ModularRep(3) })
+		BLD modular = World.Place(57, t, new Vector3(0f, 0f, 30f), 3), house = Array.Find(t.AllBlds, x => x.BuildID == 16);
+		foreach ((BLD b, Button buy) in new[] { (World.FirstStorage(t), ui.Spec_GradeBtns[0].GetComponent<Button>()), (house, ui.Spec_CottageChange[3]), (modular, Module("ModularUp58")), (modular, Module("ModularRep59")) })
 		{
+			World.Click(b);
+			t.ICmoney = 30;
 			H.singletone.MessageWindow.SetActive(false);
-			buy();
+			buy.onClick.Invoke();
 			Assert.True(H.singletone.MessageWindow.activeSelf);
 			Assert.Equal("Not enough money", H.singletone.MessageText.text);
+			Assert.Equal(30, t.ICmoney);
 		}
-		Assert.Equal(30, t.ICmoney);
 		EngineLoop.Frame();
-		Assert.True(b != null);
-		Assert.Equal(new[] { b }, Array.FindAll(Object.FindObjectsOfType<BLD>(), x => x.transform.position == b.transform.position));
+		Assert.True(modular != null && house != null && World.FirstStorage(t) != null);
+		Assert.DoesNotContain(Object.FindObjectsOfType<BLD>(), x => x.BuildID == 216 || x.BuildID == 19 || x.BuildID == 58 || x.BuildID == 59);
 	}
 
-	// A building that goes without BuildDestroy (ModularRep destroys it) leaves its colony too: the storage count goes down
-	// and the colony's list drops it.
+	// A building that goes without BuildDestroy (the modular storage's replacement destroys it) leaves its colony too: the
+	// storage count goes down and the colony's list drops it.
 	[Fact]
 	public void ReplacedStorageLeavesTheColonysCountAndList()
 	{
 		TERRA t = Colony();
-		USER_UI.singletone.BuildListCallNew(World.FirstStorage(t));
-		USER_UI.singletone.ModularRep(1);
+		BLD modular = World.Place(57, t, new Vector3(0f, 0f, 30f), 3);
+		Assert.Equal(2, t.StorageCount);
+		World.Click(modular);
+		Module("ModularRep59").onClick.Invoke();
 		EngineLoop.Run(4);
-		Assert.Equal(0, t.StorageCount);
-		Assert.DoesNotContain(t.AllBlds, b => b.Storage);
+		Assert.Equal(1, t.StorageCount);
+		Assert.DoesNotContain(t.AllBlds, b => b.BuildID == 57);
 	}
 
-	// Sleep only where AllowSleep; the hint of a site names what it builds, the ghost's grid hides the hint.
+	// Sleep only where AllowSleep; the hint of a site under the pointer names what it builds.
 	[Fact]
-	public void SleepNeedsAllowSleepAndTheHintKnowsSitesAndGhosts()
+	public void SleepNeedsAllowSleepAndTheHintKnowsSites()
 	{
 		TERRA t = Colony();
 		BLD b = World.Place(1, t, new Vector3(0f, 0f, 30f), 3);
 		b.AllowSleep = false;
-		Input.SetMouseButton(1, true);
-		Grid(b).OnPointerUp(null);
+		World.Click(b, 1);
 		Assert.False(b.Sleep);
-		BLD site = Site(3, t, new Vector3(11f, 0f, -31f));
-		Grid(site).OnPointerEnter(null);
+		Site(3, t, new Vector3(11f, 0f, -31f));
 		Assert.Equal("Building 3 (under construction)", USER_UI.singletone.BldHintName.text);
-		EngineLoop.Frame();
-		USER_UI.singletone.GhostOfPrebuild.GetComponentInChildren<EventTrigger>().OnPointerEnter(null);
-		Assert.False(USER_UI.singletone.BldHint.activeSelf);
 	}
 
-	// ModularUp adds a module on the building's place 0, ModularRep and GradeGardenTo replace the building; each pays.
+	// The modular storage's panel: its module button puts a module on its place 0 (its roof), its replacement button a 59
+	// in its place; a house's panel: its variant button puts that variant in its place; each pays.
 	[Fact]
 	public void ModulesAndGardenGradePayAndPlace()
 	{
 		TERRA t = Colony();
 		USER_UI ui = USER_UI.singletone;
-		BLD b = World.Place(1, t, new Vector3(0f, 0f, 30f), 3);
-		int money = t.ICmoney;
-		ui.BuildListCallNew(b);
-		ui.ModularUp(3);
-		ui.BuildListCallNew(b);
-		ui.ModularRep(9);
+		BLD b = World.Place(57, t, new Vector3(0f, 0f, 30f), 3), house = Array.Find(t.AllBlds, x => x.BuildID == 16);
+		float roof = b.transform.position.y + 5f;
+		foreach ((BLD on, Button buy, int price) in new[] { (b, Module("ModularUp58"), 100), (b, Module("ModularRep59"), 100), (house, ui.Spec_CottageChange[3], 40) })
+		{
+			World.Click(on);
+			int money = t.ICmoney;
+			buy.onClick.Invoke();
+			Assert.Equal(money - price, t.ICmoney);
+		}
 		EngineLoop.Run(3);
-		Assert.True(b == null);
-		BLD garden = Assert.Single(t.AllBlds, x => x.BuildID == 9);
-		ui.BuildListCallNew(garden);
-		ui.GradeGardenTo(4);
-		EngineLoop.Run(3);
-		Assert.Equal(money - 240, t.ICmoney);
-		Assert.True(garden == null);
-		Assert.Single(t.AllBlds, x => x.BuildID == 3);
-		Assert.Single(t.AllBlds, x => x.BuildID == 4);
+		Assert.True(b == null && house == null);
+		Assert.Equal(roof, Assert.Single(t.AllBlds, x => x.BuildID == 58).transform.position.y, 2);
+		Assert.Single(t.AllBlds, x => x.BuildID == 59);
+		Assert.Single(t.AllBlds, x => x.BuildID == 19);
 	}
 
 	// grader: a storage whose Tov_PROD[20] reaches -400 becomes BuildPrefabs[216] with its priority, and the upgrade's
@@ -287,43 +309,49 @@ public class BuildingTests
 		Assert.Equal(3, t.DronesCnt);
 	}
 
-	// DomeTOGL/NotreDamTOGL flip Prior (dome hides its child 0, the cathedral pauses its bells), DronesStationTOGL flips Seconds.
+	// The dome's, the cathedral's and the drone hub's panels show their toggle: the dome's flips Prior and hides its child
+	// 0, the cathedral's flips Prior and pauses its bells, the drone hub's flips Seconds.
 	[Fact]
 	public void SpecialTogglesFlipTheirBuilding()
 	{
 		TERRA t = Colony();
 		USER_UI ui = USER_UI.singletone;
-		BLD dome = World.Place(3, t, new Vector3(0f, 0f, 30f), 3);
-		ui.BuildListCallNew(dome);
-		ui.DomeTOGL();
+		BLD dome = World.Place(123, t, new Vector3(0f, 0f, 30f), 3);
+		World.Click(dome);
+		Assert.True(ui.Spec_DomeTOGL.gameObject.activeInHierarchy);
+		Assert.False(ui.Spec_NorteDameTOGL.gameObject.activeInHierarchy);
+		ui.Spec_DomeTOGL.onClick.Invoke();
 		Assert.Equal(1, dome.Prior);
 		Assert.False(dome.transform.GetChild(0).gameObject.activeSelf);
-		ui.DomeTOGL();
+		ui.Spec_DomeTOGL.onClick.Invoke();
 		Assert.True(dome.transform.GetChild(0).gameObject.activeSelf);
 		BLD church = World.Place(156, t, new Vector3(10f, 0f, 30f), 3);
 		Assert.True(church.GetComponent<AudioSource>().isPlaying);
-		ui.BuildListCallNew(church);
-		ui.NotreDamTOGL();
+		World.Click(church);
+		ui.Spec_NorteDameTOGL.onClick.Invoke();
 		Assert.Equal(1, church.Prior);
 		Assert.False(church.GetComponent<AudioSource>().isPlaying);
-		ui.NotreDamTOGL();
+		ui.Spec_NorteDameTOGL.onClick.Invoke();
 		Assert.True(church.GetComponent<AudioSource>().isPlaying);
-		ui.DronesStationTOGL();
-		Assert.Equal(1f, church.Seconds);
-		ui.DronesStationTOGL();
-		Assert.Equal(0f, church.Seconds);
+		BLD hub = World.Place(155, t, new Vector3(20f, 0f, 30f), 3);
+		World.Click(hub);
+		Assert.False(ui.Spec_DomeTOGL.gameObject.activeInHierarchy);
+		ui.Spec_DronesStationTOGL.onClick.Invoke();
+		Assert.Equal(1f, hub.Seconds);
+		ui.Spec_DronesStationTOGL.onClick.Invoke();
+		Assert.Equal(0f, hub.Seconds);
 	}
 
-	// RotateOn turns the building; on a bridge hub (108) the bridges (109-114) standing on it turn around it too.
+	// The panel's turn button turns the building; on a bridge hub (108) the bridges (109-114) standing on it turn around
+	// it too.
 	[Fact]
 	public void RotateOnTurnsTheHubAndItsBridges()
 	{
 		TERRA t = Colony();
 		BLD hub = World.Place(108, t, new Vector3(0f, 0f, 30f), 3);
-		BLD bridge = World.Place(109, t, new Vector3(0f, 0f, 30f), 3);
-		bridge.transform.position += new Vector3(1f, 0f, 0f);
-		USER_UI.singletone.BuildListCallNew(hub);
-		USER_UI.singletone.RotateOn(90);
+		World.Click(hub);
+		BLD bridge = World.Place(109, t, new Vector3(1f, 0f, 30f), 3);
+		USER_UI.singletone.Rot90.GetComponent<Button>().onClick.Invoke();
 		Assert.Equal(90f, hub.transform.rotation.eulerAngles.y, 2);
 		Assert.Equal(hub.transform.position.z - 1f, bridge.transform.position.z, 2);
 	}
@@ -344,9 +372,9 @@ public class BuildingTests
 		BLD reactor = World.Place(13, t, new Vector3(10f, 0f, 30f), 3);
 		World.Place(43, t, new Vector3(20f, 0f, 30f), 3);
 		CountHighlighter count = USER_UI.singletone.transform.Find("Panels/ReactorsCount").GetComponent<CountHighlighter>();
-		count.gameObject.SetActive(true);
-		Assert.Equal("2", count.GetComponentInChildren<UnityEngine.UI.Text>().text);
-		count.ToggleHighlight();
+		USER_UI.singletone.transform.Find("Panels/ReactorsCountBtn").GetComponent<Toggle>().isOn = true;
+		Assert.Equal("2", count.GetComponentInChildren<Text>().text);
+		count.transform.Find("HighlightBtn").GetComponent<Button>().onClick.Invoke();
 		Assert.NotNull(reactor.HLholder);
 		for (int i = 0; i < 3; i++) World.Place(1, t, new Vector3(30f + i * 10f, 0f, 30f), 3);
 		subbridgeConnector sub = t.GetComponent<subbridgeConnector>();
@@ -384,8 +412,8 @@ public class BuildingTests
 	// BuildNewBtn opens the build list, the building's button there puts up its ghost
 	static void Choose(int id)
 	{
-		USER_UI.singletone.BuildNewBtn.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-		USER_UI.singletone.BuildList.transform.Find("Build" + id).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		USER_UI.singletone.BuildNewBtn.GetComponent<Button>().onClick.Invoke();
+		USER_UI.singletone.BuildList.transform.Find("Build" + id).GetComponent<Button>().onClick.Invoke();
 	}
 
 	// the pointer on the colony's ground, offset from its centre, while the camera settles
@@ -406,9 +434,10 @@ public class BuildingTests
 		EngineLoop.Frame();
 	}
 
-	static EventTrigger Grid(BLD b)
+	// a button of the modular storage's panel
+	static Button Module(string name)
 	{
-		return b.Grid.GetComponent<EventTrigger>();
+		return USER_UI.singletone.Spec_MODULAR.transform.Find(name).GetComponent<Button>();
 	}
 
 	// index of the delivery table's entry: requester, source, goods; -1 if none

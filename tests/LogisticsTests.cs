@@ -54,8 +54,8 @@ public class LogisticsTests
 		}
 	}
 
-	// the colony's portal panel opens with every field empty (off); typing "buy while below 15" and confirming sets
-	// Portal_BuyLess and asks the portal for the missing 5, the untouched sell field staying off (77777).
+	// the colony bar's portal button opens the portal's panel with every field empty (off); typing "buy while below 15"
+	// sets Portal_BuyLess and asks the portal for the missing 5, the untouched sell field staying off (77777).
 	[Fact]
 	public void PortalPanelSetsABuyRequestAndKeepsEmptyFieldsOff()
 	{
@@ -64,12 +64,13 @@ public class LogisticsTests
 		storage.Tov[2] = storage.TovVIRT[2] = 10;
 		Assert.True(World.RunUntil(() => colony.TovCntSuperAlllVirt[2] == 10, 100));
 		ui.SetCameraCliffBTN(0);
-		ui.AutoOpenPortalUI();
+		Assert.True(World.RunUntil(() => ui.LOCK_TRADE_PORTAL.activeSelf, 100));
+		ui.LOCK_TRADE_PORTAL.GetComponent<Button>().onClick.Invoke();
 		Assert.Same(portal, ui.BuildHere);
+		Assert.True(ui.Spec_TradeNew.activeSelf);
 		Assert.Equal("", ui.SellMore[2].text);
 		Assert.Equal("", ui.BuyLess[2].text);
-		ui.BuyLess[2].text = "15";
-		ui.ChangeTradingSettings();
+		Type(ui.BuyLess[2], "15");
 		Assert.Equal(15, colony.Portal_BuyLess[2]);
 		Assert.Equal(77777, colony.Portal_SellMore[2]);
 		Assert.Equal(-5, portal.Tov_REQ[2]);
@@ -85,20 +86,17 @@ public class LogisticsTests
 		USER_UI ui = USER_UI.singletone;
 		storage.Tov[2] = storage.TovVIRT[2] = 10;
 		Assert.True(World.RunUntil(() => colony.TovCntSuperAlllVirt[2] == 10, 100));
-		ui.BuildListCallNew(portal);
-		ui.SellMore[2].text = "4";
-		ui.ChangeTradingSettings();
+		World.Click(portal);
+		Type(ui.SellMore[2], "4");
 		Assert.Equal(6, portal.Tov_REQ[2]);
-		ui.SellMore[2].text = "";
-		ui.ChangeTradingSettings();
+		Type(ui.SellMore[2], "");
 		Assert.Equal(77777, colony.Portal_SellMore[2]);
 		Assert.Equal(0, portal.Tov_REQ[2]);
-		ui.OnceSell[2].text = "80";
-		ui.ChangeTradingSettings();
+		Type(ui.OnceSell[2], "80");
 		Assert.Equal(50, portal.Tov_REQ[2]);
 	}
 
-	// AutoOpenShuttleUI opens the spaceport's panel once the colony has one; BridgeClearByGrade turns off the
+	// the colony bar's spaceport button opens the spaceport's panel once the colony has one; BridgeClearByGrade turns off the
 	// bridge trade of water once research 44 is done.
 	[Fact]
 	public void ShuttlePanelOpensAndBridgeGradeClearsWater()
@@ -110,10 +108,11 @@ public class LogisticsTests
 		BLD shuttle = World.Place(153, colony, Up);
 		Assert.True(World.RunUntil(() => colony.AllBlds.Length == blds + 1, 10));
 		ui.SetCameraCliffBTN(0);
-		ui.AutoOpenShuttleUI();
+		Assert.True(World.RunUntil(() => ui.LOCK_TRADE_SHUTTLE.activeSelf, 100));
+		ui.LOCK_TRADE_SHUTTLE.GetComponent<Button>().onClick.Invoke();
 		Assert.Same(shuttle, ui.BuildHere);
 		// the spaceport asks for the 15 goods it trades: ranked first, the drones' searches go through it without an error
-		ui.PriorBtnAct();
+		ui.Prior.GetComponent<Button>().onClick.Invoke();
 		Assert.DoesNotContain("Exception", World.Log(() => EngineLoop.Run(800)));
 		colony.Bridge1_BuyLess[1] = colony.Bridge2_OnceSell[1] = colony.Bridge1_OnceBuy[2] = 5;
 		ui.BridgeClearByGrade(colony);
@@ -134,9 +133,8 @@ public class LogisticsTests
 		USER_UI ui = USER_UI.singletone;
 		int water = storage.Tov[1] + colony.Stats_TovConsumeHumans[1];
 		Portal barge = portal.GetComponent<Portal>();
-		ui.BuildListCallNew(portal);
-		ui.OnceBuy[1].text = "2";
-		ui.ChangeTradingSettings();
+		World.Click(portal);
+		Type(ui.OnceBuy[1], "2");
 		Assert.Equal(-2, portal.Tov_REQ[1]);
 		USER_UI.MinutesOfDay = 18 * 60 - 1;
 		Assert.True(World.RunUntil(() => ui.lightID == 3, 10));
@@ -171,8 +169,8 @@ public class LogisticsTests
 		int food = storage.Tov[2] + neighbour.Stats_TovConsumeHumans[2];
 		Shuttle shuttle = port.GetComponent<Shuttle>();
 		Assert.True(World.RunUntil(() => home.AllBlds.Length == blds + 1, 10));
-		ui.BuildListCallNew(port);
-		ui.SetShuttleTarg(2);
+		World.Click(port);
+		ui.BtnSelectShuttleTarg[2].GetComponent<Button>().onClick.Invoke();
 		Assert.Equal(neighbour.ID, home.Stats_RESERVED1[28]);
 		Assert.Equal(2, home.Stats_RESERVED1[29]);
 		port.Tov[4] = port.TovVIRT[4] = 2;
@@ -207,9 +205,8 @@ public class LogisticsTests
 		USER_UI ui = USER_UI.singletone;
 		FakeAnims traffic = NewCore().GetComponent<FakeAnims>();
 		BLD port = World.Place(153, ui.TerraFuncLink[0], Up + Vector3.forward * 40f, 5);
-		ui.SetCameraCliffBTN(0);
-		ui.BuildListCallNew(port);
-		ui.SetShuttleTarg(0);
+		World.Click(port);
+		ui.BtnSelectShuttleTarg[0].GetComponent<Button>().onClick.Invoke();
 		port.Tov[4] = port.TovVIRT[4] = 8;
 		Assert.DoesNotContain(traffic.Shuttle, a => a.GetCurrentAnimatorStateInfo(0).speed > 0f);
 		Assert.True(World.RunUntil(() => port.GetComponent<Shuttle>().State == 5, 1500));
@@ -231,9 +228,8 @@ public class LogisticsTests
 		TERRA orbit = ui.AllTERRA[10];
 		BLD core = NewCore();
 		int water = storage.Tov[1] + colony.Stats_TovConsumeHumans[1];
-		ui.BuildListCallNew(portal);
-		ui.OnceSell[1].text = "4";
-		ui.ChangeTradingSettings();
+		World.Click(portal);
+		Type(ui.OnceSell[1], "4");
 		USER_UI.MinutesOfDay = 18 * 60 - 1;
 		Assert.True(World.RunUntil(() => core.Tov[1] == 4, 1500));
 		Assert.Equal(water - 4, storage.Tov[1] + colony.Stats_TovConsumeHumans[1]);
@@ -254,10 +250,9 @@ public class LogisticsTests
 		BLD core = NewCore();
 		int water = storage.Tov[1] + colony.Stats_TovConsumeHumans[1];
 		core.Tov[1] = core.TovVIRT[1] = 1;
-		ui.BuildListCallNew(portal);
-		ui.OnceBuy[1].text = "3";
-		ui.OnceSell[2].text = "2";
-		ui.ChangeTradingSettings();
+		World.Click(portal);
+		Type(ui.OnceBuy[1], "3");
+		Type(ui.OnceSell[2], "2");
 		orbit.ICmoney = 0;
 		USER_UI.MinutesOfDay = 18 * 60 - 1;
 		Assert.True(World.RunUntil(() => ui.lightID == 3, 10));
@@ -272,7 +267,7 @@ public class LogisticsTests
 		Assert.Equal(2, colony.Portal_OnceSell[2]);
 	}
 
-	// the cryo thaw (UnfrostPeop, answered yes) takes 5000 and the core's 100 water, 100 food, 50 salad, 50 gadgets,
+	// the orbit's cryo thaw button (answered yes) takes 5000 and the core's 100 water, 100 food, 50 salad, 50 gadgets,
 	// wakes 70 colonists and empties the first cryo cell, noting what it took with the money's and the goods' icons; short
 	// of one gadget it says "noresour", short of money "nomoney".
 	[Fact]
@@ -287,14 +282,12 @@ public class LogisticsTests
 			core.Tov[t] = core.TovVIRT[t] = t < 3 ? 100 : 50;
 		core.Tov[9] = 49;
 		orbit.ICmoney = 5000;
-		ui.UnfrostPeop();
-		h.MessageYes.onClick.Invoke();
+		Thaw();
 		Assert.Equal(H_Localization.GetTextLang("noresour", "noresour"), h.MessageText.text);
 		Assert.Equal(0, orbit.Stats_Reserved2[8]);
 		core.Tov[9] = 50;
 		int people = orbit.PopulationCount;
-		ui.UnfrostPeop();
-		h.MessageYes.onClick.Invoke();
+		Thaw();
 		Assert.Equal(1, orbit.Stats_Reserved2[8]);
 		Assert.Equal(people + 70, orbit.PopulationCount);
 		Assert.Equal(0, orbit.ICmoney);
@@ -304,8 +297,7 @@ public class LogisticsTests
 		Sprite[] notes = System.Array.ConvertAll(System.Array.FindAll(Object.FindObjectsOfType<Image>(), i => i.name == "Icon"), i => i.sprite);
 		Assert.DoesNotContain(null, notes);
 		Assert.Equal(new[] { ui.ICmoneyIcon, ui.TovIcon[2], ui.TovIcon[1], ui.TovIcon[12], ui.TovIcon[9] }, notes);
-		ui.UnfrostPeop();
-		h.MessageYes.onClick.Invoke();
+		Thaw();
 		Assert.Equal(H_Localization.GetTextLang("nomoney", "nomoney"), h.MessageText.text);
 		Assert.Equal(1, orbit.Stats_Reserved2[8]);
 	}
@@ -332,10 +324,9 @@ public class LogisticsTests
 			Assert.Same(far, bridge.HaveBridgeThere);
 			Assert.Same(bridge, far.HaveBridgeThere);
 			int homeMoney = Money(home), neighbourMoney = Money(neighbour);
+			World.Click(bridge);
 			USER_UI.MinutesOfDay = 11 * 60 + 30;
-			ui.BuildListCallNew(bridge);
-			ui.OnceSell[2].text = "2";
-			ui.ChangeTradingSettings();
+			Type(ui.OnceSell[2], "2");
 			Assert.Equal(2, home.Bridge1_OnceSell[2]);
 			int unit = (neighbour.TovPrice[2] * 3 + home.TovPrice[2]) / 4;
 			Assert.True(World.RunUntil(() => bridge.Tov[2] == 2, 100));
@@ -360,7 +351,7 @@ public class LogisticsTests
 		}
 	}
 
-	// the neighbour's own settings of a good lock that good on this end's panel; ResetBridgeSettings clears both
+	// the neighbour's own settings of a good lock that good on this end's panel; its reset button clears both
 	// colonies' settings of this bridge (Bridge1_) and leaves those of the neighbour's second bridge (Bridge2_) alone.
 	[Fact]
 	public void BridgePanelLocksTheNeighboursGoodsAndResetClearsBothEnds()
@@ -381,11 +372,11 @@ public class LogisticsTests
 		neighbour.Bridge1_OnceBuy[1] = 3;
 		neighbour.Bridge2_OnceSell[3] = 4;
 		home.Bridge1_SellMore[2] = 9;
-		ui.BuildListCallNew(bridge);
+		World.Click(bridge);
 		Assert.False(ui.OnceSell[1].interactable);
 		Assert.True(ui.OnceSell[2].interactable);
 		Assert.Equal("9", ui.SellMore[2].text);
-		ui.ResetBridgeSettings();
+		ui.Spec_Bridge.transform.Find("ResetBridge").GetComponent<Button>().onClick.Invoke();
 		Assert.Equal(0, neighbour.Bridge1_OnceBuy[1]);
 		Assert.Equal(77777, home.Bridge1_SellMore[2]);
 		Assert.Equal(4, neighbour.Bridge2_OnceSell[3]);
@@ -405,22 +396,39 @@ public class LogisticsTests
 		return portal;
 	}
 
-	// the orbital core (BuildID 254) placed on the orbit, once USER_UI links it
+	// the orbital core (BuildID 254) built on a free place of the orbit as a player builds it: a click on the place, the
+	// build list's button for the core; once USER_UI links it
 	static BLD NewCore()
 	{
-		BLD core = World.Place(254, USER_UI.singletone.AllTERRA[10], Up);
+		USER_UI ui = USER_UI.singletone;
+		World.Click(System.Array.Find(ui.AllTERRA[10].AllBlds, b => b.BuildID == 253));
+		ui.BuildNewBtn.GetComponent<Button>().onClick.Invoke();
+		ui.BuildList.transform.Find("Build254").GetComponent<Button>().onClick.Invoke();
 		Assert.True(World.RunUntil(() => USER_UI.OrbCoreLinkAsBool, 10));
-		Assert.Same(core, USER_UI.OrbCoreLink);
-		return core;
+		return USER_UI.OrbCoreLink;
+	}
+
+	// the orbit's cryo thaw button, its question answered yes
+	static void Thaw()
+	{
+		USER_UI.singletone.CrioBlock.GetComponent<Button>().onClick.Invoke();
+		H.singletone.MessageYes.onClick.Invoke();
+	}
+
+	// a trade field typed in and left
+	static void Type(InputField field, string text)
+	{
+		field.text = text;
+		field.onEndEdit.Invoke(field.text);
 	}
 
 	// half a metre up, where the buildings are placed
 	static readonly Vector3 Up = new Vector3(0f, 0.5f, 0f);
 
-	// the place 10 m beside a building, from its colony's centre
+	// the place 10 m beside a building on the camera's side, from its colony's centre
 	static Vector3 Beside(BLD b)
 	{
-		return b.transform.position - b.MyTerra.transform.position + new Vector3(0f, 0.5f, 10f);
+		return b.transform.position - b.MyTerra.transform.position + new Vector3(0f, 0.5f, -10f);
 	}
 
 	// the colony's money apart from its hourly taxes (TERRA.Update counts them in Stats_RESERVED1: 10 in, 3 out)

@@ -83,7 +83,7 @@ public class MenuTests
 			BLD port = World.Construct(153, T, new Vector3(-11f, 0f, 31f));
 			Assert.True(World.RunUntil(() => Array.IndexOf(T.AllBlds, port) >= 0, 20));
 			U.SetCameraCliffBTN(0);
-			U.AutoOpenShuttleUI();
+			U.LOCK_TRADE_SHUTTLE.GetComponent<Button>().onClick.Invoke();
 			U.BtnSelectShuttleTarg[2].GetComponent<Button>().onClick.Invoke();
 			World.Construct(156, T, new Vector3(-11f, 0f, -31f), 0);
 			// the administration's list sends a drone and the airport's zeppelin to the neighbour
@@ -95,11 +95,15 @@ public class MenuTests
 			U.TerraFunction(1);
 			U.SetTerraListFunc(4);
 			U.TerraFunction(1);
-			// the orbit's core with the goods and money a thaw takes (the orbit has no drones to build or fill it)
-			BLD core = World.Place(254, orbit, Vector3.up * 0.5f, 2);
+			// the orbit's core, built on a free place, with the goods and money a thaw takes (nothing brings them yet)
+			World.Click(Array.Find(orbit.AllBlds, b => b.BuildID == 253));
+			U.BuildNewBtn.GetComponent<Button>().onClick.Invoke();
+			U.BuildList.transform.Find("Build254").GetComponent<Button>().onClick.Invoke();
+			Assert.True(World.RunUntil(() => USER_UI.OrbCoreLinkAsBool, 10));
+			BLD core = USER_UI.OrbCoreLink;
 			foreach (int t in new int[] { 1, 2, 12, 9 }) core.Tov[t] = core.TovVIRT[t] = 100;
 			orbit.ICmoney = 5000;
-			U.UnfrostPeop();
+			U.CrioBlock.GetComponent<Button>().onClick.Invoke();
 			H.singletone.MessageYes.onClick.Invoke();
 			Assert.True(World.RunUntil(() => USER_UI.AutoSaveTimer > 295f, 5000));
 		}

@@ -112,6 +112,20 @@ public static class World
 		return built;
 	}
 
+	// A click on the building with the pointer, as a player does: its colony's button, the pointer on it while the camera
+	// settles, the mouse button (0 left, 1 right) pressed and released there.
+	public static void Click(BLD b, int button = 0)
+	{
+		USER_UI ui = USER_UI.singletone;
+		ui.SetCameraCliffBTN(Array.IndexOf(ui.TerraFuncLink, b.MyTerra));
+		for (int i = 0; i < 62; i++)
+		{
+			Input.SetMouseButton(button, i == 60);
+			Input.mousePosition = H_camera.CurCamera.GetComponent<Camera>().WorldToScreenPoint(b.transform.position);
+			EngineLoop.Frame();
+		}
+	}
+
 	// the first storage that the scene gives each surface colony
 	public static BLD FirstStorage(TERRA colony)
 	{

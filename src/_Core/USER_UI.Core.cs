@@ -104,6 +104,7 @@ public partial class USER_UI : MonoBehaviour
             }
         }
 
+        ClickBuilding();
         GhostFollow();
 
         if (!H.Main_Gameplay || !Mode_Selected || H.Pause)
@@ -231,12 +232,56 @@ public partial class USER_UI : MonoBehaviour
         TerraCheck = 50f;
     }
 
+    // A left click on a building (its collider, RaycastBLDonly) opens its panel; not on the UI, nor while a ghost is up
+    // (the click places the ghost)
+    void ClickBuilding()
+    {
+        if (!H.Input_Click[0] || H.Input_OverGui || GhostOfPrebuild != null || CurrentTerra == null)
+        {
+            return;
+        }
+        Ray ray = H_camera.CurCamera.GetComponent<Camera>().ScreenPointToRay(Input.mousePosition);
+        if (Physics.Raycast(ray.origin, ray.direction, out RaycastHit hit, 5000f, RaycastBLDonly))
+        {
+            UnderC = hit.collider.GetComponent<BLD>();
+            if (UnderC != null) BuildListCallNew(UnderC);
+        }
+    }
+
+    // the buildings with a part of the panel of their own (the scene's prefabs; the dome is DomeID): the drone hub, the
+    // cathedral, the modular storage
+    const int DroneHubID = 155, CathedralID = 156, ModularID = 57;
+
+    // The building's panel, with the parts whose buttons work on it; a drag of the pointer opens nothing
     public void BuildListCallNew(BLD bld)
     {
+        if (H.Input_Moving[0]) return;
         BuildHere = bld;
         BuildProperties.SetActive(true);
         BuildDescr.text = H_Localization.GetTextLang("Name" + bld.BuildID.ToString(), "");
         PriorSetVal();
+        Prior.SetActive(bld.AllowPrior);
+        Rot90.SetActive(bld.CanRot90);
+        Rot_90.SetActive(bld.CanRot90);
+        Rot180.SetActive(bld.CanRot180);
+        // the first storage's grades, an upgrade's other grades (GradeTo)
+        bool grade = bld.BuildID == 0 || System.Array.IndexOf(Spec_GradeID, bld.BuildID) >= 0;
+        Spec_GradeAny.SetActive(grade);
+        for (int i = 0; i < Spec_GradeBtns.Length; i++) Spec_GradeBtns[i].gameObject.SetActive(grade && Spec_GradeID[i] != bld.BuildID);
+        // the toggles' marks as their building is: the dome up (Prior 0), the bells paused, the day drones kept in
+        Spec_Dome.SetActive(bld.BuildID == DomeID);
+        Spec_DomeTOGL.transform.GetChild(1).gameObject.SetActive(bld.Prior == 0);
+        Spec_NorteDame.SetActive(bld.BuildID == CathedralID);
+        Spec_NorteDameTOGL.transform.GetChild(1).gameObject.SetActive(bld.Prior != 0);
+        Spec_DronesStation.SetActive(bld.BuildID == DroneHubID);
+        Spec_DronesStationTOGL.transform.GetChild(1).gameObject.SetActive(bld.Seconds < 0.1f);
+        // a house's variants (GradeGardenTo): the build list's random groups (GhostBuild) and the small gardens
+        Spec_GradeGardenSmall.SetActive(bld.BuildID >= 199 && bld.BuildID <= 204);
+        Spec_GradeCottegeSmall.SetActive(bld.BuildID >= 16 && bld.BuildID <= 21);
+        Spec_GradeRoman.SetActive(bld.BuildID >= 129 && bld.BuildID <= 134);
+        Spec_GradeEurope.SetActive(bld.BuildID >= 193 && bld.BuildID <= 198);
+        Spec_MODULAR.SetActive(bld.BuildID == ModularID);
+        Spec_Bridge.SetActive(bld.BuildID == 24);
         bool trade = bld.BuildID == 40 || bld.BuildID == 153 || bld.BuildID == 24;
         Spec_TradeNew.SetActive(trade);
         Spec_Portal.SetActive(bld.BuildID == 40);
