@@ -619,6 +619,9 @@ public static class Scene
 			ui.Spec_GradeBtns[i].gameObject.AddComponent<Button>().onClick.AddListener(() => ui.GradeTo(up));
 		}
 		Wire(ui, panels, "GhostOfPrebuild");
+		// the ghost's colours: green on a free place, red on a taken one
+		ui.CanBuildHere.SetColor("_Color", new Color(0f, 1f, 0f, 0.5f));
+		ui.NotBuildHere.SetColor("_Color", new Color(1f, 0f, 0f, 0.5f));
 		// labels and window titles hold their localization keys, each title the one its window first shows
 		ui.SpeedUpStatus.text = "Normal";
 		ui.TerraListFuncTitle.text = "Give1000to";

@@ -7,9 +7,10 @@ using Object = UnityEngine.Object;
 public class BuildingTests
 {
 	// The build list's button puts up the building's ghost; it follows the pointer on the colony's grid and R turns it;
-	// a click on the storage's place builds nothing, on a free place a site turned as the ghost with the building's prices;
-	// Escape puts the ghost away. The drones bring the goods and the site becomes its building, paid once, as a second
-	// building placed the same way; a cathedral that costs more than the colony has waits with its goods in.
+	// a click on the storage's place (the ghost in the taken colour) builds nothing, on a free place (in another colour)
+	// a site turned as the ghost with the building's prices; Escape puts the ghost away. The drones bring the goods and
+	// the site becomes its building, paid once, as a second building placed the same way; a cathedral that costs more
+	// than the colony has waits with its goods in.
 	[Fact]
 	public void BuildListGhostAndClickGiveSitesThatBecomeTheirBuildings()
 	{
@@ -23,9 +24,11 @@ public class BuildingTests
 		World.Press(KeyCode.R);
 		Assert.Equal(90f, ui.GhostOfPrebuild.rotation.eulerAngles.y, 1);
 		Point(t, World.FirstStorage(t).transform.position - t.transform.position);
+		Color taken = ui.GhostOfPrebuild.Find("Grid").GetComponent<Renderer>().material.color;
 		Click();
 		Assert.DoesNotContain(t.AllBlds, b => b.BuildIt != -1);
 		Point(t, new Vector3(11f, 0f, 31f));
+		Assert.NotEqual(taken, ui.GhostOfPrebuild.Find("Grid").GetComponent<Renderer>().material.color);
 		Click();
 		World.Press(KeyCode.Escape);
 		EngineLoop.Run(2);
