@@ -194,7 +194,11 @@ public static class Scene
 			b.Grid.AddComponent<SpriteRenderer>();
 			b.Grid.AddComponent<UnityEngine.EventSystems.EventTrigger>();
 			b.Grid.AddComponent<grid>().BuildHere = b;
+			// the sleep mark, pulsing while it shows
 			b.MyZZZAsAllowSleep = Obj("ZZZ", bld[i].transform, false);
+			b.MyZZZAsAllowSleep.AddComponent<SpriteRenderer>();
+			H_PulsarSPRITE zzz = b.MyZZZAsAllowSleep.AddComponent<H_PulsarSPRITE>();
+			zzz.AmpitudeMul = zzz.AmpitudeOffset = 0.5f;
 		}
 		// the administration (33), the bank (34), the university (35) and the other kinds that USER_UI counts by their BuildID
 		// (src/_Core/USER_UI.Counters.cs) are plain buildings of the build list
@@ -793,12 +797,6 @@ public static class Scene
 		ui.EventButtonNew.AddComponent<Image>();
 		H_Pulsar pulse = ui.EventButtonNew.AddComponent<H_Pulsar>();
 		pulse.AmpitudeMul = pulse.AmpitudeOffset = 0.5f;
-		foreach (GameObject b in bld)
-		{
-			b.GetComponent<BLD>().MyZZZAsAllowSleep.AddComponent<SpriteRenderer>();
-			H_PulsarSPRITE zzz = b.GetComponent<BLD>().MyZZZAsAllowSleep.AddComponent<H_PulsarSPRITE>();
-			zzz.AmpitudeMul = zzz.AmpitudeOffset = 0.5f;
-		}
 		foreach (Button b in h.Achieve_Btn)
 		{
 			GameObject hint = Obj("Hint", b.transform, false);

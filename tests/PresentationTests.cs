@@ -108,8 +108,8 @@ public class PresentationTests
 		Assert.False(ui.EnterExitVehicle.activeSelf);
 	}
 
-	// the new-event mark and a sleeping building's ZZZ pulse as sin(2t) / 2 + 1 / 2; the under-attack
-	// sign blinks red, falling and starting over when below -0.1.
+	// the new-event mark and a sleeping building's ZZZ (a starting one's too) pulse as sin(2t) / 2 + 1 / 2; the
+	// under-attack sign blinks red, falling and starting over when below -0.1.
 	[Fact]
 	public void MarksPulseAndBlink()
 	{
@@ -118,12 +118,17 @@ public class PresentationTests
 		BLD bld = World.Place(1, ui.TerraFuncLink[0], Vector3.zero, 1);
 		ui.SetLastEvent(new Vector3(10f, 0f, 10f));
 		ui.BuildSleepToggle(bld);
+		BLD first = World.FirstStorage(ui.TerraFuncLink[0]);
+		Input.SetMouseButton(1, true);
+		first.Grid.GetComponent<EventTrigger>().OnPointerUp(null);
+		Input.SetMouseButton(1, false);
 		ui.UnderAttCliff[0].SetActive(true);
 		Image blink = ui.UnderAttCliff[0].GetComponent<Image>();
 		EngineLoop.Run(10);
 		float blink1 = blink.color.a;
 		Assert.Equal(0.695f, ui.EventButtonNew.GetComponent<Image>().color.a, 2);
 		Assert.Equal(0.695f, bld.MyZZZAsAllowSleep.GetComponent<SpriteRenderer>().color.a, 2);
+		Assert.Equal(0.695f, first.MyZZZAsAllowSleep.GetComponent<SpriteRenderer>().color.a, 2);
 		EngineLoop.Run(20);
 		Assert.True(blink.color.a < blink1);
 		Assert.Equal(blink.color.a, blink.color.r);
