@@ -6,16 +6,17 @@ using Object = UnityEngine.Object;
 
 public class BuildingTests
 {
-	// The build list's button puts up the building's ghost; it follows the pointer on the colony's grid and R turns it;
-	// a click on the storage's place (the ghost in the taken colour) builds nothing, on a free place (in another colour)
-	// a site turned as the ghost with the building's prices; Escape puts the ghost away. The drones bring the goods and
-	// the site becomes its building, paid once, as a second building placed the same way; a cathedral that costs more
-	// than the colony has waits with its goods in.
+	// The build list's button puts up the building's ghost (a portal's runs none of the portal's code); it follows the
+	// pointer on the colony's grid and R turns it; a click on the storage's place (the ghost in the taken colour) builds
+	// nothing, on a free place (in another colour) a site turned as the ghost with the building's prices; Escape puts the
+	// ghost away. The drones bring the goods and the site becomes its building, paid once, as a second building placed
+	// the same way; a cathedral that costs more than the colony has waits with its goods in.
 	[Fact]
 	public void BuildListGhostAndClickGiveSitesThatBecomeTheirBuildings()
 	{
 		TERRA t = Colony();
 		USER_UI ui = USER_UI.singletone;
+		Assert.DoesNotContain("Exception", World.Log(() => { Choose(40); World.Press(KeyCode.Escape); }));
 		Choose(3);
 		Assert.False(ui.BuildList.activeSelf);
 		Point(t, new Vector3(11f, 0f, 31f));

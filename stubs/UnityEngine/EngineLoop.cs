@@ -255,6 +255,8 @@ namespace UnityEngine
 
 		internal static void Frame()
 		{
+			// a Destroy made between frames belongs to the frame before: its object is gone before this one starts
+			DestroyDue();
 			float dt = EngineLoop.FrameStep * Time.timeScale;
 			Time.s_UnscaledDeltaTime = EngineLoop.FrameStep;
 			Time.s_DeltaTime = dt;
@@ -281,6 +283,13 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in all) if (Runs(b)) Call(b, Msg.LateUpdate);
 			foreach (MonoBehaviour b in all) if (Runs(b)) Call(b, Msg.OnGUI);
 
+			DestroyDue();
+			Input.EndFrame();
+		}
+
+		// the objects whose Destroy time has come, as at the end of Unity's frame
+		static void DestroyDue()
+		{
 			for (int i = 0; i < s_PendingDestroy.Count; i++)
 			{
 				if (s_PendingDestroy[i].time > Time.s_Time) continue;
@@ -289,7 +298,6 @@ namespace UnityEngine
 				DestroyNow(o);
 			}
 			Purge();
-			Input.EndFrame();
 		}
 
 		internal static void ApplicationQuit()
