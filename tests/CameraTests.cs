@@ -78,7 +78,8 @@ public class CameraTests
 
 	// the camera-mode button puts the tourist at walking height where the camera looked on the colony: the elevator
 	// there takes the tourist up (achievement 9) and back down; walked to the vehicle, Enter gets in and starts its
-	// engine, the move keys drive it with the view, Enter gets out. The button again gives the game camera back.
+	// engine, the move keys drive it with the view, Enter gets out; after a cinematic the tourist is where it was. The
+	// button again gives the game camera back.
 	[Fact]
 	public void TouristRidesAnElevatorAndDrivesAVehicle()
 	{
@@ -111,6 +112,13 @@ public class CameraTests
 		World.Press(KeyCode.Return);
 		Assert.False(PersTransp.InsideVehicle || car.EngineWork.isPlaying);
 		Assert.Equal(start, car.transform.position);
+		H.singletone.Settings_Cutscenes.isOn = true;
+		Vector2 at = new Vector2(cam.PaningX, cam.PaningZ);
+		UI.RunCinematic(2);
+		Assert.True(World.RunUntil(() => H_camera.CurCamera != cam, 200));
+		Hold(KeyCode.Escape, 1);
+		Assert.True(World.RunUntil(() => H_camera.CurCamera == cam, 200));
+		Assert.Equal(at, new Vector2(cam.PaningX, cam.PaningZ));
 		mode.isOn = false;
 		Assert.Same(UI.NORMAL.GetComponent<H_camera>(), H_camera.CurCamera);
 	}

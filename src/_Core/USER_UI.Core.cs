@@ -350,12 +350,13 @@ public partial class USER_UI : MonoBehaviour
             H_camera.ChangeCamera(NORMAL);
     }
 
-    // the tourist steps out where the camera left was looking (its pan point on the colony), at the tourist camera's
-    // walking height, where vehicles (PersTransp) and elevators can take the tourist
+    // the tourist steps out where the game camera left was looking (its pan point on the colony), at the tourist camera's
+    // walking height, where vehicles (PersTransp) and elevators can take the tourist; back from a cinematic the tourist
+    // is where it was
     void SetTuristCamera()
     {
         H_camera turist = TURIST.GetComponent<H_camera>();
-        if (H_camera.CurCamera != turist)
+        if (H_camera.CurCamera != turist && H_camera.CurCamera != CINEMATIC.GetComponent<H_camera>())
         {
             turist.PaningX = H_camera.CurCamera.PaningX;
             turist.PaningZ = H_camera.CurCamera.PaningZ;
