@@ -59,8 +59,9 @@ public static class Scene
 		// the game cameras look down on the colonies: the normal one 40 degrees, the isometric one 50
 		H_camera normal = Cam("H_Camera_Main", new Vector3(0f, 120f, -250f), false, 40f);
 		H_camera isometric = Cam("H_Camera_Isometric", new Vector3(0f, 300f, -300f), false, 50f);
-		// the tourist's eyes: 1 m over the ground the buildings stand on (y 0), as the vehicle's and the elevator's stops
-		H_camera turist = Cam("H_Camera_Turist", new Vector3(0f, 1f, -50f), false);
+		// the tourist's eyes: 1 m over the ground the buildings stand on (y -0.5, where GenLocation puts the colonies), as
+		// the vehicle's and the elevator's stops
+		H_camera turist = Cam("H_Camera_Turist", new Vector3(0f, 0.5f, -50f), false);
 		H_camera cinematic = Cam("H_Camera_Cinematic", new Vector3(0f, 100f, -200f), false);
 		resizer.MainCamera = normal.GetComponent<Camera>();
 		resizer.MainCameraISOMETRIC = isometric.GetComponent<Camera>();

@@ -76,26 +76,32 @@ public class CameraTests
 		Assert.False(UI.CinamaticUI.activeSelf);
 	}
 
-	// the camera-mode button puts the tourist at walking height where the camera looked on the colony: the elevator
-	// there takes the tourist up (achievement 9) and back down; walked to the vehicle, Enter gets in and starts its
-	// engine, the move keys drive it with the view, Enter gets out; after a cinematic the tourist is where it was. The
-	// button again gives the game camera back.
+	// the camera-mode button puts the tourist at walking height where the camera looked on the colony: walked to the
+	// elevator of a tower built there, it takes the tourist up (achievement 9) and back down to that height; walked on
+	// to the vehicle, Enter gets in and starts its engine, the move keys drive it with the view, Enter gets out; after a
+	// cinematic the tourist is where it was. The button again gives the game camera back.
 	[Fact]
 	public void TouristRidesAnElevatorAndDrivesAVehicle()
 	{
 		World.NewGame();
 		UI.SetCameraCliffBTN(0);
-		Transform tower = World.Place(120, UI.CurrentTerra, new Vector3(0f, 0.5f, 0f)).transform;
+		Transform tower = World.Construct(120, UI.CurrentTerra, new Vector3(0f, 0f, 15f)).transform;
 		Toggle mode = GameObject.Find("TuristMode").GetComponent<Toggle>();
 		mode.isOn = true;
 		H_camera cam = H_camera.CurCamera;
 		Assert.Same(UI.TURIST.GetComponent<H_camera>(), cam);
 		Elevator lift = tower.GetComponentInChildren<Elevator>();
-		float down = lift.StartPos.position.y;
-		Assert.True(World.RunUntil(() => H.singletone.Achieve_Btn[9].interactable, 999));
-		Assert.True(cam.PaningY > down + 4f);
+		float walk = cam.PaningY;
+		Input.SetKey(KeyCode.D, true);
+		Assert.True(World.RunUntil(() => cam.PaningX >= lift.StartPos.position.x, 999));
+		Input.SetKey(KeyCode.D, false);
+		Input.SetKey(KeyCode.W, true);
+		Assert.True(World.RunUntil(() => cam.PaningZ >= lift.StartPos.position.z, 999));
+		Input.SetKey(KeyCode.W, false);
+		Assert.True(World.RunUntil(() => H.singletone.Achieve_Btn[9].interactable, 3000));
+		Assert.True(cam.PaningY > walk + 4f);
 		Assert.True(World.RunUntil(() => !cam.Pan_As_Align_Active, 999));
-		Assert.InRange(cam.PaningY, down, down + 0.1f);
+		Assert.InRange(cam.PaningY, walk, walk + 0.1f);
 
 		PersTransp car = tower.GetComponentInChildren<PersTransp>();
 		Vector3 start = car.transform.position;
