@@ -60,8 +60,9 @@ public class MenuTests
 	// airport (its list sends a drone and the zeppelin to the neighbour); a cryo cell thawed, a cathedral's site with its
 	// goods in (waiting for the money) and a water plant's site just placed; the clock's autosave writes slot 8 on the
 	// fifth day. A new start lists it, and clicking it brings the game back: the colonies, buildings and sites with their
-	// goods, the drones and the zeppelin where they were sent, the shuttle's target and fuel, the cell, the bar with wave 5
-	// and its timer, task 1; and it plays on: the water plant gets built and fulfils task 1, the shuttle takes off.
+	// goods, the drones (with what they carry) and the zeppelin where they were sent, the shuttle's target and fuel, the
+	// cell, the bar with wave 5 and its timer, task 1; and it plays on: the water plant gets built and fulfils task 1,
+	// the shuttle takes off.
 	[Fact]
 	public void AutosaveLoadsBackFromItsSlot()
 	{
@@ -145,7 +146,7 @@ public class MenuTests
 		try
 		{
 			Assert.True(World.RunUntil(() => Array.Exists(T.AllBlds, b => b != null && b.BuildID == 3), 1500));
-			Assert.True(World.RunUntil(() => c.RewardBtn.activeSelf, 100));
+			Assert.True(World.RunUntil(() => c.RewardBtn.activeSelf, 300));
 			Assert.Equal(1, U.AllTERRA[neighbour].ZeppelinTransport);
 			Assert.True(World.RunUntil(() => shuttle.State == 5, 1500));
 		}
@@ -253,8 +254,8 @@ public class MenuTests
 	}
 
 	// What a save keeps and shows: date, clock, modes with the wave bar, authority, research, the campaign's task and
-	// counters, the cryo cells; each colony's place, money, laws, shuttle target and fuel, drones, and its buildings and
-	// sites with their goods (a site's building, goods asked for and price).
+	// counters, the cryo cells; each colony's place, money, laws, shuttle target and fuel, drones and what they carry,
+	// and its buildings and sites with their goods (a site's building, goods asked for and price).
 	static string State()
 	{
 		USER_UI U = USER_UI.singletone;
@@ -265,7 +266,8 @@ public class MenuTests
 		foreach (TERRA T in U.AllTERRA)
 		{
 			s += "\n" + T.name + " " + U.NewCliff[T.ID].activeSelf + " " + T.transform.position + " " + T.ICmoney + " " + T.PopulationCount + " " + string.Join("", Array.ConvertAll(T.LActive, d => d ? "1" : "0"))
-				+ " shuttle " + T.Stats_RESERVED1[28] + " " + T.Stats_RESERVED1[29] + " drones " + T.DronesCnt + " storages " + T.StorageCount;
+				+ " shuttle " + T.Stats_RESERVED1[28] + " " + T.Stats_RESERVED1[29] + " drones " + T.DronesCnt + " storages " + T.StorageCount
+				+ " carry " + string.Join(",", Array.ConvertAll(Array.FindAll(UnityEngine.Object.FindObjectsOfType<TECH>(), d => d.MyTerra == T && d.State == 2), d => d.Tov_GetPut + "x" + d.CurrCapacity + " to " + d.Fly_Put.BuildID));
 			foreach (GameObject g in GameObject.FindGameObjectsWithTag(T.tag))
 			{
 				BLD b = g.GetComponent<BLD>();

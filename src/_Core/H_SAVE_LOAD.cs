@@ -94,6 +94,15 @@ public class H_SAVE_LOAD : MonoBehaviour
                 SaveArr(sav, blds[b].Tov);
                 SaveBuilding(sav, blds[b]);
             }
+            //what the drones carry: the good, how many, the building they take it to
+            TECH[] carrying = System.Array.FindAll(FindObjectsOfType<TECH>(), d => d.MyTerra == T && d.Capacity == 1 && d.State == 2 && System.Array.IndexOf(blds, d.Fly_Put) >= 0);
+            sav.WriteLine(carrying.Length);
+            foreach (TECH d in carrying)
+            {
+                sav.WriteLine(d.Tov_GetPut);
+                sav.WriteLine(d.CurrCapacity);
+                sav.WriteLine(System.Array.IndexOf(blds, d.Fly_Put));
+            }
         }
         sav.Close();
         //a renderer would take a screenshot here
@@ -173,13 +182,14 @@ public class H_SAVE_LOAD : MonoBehaviour
             for (int i = 0; i < old.Length; i++) old[i].BuildDestroy(false);
             int cnt = int.Parse(sav.ReadLine());
             Transform parking = null;
+            BLD[] loaded = new BLD[cnt];
             for (int i = 0; i < cnt; i++)
             {
                 int id = int.Parse(sav.ReadLine());
                 Vector3 pos = new Vector3(float.Parse(sav.ReadLine()), float.Parse(sav.ReadLine()), float.Parse(sav.ReadLine()));
                 float yRot = float.Parse(sav.ReadLine());
                 GameObject item = Instantiate(Prefab(U, id), pos, Quaternion.Euler(0, yRot, 0));
-                BLD bld = item.GetComponent<BLD>();
+                BLD bld = loaded[i] = item.GetComponent<BLD>();
                 bld.MyTerra = T;
                 item.tag = T.gameObject.tag;
                 for (int j = 0; j < bld.Tov.Length; j++) { bld.Tov[j] = int.Parse(sav.ReadLine()); bld.TovVIRT[j] = bld.Tov[j]; }
@@ -192,7 +202,7 @@ public class H_SAVE_LOAD : MonoBehaviour
                     if (parking == null) parking = bld.ParkingPlace;
                 }
             }
-            LoadDrones(U, T, drones, parking);
+            LoadDrones(U, T, drones, parking, sav, loaded);
             T.RequestBldReset = 3;
         }
         sav.Close();
@@ -307,14 +317,24 @@ public class H_SAVE_LOAD : MonoBehaviour
     }
 
     // The colony's drones come back at the parking place of its first storage (as firstStorage sends its three); each
-    // counts itself in its colony as it starts (TECH.Start).
-    static void LoadDrones(USER_UI U, TERRA T, int drones, Transform parking)
+    // counts itself in its colony as it starts (TECH.Start). Those that carried goods carry them on to their building.
+    static void LoadDrones(USER_UI U, TERRA T, int drones, Transform parking, StreamReader sav, BLD[] loaded)
     {
         Vector3 at = parking != null ? parking.position : T.transform.position;
-        for (int i = 0; i < drones; i++)
+        int carrying = int.Parse(sav.ReadLine());
+        for (int i = 0; i < Mathf.Max(drones, carrying); i++)
         {
             TECH drone = Instantiate(U.AviationPrefab[1], at + Vector3.left * 2.5f * (i % 3 - 1) + Vector3.up, H.ZeroAngle).GetComponent<TECH>();
             drone.MyTerra = T;
+            if (i < carrying)
+            {
+                drone.Tov_GetPut = int.Parse(sav.ReadLine());
+                drone.CurrCapacity = int.Parse(sav.ReadLine());
+                drone.Fly_Put = loaded[int.Parse(sav.ReadLine())];
+                drone.Fly_Put.TovVIRT[drone.Tov_GetPut] += drone.CurrCapacity;
+                drone.TovVis[drone.Tov_GetPut].SetActive(true);
+                drone.State = 2;
+            }
         }
     }
 
