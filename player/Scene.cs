@@ -207,9 +207,6 @@ public static class Scene
 		Storage(bld[216], 200);
 		Storage(bld[217], 300);
 		Storage(bld[218], 400);
-		// an upgrade hands its goods out as a storage does: TERRA pairs an upgrade as a source only with goods it doesn't ask for
-		for (int i = 216; i <= 218; i++)
-			for (int t = 0; t < 20; t++) bld[i].GetComponent<BLD>().Tov_REQVIRT[t] = false;
 		// the orbital station's core: Campain takes 20 of a good from it when within 200 of its room; its FakeAnims fly the shuttles
 		Storage(bld[254], 1000);
 		// its traffic: three imperial ships, capsules and shuttles, each idle (speed 0) until its 30 s "Fly" plays

@@ -149,8 +149,8 @@ public class BuildingTests
 	}
 
 	// On the storage's panel, priority II and the first grade button: GradeTo pays the upgrade's price and puts it in
-	// place of the storage with its goods (less 2) and priority; the upgrade hands its goods out: a site placed from the
-	// build list gets paired with it for its metal.
+	// place of the storage with its goods (less 2) and priority; the upgrade takes the producers' goods in as the storage
+	// did: the delivery table pairs it with the mine for its metal, as a site placed from the build list.
 	[Fact]
 	public void GradeButtonReplacesTheStorageForItsPrice()
 	{
@@ -171,7 +171,9 @@ public class BuildingTests
 		Assert.Equal(food - 2, up.Tov[2]);
 		Assert.Equal(2, up.Prior);
 		BLD site = Site(1, t, new Vector3(11f, 0f, 31f));
-		Assert.True(Pair(t, site, up, (int)ResType.Metall) >= 0);
+		BLD mine = Array.Find(t.AllBlds, b => b.BuildID == 1);
+		Assert.True(Pair(t, up, mine, (int)ResType.Metall) >= 0);
+		Assert.True(Pair(t, site, mine, (int)ResType.Metall) >= 0);
 	}
 
 	// After 13.5 s the colony's first storage sends out three drones at its parking place; a storage built from the
