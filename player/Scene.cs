@@ -247,6 +247,12 @@ public static class Scene
 		bld[209].transform.Find("Bus").gameObject.AddComponent<TRANSP_SOC>();
 		Obj("Zeppelin", bld[45].transform, true, new Vector3(0f, 20f, 0f)).AddComponent<TRANSP_ZEP>();
 		for (int i = 216; i <= 218; i++) Carrier<TECH_DOWN>("DownDrone", bld[i].transform).DockStation = bld[i].GetComponent<BLD>();
+		// a mine of the level under the colonies (its metal goes up with the storage upgrades' drones alone)
+		BLD deep = bld[63].GetComponent<BLD>();
+		deep.ImDownBuilding = true;
+		deep.Tov_PROD[0] = 1;
+		deep.TovMax[0] = 10;
+		deep.Prod_REQ_Seconds = 10;
 		BLD fabric = bld[79].GetComponent<BLD>();
 		fabric.AlwaysLight = new GameObject[] { Obj("WorkLight", bld[79].transform) };
 		DeliveryNode belt = Carrier<DeliveryNode>("Conveyor", bld[79].transform);

@@ -35,6 +35,8 @@ public class LogisticsTests
 
 	// The drone hub's own carriers work by the colony's delivery table like its drones: its work drones (TECH_UNSAVE) from the
 	// start, its day drones (TECH_UNSAVED_DAY) once an accumulator of the hub's stock, which the drones bring, fuels them.
+	// So does the storage upgrade's drone to the level under the colonies (TECH_DOWN), fuelled by a uranium of the
+	// upgrade's stock: it takes an underground mine's metal up.
 	[Fact]
 	public void DroneHubsCarriersTakeGoods()
 	{
@@ -42,11 +44,17 @@ public class LogisticsTests
 		EngineLoop.FrameStep = 0.2f;
 		try
 		{
-			BLD hub = World.Construct(155, USER_UI.singletone.TerraFuncLink[0], new Vector3(11f, 0f, 31f));
+			TERRA colony = USER_UI.singletone.TerraFuncLink[0];
+			BLD hub = World.Construct(155, colony, new Vector3(11f, 0f, 31f));
 			TECH_UNSAVE work = hub.GetComponentInChildren<TECH_UNSAVE>();
 			TECH_UNSAVED_DAY day = hub.GetComponentInChildren<TECH_UNSAVED_DAY>();
 			Assert.True(World.RunUntil(() => work.State == 1, 500));
 			Assert.True(World.RunUntil(() => day.State == 1 && day.Tov_GetPut >= 0, 3000));
+			USER_UI.singletone.BuildListCallNew(World.FirstStorage(colony));
+			USER_UI.singletone.Spec_GradeBtns[0].GetComponent<Button>().onClick.Invoke();
+			BLD deep = World.Construct(63, colony, new Vector3(-11f, 0f, 31f));
+			TECH_DOWN down = Object.FindObjectOfType<TECH_DOWN>();
+			Assert.True(World.RunUntil(() => down.State == 1 && down.Fly_Get == deep, 3000));
 		}
 		finally
 		{
