@@ -59,8 +59,9 @@ public static class Scene
 		// the game cameras look down on the colonies: the normal one 40 degrees, the isometric one 50
 		H_camera normal = Cam("H_Camera_Main", new Vector3(0f, 120f, -250f), false, 40f);
 		H_camera isometric = Cam("H_Camera_Isometric", new Vector3(0f, 300f, -300f), false, 50f);
-		// the tourist's eyes: 1 m over the ground the buildings stand on (y 0), as the vehicle's and the elevator's stops
-		H_camera turist = Cam("H_Camera_Turist", new Vector3(0f, 1f, -50f), false);
+		// the tourist's eyes: 1 m over the ground the buildings stand on (y -0.5, where GenLocation puts the colonies), as
+		// the vehicle's and the elevator's stops
+		H_camera turist = Cam("H_Camera_Turist", new Vector3(0f, 0.5f, -50f), false);
 		H_camera cinematic = Cam("H_Camera_Cinematic", new Vector3(0f, 100f, -200f), false);
 		resizer.MainCamera = normal.GetComponent<Camera>();
 		resizer.MainCameraISOMETRIC = isometric.GetComponent<Camera>();
@@ -203,7 +204,11 @@ public static class Scene
 			b.Grid.AddComponent<SpriteRenderer>();
 			b.Grid.AddComponent<UnityEngine.EventSystems.EventTrigger>();
 			b.Grid.AddComponent<grid>().BuildHere = b;
+			// the sleep mark, pulsing while it shows
 			b.MyZZZAsAllowSleep = Obj("ZZZ", bld[i].transform, false);
+			b.MyZZZAsAllowSleep.AddComponent<SpriteRenderer>();
+			H_PulsarSPRITE zzz = b.MyZZZAsAllowSleep.AddComponent<H_PulsarSPRITE>();
+			zzz.AmpitudeMul = zzz.AmpitudeOffset = 0.5f;
 		}
 		// the administration (33), the bank (34), the university (35) and the other kinds that USER_UI counts by their BuildID
 		// (src/_Core/USER_UI.Counters.cs) are plain buildings of the build list
@@ -214,9 +219,6 @@ public static class Scene
 		// the modular storage: ModularUp puts a module (58) on its place 0, its roof; ModularRep puts a 59 in its place
 		Storage(bld[57], 100);
 		bld[57].transform.GetChild(0).localPosition = new Vector3(0f, 5f, 0f);
-		// an upgrade hands its goods out as a storage does: TERRA pairs an upgrade as a source only with goods it doesn't ask for
-		for (int i = 216; i <= 218; i++)
-			for (int t = 0; t < 20; t++) bld[i].GetComponent<BLD>().Tov_REQVIRT[t] = false;
 		// the orbital station's core: Campain takes 20 of a good from it when within 200 of its room; its FakeAnims fly the shuttles
 		Storage(bld[254], 1000);
 		// its traffic: three imperial ships, capsules and shuttles, each idle (speed 0) until its 30 s "Fly" plays
@@ -266,6 +268,12 @@ public static class Scene
 		bld[209].transform.Find("Bus").gameObject.AddComponent<TRANSP_SOC>();
 		Obj("Zeppelin", bld[45].transform, true, new Vector3(0f, 20f, 0f)).AddComponent<TRANSP_ZEP>();
 		for (int i = 216; i <= 218; i++) Carrier<TECH_DOWN>("DownDrone", bld[i].transform).DockStation = bld[i].GetComponent<BLD>();
+		// a mine of the level under the colonies (its metal goes up with the storage upgrades' drones alone)
+		BLD deep = bld[63].GetComponent<BLD>();
+		deep.ImDownBuilding = true;
+		deep.Tov_PROD[0] = 1;
+		deep.TovMax[0] = 10;
+		deep.Prod_REQ_Seconds = 10;
 		BLD fabric = bld[79].GetComponent<BLD>();
 		fabric.AlwaysLight = new GameObject[] { Obj("WorkLight", bld[79].transform) };
 		DeliveryNode belt = Carrier<DeliveryNode>("Conveyor", bld[79].transform);
@@ -722,6 +730,9 @@ public static class Scene
 		ui.LOCK_TRADE_PORTAL.AddComponent<Button>().onClick.AddListener(ui.AutoOpenPortalUI);
 		ui.LOCK_TRADE_SHUTTLE.AddComponent<Button>().onClick.AddListener(ui.AutoOpenShuttleUI);
 		ui.CrioBlock.AddComponent<Button>().onClick.AddListener(ui.UnfrostPeop);
+		// the ghost's colours: green on a free place, red on a taken one
+		ui.CanBuildHere.SetColor("_Color", new Color(0f, 1f, 0f, 0.5f));
+		ui.NotBuildHere.SetColor("_Color", new Color(1f, 0f, 0f, 0.5f));
 		// labels and window titles hold their localization keys, each title the one its window first shows
 		ui.SpeedUpStatus.text = "Normal";
 		ui.TerraListFuncTitle.text = "Give1000to";
@@ -955,12 +966,6 @@ public static class Scene
 		ui.EventButtonNew.AddComponent<Image>();
 		H_Pulsar pulse = ui.EventButtonNew.AddComponent<H_Pulsar>();
 		pulse.AmpitudeMul = pulse.AmpitudeOffset = 0.5f;
-		foreach (GameObject b in bld)
-		{
-			b.GetComponent<BLD>().MyZZZAsAllowSleep.AddComponent<SpriteRenderer>();
-			H_PulsarSPRITE zzz = b.GetComponent<BLD>().MyZZZAsAllowSleep.AddComponent<H_PulsarSPRITE>();
-			zzz.AmpitudeMul = zzz.AmpitudeOffset = 0.5f;
-		}
 		foreach (Button b in h.Achieve_Btn)
 		{
 			GameObject hint = Obj("Hint", b.transform, false);

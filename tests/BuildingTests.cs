@@ -6,15 +6,17 @@ using Object = UnityEngine.Object;
 
 public class BuildingTests
 {
-	// The build list's button puts up the building's ghost; it follows the pointer on the colony's grid and R turns it;
-	// a click on the storage's place builds nothing, on a free place a site turned as the ghost with the building's prices;
-	// Escape puts the ghost away. The drones bring the goods and the site becomes its building, paid once, as a second
-	// building placed the same way; a cathedral that costs more than the colony has waits with its goods in.
+	// The build list's button puts up the building's ghost (a portal's runs none of the portal's code); it follows the
+	// pointer on the colony's grid and R turns it; a click on the storage's place (the ghost in the taken colour) builds
+	// nothing, on a free place (in another colour) a site turned as the ghost with the building's prices; Escape puts the
+	// ghost away. The drones bring the goods and the site becomes its building, paid once, as a second building placed
+	// the same way; a cathedral that costs more than the colony has waits with its goods in.
 	[Fact]
 	public void BuildListGhostAndClickGiveSitesThatBecomeTheirBuildings()
 	{
 		TERRA t = Colony();
 		USER_UI ui = USER_UI.singletone;
+		Assert.DoesNotContain("Exception", World.Log(() => { Choose(40); World.Press(KeyCode.Escape); }));
 		Choose(3);
 		Assert.False(ui.BuildList.activeSelf);
 		Point(t, new Vector3(11f, 0f, 31f));
@@ -23,9 +25,11 @@ public class BuildingTests
 		World.Press(KeyCode.R);
 		Assert.Equal(90f, ui.GhostOfPrebuild.rotation.eulerAngles.y, 1);
 		Point(t, World.FirstStorage(t).transform.position - t.transform.position);
+		Color taken = ui.GhostOfPrebuild.Find("Grid").GetComponent<Renderer>().material.color;
 		Click();
 		Assert.DoesNotContain(t.AllBlds, b => b.BuildIt != -1);
 		Point(t, new Vector3(11f, 0f, 31f));
+		Assert.NotEqual(taken, ui.GhostOfPrebuild.Find("Grid").GetComponent<Renderer>().material.color);
 		Click();
 		World.Press(KeyCode.Escape);
 		EngineLoop.Run(2);
@@ -169,9 +173,8 @@ public class BuildingTests
 	}
 
 	// A click on the storage opens its panel with its grade buttons; priority II and the first grade button: GradeTo pays
-	// the upgrade's price and puts it in
-	// place of the storage with its goods (less 2) and priority; the upgrade hands its goods out: a site placed from the
-	// build list gets paired with it for its metal.
+	// the upgrade's price and puts it in place of the storage with its goods (less 2) and priority; the upgrade takes the
+	// producers' goods in as the storage did: the delivery table pairs it with the mine for its metal.
 	[Fact]
 	public void GradeButtonReplacesTheStorageForItsPrice()
 	{
@@ -193,7 +196,9 @@ public class BuildingTests
 		Assert.Equal(food - 2, up.Tov[2]);
 		Assert.Equal(2, up.Prior);
 		BLD site = Site(1, t, new Vector3(11f, 0f, 31f));
-		Assert.True(Pair(t, site, up, (int)ResType.Metall) >= 0);
+		BLD mine = Array.Find(t.AllBlds, b => b.BuildID == 1);
+		Assert.True(Pair(t, up, mine, (int)ResType.Metall) >= 0);
+		Assert.True(Pair(t, site, mine, (int)ResType.Metall) >= 0);
 	}
 
 	// After 13.5 s the colony's first storage sends out three drones at its parking place; a storage built from the

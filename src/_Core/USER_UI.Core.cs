@@ -397,11 +397,12 @@ public partial class USER_UI : MonoBehaviour
     }
 
     // the tourist (at the tourist camera's walking height, where vehicles (PersTransp) and elevators can take the tourist)
-    // or the isometric view looks where the camera left was looking (its pan point on the colony)
+    // or the isometric view looks where the camera left was looking (its pan point on the colony); back from a
+    // cinematic it is where it was
     void SetViewCamera(Camera view)
     {
         H_camera cam = view.GetComponent<H_camera>();
-        if (H_camera.CurCamera != cam)
+        if (H_camera.CurCamera != cam && H_camera.CurCamera != CINEMATIC.GetComponent<H_camera>())
         {
             cam.PaningX = H_camera.CurCamera.PaningX;
             cam.PaningZ = H_camera.CurCamera.PaningZ;
