@@ -5,7 +5,7 @@ public class BLD : MonoBehaviour
 {
 	private void Start()
 	{
-		// a construction site or an upgrade made by Instantiate joins the colony it stands on (as TECH.Start finds its colony)
+		// a building made by Instantiate joins the nearest colony
 		if (this.MyTerra == null)
 		{
 			if (USER_UI.SIMULATION)
@@ -31,10 +31,8 @@ public class BLD : MonoBehaviour
 		}
 		base.gameObject.tag = this.MyTerra.gameObject.tag;
 		this.MyTerra.RequestBldReset = 3;
-		// a change of the colony's buildings: USER_UI recounts the kinds of buildings once the lists are rebuilt
 		USER_UI.TerraCheck = 50f;
-		// an airport's zeppelin and a bus station's transport serve the building's colony from the start (the
-		// administration's list can send them to another colony; a loaded one serves the colony it served)
+		// an airport's zeppelin and a bus station's transport serve this colony
 		TRANSP_ZEP zeppelin = base.GetComponentInChildren<TRANSP_ZEP>();
 		if (zeppelin != null && zeppelin.MyTerra == null)
 		{
@@ -46,16 +44,14 @@ public class BLD : MonoBehaviour
 		{
 			transport.MyTerra = this.MyTerra;
 		}
-		// a wind rotor turns with the wind of the colony its building stands on (a ghost has no BLD and keeps its rotor still)
+		// a wind rotor turns with its colony's wind
 		H_RotationWind rotor = base.GetComponentInChildren<H_RotationWind>();
 		if (rotor != null)
 		{
 			rotor._Ter = this.MyTerra;
 		}
-		// a defence building's shot (the guns' bullet, the rocket launchers' rocket)
+		// a defence building's shot
 		this.Gun = base.GetComponentInChildren<bullet>();
-		// StorageCount (storage panel, shuttle target), PortalCount (SetupTradingRequest_portal divides by it)
-		// the campaign counts the storages built since the task began (ActivateQwest zeroes it; nothing else sets it)
 		if (this.Storage)
 		{
 			this.MyTerra.StorageCount++;
@@ -65,22 +61,19 @@ public class BLD : MonoBehaviour
 		{
 			this.MyTerra.PortalCount++;
 		}
-		// ShuttleCount (AutoOpenShuttleUI opens the spaceport's panel only when the colony has one)
 		if (this.BuildID == 153)
 		{
 			this.MyTerra.ShuttleCount++;
 		}
 		this.Counted = true;
-		// the orbital station's core, what SellToOrbit/BuyFromOrbit/GetFromOrbit and the cryo thaw trade with: BuildID 254,
-		// the one storage that a raid never takes as its target nor carries off (USER_UI.cs[Assembly-CSharp]:157, Enemy.cs:152)
+		// the orbital station's core
 		if (this.BuildID == 254)
 		{
 			USER_UI.OrbCoreLink = this;
 			USER_UI.OrbCoreLinkAsBool = true;
 		}
-		// a bridge is built as two ends 175 apart on two colonies (USER_UI.cs[Build_Assets]:287); an end pairs with the
-		// nearest unpaired end already standing on another colony, and both take the settings (Bridge1_/Bridge2_ of each
-		// colony, BridgeCouple 1/2) that neither colony's other bridge uses
+		// a bridge end pairs with the nearest unpaired end on another colony; both take the settings (BridgeCouple 1 or 2)
+		// that neither colony's other bridge uses
 		if (this.BuildID == 24 && !this.HaveBridgeThereBOOL)
 		{
 			float near = float.MaxValue;
@@ -117,12 +110,8 @@ public class BLD : MonoBehaviour
 
 	private void Update()
 	{
-		// the bridge's train, which no line of the game moves: TECH and the delivery code load it where it waits
-		// (Side_A_wait: at this end, Side_B_wait: at the paired end) and unload it first (RozgruzFirst) on arrival.
-		// A round a day, a stop a day phase (lightID, 6 h): unloaded in the night and loaded in the morning at this end,
-		// unloaded by day and loaded in the evening at the far end. Drones pay for a load by the stop they find on
-		// arrival, so the train moves on only when neither end has a load on its way (as the shuttle waits for its
-		// loads before it leaves, Shuttle.cs:47-53), and both ends move together.
+		// the bridge train: a stop a day phase, this end by night and morning, the far end by day and evening; it waits
+		// while a load is on its way to either end
 		if (this.HaveBridgeThereBOOL && !this.LoadOnItsWay() && !this.HaveBridgeThere.LoadOnItsWay())
 		{
 			int stop = USER_UI.singletone.lightID;
@@ -137,19 +126,17 @@ public class BLD : MonoBehaviour
 		{
 			float seconds = this.Seconds;
 			this.Produce();
-			// it works while its colony gives it what it needs (not while it sleeps) and its production, if it has one, runs:
-			// it counted on or produced; it doesn't while it waits for its goods, room or money at the end of a cycle
+			// it works while it has a work factor and its cycle isn't waiting for goods, room or money
 			this.SwitchLightsAndWork(this.EfectSummar > 0f && (this.Prod_REQ_Seconds <= 0 || seconds < this.Prod_REQ_Seconds || this.Seconds < this.Prod_REQ_Seconds));
 		}
-		// while raiders fly (Enemy holds EnemySignal up), a finished, awake defence building fires its idle shot
+		// while raiders fly, a finished, awake defence building fires its idle shot
 		if (this.Gun != null && USER_UI.EnemySignal > 0f && !this.Gun.myself.enabled && this.BuildIt == -1 && !this.Sleep)
 		{
 			this.FireAtRaider();
 		}
 	}
 
-	// The shot goes for the nearest raider (BuildIDs 99..102, as the rocket's splash finds them) over the building's
-	// colony within ShotRange; the bullet flies from its place on the building and comes back there after each hit.
+	// the nearest raider (99..102) of the colony within ShotRange
 	private void FireAtRaider()
 	{
 		BLD target = null;
@@ -172,19 +159,18 @@ public class BLD : MonoBehaviour
 		}
 	}
 
-	// a defence building's reach: the 140 m from a colony's centre within which raiders slow down over it (Enemy.Update)
+	// a defence building's reach
 	private const float ShotRange = 140f;
 
 	private bullet Gun;
 
 	public void BuildDestroy(bool a, bool b = false, bool c = false, bool d = false)
 	{
-		// a..d: every caller (grader, Enemy, GradeTo, GradeGardenTo) passes false; no caller settles their effect, so they change nothing
 		this.Leave();
 		UnityEngine.Object.Destroy(base.gameObject);
 	}
 
-	// a building that goes without BuildDestroy (a raider shot down, ModularRep's Destroy) leaves its colony the same way
+	// a building destroyed without BuildDestroy leaves its colony too
 	private void OnDestroy()
 	{
 		if (this.MyTerra != null && base.gameObject.tag == this.MyTerra.gameObject.tag)
@@ -193,10 +179,7 @@ public class BLD : MonoBehaviour
 		}
 	}
 
-	// The building leaves its colony: the colony's counts of it go down, the colony rebuilds its building list and USER_UI
-	// recounts the kinds of buildings.
-	// The colony finds its buildings by its tag (ResetBldArrayPhase1); a storage on the Enemy's hooks is already untagged and uncounted,
-	// a building that never started (a colony's first buildings that a loaded game replaces) never counted itself.
+	// the building leaves its colony's counts and building list (an untagged or uncounted one is in neither)
 	private void Leave()
 	{
 		if (this.Counted && base.gameObject.tag == this.MyTerra.gameObject.tag)
@@ -214,7 +197,7 @@ public class BLD : MonoBehaviour
 				this.MyTerra.ShuttleCount--;
 			}
 		}
-		// without its core the orbit trades as before it had one; the other end of a bridge stops trading
+		// the orbit loses its core; the bridge's other end stops trading
 		if (USER_UI.OrbCoreLink == this)
 		{
 			USER_UI.OrbCoreLink = null;
@@ -226,7 +209,7 @@ public class BLD : MonoBehaviour
 		}
 		base.gameObject.tag = "Untagged";
 		USER_UI.TerraCheck = 50f;
-		// a rebuild whose first phase is still to come already misses the untagged building
+		// a rebuild not yet past its first phase already misses it
 		if (this.MyTerra.RequestBldReset < 2)
 		{
 			this.MyTerra.RequestBldReset = 3;
@@ -236,9 +219,7 @@ public class BLD : MonoBehaviour
 	// Start has counted the building in its colony
 	private bool Counted;
 
-	// A construction site (ConfirmBuildFromGhost gave it BuildIt, Tov_REQ and the price in Prod_REQ_ICmoney): once the drones
-	// have brought all its goods and its colony can pay the price, the colony pays and the building takes the site's place,
-	// turned as the site and with its priority (as GradeTo keeps them); while the colony can't pay, the site waits.
+	// a construction site: with all its goods in and the price paid, the building takes its place and priority
 	private void SiteUpdate()
 	{
 		for (int t = 0; t < this.Tov_REQ.Length; t++)
@@ -259,8 +240,7 @@ public class BLD : MonoBehaviour
 		this.BuildDestroy(false);
 	}
 
-	// What the colony gives this building to work with: 1, times each colony factor that a Prod_Affect flag names;
-	// 0 while it sleeps. The conveyors (DeliveryNode) run at this pace too.
+	// 1 times each colony factor a Prod_Affect flag names; 0 while it sleeps
 	private float WorkFactor()
 	{
 		if (this.Sleep)
@@ -286,10 +266,7 @@ public class BLD : MonoBehaviour
 		return Mathf.Max(0f, f);
 	}
 
-	// The production cycle of a finished building: Seconds count up with the game time at the building's work factor; at
-	// Prod_REQ_Seconds, when it holds its inputs (Tov_REQ, which the drones fill up to TovMax), has room under TovMax for its
-	// goods (Tov_PROD) and its colony can pay the running cost (Prod_REQ_ICmoney), it takes the inputs and the cost, adds its
-	// goods and its income (Prod_INC_ICmoney), counts them in the colony's stats and starts again; until then it waits.
+	// the production cycle: at Prod_REQ_Seconds of work, inputs and cost in, goods and income out; it waits until it can
 	private void Produce()
 	{
 		this.EfectSummar = this.WorkFactor();
@@ -332,8 +309,7 @@ public class BLD : MonoBehaviour
 		this.Seconds = 0f;
 	}
 
-	// The night lights are lit while the sun is down (the evening and night phases, 18 to 6 o'clock); the work effects, the
-	// production animation and the work sound run while the building works.
+	// night lights while the sun is down; effects, animation and sound while it works
 	private void SwitchLightsAndWork(bool works)
 	{
 		bool night = USER_UI.DayNightSunFactor <= 0f;
@@ -374,7 +350,7 @@ public class BLD : MonoBehaviour
 
 	public void RefreshStorageVis()
 	{
-		// one model a unit: V_DET_1..9 for goods 20..28, V_ACCUM for goods 29 (as TECH_DOWN flies to V_DET_n[TovVIRT[19+n]])
+		// one model a unit: V_DET_1..9 for goods 20..28, V_ACCUM for good 29
 		GameObject[][] models = new GameObject[][] { this.V_DET_1, this.V_DET_2, this.V_DET_3, this.V_DET_4, this.V_DET_5, this.V_DET_6, this.V_DET_7, this.V_DET_8, this.V_DET_9, this.V_ACCUM };
 		for (int t = 0; t < models.Length; t++)
 		{
@@ -385,7 +361,7 @@ public class BLD : MonoBehaviour
 		}
 	}
 
-	// a drone has reserved goods to bring here or take away (TovVIRT differs from Tov) and not yet brought or taken them
+	// a reserved load (TovVIRT differs from Tov) is still on its way
 	private bool LoadOnItsWay()
 	{
 		for (int i = 0; i < this.Tov.Length; i++)
@@ -405,7 +381,7 @@ public class BLD : MonoBehaviour
 		this.RozgruzFirst = stop % 2 == 0;
 	}
 
-	// The colony's trade stats (Stats_TovBuys/Sales, Stats_RESERVED1) are written by every caller itself; no per-building trade stats are read anywhere.
+	// no per-building trade stats
 	public void IncTradeStats_BUY(int price)
 	{
 	}

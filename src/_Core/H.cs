@@ -36,7 +36,7 @@ public class H : MonoBehaviour
 
     public Button[] Achieve_Btn;
 
-    // 0-3 pan forward/back/left/right (H_camera, PersTransp); 6/7 rotate (H_camera; shown in BuildPanelKeyQ/BuildPanelKeyR); 4/5 unused by callers
+    // 0-3 pan forward/back/left/right, 6/7 rotate
     public int[] Key_Map = new int[] { (int)KeyCode.W, (int)KeyCode.S, (int)KeyCode.A, (int)KeyCode.D, (int)KeyCode.None, (int)KeyCode.None, (int)KeyCode.Q, (int)KeyCode.R };
 
     public GameObject MessageWindow;
@@ -70,7 +70,7 @@ public class H : MonoBehaviour
     public static int DOF;
     public static Quaternion ZeroAngle = Quaternion.identity;
 
-    // mouse buttons 0, 1, 2; coordinates are pixels / Screen.width (H_camera's edge test: x in 0..1, y in 0..height/width)
+    // mouse buttons 0, 1, 2; coordinates are pixels / Screen.width
     public static bool[] Input_Click = new bool[3];
     public static bool[] Input_Down = new bool[3];
     public static bool[] Input_Moving = new bool[3];
@@ -89,12 +89,9 @@ public class H : MonoBehaviour
         singletone = this;
         MessageYes.onClick.AddListener(() => MessageAnswer(true));
         MessageNo.onClick.AddListener(() => MessageAnswer(false));
-        // 3D TV on or off: the current camera makes or drops its two eye cameras, as H_camera.ChangeCamera has it do
         Settings_TV3D.onValueChanged.AddListener(on => H_camera.CurCamera.ResetStereo3D());
     }
 
-    // the menu shows at start: the background cliffs behind it, then the mod buildings (a broken mod file ends this
-    // message with its exception logged, and the game goes on)
     void Start()
     {
         SetSingletone.GenMenuBG();
@@ -115,7 +112,7 @@ public class H : MonoBehaviour
                 PressCoord[i] = mm;
                 Input_Moving[i] = false;
             }
-            // kept through the release frame: grid.cs reads !Input_Moving[1] together with GetMouseButtonUp(1)
+            // kept through the release frame
             else if (!Input_Down[i] && !up)
             {
                 Input_Moving[i] = false;
@@ -175,8 +172,7 @@ public class H : MonoBehaviour
     public static float GRADsin(float a) { return Mathf.Sin(a * DEG2RAD); }
     public static float GRADcos(float a) { return Mathf.Cos(a * DEG2RAD); }
 
-    // yaw in radians of the direction from (x2, y2) to (x1, y1): PeopSquare walks along forward at this + 180 deg,
-    // Shuttle flies along -right at this - PI05, so the model faces (x2, y2) with its -forward
+    // yaw in radians of the direction from (x2, y2) to (x1, y1)
     public static float GetAngle2D(float x1, float y1, float x2, float y2)
     {
         return Mathf.Atan2(x1 - x2, y1 - y2);
@@ -231,7 +227,7 @@ public class H : MonoBehaviour
         FadeBy(ref v, target, speed * Time.deltaTime);
     }
 
-    // unscaled: H_HaveHint shows hints while the game is paused
+    // unscaled: runs while the game is paused
     public static void FadeTF(ref float v, float target, float speed)
     {
         FadeBy(ref v, target, speed * Time.unscaledDeltaTime);
@@ -270,7 +266,7 @@ public class H : MonoBehaviour
         v += d * FlowK(a, b, Time.unscaledDeltaTime);
     }
 
-    // UserSlowMo: the player's speed (TECH_DOWN scales by it); SystemSlowMo: the game's own
+    // UserSlowMo: the player's speed; SystemSlowMo: the game's own
     public static void SetSlowMo(float v)
     {
         UserSlowMo = v;
@@ -299,7 +295,6 @@ public class H : MonoBehaviour
         SteamTest.UnlAch("Achieve_" + i.ToString());
     }
 
-    // through the camera H_camera.ChangeCamera made current
     public static Vector3 WorldToScreenPos(Vector3 pos)
     {
         return H_camera.CurCamera.GetComponent<Camera>().WorldToScreenPoint(pos);
@@ -325,7 +320,6 @@ public class H : MonoBehaviour
         if (a != null) a();
     }
 
-    // every caller passes (false, Vector3.zero, icon, seconds, false, text)
     public static void Notify_add(bool AtWorldPos, Vector3 WorldPos, Sprite Icon, float ShowTime, bool Warning, string Msg)
     {
         GameObject n = Instantiate(singletone.NotifyPrefab, singletone.NotifyHolder);
@@ -335,8 +329,9 @@ public class H : MonoBehaviour
         Destroy(n, ShowTime);
     }
 
-    // all three callers pass false (fade out, action, fade in)
-    public void BlackScreen(H_delegate action, bool Instant)
+    // fade out, action, fade in
+    public
+ void BlackScreen(H_delegate action, bool Instant)
     {
         BlackAction = action;
         BlackScreenImg.gameObject.SetActive(true);

@@ -1,11 +1,13 @@
 using UnityEngine;
+using System;
+using System.Collections.Generic;
 using System.IO;
 
 public class H_SAVE_LOAD : MonoBehaviour
 {
     public static int SAVESLOT;
 
-    // 8x8 grey baseline JPEG: the slot picture a renderer would take
+    // 8x8 grey JPEG: the slot's picture
     static byte[] BlankJpg = new byte[] {
         0xFF, 0xD8, 0xFF, 0xDB, 0x00, 0x43, 0x00, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01,
         0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01, 0x01,
@@ -38,7 +40,7 @@ public class H_SAVE_LOAD : MonoBehaviour
         //research
         for (int i = 0; i < U.UnivDone.Length; i++) sav.WriteLine(U.UnivDone[i]);
         sav.WriteLine(U.UniverResearch);
-        sav.WriteLine(U.UnivIcons[U.UniverResearch].transform.GetChild(0).gameObject.GetComponent<UnityEngine.UI.Image>().fillAmount);
+        sav.WriteLine(U.UnivFill(U.UniverResearch).fillAmount);
         sav.WriteLine(TERRA.WaterADD);
         sav.WriteLine(TERRA.EnterADD);
         sav.WriteLine(TERRA.FishADD);
@@ -46,9 +48,8 @@ public class H_SAVE_LOAD : MonoBehaviour
         sav.WriteLine(TERRA.WindADD);
         sav.WriteLine(TERRA.MetalADD);
         sav.WriteLine(TERRA.UranADD);
-        //map: the first colony placed (the default camera and the weather look at it)
+        //map
         sav.WriteLine(U.FirstCliff);
-        //whether the map can still be dealt anew (GhostBuild takes the button away with the first building)
         sav.WriteLine(U.LocaRegenBTN.activeSelf);
         sav.WriteLine(U.InvokePartyAtNight);
         SaveCampaign(sav, U);
@@ -66,7 +67,7 @@ public class H_SAVE_LOAD : MonoBehaviour
             sav.WriteLine(T.Credit);
             sav.WriteLine(T.CreditorTerra);
             sav.WriteLine(T.TaxValue);
-            //the accumulator in use: without it TERRA.Update takes a new one from a storage
+            //the accumulator in use
             sav.WriteLine(T.EnergyProduce_Accum);
             sav.WriteLine(T.EnergyProduce_Accum_usage);
             for (int i = 0; i < T.LActive.Length; i++)
@@ -82,7 +83,7 @@ public class H_SAVE_LOAD : MonoBehaviour
             SaveArr(sav, T.Space_SellMore); SaveArr(sav, T.Space_BuyLess); SaveArr(sav, T.Space_OnceSell); SaveArr(sav, T.Space_OnceBuy);
             SaveArr(sav, T.Ice_SellMore); SaveArr(sav, T.Ice_BuyLess); SaveArr(sav, T.Ice_OnceSell); SaveArr(sav, T.Ice_OnceBuy);
             SaveColony(sav, T);
-            //buildings: as ResetBldArrayPhase1 finds them, by the colony's tag
+            //buildings
             BLD[] blds = Blds(T);
             sav.WriteLine(blds.Length);
             for (int b = 0; b < blds.Length; b++)
@@ -95,27 +96,25 @@ public class H_SAVE_LOAD : MonoBehaviour
                 SaveArr(sav, blds[b].Tov);
                 SaveBuilding(sav, blds[b]);
             }
-            //what the drones carry: the good, how many, the building they take it to
-            TECH[] carrying = System.Array.FindAll(FindObjectsOfType<TECH>(), d => d.MyTerra == T && d.Capacity == 1 && d.State == 2 && System.Array.IndexOf(blds, d.Fly_Put) >= 0);
+            //the drones' loads
+            TECH[] carrying = Array.FindAll(FindObjectsOfType<TECH>(), d => d.MyTerra == T && d.Capacity == 1 && d.State == 2 && Array.IndexOf(blds, d.Fly_Put) >= 0);
             sav.WriteLine(carrying.Length);
             foreach (TECH d in carrying)
             {
                 sav.WriteLine(d.Tov_GetPut);
                 sav.WriteLine(d.CurrCapacity);
-                sav.WriteLine(System.Array.IndexOf(blds, d.Fly_Put));
+                sav.WriteLine(Array.IndexOf(blds, d.Fly_Put));
             }
         }
         sav.Close();
-        //a renderer would take a screenshot here
+        //a blank picture for the screenshot
         File.WriteAllBytes(Application.persistentDataPath + "/save13" + slot + ".jpg", BlankJpg);
     }
 
-    // the one caller (ShowSaveGames) passes a = false (the whole game, not only the world as a menu background) and b = true (put the game view up as a new game without cutscene does)
     public static void LOAD(bool a, bool b)
     {
         USER_UI U = USER_UI.singletone;
-        // the game UI comes up first, as for a new game (USER_UI.OnEnable: the startup cameras and build lists), then the
-        // save sets the date and the rest
+        // the game UI comes up as for a new game, then the save sets the rest
         H.singletone.UserUI.SetActive(true);
         StreamReader sav = new StreamReader(Application.persistentDataPath + "/save13" + SAVESLOT + ".save");
         //date
@@ -137,7 +136,7 @@ public class H_SAVE_LOAD : MonoBehaviour
         //research
         for (int i = 0; i < U.UnivDone.Length; i++) U.UnivDone[i] = bool.Parse(sav.ReadLine());
         U.UniverResearch = int.Parse(sav.ReadLine());
-        U.UnivIcons[U.UniverResearch].transform.GetChild(0).gameObject.GetComponent<UnityEngine.UI.Image>().fillAmount = float.Parse(sav.ReadLine());
+        U.UnivFill(U.UniverResearch).fillAmount = float.Parse(sav.ReadLine());
         TERRA.WaterADD = float.Parse(sav.ReadLine());
         TERRA.EnterADD = float.Parse(sav.ReadLine());
         TERRA.FishADD = float.Parse(sav.ReadLine());
@@ -179,7 +178,7 @@ public class H_SAVE_LOAD : MonoBehaviour
             LoadArr(sav, T.Space_SellMore); LoadArr(sav, T.Space_BuyLess); LoadArr(sav, T.Space_OnceSell); LoadArr(sav, T.Space_OnceBuy);
             LoadArr(sav, T.Ice_SellMore); LoadArr(sav, T.Ice_BuyLess); LoadArr(sav, T.Ice_OnceSell); LoadArr(sav, T.Ice_OnceBuy);
             int drones = LoadColony(sav, T);
-            //buildings: the old ones go, the saved ones are placed as USER_UI.GradeTo places a building
+            //buildings: the old ones go, the saved ones come
             BLD[] old = Blds(T);
             for (int i = 0; i < old.Length; i++) old[i].BuildDestroy(false);
             int cnt = int.Parse(sav.ReadLine());
@@ -197,7 +196,7 @@ public class H_SAVE_LOAD : MonoBehaviour
                 for (int j = 0; j < bld.Tov.Length; j++) { bld.Tov[j] = int.Parse(sav.ReadLine()); bld.TovVIRT[j] = bld.Tov[j]; }
                 LoadBuilding(sav, bld);
                 bld.RefreshStorageVis();
-                // a storage counts itself again as it starts (BLD.Start): the campaign's count keeps the saved number
+                // a storage counts itself again as it starts
                 if (bld.Storage)
                 {
                     Campain.BuildStorageCnt--;
@@ -219,10 +218,7 @@ public class H_SAVE_LOAD : MonoBehaviour
         H_Sound_Music.playTrack(0);
     }
 
-    // The campaign: the task, its days of calm (the forecast and the calm timer read them), the days of a disaster under way
-    // and its weather, the pool of disasters still to deal, and the counters its goals add up while it runs (BLD.Start,
-    // the drones', the bridge train's and the shuttle's sales) or keep (the adapted size, the seconds of a timed task);
-    // the other goals Campain.Update counts anew each second from the colonies. Then the last event's place and the raids.
+    // the campaign's task, days, disasters, goal counters and weather; the last event; the raids
     static void SaveCampaign(StreamWriter sav, USER_UI U)
     {
         sav.WriteLine(Campain.CurrentTaskID);
@@ -247,13 +243,13 @@ public class H_SAVE_LOAD : MonoBehaviour
         sav.WriteLine(U.TARGET_OWERRIDE);
         sav.WriteLine(U.OWERRIDEID);
         sav.WriteLine(U.OWER_FADE);
-        //the place of the last event (a disaster's, a raid's) that the event button shows, and whether it is new
+        //the last event's place and button
         sav.WriteLine(U.LastEventCoord.x);
         sav.WriteLine(U.LastEventCoord.y);
         sav.WriteLine(U.LastEventCoord.z);
         sav.WriteLine(U.EventButton.activeSelf);
         sav.WriteLine(U.EventButtonNew.activeSelf);
-        //the colonies a raid is on (their raiders are saved with the colony's buildings)
+        //the colonies under raid
         for (int i = 0; i < U.UnderAttCliff.Length; i++) sav.WriteLine(U.UnderAttCliff[i].activeSelf);
     }
     static void LoadCampaign(StreamReader sav, USER_UI U)
@@ -286,9 +282,7 @@ public class H_SAVE_LOAD : MonoBehaviour
         for (int i = 0; i < U.UnderAttCliff.Length; i++) U.UnderAttCliff[i].SetActive(bool.Parse(sav.ReadLine()));
     }
 
-    // A colony's name, the resources GenLocation dealt it (authority changes some), its statistics (the money and goods
-    // books, the births counter, the shuttle's target and fuel in Stats_RESERVED1[28]/[29], the cryo cells thawed in
-    // Stats_Reserved2[8]) with their 30-day histories, and its drones.
+    // a colony's name, resources, statistics and number of drones
     static void SaveColony(StreamWriter sav, TERRA T)
     {
         sav.WriteLine(T.CustomName);
@@ -318,8 +312,7 @@ public class H_SAVE_LOAD : MonoBehaviour
         return int.Parse(sav.ReadLine());
     }
 
-    // The colony's drones come back at the parking place of its first storage (as firstStorage sends its three); each
-    // counts itself in its colony as it starts (TECH.Start). Those that carried goods carry them on to their building.
+    // the drones come back at the first storage's parking place; those that carried goods carry them on
     static void LoadDrones(USER_UI U, TERRA T, int drones, Transform parking, StreamReader sav, BLD[] loaded)
     {
         Vector3 at = parking != null ? parking.position : T.transform.position;
@@ -340,10 +333,8 @@ public class H_SAVE_LOAD : MonoBehaviour
         }
     }
 
-    // What a building holds besides its goods: a construction site its building (BuildIt), the goods it asks for and its
-    // price (Tov_REQ, Prod_REQ_ICmoney, set by ConfirmBuildFromGhost); each its delivery priority, sleep, production
-    // progress, health, its bridge's settings (Bridge1_/Bridge2_, BridgeCouple), and the colony its airport's zeppelin
-    // or its bus station's transport serves (the administration's list sends them to another colony).
+    // a building besides its goods: a site's building, goods and price; priority, sleep, progress, health, bridge
+    // settings, the colony its zeppelin or bus serves
     static void SaveBuilding(StreamWriter sav, BLD b)
     {
         sav.WriteLine(b.BuildIt);
@@ -394,8 +385,7 @@ public class H_SAVE_LOAD : MonoBehaviour
         return id >= 0 ? USER_UI.singletone.AllTERRA[id] : null;
     }
 
-    // the prefab of a saved building: BuildPrefabs by its BuildID, or the construction site (BuildUnderConstructPrefab)
-    // whose BuildID it has
+    // a building's or construction site's prefab by its BuildID
     static GameObject Prefab(USER_UI U, int id)
     {
         if (id < U.BuildPrefabs.Length && U.BuildPrefabs[id].GetComponent<BLD>().BuildID == id) return U.BuildPrefabs[id];
@@ -404,19 +394,13 @@ public class H_SAVE_LOAD : MonoBehaviour
         return null;
     }
 
-    // The loaded game shows what it holds, as OkMode shows the modes when a game begins: the research done (and the
-    // buildings it unlocks), the authority and what it unlocks, the simulation's locks, the tower-defence bar with its
-    // wave; then the cryo cells thawed, the shuttles' targets and fuel, the campaign's task and the weather of its disaster.
+    // the loaded game shows what it holds, as OkMode does for a new game
     static void ShowLoaded(USER_UI U)
     {
         U.ModeWindow.SetActive(false);
         for (int i = 0; i < U.UnivDone.Length; i++)
-            if (U.UnivDone[i]) U.UnivIcons[i].transform.GetChild(0).gameObject.GetComponent<UnityEngine.UI.Image>().fillAmount = 1f;
-        if (U.UnivDone[54]) U.UranFilterLock.SetActive(false);
-        if (U.UnivDone[49]) U.DroneStationLock.SetActive(false);
-        if (U.UnivDone[51]) U.FekalijLock.SetActive(false);
-        if (U.UnivDone[59]) U.SuperbankLock.SetActive(false);
-        // the research chosen
+            if (U.UnivDone[i]) U.UnivFill(i).fillAmount = 1f;
+        U.ResearchLocks();
         U.SetResearch(U.UniverResearch);
         U.Honor_refresh();
         for (int i = 0; i < U.LockInMegapolis.Length; i++) U.LockInMegapolis[i].interactable = true;
@@ -437,7 +421,7 @@ public class H_SAVE_LOAD : MonoBehaviour
 
     static BLD[] Blds(TERRA T)
     {
-        System.Collections.Generic.List<BLD> list = new System.Collections.Generic.List<BLD>();
+        List<BLD> list = new List<BLD>();
         GameObject[] all = GameObject.FindGameObjectsWithTag(T.gameObject.tag);
         for (int i = 0; i < all.Length; i++)
             if (all[i].GetComponent<BLD>() != null) list.Add(all[i].GetComponent<BLD>());

@@ -19,10 +19,8 @@ public class H_Sound_Music : MonoBehaviour
 		H_Sound_Music.singletone.Music.Play();
 	}
 
-	// All callers pass (clip, false, Vector3.zero, volume, 3f, 25f or 10f): the bool is the 3D flag (false = 2D,
-	// so the position does not matter, hence Vector3.zero), the last two floats are min and max distance
-	// (a pitch of 3 would be the top of Unity's range for every voice line and engine sound).
-	public static void PlayClipAt(AudioClip clip, bool is3D, Vector3 pos, float volume, float minDistance, float maxDistance)
+	public
+ static void PlayClipAt(AudioClip clip, bool is3D, Vector3 pos, float volume, float minDistance, float maxDistance)
 	{
 		GameObject go = new GameObject("OneShotAudio");
 		go.transform.position = pos;

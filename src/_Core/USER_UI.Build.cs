@@ -2,21 +2,18 @@ using UnityEngine;
 
 public partial class USER_UI : MonoBehaviour
 {
-    // the side of a cell of the colonies' building grid: a building of size 1 takes one cell (5 x 5, the mods' G_1x1)
+    // the side of a cell of the colonies' building grid
     const float GridCell = 5f;
 
-    // A button of the build list: the player chooses its building and gets its ghost to place.
+    // a build list's button: its building's ghost to place
     public void BuildListChoose(int ID)
     {
         BldID = ID;
         GhostBuild();
     }
 
-    // While a ghost is up (GhostBuild): the grid and the ghost follow the pointer's point on the current colony's ground,
-    // snapped to the colony's grid; the rotate keys (Key_Map[6]/[7], shown on the build panel) turn it by the steps the
-    // building allows; its colour tells whether the place is free (no other building's collider there); a left click on a
-    // free place builds (ConfirmBuildFromGhost), on a taken place nothing. (Escape or a right click press the build panel's
-    // cancel button, H_Escape_key.)
+    // the ghost follows the pointer on the colony's grid, turns with the rotate keys, shows whether its place is free; a
+    // left click on a free place builds
     void GhostFollow()
     {
         if (GhostOfPrebuild == null || BldID < 0 || !GridOfPrebuild.gameObject.activeSelf || CurrentTerra == null)
@@ -32,7 +29,7 @@ public partial class USER_UI : MonoBehaviour
         BuildRot = Mathf.Repeat(Mathf.Round(BuildRot / step) * step, 360f);
         BuildRotINT = Mathf.RoundToInt(BuildRot / 90f) % 4;
 
-        // the building's ground plan: its collider's size, turned
+        // the ground plan: the collider's size, turned
         BoxCollider box = BuildPrefabs[BldID].GetComponent<BoxCollider>();
         Vector3 size = box != null ? box.size : new Vector3(GridCell, 1f, GridCell);
         if (BuildRotINT % 2 == 1) size = new Vector3(size.z, size.y, size.x);
@@ -48,7 +45,7 @@ public partial class USER_UI : MonoBehaviour
         GridOfPrebuild.rotation = GhostOfPrebuild.rotation = Quaternion.Euler(0f, BuildRot, 0f);
         GhostOfPrebuild.position = GridOfPrebuild.position;
 
-        // the ground plan a little inside its edges, just above the ground: a neighbour wall to wall leaves it free
+        // the ground plan a little inside its edges: a neighbour wall to wall leaves it free
         Vector3 half = new Vector3(size.x * 0.5f - 0.1f, 0.4f, size.z * 0.5f - 0.1f);
         bool free = onGround && !Physics.CheckBox(GridOfPrebuild.position + Vector3.up * 0.5f, half, H.ZeroAngle, RaycastBLDonly);
         GhostSetColor(free);

@@ -1,8 +1,9 @@
+using System;
 using UnityEngine;
 
 public partial class USER_UI : MonoBehaviour
 {
-    // game modes (OkMode, saved by H_SAVE_LOAD)
+    // game modes
     public static bool Allow_AllBlds;
     public static bool Allow_OrbitalOrder;
     public static bool Allow_Disaster;
@@ -39,18 +40,18 @@ public partial class USER_UI : MonoBehaviour
 
     // map generation, events
     public int LastSpounedID;
-    // the first colony GenLocation placed (the default camera and the weather look at it), as the save keeps it
+    // the first colony placed
     public int FirstCliff { get { return FirstInitedCliff; } set { FirstInitedCliff = value; } }
     public Vector3 LastEventCoord;
     public static float EnemySignal;
 
-    // calendar (ResetDate gives 1 Month_1 2100)
+    // calendar
     public int DayOfRule = 1;
     public int MonOfRule = 1;
     public int YerOfRule = 2100;
     public bool InvokePartyAtNight;
 
-    // the game clock: a new game begins at 8:00, the start of the working day (taxes 8..19, drones from 7)
+    // the game clock: a new game begins at 8:00
     public static int MinutesOfDay = 8 * 60;
     public static int HourOut = 8;
     public static bool HourPass;
@@ -60,15 +61,12 @@ public partial class USER_UI : MonoBehaviour
     public static float DecreasingPaymentFade;
     public static float AutoSaveTimer;
 
-    // One game minute per 0.1 s of game time: an in-game day lasts 144 s at normal speed, long enough to watch the
-    // hourly taxes and drone shifts (an hour is 6 s), short enough that days (dates, loans, barges) pass while playing.
+    // a game minute per 0.1 s: a day lasts 144 s at normal speed
     const float GameMinutesPerSecond = 10f;
     const int MinutesPerDay = 24 * 60;
-    // Four day phases of six hours (lightID): 0 night 0-6, 1 morning 6-12, 2 day 12-18, 3 evening 18-24.
-    // SetGammaColor lerps Gamma*[lightID] -> Gamma*[lightID + 1] over the phase (Gamma* arrays have 5 entries, [4] = night
-    // again); Portal's barge comes at phase 3 and leaves at phase 0.
+    // four day phases (lightID): 0 night, 1 morning, 2 day, 3 evening
     const int MinutesPerPhase = 6 * 60;
-    // autosave into slot 8 ("Autosave") every 300 s of game time
+    // autosave into slot 8 every 300 s
     const float AutoSaveInterval = 300f;
     float MinuteFraction;
 
@@ -77,8 +75,7 @@ public partial class USER_UI : MonoBehaviour
         singletone = this;
     }
 
-    // the game UI shows as a game starts, new or loaded (H_SAVE_LOAD.LOAD then sets the saved date): it begins on
-    // 1 January 2100 with the cameras and build lists as at startup; shown again once the mode is chosen, it keeps them
+    // a game starts on 1 January 2100 with the startup cameras; shown again once the mode is chosen, it keeps them
     void OnEnable()
     {
         if (Mode_Selected) return;
@@ -88,13 +85,13 @@ public partial class USER_UI : MonoBehaviour
 
     void Update()
     {
-        // the narrator (CallWomanSpeech): [0] is the line playing; when its time is up the queue moves on and the next one plays
+        // the narrator's queue: [0] is the line playing
         if (QueuedSpeech > 0f)
         {
             QueuedSpeech -= Time.unscaledDeltaTime;
             if (QueuedSpeech <= 0f)
             {
-                System.Array.Copy(SpeecHwomanQueue, 1, SpeecHwomanQueue, 0, SpeecHwomanQueue.Length - 1);
+                Array.Copy(SpeecHwomanQueue, 1, SpeecHwomanQueue, 0, SpeecHwomanQueue.Length - 1);
                 SpeecHwomanQueue[SpeecHwomanQueue.Length - 1] = -1;
                 if (SpeecHwomanQueue[0] != -1)
                 {
@@ -136,20 +133,18 @@ public partial class USER_UI : MonoBehaviour
 
         float dayMinutes = MinutesOfDay + MinuteFraction;
         lightID = MinutesOfDay / MinutesPerPhase;
-        // sun up 6..18, highest at noon (solar panels and the sun ring in TERRA)
+        // sun up 6..18, highest at noon
         DayNightSunFactor = Mathf.Clamp01(Mathf.Sin((dayMinutes - 360f) / 720f * Mathf.PI));
 
         if (HourPass)
         {
-            // births each hour: BirthMechanic adds PopulationCount/7 to a counter and gives 4-7 newborns each 2000,
-            // i.e. ~0.7% growth a day, against the deaths TERRA draws every third hour
+            // births, arrivals and departures hourly
             for (int i = 0; i < AllTERRA.Length; i++)
             {
                 TERRA t = AllTERRA[i];
                 if (!t.gameObject.activeInHierarchy) continue;
                 t.BirthMechanic();
-                // arrivals and departures each hour: the population wish (TERRA.Update, -15..15) moves into the houses'
-                // free places or leaves the colony
+                // the population wish moves into free places or leaves
                 int move = Mathf.Clamp(t.PopulationWISH, -t.PopulationCount, Mathf.Max(0, t.PopulationPlaceMax - t.PopulationCount));
                 t.PopulationCount += move;
                 t.PopulationCountVirt += move;
@@ -159,12 +154,11 @@ public partial class USER_UI : MonoBehaviour
         if (dayBegins)
         {
             IncDate();
-            // the campaign's days of calm before a task of WAIT_DAY_START shows (ActivateQwest zeroes them)
+            // the campaign's days of calm
             Campain.WAIT_DAYS_PROGNOUSE++;
-            // the days of a campaign disaster under way, its task's progress (-1 while none is)
+            // the days of a campaign disaster under way (-1 while none is)
             if (Campain.SPEC_OWERRIDE_DAYS >= 0) Campain.SPEC_OWERRIDE_DAYS++;
-            // each day: the loan repays 0.3% (paid double) a day, theft takes about a day's taxes when justice is
-            // missing (hourly it would take twelve times the taxes), and the 30-entry histories are the month's days
+            // each day: the loan, theft and the 30-day histories
             for (int i = 0; i < AllTERRA.Length; i++)
             {
                 if (AllTERRA[i].gameObject.activeInHierarchy)
@@ -186,7 +180,7 @@ public partial class USER_UI : MonoBehaviour
             H_SAVE_LOAD.SAVE(8);
         }
 
-        // TERRA lights the tax blink (1.1) and the payment sign (1.1 more / 1.2 less than zero) each tax hour
+        // the tax blink and the payment sign fade
         if (TaxTimerFade > 0f)
         {
             TaxTimerFade -= Time.deltaTime;
@@ -209,7 +203,7 @@ public partial class USER_UI : MonoBehaviour
                 TaxIsLessZero.gameObject.SetActive(false);
             }
         }
-        // Enemy holds it at 3 while a raider lives: run out, the raid is over
+        // held up while a raider lives
         if (EnemySignal > 0f)
         {
             EnemySignal = Mathf.Max(0f, EnemySignal - Time.deltaTime);
@@ -217,7 +211,6 @@ public partial class USER_UI : MonoBehaviour
         }
         if (Allow_TOWER_DEFENCE_MODE) TowerDefenceClock(dayBegins, dayMinutes);
         ResearchClock();
-        // the building counters after a building change, the refresh, the limit sign, the unlimited money
         CountersUpdate();
 
         CampaignWeather();
@@ -233,8 +226,7 @@ public partial class USER_UI : MonoBehaviour
         TerraCheck = 50f;
     }
 
-    // A left click on a building (its collider, RaycastBLDonly) opens its panel; not on the UI, nor while a ghost is up
-    // (the click places the ghost)
+    // a left click on a building opens its panel; not on the UI, nor while a ghost is up
     void ClickBuilding()
     {
         if (!H.Input_Click[0] || H.Input_OverGui || GhostOfPrebuild != null || CurrentTerra == null)
@@ -249,11 +241,10 @@ public partial class USER_UI : MonoBehaviour
         }
     }
 
-    // the buildings with a part of the panel of their own (the scene's prefabs; the dome is DomeID): the drone hub, the
-    // cathedral, the modular storage
+    // buildings with a part of the panel of their own
     const int DroneHubID = 155, CathedralID = 156, ModularID = 57;
 
-    // The building's panel, with the parts whose buttons work on it; a drag of the pointer opens nothing
+    // the building's panel with the parts for it; a drag opens nothing
     public void BuildListCallNew(BLD bld)
     {
         if (H.Input_Moving[0]) return;
@@ -265,18 +256,18 @@ public partial class USER_UI : MonoBehaviour
         Rot90.SetActive(bld.CanRot90);
         Rot_90.SetActive(bld.CanRot90);
         Rot180.SetActive(bld.CanRot180);
-        // the first storage's grades, an upgrade's other grades (GradeTo)
-        bool grade = bld.BuildID == 0 || System.Array.IndexOf(Spec_GradeID, bld.BuildID) >= 0;
+        // the first storage's grades, an upgrade's other grades
+        bool grade = bld.BuildID == 0 || Array.IndexOf(Spec_GradeID, bld.BuildID) >= 0;
         Spec_GradeAny.SetActive(grade);
         for (int i = 0; i < Spec_GradeBtns.Length; i++) Spec_GradeBtns[i].gameObject.SetActive(grade && Spec_GradeID[i] != bld.BuildID);
-        // the toggles' marks as their building is: the dome up (Prior 0), the bells paused, the day drones kept in
+        // the toggles' marks: the dome up, the bells paused, the day drones kept in
         Spec_Dome.SetActive(bld.BuildID == DomeID);
         Spec_DomeTOGL.transform.GetChild(1).gameObject.SetActive(bld.Prior == 0);
         Spec_NorteDame.SetActive(bld.BuildID == CathedralID);
         Spec_NorteDameTOGL.transform.GetChild(1).gameObject.SetActive(bld.Prior != 0);
         Spec_DronesStation.SetActive(bld.BuildID == DroneHubID);
         Spec_DronesStationTOGL.transform.GetChild(1).gameObject.SetActive(bld.Seconds < 0.1f);
-        // a house's variants (GradeGardenTo): the build list's random groups (GhostBuild) and the small gardens
+        // a house's variants
         Spec_GradeGardenSmall.SetActive(bld.BuildID >= 199 && bld.BuildID <= 204);
         Spec_GradeCottegeSmall.SetActive(bld.BuildID >= 16 && bld.BuildID <= 21);
         Spec_GradeRoman.SetActive(bld.BuildID >= 129 && bld.BuildID <= 134);
@@ -315,7 +306,7 @@ public partial class USER_UI : MonoBehaviour
         }
     }
 
-    // Index: the colony slot of TerraFuncLink (0-2 surface, 3 orbital station, 4 megapolis); UseCoord: look at X, Z
+    // Index: the colony slot (0-2 surface, 3 orbital station, 4 megapolis); UseCoord: look at X, Z
     public void SetCameraCliff(int Index, bool UseCoord, float X, float Z)
     {
         TERRA terra = TerraFuncLink[Index];
@@ -327,7 +318,7 @@ public partial class USER_UI : MonoBehaviour
         }
         CurrentTerra = terra;
 
-        // the surface colonies share x -500..500; the orbital station (10) and the megapolis (11) lie apart (x < -600, x > 600)
+        // the surface colonies share x -500..500; the orbital station and the megapolis lie apart
         Vector2 limX = new Vector2(-500, 500);
         int mask = CamDefault;
         if (terra.ID == 10 || terra.ID == 11)
@@ -361,7 +352,7 @@ public partial class USER_UI : MonoBehaviour
         RefreshInfo();
     }
 
-    // the grids over the open cliffs (GhostBuild shows them for bridges; CancelBuild hides them)
+    // the grids over the open cliffs
     public void SetCliffHL(bool state)
     {
         for (int i = 0; i < Grid.Length; i++)
@@ -380,7 +371,7 @@ public partial class USER_UI : MonoBehaviour
         }
     }
 
-    // each research building (university, research centre, engineering bureau) adds one percent to the Univ60..63 bonus
+    // each research building adds one percent to the Univ60..63 bonus
     public void GlobUniverRecalc()
     {
         GlobUniver = TERRA.UniverCountGlobal + TERRA.ResearchCentrCountGlobal + TERRA.IngenBureauCountGlobal;
@@ -396,9 +387,7 @@ public partial class USER_UI : MonoBehaviour
             H_camera.ChangeCamera(NORMAL);
     }
 
-    // the tourist (at the tourist camera's walking height, where vehicles (PersTransp) and elevators can take the tourist)
-    // or the isometric view looks where the camera left was looking (its pan point on the colony); back from a
-    // cinematic it is where it was
+    // the tourist or isometric view looks where the last camera looked; back from a cinematic it is where it was
     void SetViewCamera(Camera view)
     {
         H_camera cam = view.GetComponent<H_camera>();
@@ -410,9 +399,7 @@ public partial class USER_UI : MonoBehaviour
         H_camera.ChangeCamera(view);
     }
 
-    // the depth of field's focus (TargetDof, DofPoint; PeopSquare shows its crowd by it): the point the current camera
-    // looks at, where a ray along its forward meets the ground (RaycastDOF; over the megapolis RaycastDOF_Megapolis);
-    // while it looks at no ground the focus stays where it was
+    // the depth of field's focus: the ground the camera looks at
     void FollowDofPoint()
     {
         Transform cam = H_camera.CurCamera.transform;

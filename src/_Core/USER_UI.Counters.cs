@@ -1,26 +1,20 @@
 using UnityEngine;
 
-// The colonies' counts of their buildings by kind (the administration, bank and university windows and their locks,
-// TERRA's needs, the campaign's and the special tasks' building goals read them), the refresh after a building change,
-// the administration's limit sign and the unlimited-money mode.
+// The colonies' counts of their buildings by kind, the refresh after a building change, the limit sign, unlimited money.
 public partial class USER_UI : MonoBehaviour
 {
-    // The kinds that no BLD field and no line of the game names by a BuildID: the scene's prefab of each kind.
+    // the kinds counted by BuildID
     const int AdminID = 33, BankID = 34, UniverID = 35, ResearchCentrID = 37, IngenBureauID = 38, CapitolID = 39,
         ParliamentID = 41, AirportID = 45, ReciverID = 46, Print3DID = 47, BeitID = 50, FekalijID = 51, EcowallID = 52,
         WaterlineID = 53, BeaconID = 54, SolarRingID = 55, SolarScanerID = 56;
-    // the town square with its crowd (PeopSquare), the megapolis's dome (one at a time, DamDomeAntibug)
-    const int TownSquareID = 121, DomeID = 123;
-    // the bus station whose bus (TECH_UNSAVED_BUS) drives to the other stations (BuildID 209)
-    const int BusStopID = 209;
-    // the defences, MassOnOff's group 0
+    const int TownSquareID = 121, DomeID = 123, BusStopID = 209;
+    // the defences
     static readonly int[] FortifIDs = { 29, 93, 94, 107, 212, 213, 261 };
 
-    // in the unlimited-money mode each colony's money is kept at least this: more than anything costs
+    // the least money of a colony in the unlimited-money mode
     const int UnlimitedMoney = 1000000;
 
-    // What USER_UI.Update does each frame of play for these: TerraCheck (50 after a building change) counts down a frame at
-    // a time, so that the colonies have rebuilt their building lists (RequestBldReset) when the counters are recounted.
+    // TerraCheck counts down frames after a building change, so that the colonies have rebuilt their lists at the recount
     void CountersUpdate()
     {
         if (TerraCheck > 0f)
@@ -32,15 +26,14 @@ public partial class USER_UI : MonoBehaviour
                 CountBuildings();
             }
         }
-        // a change to the open panel's building (an upgrade, a module, a site from the orbit's panel): the building panel,
-        // where it is still open, and the colony's figures show it
+        // a change to the open panel's building
         if (NeedRefresh)
         {
             NeedRefresh = false;
             if (BuildProperties.activeSelf && BuildHere != null) BuildListCallNew(BuildHere);
             RefreshInfo();
         }
-        // TerraFunction lights a colony's limit sign (AdminFade 1.1); it fades as the tax blink and hides at 0
+        // a colony's limit sign fades
         for (int i = 0; i < AdminFade.Length; i++)
         {
             if (AdminFade[i] <= 0f) continue;
@@ -62,9 +55,7 @@ public partial class USER_UI : MonoBehaviour
         }
     }
 
-    // Counts the finished buildings of the colonies in play by kind: per colony and over all of them; the zeppelins and
-    // social transports in the colony they serve (TerraFunction moves them between colonies). Then the research bonus
-    // and the locks of the colony's windows follow.
+    // the finished buildings by kind, per colony and over all; the zeppelins and buses in the colony they serve
     void CountBuildings()
     {
         TERRA.CapitolCntGlobal = TERRA.BeitCountGlobal = TERRA.UniverCountGlobal = TERRA.ResearchCentrCountGlobal = 0;
@@ -83,7 +74,7 @@ public partial class USER_UI : MonoBehaviour
             for (int i = 0; i < t.AllBlds.Length; i++)
             {
                 BLD b = t.AllBlds[i];
-                // a lower-level building is in the lists of the three surface colonies: it counts in its own
+                // a lower-level building counts in its own colony only
                 if (!t.AllBldsBOOL[i] || b == null || b.MyTerra != t || b.BuildIt != -1) continue;
                 CountBuilding(t, b);
                 if (b.BuildID == 24 && b.HaveBridgeThereBOOL) bridgeEnds++;
@@ -104,7 +95,7 @@ public partial class USER_UI : MonoBehaviour
         CheckLockMainButtons();
     }
 
-    // A building's kind by the BLD field that names it (what it makes, its points, places, fields), otherwise by its BuildID.
+    // a building's kind by what it makes or gives, otherwise by its BuildID
     static void CountBuilding(TERRA t, BLD b)
     {
         int id = b.BuildID;
@@ -113,7 +104,7 @@ public partial class USER_UI : MonoBehaviour
         if (id == BusStopID) t.BusStopCnt++;
         if (id == DomeID) t.DomeCountLocal++;
         if (id == FekalijID) t.FekalijCount++;
-        // the matter (metal) mines, the water plants, the salad farms, the accumulator makers
+        // metal mines, water plants, salad farms, accumulator makers
         if (b.Tov_PROD[(int)ResType.Metall] > 0)
         {
             t.MetalCount++;
@@ -122,7 +113,7 @@ public partial class USER_UI : MonoBehaviour
         if (b.Tov_PROD[(int)ResType.Water] > 0) TERRA.WaterCountGlobal++;
         if (b.Tov_PROD[(int)ResType.ZernoSalad] > 0) TERRA.SaladGlobal++;
         if (b.Tov_PROD[(int)ResType.PumpCrystall] > 0) TERRA.AccumCountGlobal++;
-        // the offices earn money; the fire posts give safety; the satellites give connection
+        // offices earn money, fire posts give safety, satellites connection
         if (b.Prod_INC_ICmoney > 0) TERRA.OfficeCountGlobal++;
         if (b.MedicinePoint > 0) TERRA.MedicineGlobal++;
         if (b.JusticePoint > 0) TERRA.JusticeGlobal++;

@@ -1,18 +1,15 @@
 using UnityEngine;
 
-// Raids in play: a raid marks its place for the event button, the tower-defence waves come with the days, and a raid
-// ends when its last raider is gone.
 public partial class USER_UI : MonoBehaviour
 {
-    // a raid (Attack) that the event button (ClickLastEventBtn) then shows: Attack leaves the fleet's centre in SpecFleet
+    // a raid whose place the event button shows
     public void Raid(int AddonTD = 0)
     {
         Attack(AddonTD);
         SetLastEvent(SpecFleet.position);
     }
 
-    // Tower defence: a wave each day as the day begins, Attack with the wave number as its addon (wave 1 adds none);
-    // the bar then shows the next wave, its timer the game time left to it and its fill how much of the day has passed.
+    // tower defence: a wave as each day begins; the bar shows the next wave and the time left to it
     void TowerDefenceClock(bool dayBegins, float dayMinutes)
     {
         if (dayBegins)
@@ -26,7 +23,7 @@ public partial class USER_UI : MonoBehaviour
         TD_FillTimer.fillAmount = dayMinutes / MinutesPerDay;
     }
 
-    // the raid is over (EnemySignal run out): the colonies' "under attack" marks go off, the main music plays again
+    // the raid is over: the "under attack" marks go off, the main music plays again
     void RaidEnds()
     {
         for (int i = 0; i < UnderAttCliff.Length; i++)

@@ -1,19 +1,15 @@
 using UnityEngine;
 
-// The campaign's disasters: a task with SPEC_OWERRIDE_ID and SPEC_OWERRIDE_DAYS is forecast (Campain.Prognoz) in the last
-// days of its calm and brings its weather when it shows; GetRevard takes the weather back (TARGET_OWERRIDE = 0,
-// SET_OWERRIDE_FX(0)). Weather ids as SetGammaColor, SET_OWERRIDE_FX and TERRA read them: 1 and 8 darken the sky (storms,
-// 8 also keeps the portal's barge away: debris from orbit), 2 and 5 clear the clouds, 1, 3 and 7 take health, 4 and 7
-// slow the traffic.
-public partial class USER_UI
+// The campaign's disasters: a task with SPEC_OWERRIDE_ID is forecast in the last days of its calm and brings its weather
+// when it shows. Weathers: 1 and 8 darken the sky, 2 and 5 clear it, 1, 3 and 7 take health, 4 and 7 slow the traffic.
+public partial class USER_UI : MonoBehaviour
 {
-    // seconds of game time between two lightning strikes of a storm
+    // seconds between two lightning strikes of a storm
     const float FlashIntervalMin = 3f;
     const float FlashIntervalMax = 10f;
-    // a strike falls within this distance (x and z) of the colony's centre
+    // a strike falls within this distance of the colony's centre
     const float FlashSpread = 60f;
 
-    // each frame of play, after the clock
     void CampaignWeather()
     {
         if (Campain.CurrentTaskID != -1)
@@ -24,7 +20,7 @@ public partial class USER_UI
             {
                 if (!c.Taskbar.activeSelf)
                 {
-                    // the calm timer (Campain.Update) fills over WAIT_DAYS - 2 days; the forecast takes the days left
+                    // the forecast in the last two days of calm
                     if (Campain.WAIT_DAYS_PROGNOUSE >= task.WAIT_DAYS - 2 && !c.Prognoz.activeSelf)
                         c.Prognoz.SetActive(true);
                 }
@@ -46,7 +42,7 @@ public partial class USER_UI
         }
     }
 
-    // the task has shown: its weather comes, its days count from 0 (the clock adds one a day), its place is marked
+    // the task has shown: its weather comes, its days count from 0, its place is marked
     void StartTaskOwerride(Task task)
     {
         Campain.SPEC_OWERRIDE_DAYS = 0;
@@ -55,7 +51,7 @@ public partial class USER_UI
         SET_OWERRIDE_FX(task.SPEC_OWERRIDE_ID);
         if (task.SPEC_OWERRIDE_ID == 8)
         {
-            // a wreck falls below the cliffs; SpecOblom takes its place for the cinematic to look at
+            // a wreck falls below the cliffs
             DropOblomok(true);
             SetLastEvent(SpecOblom.position);
         }
@@ -67,7 +63,7 @@ public partial class USER_UI
             RunCinematic(task.CINEMATIC_ID);
     }
 
-    // a lightning strike: the light flashes, thunder sounds, the hit falls at a random point of the colony
+    // a lightning strike at a random point of the colony
     void FlashStrike()
     {
         Vector3 point = WeatherColony().transform.position + new Vector3(Random.Range(-FlashSpread, FlashSpread), 0f, Random.Range(-FlashSpread, FlashSpread));
@@ -76,7 +72,7 @@ public partial class USER_UI
         Instantiate(FlashHitPref, point, H.ZeroAngle);
     }
 
-    // the colony in view, or the first one when none is (or the orbital station, which has no weather)
+    // the colony in view, or the first one on the orbital station (it has no weather) or with none in view
     TERRA WeatherColony()
     {
         if (CurrentTerra != null && CurrentTerra.ID != 10)
