@@ -1,7 +1,7 @@
-// The start: does the Unity player's part for the game's main scene (Scene.Build), then plays as the menu's Play
-// button does: a new game on an empty save slot, OK on the mode window, a colony, and a number of in-game days.
+// The start: the main scene, a new game as the menu's Play starts it, then a number of in-game days.
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Program
 {
@@ -16,7 +16,7 @@ public static class Program
 		return 0;
 	}
 
-	// A new game: the menu's Play, then OK on the mode window and the first colony's button.
+	// a new game: the menu's Play, OK on the mode window, the first colony's button
 	public static void NewGame()
 	{
 		Play();
@@ -25,8 +25,7 @@ public static class Program
 		EngineLoop.Frame();
 	}
 
-	// The menu's Play: its button opens the save slots, the first empty slot's button starts a new game, then the black
-	// screen fades up to the mode window.
+	// the menu's Play, then the first empty save slot; the black screen fades up to the mode window
 	public static void Play()
 	{
 		Click("Menu_Play");
@@ -39,11 +38,10 @@ public static class Program
 	// a click on the shown button of that name
 	static void Click(string name)
 	{
-		GameObject.Find(name).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		GameObject.Find(name).GetComponent<Button>().onClick.Invoke();
 	}
 
-	// Runs frames until the given number of in-game days have begun, writing one line a day:
-	// the date that USER_UI.DateOut shows and each inhabited colony's money and population.
+	// a line a day: the date shown and each inhabited colony's money and population
 	public static void RunDays(int days)
 	{
 		string date = USER_UI.singletone.DateOut.text;

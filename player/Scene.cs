@@ -1,9 +1,11 @@
 using System;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-// The game's main scene as the Unity player loads it: the objects, their components and the inspector values the jobs read.
+// The game's main scene as the Unity player loads it: objects, components, inspector values, button wiring.
 public static class Scene
 {
 	public static void Build()
@@ -25,7 +27,7 @@ public static class Scene
 		h.Settings_AddDepth = Slide("Settings_AddDepth", h.Menu.transform, 0f);
 		h.Settings_CamSens = Slide("Settings_CamSens", h.Menu.transform, 0.5f);
 		h.Settings_EyeDst = Slide("Settings_EyeDst", h.Menu.transform, 0.05f);
-		// the UI size: H_UI_resizer makes the canvas 1000 - this wide, from 1000 (0) to 500 (500: the UI twice as big)
+		// the UI size: 0 to 500 (the UI twice as big)
 		h.Settings_UIsize = Slide("Settings_UIsize", h.Menu.transform, 1f);
 		h.Settings_UIsize.maxValue = 500f;
 		h.Settings_UIsize.wholeNumbers = true;
@@ -54,17 +56,14 @@ public static class Scene
 		canvas.gameObject.AddComponent<RectTransform>();
 		resizer.CameraUI = Add<Camera>("CameraUI", null);
 		resizer.CameraUI_3D = Add<Camera>("CameraUI_3D", null, false);
-		// the menu's camera only looks at the background: no pan, turn or zoom (its controls read the game UI)
+		// the menu's camera: no pan, turn or zoom
 		Cam("H_Camera_Menu", new Vector3(0f, 120f, -250f), true).LockCameraControl = true;
-		// the game cameras look down on the colonies: the normal one 40 degrees, the isometric one 50
+		// the game cameras look down 40 and 50 degrees
 		H_camera normal = Cam("H_Camera_Main", new Vector3(0f, 120f, -250f), false, 40f);
 		H_camera isometric = Cam("H_Camera_Isometric", new Vector3(0f, 300f, -300f), false, 50f);
-		// the tourist's eyes: 1 m over the ground the buildings stand on (y -0.5, where GenLocation puts the colonies), as
-		// the vehicle's and the elevator's stops
+		// the tourist's eyes 1 m over the colonies' ground
 		H_camera turist = Cam("H_Camera_Turist", new Vector3(0f, 0.5f, -50f), false);
 		H_camera cinematic = Cam("H_Camera_Cinematic", new Vector3(0f, 100f, -200f), false);
-		resizer.MainCamera = normal.GetComponent<Camera>();
-		resizer.MainCameraISOMETRIC = isometric.GetComponent<Camera>();
 		h.Settings_UIsize.onValueChanged.AddListener(v => resizer.CallFixedUpdate());
 		foreach (H_camera c in new H_camera[] { normal, isometric, turist })
 		{
@@ -77,10 +76,10 @@ public static class Scene
 			c.Rot_By_Keyboard = true;
 			c.ZoomIn_key = KeyCode.KeypadPlus;
 			c.ZoomOut_key = KeyCode.KeypadMinus;
-			// the pointer's events go to the buildings' grids (layer 9) under it
-			c.gameObject.AddComponent<UnityEngine.EventSystems.PhysicsRaycaster>().eventMask = 1 << 9;
+			// the pointer's events go to the buildings' grids (layer 9)
+			c.gameObject.AddComponent<PhysicsRaycaster>().eventMask = 1 << 9;
 		}
-		Obj("EventSystem", null).AddComponent<UnityEngine.EventSystems.EventSystem>();
+		Obj("EventSystem", null).AddComponent<EventSystem>();
 		turist.Zoom = turist.Zoom_min = turist.Zoom_max = 0f;
 		turist.Pan_As_Align_Active = false;
 
@@ -99,8 +98,7 @@ public static class Scene
 		}
 		loca.LangList.onValueChanged.AddListener(i => loca.SetLangDropDown());
 
-		// save slots (the menu's Play opens them): each slot's button starts a new game or, with its save shown on it, loads
-		// that one; its mark deletes the save
+		// save slots: a slot's button starts or loads its game, its mark deletes the save
 		ShowSaveGames slots = Obj("SlotsWindow", h.Menu.transform, false).AddComponent<ShowSaveGames>();
 		slots.SlotsWindow = slots.gameObject;
 		h.Menu_Play.AddComponent<Button>().onClick.AddListener(() => slots.SlotsWindow.SetActive(true));
@@ -130,8 +128,7 @@ public static class Scene
 			cliff[i].tag = "Terra" + i;
 			cliff[i].transform.position = i == 10 ? new Vector3(-1000f, 0f, 0f) : i == 11 ? new Vector3(1000f, 0f, 0f) : new Vector3(i * 200f - 900f, -0.5f, 400f);
 			cliff[i].AddComponent<MeshRenderer>();
-			// the colony's ground (170 m across, its top where the buildings stand): layer 8 (RaycastTERRAonly, where the
-			// pointer puts a ghost; in RaycastDOF), the megapolis's on its own layer 20 (RaycastDOF_Megapolis)
+			// the colony's ground: layer 8, the megapolis's 20
 			BoxCollider ground = cliff[i].AddComponent<BoxCollider>();
 			ground.size = new Vector3(170f, 1f, 170f);
 			ground.center = new Vector3(0f, -0.5f, 0f);
@@ -145,12 +142,11 @@ public static class Scene
 			terra[i].LSignDateD = new int[15];
 			terra[i].AllStrg = new BLD[40];
 			terra[i].AllStrgBOOL = new bool[40];
-			// trade settings start "off": SellMore 77777 (SetBuySellSettingsAsText shows it as an empty field)
+			// trade settings start "off"
 			foreach (int[] off in new int[][] { terra[i].Portal_SellMore, terra[i].Bridge1_SellMore, terra[i].Bridge2_SellMore, terra[i].Space_SellMore })
 				for (int t = 0; t < 15; t++) off[t] = 77777;
 			terra[i].ConsRate_Food = terra[i].ConsRate_Water = 0.01f;
-			// the other goods TERRA's people use: 3 and 13, 11 and 12 half as often as food (by law 0 or 1, 3 or 11 at the
-			// _bad rate, a third as often), 8, 7 and 9 (law 9: a quarter less of 7 and 9) and 14 less often still
+			// the other goods people use, less often than food
 			terra[i].ConsRate_Food2 = terra[i].ConsRate_Food2_bad = 0.005f;
 			terra[i].ConsRate_Meb = terra[i].ConsRate_Tec = terra[i].ConsRate_Gad = terra[i].ConsRate_Wine = 0.003f;
 			Wire(terra[i], cliff[i].transform);
@@ -170,7 +166,7 @@ public static class Scene
 			}
 		}
 
-		// cliff 8 is a double cliff (GenLocation counts it twice): colony 9 is its second half, NewCliff[9] its object
+		// cliff 8 is a double cliff: colony 9 is its second half
 		ConnectZoneList zones8 = cliff[8].AddComponent<ConnectZoneList>();
 		zones8.Wlist = new Transform[] { Obj("W", cliff[8].transform, true, new Vector3(-85f, 0f, 0f)).transform };
 		zones8.Alist = new Transform[] { Obj("A", cliff[8].transform, true, new Vector3(0f, 0f, -85f)).transform };
@@ -180,7 +176,7 @@ public static class Scene
 		cliff[9].transform.localPosition = new Vector3(170f, 0f, 0f);
 		cliff[9] = cliff[8];
 
-		// building prefabs (assets: under an inactive holder, they never run)
+		// building prefabs (under an inactive holder)
 		Transform prefabs = Obj("Prefabs", null, false).transform;
 		GameObject[] bld = new GameObject[262];
 		for (int i = 0; i < bld.Length; i++)
@@ -193,7 +189,7 @@ public static class Scene
 			b.BuildPrice_ICmoney = 100;
 			b.BuildPrice_Metal = 5;
 			b.BldSizeID = i == 24 || i == 62 ? 2 : 1;
-			// the ground plan on the 5 m grid and the turns the size allows (as MOD_LOADER sets them: 1x1 any, 2x1 half turns)
+			// the ground plan on the 5 m grid and the turns its size allows
 			bld[i].AddComponent<BoxCollider>().size = b.BldSizeID == 2 ? new Vector3(10f, 1f, 5f) : new Vector3(5f, 1f, 5f);
 			b.CanRot90 = b.BldSizeID == 1;
 			b.CanRot180 = true;
@@ -202,7 +198,7 @@ public static class Scene
 			b.ParkingPlace = Obj("ParkingPlace", bld[i].transform, true, new Vector3(0f, 0f, -3f)).transform;
 			b.Grid = Obj("Grid", bld[i].transform);
 			b.Grid.AddComponent<SpriteRenderer>();
-			b.Grid.AddComponent<UnityEngine.EventSystems.EventTrigger>();
+			b.Grid.AddComponent<EventTrigger>();
 			b.Grid.AddComponent<grid>().BuildHere = b;
 			// the sleep mark, pulsing while it shows
 			b.MyZZZAsAllowSleep = Obj("ZZZ", bld[i].transform, false);
@@ -210,52 +206,46 @@ public static class Scene
 			H_PulsarSPRITE zzz = b.MyZZZAsAllowSleep.AddComponent<H_PulsarSPRITE>();
 			zzz.AmpitudeMul = zzz.AmpitudeOffset = 0.5f;
 		}
-		// the administration (33), the bank (34), the university (35) and the other kinds that USER_UI counts by their BuildID
-		// (src/_Core/USER_UI.Counters.cs) are plain buildings of the build list
 		Storage(bld[0], 100);
 		Storage(bld[216], 200);
 		Storage(bld[217], 300);
 		Storage(bld[218], 400);
-		// the modular storage: ModularUp puts a module (58) on its place 0, its roof; ModularRep puts a 59 in its place
+		// the modular storage, its roof place 0
 		Storage(bld[57], 100);
 		bld[57].transform.GetChild(0).localPosition = new Vector3(0f, 5f, 0f);
-		// the orbital station's core: Campain takes 20 of a good from it when within 200 of its room; its FakeAnims fly the shuttles
+		// the orbital station's core
 		Storage(bld[254], 1000);
-		// its traffic: three imperial ships, capsules and shuttles, each idle (speed 0) until its 30 s "Fly" plays
+		// its traffic, idle until its 30 s "Fly" plays
 		FakeAnims traffic = bld[254].AddComponent<FakeAnims>();
 		RuntimeAnimatorController flight = new RuntimeAnimatorController { states = new AnimatorState[] { new AnimatorState { name = "Idle", speed = 0f }, new AnimatorState { name = "Fly", length = 30f } } };
 		traffic.Imperials = Flyers("Imperial", bld[254].transform, flight);
 		traffic.Capsules = Flyers("Capsule", bld[254].transform, flight);
 		traffic.Shuttle = Flyers("Shuttle", bld[254].transform, flight);
-		// the core is paid in money alone (the orbit has no drones to bring it goods), then sends the orbit's drones
+		// the core is paid in money alone, then sends the orbit's drones
 		bld[254].GetComponent<BLD>().BuildPrice_Metal = 0;
 		bld[254].AddComponent<firstStorageAsUpgr>();
-		// the orbital station's free places (253, not in the build list): a place's panel takes the build list's choice
-		// (GhostBuild turns the place into a site of its building)
+		// the orbital station's free places (253)
 		BLD place = bld[253].GetComponent<BLD>();
 		place.BuildPrice_ICmoney = 0;
 		place.TakePartInDelivery = place.AllowSleep = place.AllowPrior = false;
 		bld[253].GetComponent<BoxCollider>().size = new Vector3(10f, 1f, 10f);
 		Set(bld[0].AddComponent<grader>(), "BuildHere", bld[0].GetComponent<BLD>());
 		for (int i = 216; i <= 218; i++) bld[i].AddComponent<firstStorageAsUpgr>();
-		// a drone hub (research 73 frees 7 of its 9 workers), a cathedral with its bells, a factory with its cargo cups, a wind generator's rotor
+		// a drone hub, a cathedral with its bells, a factory with its cargo cups, a wind generator's rotor
 		bld[155].GetComponent<BLD>().Humans = -9;
 		bld[155].AddComponent<DroneHubGrader>().MyBuild = bld[155].GetComponent<BLD>();
 		AudioSource bells = bld[156].AddComponent<AudioSource>();
 		bells.clip = Clips("Bells", 1)[0];
 		bells.loop = true;
-		// the cathedral is a wonder: it costs more than a new colony's money
+		// the cathedral costs more than a new colony's money
 		bld[156].GetComponent<BLD>().BuildPrice_ICmoney = 12000;
 		FabricCup cup = Obj("Cups", bld[79].transform).AddComponent<FabricCup>();
 		cup.MyBlled = bld[79].GetComponent<BLD>();
 		cup.Childs = new Transform[] { cup.transform, Obj("Cup1", cup.transform).transform, Obj("Cup2", cup.transform).transform };
-		bld[12].GetComponent<BLD>().WorkAsWindGener = true;
 		H_RotationWind rotor = Obj("Rotor", bld[12].transform.GetChild(0)).AddComponent<H_RotationWind>();
 		rotor.Decr_Speed_RotX = rotor.Decr_Speed_RotZ = 10f;
-		// the carriers besides the colony's drones: the drone hub's two day drones (they take an accumulator of its stock each
-		// morning; DronesStationTOGL sends them out or keeps them in) and its two work drones (FireDrones), the bus of a bus
-		// station (209, to the other stations), a drone to the underground level at each storage upgrade (an uranium a day
-		// from its stock), and the factory's conveyor, which runs while its work light is on
+		// the other carriers: the drone hub's day and work drones, the bus station's bus, the storage upgrades' drones to the
+		// level below, the factory's conveyor
 		BLD hub = bld[155].GetComponent<BLD>();
 		hub.Tov_REQ[5] = 1;
 		hub.Tov_REQVIRT[5] = true;
@@ -263,12 +253,11 @@ public static class Scene
 		for (int i = 0; i < 2; i++) Carrier<TECH_UNSAVED_DAY>("DayDrone", bld[155].transform).DockStation = hub;
 		hub.FireDrones = new GameObject[] { Carrier<TECH_UNSAVE>("WorkDrone", bld[155].transform).gameObject, Carrier<TECH_UNSAVE>("WorkDrone", bld[155].transform).gameObject };
 		Carrier<TECH_UNSAVED_BUS>("Bus", bld[209].transform).DockStation = bld[209].GetComponent<BLD>();
-		// the bus station's bus is its colony's social transport, an airport's (45) zeppelin the colony's air transport: the
-		// administration's list sends them to another colony
+		// the bus station's bus, an airport's zeppelin
 		bld[209].transform.Find("Bus").gameObject.AddComponent<TRANSP_SOC>();
 		Obj("Zeppelin", bld[45].transform, true, new Vector3(0f, 20f, 0f)).AddComponent<TRANSP_ZEP>();
 		for (int i = 216; i <= 218; i++) Carrier<TECH_DOWN>("DownDrone", bld[i].transform).DockStation = bld[i].GetComponent<BLD>();
-		// a mine of the level under the colonies (its metal goes up with the storage upgrades' drones alone)
+		// a mine of the level below
 		BLD deep = bld[63].GetComponent<BLD>();
 		deep.ImDownBuilding = true;
 		deep.Tov_PROD[0] = 1;
@@ -292,9 +281,7 @@ public static class Scene
 			bld[i].GetComponent<BLD>().TakePartInDelivery = false;
 			bld[i].GetComponent<BLD>().NightLight = new GameObject[] { Obj("NightLight", bld[i].transform, false) };
 		}
-		// production: a metal mine (1), a water plant (3) and a farm (9) that waters its fields, each with 10 workers on 5 energy,
-		// 1 good each 10 s of work, a work effect while they work; the mine digs the colony's metal, the water plant its water,
-		// the farm its ground
+		// a metal mine (1), a water plant (3), a farm (9) that waters its fields: 10 workers, 5 energy, a good each 10 s
 		foreach (int i in new int[] { 1, 9, 3 })
 		{
 			BLD b = bld[i].GetComponent<BLD>();
@@ -309,7 +296,7 @@ public static class Scene
 			b.Prod_AffectGround = i == 9;
 			b.WorkEmmision = new ParticleSystem[] { Add<ParticleSystem>("WorkFX", bld[i].transform) };
 		}
-		// the mine's drill: its animation and its sound while it digs
+		// the mine's drill
 		BLD mine = bld[1].GetComponent<BLD>();
 		mine.Prod_REQ_Animation = Add<Animation>("Drill", bld[1].transform);
 		mine.MyWorkSound = mine.Prod_REQ_Animation.gameObject.AddComponent<AudioSource>();
@@ -322,7 +309,6 @@ public static class Scene
 		farm.TovMax[1] = 10;
 		BLD sun = bld[4].GetComponent<BLD>();
 		sun.Energy = 10;
-		sun.WorkAsSolarPanel = true;
 		for (int t = 0; t < 20; t++)
 		{
 			bld[40].GetComponent<BLD>().TovMax[t] = 50;
@@ -335,13 +321,13 @@ public static class Scene
 		portal.BargeAppearFx = Many<ParticleSystem>("BargeAppearFx", 1, bld[40].transform);
 		portal.BargeFX = Many<ParticleSystem>("BargeFX", 6, portal.Barge.transform);
 		Wire(portal, bld[40].transform);
-		// a bridge end takes and holds the 15 goods its panel trades (Bridge1_/Bridge2_ arrays) for its train
+		// a bridge end holds the 15 goods its panel trades
 		for (int t = 0; t < 15; t++)
 		{
 			bld[24].GetComponent<BLD>().TovMax[t] = 50;
 			bld[24].GetComponent<BLD>().Tov_REQVIRT[t] = true;
 		}
-		// the spaceport asks for the 15 goods its panel trades (Space_ arrays)
+		// the spaceport asks for the 15 goods its panel trades
 		for (int t = 0; t < 15; t++)
 		{
 			bld[153].GetComponent<BLD>().TovMax[t] = 50;
@@ -353,7 +339,7 @@ public static class Scene
 		shuttle.ShuttleFlyAnim = Add<Animation>("ShuttleFlyAnim", bld[153].transform);
 		shuttle.ShuttleFlyAnim.AddClip(new AnimationClip { name = "ShuttleFly", length = 6f, wrapMode = WrapMode.ClampForever }, "ShuttleFly");
 		Wire(shuttle, bld[153].transform);
-		// raiders 99..102 (USER_UI.Attack): a BLD whose first child flies it; 101 drops bombs, 102 carries hooks
+		// raiders 99..102, flown by their first child; 101 drops bombs, 102 carries hooks
 		Enemy[] ships = new Enemy[103];
 		for (int i = 99; i <= 102; i++)
 		{
@@ -372,7 +358,7 @@ public static class Scene
 		ships[101].Bomber = Obj("Bomber", ships[101].transform, false);
 		ships[101].Bomb = Obj("Bomb", ships[101].transform, false, new Vector3(0f, -2f, 0f));
 		ships[102].Hooks = Obj("Hooks", ships[102].transform, false);
-		// defence (MassOnOff group 0): 29 fires bullets, 93 rockets
+		// defence: 29 fires bullets, 93 rockets
 		foreach (int i in new int[] { 29, 93 })
 		{
 			bullet shot = Add<MeshRenderer>(i == 29 ? "Bullet" : "Rocket", bld[i].transform).gameObject.AddComponent<bullet>();
@@ -392,11 +378,11 @@ public static class Scene
 			for (int t = 0; t < 15; t++) b.TovMax[t] = 100;
 			foreach (ResType r in new ResType[] { ResType.Metall, ResType.Water, ResType.Zerno, ResType.PumpCrystall, ResType.Engine, ResType.ZernoGrapes, ResType.ZernoSalad, ResType.ZernoFruit }) b.Tov_REQVIRT[(int)r] = true;
 			b.ParkingPlace = underConstruct[i].transform;
-			// the sites of the sizes 1 and 2 take the ground plan of their building, the orbit's (13) its place's
+			// the ground plans of the sites of sizes 1 and 2 and of the orbit's (13)
 			if (i <= 1) underConstruct[i].AddComponent<BoxCollider>().size = i == 0 ? new Vector3(5f, 1f, 5f) : new Vector3(10f, 1f, 5f);
 			if (i == 13) underConstruct[i].AddComponent<BoxCollider>().size = new Vector3(10f, 1f, 10f);
 			b.Grid = Obj("Grid", underConstruct[i].transform);
-			b.Grid.AddComponent<UnityEngine.EventSystems.EventTrigger>();
+			b.Grid.AddComponent<EventTrigger>();
 			b.Grid.AddComponent<grid>().BuildHere = b;
 		}
 		// a building's grid takes the pointer's events on its ground plan
@@ -408,8 +394,7 @@ public static class Scene
 				g.layer = 9;
 				g.AddComponent<BoxCollider>().size = plan != null ? plan.size : new Vector3(5f, 1f, 5f);
 			}
-		// the surface colonies' starting buildings, finished (BuildIt -1): the first storage with 50 water and food and 20 of
-		// each other good (accumulators give the energy), five houses (20 places each) and a workplace (10 workers, 5 energy)
+		// the surface colonies' starting buildings: the first storage with its goods, five houses and a mine
 		for (int i = 0; i <= 9; i++)
 		{
 			int[] start = { 0, 16, 16, 16, 16, 16, 1 };
@@ -446,8 +431,7 @@ public static class Scene
 		car.OnEngine = car.OffEngine = Clips("Engine", 1)[0];
 		car.EngineWork.clip = Clips("EngineWork", 1)[0];
 		car.EngineWork.loop = true;
-		// a square with its crowd, a printer, a robot arm, a fire light, a camera rig, a fountain's effect
-		// that plays while the square's night light is lit
+		// a square with its crowd, a printer, a robot arm, a fire light, a camera rig, a fountain lit at night
 		Transform square = bld[121].transform;
 		PeopSquare crowd = Add<MeshRenderer>("Crowd", square).gameObject.AddComponent<PeopSquare>();
 		crowd.transform.localScale = new Vector3(8f, 8f, 1f);
@@ -496,7 +480,7 @@ public static class Scene
 		h.UserUI = uiObj;
 		h.SetSingletone = ui;
 		Wire(h, canvas);
-		// the labels hold their localization keys: H_Localization shows them in the chosen language
+		// labels hold their localization keys
 		h.MessageYesText.text = "yes";
 		h.MessageNoText.text = "no";
 		ui.NewCliff = cliff;
@@ -506,10 +490,10 @@ public static class Scene
 		ui.BuildUnderConstructPrefab = underConstruct;
 		ui.AviationPrefab = new GameObject[] { Drone("Agrar", 2, prefabs), Drone("Drone", 1, prefabs) };
 		ui.OblomokPrefab = new GameObject[] { Obj("Oblomok0", prefabs), Obj("Oblomok1", prefabs), Obj("Oblomok2", prefabs) };
-		// the ground far below the cliffs: DropOblomok lays the wreckage there (layer Default, in RaycastDOF)
+		// the ground far below the cliffs
 		Obj("Ground", null, true, new Vector3(0f, -151f, 0f)).AddComponent<BoxCollider>().size = new Vector3(3000f, 2f, 3000f);
 		ui.RaycastDOF = 1 | 1 << 8;
-		// the cinematic of the debris storm looks at the wreck (its shots 47-49 sit on it)
+		// the wreck's place, for the debris storm's cinematic
 		ui.SpecOblom = Obj("SpecOblom", null).transform;
 		ui.RaycastDOF_Megapolis = 1 << 20;
 		ui.AttackArrowPref = Obj("AttackArrow", prefabs);
@@ -517,7 +501,6 @@ public static class Scene
 		ui.ISOMETRIC = isometric.GetComponent<Camera>();
 		ui.TURIST = turist.GetComponent<Camera>();
 		ui.CINEMATIC = cinematic.GetComponent<Camera>();
-		ui.UIcamera = resizer.CameraUI.gameObject;
 		ui.SunLight = Add<Light>("SunLight", null);
 		ui.SunLight.gameObject.AddComponent<H_Weather>().enabled = false;
 		Add<Light>("H_light", null);
@@ -525,15 +508,12 @@ public static class Scene
 		bloomControl bloom = normal.gameObject.AddComponent<bloomControl>();
 		bloom.CtrlIt = normal.gameObject.AddComponent<UnityStandardAssets.ImageEffects.Bloom>();
 		bloom.MyCam = normal.GetComponent<Camera>();
-		ui.CameraLight = Add<Light>("CameraLight", normal.transform);
 		Toggle[] cliffs = Many<Toggle>("SelectCliffForGen", 9, panels);
 		foreach (Toggle t in cliffs) t.isOn = true;
 		Set(ui, "SelectCliffForGen", cliffs);
 		Set(ui, "MegapRefl", Add<ReflectionProbe>("MegapRefl", null));
 		ui.ModeParams = Many<Toggle>("ModeParams", 9, panels);
 		ui.UnivDone = new bool[74];
-		ui.UnivT3 = new bool[74];
-		ui.UniveStartEnable = new bool[74];
 		ui.UnivIcons = new GameObject[74];
 		for (int i = 0; i < 74; i++)
 		{
@@ -542,16 +522,14 @@ public static class Scene
 			int research = i;
 			ui.UnivIcons[i].AddComponent<Button>().onClick.AddListener(() => ui.SetResearch(research));
 		}
-		// research 0 is the one chosen at the start
+		// research 0 is chosen at the start
 		ui.UnivSelected = Obj("UnivSelected", ui.UnivIcons[0].transform);
-		// what the modes lock (OkMode): buttons not for the simulation, buttons of the megapolis, what the simulation hides
-		// and what it shows
+		// what the modes lock
 		ui.LockInSimulation = Many<Button>("LockInSimulation", 2, panels);
 		ui.LockInMegapolis = Many<Button>("LockInMegapolis", 2, panels);
 		ui.LockInMegapolisAsHide = Objs("LockInMegapolisAsHide", 2, panels);
 		ui.LockInMegapolisAsShow = Objs("LockInMegapolisAsShow", 2, panels);
-		// the day's colours (SetGammaColor blends them through each phase): fog and sky, sunlight, ambient shade; office
-		// windows lit by night and dark by day; clouds dark by night, rosy at dawn and dusk, white by day
+		// the day's colours: fog and sky, sunlight, shade, office windows, clouds
 		ui.GammaFog = Day(new Color(0.05f, 0.07f, 0.15f), new Color(0.85f, 0.6f, 0.45f), new Color(0.5f, 0.6f, 0.7f), new Color(0.6f, 0.35f, 0.3f));
 		ui.GammaLight = Day(new Color(0.3f, 0.35f, 0.55f), new Color(1f, 0.75f, 0.55f), new Color(1f, 0.95f, 0.9f), new Color(1f, 0.6f, 0.4f));
 		ui.GammaShadow = Day(new Color(0.08f, 0.09f, 0.15f), new Color(0.35f, 0.3f, 0.3f), new Color(0.4f, 0.4f, 0.45f), new Color(0.3f, 0.22f, 0.25f));
@@ -563,13 +541,13 @@ public static class Scene
 		ui.LightCustom = Many<Slider>("LightCustom", 12, panels);
 		ui.WaetherFX = Many<ParticleSystem>("WaetherFX", 10, null);
 		ui.WaetherFX[1].gameObject.AddComponent<AudioSource>().enabled = false;
-		// the weather effects are off until a campaign disaster's weather comes (SET_OWERRIDE_FX)
+		// the weather effects start off
 		foreach (ParticleSystem p in ui.WaetherFX) p.enableEmission = false;
 		ui.SpeechWoman = Clips("SpeechWoman", 7);
 		ui.SpeecHwomanQueue = new int[] { -1, -1, -1, -1, -1 };
 		ui.OtherSound = Clips("OtherSound", 2);
 		ui.FlashSound = Clips("FlashSound", 2);
-		// a lightning hit: a short flare with a light, then gone
+		// a lightning hit
 		H_FX flash = Add<ParticleSystem>("FlashHit", prefabs).gameObject.AddComponent<H_FX>();
 		flash.PlayOnAwake = flash.PutLight = flash.DeleteWhenNoParticles = true;
 		flash.PlayOnAwake_Sec = 0.5f;
@@ -580,18 +558,17 @@ public static class Scene
 		ui.FlashHitPref = flash.gameObject;
 		ui.TerrasName = new Text[5];
 		for (int i = 0; i < 5; i++) ui.TerrasName[i] = Add<Text>("TerraName", Obj("TerraBtn" + i, panels).transform);
-		// the colonies' buttons (the names' parents) take the camera to their colony
+		// the colonies' buttons
 		for (int i = 0; i < 5; i++)
 		{
 			int colony = i;
 			ui.TerrasName[i].transform.parent.gameObject.AddComponent<Button>().onClick.AddListener(() => ui.SetCameraCliffBTN(colony));
 		}
 		ui.TerrasMoney = Many<Text>("TerrasMoney", 5, panels);
-		ui.TerrasPrestige = Many<Image>("TerrasPrestige", 5, panels);
 		ui.TerrasSelected = Objs("TerrasSelected", 5, panels);
 		ui.TerraCustomName = Many<InputField>("TerraCustomName", 3, panels);
 		foreach (InputField f in ui.TerraCustomName) f.gameObject.SetActive(false);
-		// a surface colony's rename button shows its name field, which renames it when typing ends
+		// a surface colony's rename button and name field
 		for (int i = 0; i < 3; i++)
 		{
 			int id = i;
@@ -602,10 +579,8 @@ public static class Scene
 			field.onEndEdit.AddListener(name => ui.RenameCliff(id));
 			field.onEndEdit.AddListener(name => field.gameObject.SetActive(false));
 		}
-		ui.Spec_CreditValue = Many<Text>("Spec_CreditValue", 5, panels);
-		ui.Spec_CreditIt = Many<Button>("Spec_CreditIt", 5, panels);
 		ui.Spec_AdminLimitGained = Many<Image>("Spec_AdminLimitGained", 5, panels);
-		// the limit signs are hidden until TerraFunction lights one
+		// the limit signs start hidden
 		foreach (Image sign in ui.Spec_AdminLimitGained) sign.gameObject.SetActive(false);
 		ui.AdminFade = new float[5];
 		ui.IncCredit = Wired<FadeTextUI>("IncCredit", 5, panels);
@@ -616,7 +591,7 @@ public static class Scene
 		ui.BuyLess = Many<InputField>("BuyLess", 15, panels);
 		ui.OnceSell = Many<InputField>("OnceSell", 15, panels);
 		ui.OnceBuy = Many<InputField>("OnceBuy", 15, panels);
-		// the trade settings take the fields when typing ends
+		// the trade fields
 		foreach (InputField[] fields in new InputField[][] { ui.SellMore, ui.BuyLess, ui.OnceSell, ui.OnceBuy })
 			foreach (InputField f in fields) f.onEndEdit.AddListener(text => ui.ChangeTradingSettings());
 		ui.BtnSelectShuttleTarg = new Transform[4];
@@ -634,16 +609,14 @@ public static class Scene
 		ui.ImagehonorList = new Sprite[31];
 		for (int i = 3; i < 31; i++) ui.ImagehonorList[i] = Blank();
 		ui.BuildListHIDE_ORB = Objs("BuildListHIDE_ORB", 15, panels);
-		// the orbital station's own build buttons (SetStartupCamera hides them for the surface)
+		// the orbital station's own build buttons
 		ui.BuildListSHOW_ORB = Objs("BuildListSHOW_ORB", 4, panels);
 		foreach (GameObject b in ui.BuildListSHOW_ORB) b.SetActive(true);
-		// the game cameras draw every layer but UI (5), which CameraUI draws; the scene's objects lie on Default and
-		// the flying ones on 20 alike on the surface, the orbital station and the megapolis
+		// the game cameras draw every layer but UI (5)
 		ui.CamDefault = ui.CamOrbital = ui.CamMegapol = ~(1 << 5);
-		ui.Prestige = Many<Image>("Prestige", 20, panels);
 		ui.Grid = Objs("Grid", 13, panels);
 		ui.ReourceBarText = Many<Text>("ReourceBarText", 15, panels);
-		// the notes' icons (H.Notify_add): money, a medal, each good; blank placeholders for the game's pictures
+		// the notes' icons: money, a medal, each good
 		ui.ICmoneyIcon = Blank();
 		ui.MedalIcon = Blank();
 		ui.TovIcon = new Sprite[30];
@@ -665,7 +638,6 @@ public static class Scene
 		foreach (GameObject p in ui.PeopPregenSit) p.AddComponent<Animator>();
 		ui.Signal = Obj("Signal", panels, false).AddComponent<LostSignal>();
 		ui.LocBldAntene = Add<Button>("LocBldAntene", panels).gameObject;
-		ui.StartInIceCitadelDown = false;
 		ui.HighlighterPREFAB = Obj("Highlighter", prefabs);
 		ui.HighlighterPREFAB_DownLevel = Obj("HighlighterDown", prefabs);
 		foreach (GameObject hl in new GameObject[] { ui.HighlighterPREFAB, ui.HighlighterPREFAB_DownLevel }) { Obj("Ring", hl.transform); Obj("Arrow", hl.transform); }
@@ -680,7 +652,7 @@ public static class Scene
 		for (int i = 0; i < 28; i++) ui.ModeBuildsList[i] = Obj("ModeBuild" + i, panels);
 		ui.AssetBunldMOD = new AssetBundle[28];
 		ui.MODE_LOADED = new GameObject[28];
-		// the orbital station's 40 cryo cells, frozen until thawed
+		// the orbital station's 40 cryo cells
 		ui.CrioCELLS = new GameObject[40];
 		for (int i = 0; i < 40; i++) ui.CrioCELLS[i] = Obj("CrioCELL" + i, cliff[10].transform);
 		ui.RaycastTERRAonly = 1 << 8;
@@ -694,8 +666,7 @@ public static class Scene
 			ui.Spec_GradeBtns[i].gameObject.AddComponent<Button>().onClick.AddListener(() => ui.GradeTo(up));
 		}
 		Wire(ui, panels, "GhostOfPrebuild");
-		// the mode window's presets and its OK, the map's regenerate button, the speed and pause buttons, the authority
-		// button with the medal window's pages
+		// the mode window, the map's regenerate button, speed, pause, the authority and medal buttons
 		for (int i = 0; i < 3; i++)
 		{
 			int mode = i;
@@ -708,7 +679,7 @@ public static class Scene
 		ui.HonorPoints.AddComponent<Button>().onClick.AddListener(ui.CallMedalMsgCurr);
 		ui.HonorMessageNext.AddComponent<Button>().onClick.AddListener(ui.CallMedalMsgNext);
 		ui.HonorMessagePrev.AddComponent<Button>().onClick.AddListener(ui.CallMedalMsgPrew);
-		// the building panel's buttons: the priority and its reset, the turns, the parts' buttons in their parts
+		// the building panel's buttons
 		ui.Prior.AddComponent<Button>().onClick.AddListener(ui.PriorBtnAct);
 		Add<Button>("ResetPrior", ui.BuildProperties.transform).onClick.AddListener(ui.ResetPriorBtnAct);
 		ui.Rot90.AddComponent<Button>().onClick.AddListener(() => ui.RotateOn(90));
@@ -725,29 +696,27 @@ public static class Scene
 		Add<Button>("ModularUp58", ui.Spec_MODULAR.transform).onClick.AddListener(() => ui.ModularUp(58));
 		Add<Button>("ModularRep59", ui.Spec_MODULAR.transform).onClick.AddListener(() => ui.ModularRep(59));
 		Add<Button>("ResetBridge", ui.Spec_Bridge.transform).onClick.AddListener(ui.ResetBridgeSettings);
-		// the colony bar's trade buttons (CheckLockMainButtons shows them where the colony has a portal, a spaceport) and
-		// the orbit's cryo thaw
+		// the colony bar's trade buttons, the cryo thaw
 		ui.LOCK_TRADE_PORTAL.AddComponent<Button>().onClick.AddListener(ui.AutoOpenPortalUI);
 		ui.LOCK_TRADE_SHUTTLE.AddComponent<Button>().onClick.AddListener(ui.AutoOpenShuttleUI);
 		ui.CrioBlock.AddComponent<Button>().onClick.AddListener(ui.UnfrostPeop);
-		// the ghost's colours: green on a free place, red on a taken one
+		// the ghost's colours: free, taken
 		ui.CanBuildHere.SetColor("_Color", new Color(0f, 1f, 0f, 0.5f));
 		ui.NotBuildHere.SetColor("_Color", new Color(1f, 0f, 0f, 0.5f));
-		// labels and window titles hold their localization keys, each title the one its window first shows
+		// labels and window titles hold their localization keys
 		ui.SpeedUpStatus.text = "Normal";
 		ui.TerraListFuncTitle.text = "Give1000to";
 		// the colony bar's window buttons, each under its lock
 		GameObject[] locks = { ui.LOCK_STORAGE, ui.LOCK_BANK, ui.LOCK_ADMIN, ui.LOCK_UNIVER };
-		UnityEngine.Events.UnityAction[] windows = { ui.TOGGLE_MAIN_STORAGE, ui.TOGGLE_MAIN_BANK, ui.TOGGLE_MAIN_ADMIN, ui.TOGGLE_MAIN_UNIVER };
+		UnityAction[] windows = { ui.TOGGLE_MAIN_STORAGE, ui.TOGGLE_MAIN_BANK, ui.TOGGLE_MAIN_ADMIN, ui.TOGGLE_MAIN_UNIVER };
 		for (int i = 0; i < 4; i++)
 		{
 			Button open = Add<Button>("Open" + locks[i].name.Substring(5), panels);
 			locks[i].transform.SetParent(open.transform);
 			open.onClick.AddListener(windows[i]);
 		}
-		// the administration's buttons: each group of workplaces put to sleep or woken (its flag on while awake), the colony
-		// list's functions (money, drones of each kind, the zeppelin, the bus) and the list's rows, the statistics' reset and
-		// highlight (finances, population, prestige), the loan paid back; the storage's reset
+		// the administration's buttons: workplace groups, the colony list's functions and rows, statistics, the loan; the
+		// storage's reset
 		ui.Admin_OnFlag = new GameObject[10];
 		for (int i = 0; i < 10; i++)
 		{
@@ -779,7 +748,7 @@ public static class Scene
 		Add<Button>("ResetStorageStats", ui.MAIN_STORAGE.transform).onClick.AddListener(ui.ResetStorageStats);
 		// what research unlocks is locked until it is done
 		foreach (GameObject l in new GameObject[] { ui.UranFilterLock, ui.DroneStationLock, ui.FekalijLock, ui.SuperbankLock }) l.SetActive(true);
-		// the camera-mode buttons: the tourist's view on (the isometric one off) and off again; the isometric view likewise
+		// the tourist and isometric view toggles
 		Toggle turistMode = Add<Toggle>("TuristMode", panels);
 		turistMode.onValueChanged.AddListener(ui.TuristON.SetActive);
 		turistMode.onValueChanged.AddListener(on => ui.IsometricON.SetActive(false));
@@ -789,7 +758,7 @@ public static class Scene
 		isometricMode.onValueChanged.AddListener(on => ui.TuristON.SetActive(false));
 		isometricMode.onValueChanged.AddListener(on => ui.SetGameCamera());
 		Rex laws = Obj("Laws", ui.MAIN_ADMIN.transform).AddComponent<Rex>();
-		// each law's button in the list, its icon the mark of the law shown
+		// the laws' list
 		laws.DocIconSetup = new GameObject[15];
 		for (int i = 0; i < 15; i++)
 		{
@@ -804,7 +773,7 @@ public static class Scene
 		laws.BtnDeactivate.AddComponent<Button>().onClick.AddListener(() => laws.SignOnOff(false));
 		laws.LawTitle.text = "LawTit0";
 
-		// campaign and special tasks (part of the game UI)
+		// campaign and special tasks
 		Campain campain = Obj("Campain", uiObj.transform).AddComponent<Campain>();
 		campain.TASKS = new Task[41];
 		for (int i = 0; i < 41; i++)
@@ -821,7 +790,7 @@ public static class Scene
 			t.ORBITAL_ORDER = i >= 35;
 			if (i >= 24)
 			{
-				// the tasks after the tutorial have five minutes (two days' light) for their goal
+				// five minutes for the goal
 				t.TASK_TEXT2 = "TaskTime";
 				t.TimeToDone = 300;
 			}
@@ -830,12 +799,10 @@ public static class Scene
 			else if (i == 2) t.GainPopulation = 20;
 			// an orbital order: a new storage
 			else if (i >= 35) t.BuildStorageCnt = 1;
-			// the others: 60 people in a colony (it has 100 places; an empty one passes 60 in two days)
+			// the others: 60 people in a colony
 			else if (i >= 24) t.GainPopulation = 60;
 			else t.GainPopulation = 50 * i;
-			// the disasters 24-31 bring a weather for two days (33, the raid, and 32, which turns into it from authority
-			// 20, bring none): a storm, clear skies, sickness, fog, clear skies, the harsh one, the debris storm with its
-			// cinematic on the wreck, a storm again
+			// the disasters 24-31 bring a weather for two days
 			if (i >= 24 && i <= 31)
 			{
 				t.SPEC_OWERRIDE_ID = new int[] { 1, 2, 3, 4, 5, 7, 8, 1 }[i - 24];
@@ -859,7 +826,7 @@ public static class Scene
 		campain.SkipTutBtn.AddComponent<Button>().onClick.AddListener(campain.SkipTutor);
 		campain.RewardBtn.AddComponent<Button>().onClick.AddListener(() => campain.GetRevard(true));
 		campain.ShtrafBtn.AddComponent<Button>().onClick.AddListener(() => campain.GetRevard(false));
-		// the task bar's tutorial button shows the current task's page, the page's arrows the pages before and after
+		// the tutorial's button and arrows
 		Add<Button>("TutorBtn", campain.Taskbar.transform).onClick.AddListener(campain.SetTutor);
 		campain.TutBack.AddComponent<Button>().onClick.AddListener(() => campain.SetTutorOther(-1));
 		campain.TutNext.AddComponent<Button>().onClick.AddListener(() => campain.SetTutorOther(1));
@@ -892,7 +859,7 @@ public static class Scene
 		spec.QwestTitle.text = "stask0";
 		ui.SpecTaskLink = spec;
 
-		// cinematics (on the cinematic camera, off until RunCinematic)
+		// cinematics
 		Cinema cinema = cinematic.gameObject.AddComponent<Cinema>();
 		cinema.enabled = false;
 		cinema.CinemCamera = cinematic.transform;
@@ -921,16 +888,16 @@ public static class Scene
 		Wire(cinema, cinematic.transform);
 		ui.EnablerCinemLink = cinema;
 
-		// UI effects and keys: the dialog's buttons answer Enter / Escape, a spinner at start, pop-ups, blinks, pulses, hints
+		// UI effects and keys
 		h.MessageYes.transform.SetParent(h.MessageWindow.transform);
 		h.MessageNo.transform.SetParent(h.MessageWindow.transform);
 		h.MessageYes.gameObject.AddComponent<H_Enter_key>();
 		h.MessageNo.gameObject.AddComponent<H_Escape_key>();
-		// the build panel's cancel button answers Escape and a right click
+		// the build panel's cancel button
 		Button cancel = Add<Button>("Cancel", ui.BuildPanel.transform);
 		Wire(cancel.gameObject.AddComponent<H_Escape_key>(), cancel.transform);
 		cancel.onClick.AddListener(ui.CancelBuild);
-		// the build list (opened by BuildNewBtn): a button for each building with a price
+		// the build list: a button for each building with a price
 		ui.BuildNewBtn.gameObject.AddComponent<Button>().onClick.AddListener(() => ui.BuildList.SetActive(true));
 		for (int i = 0; i < bld.Length; i++)
 		{
@@ -951,8 +918,7 @@ public static class Scene
 				f.FadeSpeed = 1f;
 				f.transform.localPosition = new Vector3(0f, 30f, 0f);
 			}
-		// the price signs over a text's sprite: the drones' SellPlash/BuyPlash (TECH lights them, they hide when faded) and
-		// the shuttle's PrefSellFade/PrefBuyFade (Instantiate makes them, they are gone when faded)
+		// the price signs of the drones and the shuttle
 		foreach (GameObject d in ui.AviationPrefab)
 			foreach (string plash in new string[] { "SellPlash", "BuyPlash" }) Fading(d.transform.Find(plash).gameObject, true);
 		Fading(ui.PrefSellFade, false);
@@ -1037,7 +1003,7 @@ public static class Scene
 		return t;
 	}
 
-	// a house part's six buttons, each switching the house to a variant of its group (GradeGardenTo)
+	// a house part's six variant buttons
 	static Button[] Variants(USER_UI ui, GameObject part, int first)
 	{
 		Button[] a = Many<Button>("Variant", 6, part.transform);
@@ -1098,8 +1064,7 @@ public static class Scene
 		f.OwnedByDrone = ownedByDrone;
 	}
 
-	// a carrier of goods on a building: its body, a model for each good it carries (with a second load's model) and its
-	// sale and purchase signs, where the script has them
+	// a carrier of goods on a building: its body, its goods' models, its price signs
 	static T Carrier<T>(string name, Transform building) where T : MonoBehaviour
 	{
 		GameObject go = Obj(name, building, true, new Vector3(0f, 2f, 0f));
@@ -1172,8 +1137,7 @@ public static class Scene
 		Field(o, name).SetValue(o, v);
 	}
 
-	// what the scene file gives every serialised field still unset: empty arrays and strings, and one plain object
-	// (inactive for a GameObject) for each reference to an engine component or material
+	// what the scene file gives every serialised field still unset: empty arrays and strings, a plain object
 	static void Wire(Component c, Transform parent, params string[] unset)
 	{
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
