@@ -1,5 +1,4 @@
-// Stand-in for Unity's legacy Standard Assets image effects (namespace UnityStandardAssets.ImageEffects):
-// renderer effects, here plain behaviours that hold their values.
+// Stand-in for the Standard Assets image effects (UnityStandardAssets.ImageEffects): plain behaviours holding their values.
 using UnityEngine;
 
 namespace UnityStandardAssets.ImageEffects

@@ -1,6 +1,4 @@
-// Stand-in for Facepunch.Steamworks (v2 API, namespaces Steamworks and Steamworks.Data): only the members
-// SteamTest.cs calls. No Steam client runs here: SteamClient.Init fails as the real library does when Steam
-// isn't running, IsValid stays false, the app is not owned. Achievements are kept in memory.
+// Stand-in for Facepunch.Steamworks (v2): no Steam client runs, Init fails, the app is not owned; achievements in memory.
 using System;
 using System.Collections.Generic;
 using Steamworks.Data;

@@ -14,7 +14,7 @@ namespace UnityEngine
 
 		static bool IsBase(Type t) => t == typeof(MonoBehaviour) || t == typeof(Behaviour) || t == typeof(Component) || t == typeof(Object) || t == typeof(object) || t == typeof(Transform) || t == null;
 
-		// Fields Unity's serializer keeps: engine types here keep all their state; user types public or [SerializeField], not static/readonly/[NonSerialized].
+		// what the serializer keeps: an engine type's whole state, a script's public or [SerializeField] instance fields
 		static FieldInfo[] SerializedFields(Type type)
 		{
 			if (s_Fields.TryGetValue(type, out FieldInfo[] r)) return r;
@@ -47,7 +47,7 @@ namespace UnityEngine
 		static bool IsPlainSerializable(Type t) => t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t)
 			&& !typeof(Delegate).IsAssignableFrom(t) && !(t.IsGenericType && t.Namespace == "System.Collections.Generic") && t.GetConstructor(Type.EmptyTypes) != null;
 
-		// Unity's serializer never leaves serialized arrays, strings, lists or plain classes null.
+		// the serializer never leaves serialized arrays, strings, lists or plain classes null
 		internal static void FillNulls(object o) => FillNulls(o, 0);
 		static void FillNulls(object o, int depth)
 		{

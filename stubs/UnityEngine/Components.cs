@@ -1,15 +1,14 @@
-// Stand-in for Unity's built-in components (Camera, Light, audio, animation, particles, renderers, materials, rigidbody, colliders, ...), not Unity itself.
+// Stand-in for Unity's built-in components (camera, light, audio, animation, particles, renderers, colliders), not Unity itself.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-	public enum TransparencySortMode { Default, Perspective, Orthographic, CustomAxis }
-	public enum LightShadows { None, Hard, Soft }
-	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+	public enum CameraClearFlags { Skybox = 1, Depth = 3 }
+	public enum TransparencySortMode { CustomAxis = 3 }
+	public enum LightShadows { Soft = 2 }
+	public enum ForceMode { Force = 0, Impulse = 1 }
+	public enum WrapMode { Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
 
 	public class Camera : Behaviour
 	{
@@ -42,7 +41,7 @@ namespace UnityEngine
 		}
 		public Vector3 ViewportToScreenPoint(Vector3 p) { Rect r = pixelRect; return new Vector3(r.x + p.x * r.width, r.y + p.y * r.height, p.z); }
 		public Vector3 WorldToScreenPoint(Vector3 position) => ViewportToScreenPoint(WorldToViewportPoint(position));
-		// the ray from the camera through a screen point (the inverse of WorldToScreenPoint)
+		// the inverse of WorldToScreenPoint
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			Rect r = pixelRect;
@@ -89,7 +88,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		// as in Unity: on by default, the source plays its clip when its object becomes active
+		// as in Unity: the source plays its clip when its object becomes active
 		public bool playOnAwake = true;
 		public float volume = 1f;
 		public float pitch = 1f;
@@ -130,8 +129,7 @@ namespace UnityEngine
 		public float speed { get; internal set; }
 	}
 
-	// An animator controller asset: its states with their clip's length (s) and speed. The first is the default state,
-	// where the animator starts and where a state whose clip has played to its end goes back (its exit transition).
+	// an animator controller: its states' clip length (s) and speed; the first is the default state
 	public class RuntimeAnimatorController : Object
 	{
 		public AnimatorState[] states = new AnimatorState[0];
@@ -145,8 +143,7 @@ namespace UnityEngine
 		public float speed = 1f;
 	}
 
-	// Plays its controller's states on the game clock (layer 0 only): Play starts a state, its clip runs at the state's
-	// speed times the animator's, then the default state follows. Without a controller there is no state (speed 0).
+	// layer 0 only: a state played runs its clip, then the default state follows; no controller, no state (speed 0)
 	public class Animator : Behaviour
 	{
 		public float speed = 1f;
@@ -194,7 +191,7 @@ namespace UnityEngine
 		public AnimationClip clip;
 	}
 
-	// Enabled states advance by deltaTime*speed each frame after Update; Once/Default stop and rewind at the end, Loop wraps, ClampForever keeps going.
+	// enabled states advance each frame after Update; Default stops and rewinds at the end, Loop wraps, ClampForever goes on
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
@@ -212,19 +209,11 @@ namespace UnityEngine
 				return s;
 			}
 		}
+		// the default clip alone, or without one every state
 		public bool Play()
 		{
-			if (clip != null) return Play(clip.name);
-			foreach (AnimationState s in m_States.Values) s.enabled = true;
-			m_Playing = true;
-			return true;
-		}
-		public bool Play(string animation) => Play(animation, PlayMode.StopSameLayer);
-		public bool Play(string animation, PlayMode mode)
-		{
-			foreach (AnimationState s in m_States.Values) s.enabled = false;
-			AnimationState st = this[animation];
-			st.enabled = true;
+			foreach (AnimationState s in m_States.Values) s.enabled = clip == null;
+			if (clip != null) this[clip.name].enabled = true;
 			m_Playing = true;
 			return true;
 		}
@@ -281,7 +270,7 @@ namespace UnityEngine
 		{
 			set { if (m_SharedMaterials.Length == 0) m_SharedMaterials = new Material[1]; m_SharedMaterials[0] = value; m_Instanced = false; }
 		}
-		// .material gives this renderer its own copy on first use, as in Unity.
+		// .material gives this renderer its own copy on first use, as in Unity
 		public Material material
 		{
 			get
@@ -354,14 +343,13 @@ namespace UnityEngine
 	{
 		[NonSerialized] internal bool m_Enabled = true;
 		public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 	}
 	public class BoxCollider : Collider
 	{
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
 		// the world box that holds the turned box, as in Unity
-		public override Bounds bounds
+		public Bounds bounds
 		{
 			get
 			{

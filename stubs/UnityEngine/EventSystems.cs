@@ -1,5 +1,4 @@
-// Stand-in for Unity's UnityEngine.EventSystems (EventSystem with its standalone input module's pointer handling,
-// PhysicsRaycaster, EventTrigger, pointer events), not Unity itself.
+// Stand-in for Unity's UnityEngine.EventSystems (EventSystem, PhysicsRaycaster, EventTrigger), not Unity itself.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -16,14 +15,13 @@ namespace UnityEngine.EventSystems
 
 	public enum EventTriggerType
 	{
-		PointerEnter = 0, PointerExit = 1, PointerDown = 2, PointerUp = 3, PointerClick = 4, Drag = 5, Drop = 6, Scroll = 7,
-		UpdateSelected = 8, Select = 9, Deselect = 10, Move = 11, InitializePotentialDrag = 12, BeginDrag = 13, EndDrag = 14, Submit = 15, Cancel = 16
+		PointerEnter = 0, PointerExit = 1, PointerDown = 2, PointerUp = 3, PointerClick = 4
 	}
 
 	public class EventSystem : MonoBehaviour
 	{
 		static EventSystem s_Current;
-		// Host-set: whether the pointer is over UI this frame.
+		// set by the host: the pointer is over UI
 		public static bool PointerOverGui;
 		public static EventSystem current => s_Current;
 		public bool IsPointerOverGameObject() => PointerOverGui;
@@ -33,9 +31,7 @@ namespace UnityEngine.EventSystems
 		GameObject m_Over;
 		readonly GameObject[] m_Pressed = new GameObject[3];
 
-		// Each frame, as the standalone input module: the 3D object under the pointer (none over UI) gets enter and exit,
-		// with the objects above it up to the one it shares with the last; each mouse button's press goes down to the
-		// object's event handler, its release goes up to the handler pressed and clicks it when still over it.
+		// as the standalone input module: enter and exit, down, up and click to the 3D object under the pointer
 		void Update()
 		{
 			GameObject over = PointerOverGui ? null : Raycast();
@@ -96,8 +92,7 @@ namespace UnityEngine.EventSystems
 		}
 	}
 
-	// On a camera: the event system finds the 3D objects under the pointer on the layers of the camera's culling mask
-	// and this event mask.
+	// on a camera: the pointer's 3D objects on its culling mask's and this mask's layers
 	public class PhysicsRaycaster : MonoBehaviour
 	{
 		[SerializeField] LayerMask m_EventMask = -1;

@@ -91,14 +91,9 @@ namespace UnityEngine
 		public T[] GetComponents<T>()
 		{
 			List<T> r = new List<T>();
-			GetComponents(r);
-			return r.ToArray();
-		}
-		public void GetComponents<T>(List<T> results)
-		{
-			results.Clear();
 			foreach (Component c in m_Components)
-				if (c is T t && !c.m_Destroyed) results.Add(t);
+				if (c is T t && !c.m_Destroyed) r.Add(t);
+			return r.ToArray();
 		}
 
 		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);

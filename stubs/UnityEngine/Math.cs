@@ -137,7 +137,7 @@ namespace UnityEngine
 		}
 		public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
-		// Unity order: rotate about z, then x, then y (degrees).
+		// Unity order: rotate about z, then x, then y (degrees)
 		public static Quaternion Euler(float x, float y, float z)
 		{
 			float hx = x * Mathf.Deg2Rad * 0.5f, hy = y * Mathf.Deg2Rad * 0.5f, hz = z * Mathf.Deg2Rad * 0.5f;
@@ -146,7 +146,6 @@ namespace UnityEngine
 			Quaternion qz = new Quaternion(0, 0, Mathf.Sin(hz), Mathf.Cos(hz));
 			return qy * qx * qz;
 		}
-		public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
 		public Vector3 eulerAngles
 		{
@@ -169,7 +168,7 @@ namespace UnityEngine
 				}
 				return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
 			}
-			set { this = Euler(value); }
+			set { this = Euler(value.x, value.y, value.z); }
 		}
 		static float Wrap(float a) { a %= 360f; if (a < 0f) a += 360f; if (a >= 360f) a -= 360f; return a; }
 
@@ -181,12 +180,11 @@ namespace UnityEngine
 			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, Mathf.Cos(h));
 		}
 
-		public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
-		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
+		public static Quaternion LookRotation(Vector3 forward)
 		{
 			if (forward.sqrMagnitude < 1E-12f) return identity;
 			Vector3 f = forward.normalized;
-			Vector3 r = Vector3.Cross(upwards, f);
+			Vector3 r = Vector3.Cross(Vector3.up, f);
 			if (r.sqrMagnitude < 1E-12f)
 			{
 				// forward parallel to up: pick any perpendicular right

@@ -43,10 +43,9 @@ namespace UnityEngine
 			return o;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-		public static Object FindObjectOfType(Type type)
+		public static T FindObjectOfType<T>() where T : Object
 		{
-			foreach (Object o in Engine.Find(type, false)) return o;
+			foreach (Object o in Engine.Find(typeof(T), false)) return (T)o;
 			return null;
 		}
 		public static T[] FindObjectsOfType<T>() where T : Object

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Resources (text assets read from Resources folders copied beside the program), not Unity itself.
+// Stand-in for Unity's Resources (.txt assets of the Resources folders beside the program), not Unity itself.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,7 +7,6 @@ namespace UnityEngine
 {
 	public static class Resources
 	{
-		static readonly string[] s_Extensions = { ".txt", ".csv", ".json", ".xml", ".bytes", ".html", ".htm", ".yaml", ".fnt" };
 		static List<string> s_Roots;
 
 		static List<string> Roots()
@@ -24,16 +23,13 @@ namespace UnityEngine
 			return s_Roots;
 		}
 
-		public static Object Load(string path) => Load(path, typeof(Object));
-		public static Object Load(string path, Type systemTypeInstance)
+		public static Object Load(string path)
 		{
-			if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
 			foreach (string root in Roots())
-				foreach (string ext in s_Extensions)
-				{
-					string f = Path.Combine(root, path.Replace('\\', '/') + ext);
-					if (File.Exists(f)) return new TextAsset(File.ReadAllBytes(f), Path.GetFileName(path));
-				}
+			{
+				string f = Path.Combine(root, path.Replace('\\', '/') + ".txt");
+				if (File.Exists(f)) return new TextAsset(File.ReadAllBytes(f), Path.GetFileName(path));
+			}
 			return null;
 		}
 		public static Object[] FindObjectsOfTypeAll(Type type) => Engine.FindArray(type, true);

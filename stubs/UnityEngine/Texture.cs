@@ -15,8 +15,7 @@ namespace UnityEngine
 	{
 		public Texture2D(int width, int height) { m_Width = width; m_Height = height; }
 
-		public bool LoadImage(byte[] data) => LoadImage(data, false);
-		public bool LoadImage(byte[] data, bool markNonReadable)
+		public bool LoadImage(byte[] data)
 		{
 			ImageResult img;
 			try { img = ImageResult.FromMemory(data, ColorComponents.RedGreenBlueAlpha); }

@@ -104,13 +104,7 @@ namespace UnityEngine
 			else position += TransformDirection(translation);
 		}
 		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-		public void Rotate(Vector3 eulers, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulers.x, eulers.y, eulers.z);
-			if (relativeTo == Space.Self) localRotation = m_LocalRotation * q;
-			else rotation = rotation * (Quaternion.Inverse(rotation) * q * rotation);
-		}
-		public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
+		public void Rotate(float xAngle, float yAngle, float zAngle) => localRotation = m_LocalRotation * Quaternion.Euler(xAngle, yAngle, zAngle);
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
 			Quaternion q = Quaternion.AngleAxis(angle, axis);

@@ -60,18 +60,19 @@ namespace UnityEngine.UI
 	{
 		[Serializable] public class SliderEvent : UnityEvent<float> { }
 		public SliderEvent onValueChanged = new SliderEvent();
-		[SerializeField] float m_MinValue, m_MaxValue = 1f, m_Value;
+		[SerializeField] float m_MaxValue = 1f, m_Value;
 		[SerializeField] bool m_WholeNumbers;
-		public float value { get => m_Value; set => Set(value, true); }
-		public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value, true); } }
-		public bool wholeNumbers { get => m_WholeNumbers; set { m_WholeNumbers = value; Set(m_Value, true); } }
-		void Set(float input, bool notify)
+		public float value { get => m_Value; set => Set(value); }
+		public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value); } }
+		public bool wholeNumbers { get => m_WholeNumbers; set { m_WholeNumbers = value; Set(m_Value); } }
+		// the minimum value is 0
+		void Set(float input)
 		{
-			float v = Mathf.Clamp(input, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));
+			float v = Mathf.Clamp(input, Mathf.Min(0f, m_MaxValue), Mathf.Max(0f, m_MaxValue));
 			if (m_WholeNumbers) v = Mathf.Round(v);
 			if (m_Value == v) return;
 			m_Value = v;
-			if (notify) onValueChanged.Invoke(v);
+			onValueChanged.Invoke(v);
 		}
 	}
 
