@@ -180,7 +180,7 @@ public class CameraTests
 		H.singletone.Settings_InvZoom.isOn = true;
 		float rot = cam.Rot_Z, zoom = cam.Zoom;
 		Drag(1, new Vector3(200f, 0f, 0f));
-		Assert.True(Mathf.DeltaAngle(rot, cam.Rot_Z) < -5f);
+		Assert.InRange(Mathf.Repeat(rot - cam.Rot_Z, 360f), 5f, 180f);
 		Hold(KeyCode.KeypadPlus, 50);
 		Assert.True(cam.Zoom > zoom + 2f);
 	}
@@ -225,7 +225,7 @@ public class CameraTests
 		EngineLoop.Run(5);
 		Assert.NotEqual(still, cam.transform.localRotation);
 		EngineLoop.Run(200);
-		Assert.True(Quaternion.Angle(still, cam.transform.localRotation) < 0.5f);
+		Assert.True(Mathf.Abs(Quaternion.Dot(still, cam.transform.localRotation)) > 0.99999f);
 	}
 
 	// Escape cuts a cinematic short

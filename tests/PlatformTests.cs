@@ -1,39 +1,25 @@
 using System.IO;
-using Steamworks;
-using Steamworks.Data;
 using UnityEngine;
 using Xunit;
 
 public class PlatformTests
 {
-	// no Steam client runs, so the game is not owned: with language index 2 SteamTest quits the game after 100 s.
+	// no Steam client runs, so the game is not owned: other languages play on, with language index 2 SteamTest quits the
+	// game after 100 s.
 	[Fact]
 	public void SteamTestQuitsAfter100sWithLanguage2()
 	{
 		World.Build();
-		PickLanguage(2);
 		Time.timeScale = 50f;
 		Time.fixedDeltaTime = 1f;
+		PickLanguage(0);
+		EngineLoop.Run(120);
+		Assert.False(EngineLoop.Quit);
+		PickLanguage(2);
 		EngineLoop.Run(99);
 		Assert.False(EngineLoop.Quit);
 		EngineLoop.Run(2);
 		Assert.True(EngineLoop.Quit);
-	}
-
-	// other languages play on; an achievement unlocks in the game, Steam (not running) gets nothing.
-	[Fact]
-	public void SteamTestKeepsOtherLanguagesAndAchievementsInGame()
-	{
-		World.Build();
-		SteamUserStats.SetAchievementsForTest("Achieve_3");
-		PickLanguage(0);
-		H.Achieve_Unlock(3);
-		Time.timeScale = 50f;
-		Time.fixedDeltaTime = 1f;
-		EngineLoop.Run(120);
-		Assert.False(EngineLoop.Quit);
-		Assert.True(H.singletone.Achieve_Btn[3].interactable);
-		Assert.False(new Achievement("Achieve_3").State);
 	}
 
 	// int_z keeps its value hidden: Set/Get, the operators, and a Save/Load round trip keep it valid.

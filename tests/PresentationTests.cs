@@ -17,7 +17,7 @@ public class PresentationTests
 
 	static void RunSeconds(float s)
 	{
-		EngineLoop.Run(Mathf.CeilToInt(s / EngineLoop.FrameStep));
+		EngineLoop.Run((int)Math.Ceiling(s / EngineLoop.FrameStep));
 	}
 
 	// a narrator line plays at once; lines called meanwhile wait in the queue (a second barge line 5 is not

@@ -73,19 +73,6 @@ namespace Steamworks
 		{
 			return StatsRecieved;
 		}
-
-		// Tests only: stats as received from Steam with these achievements, all locked.
-		public static void SetAchievementsForTest(params string[] ids)
-		{
-			identifiers.Clear();
-			States.Clear();
-			foreach (string id in ids)
-			{
-				identifiers.Add(id);
-				States[id] = false;
-			}
-			StatsRecieved = true;
-		}
 	}
 }
 
@@ -99,8 +86,6 @@ namespace Steamworks.Data
 		}
 
 		public string Identifier { get; }
-
-		public bool State { get { return SteamUserStats.States.TryGetValue(Identifier, out bool s) && s; } }
 
 		public bool Trigger(bool apply = true)
 		{

@@ -26,9 +26,8 @@ namespace UnityEngine
 				Directory.CreateDirectory(s_PersistentDataPath);
 				return s_PersistentDataPath;
 			}
-			set => s_PersistentDataPath = value;
 		}
-		public static void SetPersistentDataPath(string path) => persistentDataPath = path;
+		public static void SetPersistentDataPath(string path) => s_PersistentDataPath = path;
 		public static void Quit() => Engine.ApplicationQuit();
 
 		public static SystemLanguage systemLanguage
