@@ -74,7 +74,7 @@ public class CampaignTests
 	// with disasters only, the skipped tutorial leads from one disaster to the next. Each is forecast in its
 	// calm, brings its weather when it shows, marks its place and counts its days as progress; paid, it takes the
 	// weather back. The storm rains with its sound; storms strike lightning (a flash, thunder, a hit on the colony in
-	// view); the debris storm drops a wreck and its cinematic looks at it.
+	// view); the debris storm drops a wreck on the ground below the cliffs and its cinematic looks at it.
 	[Fact]
 	public void DisastersAreForecastBringTheirWeatherAndEnd()
 	{
@@ -109,6 +109,7 @@ public class CampaignTests
 				wreck = true;
 				Assert.Equal(ui.SpecOblom.position, ui.LastEventCoord);
 				Assert.True(ui.SpecOblom.position.y < -148f);
+				Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name.StartsWith("Oblomok") && t.position == ui.SpecOblom.position);
 				Assert.True(World.RunUntil(() => H_camera.CurCamera == ui.CINEMATIC.GetComponent<H_camera>(), 500));
 				EngineLoop.Run(100);
 				Assert.InRange(Vector3.Distance(ui.CINEMATIC.transform.position, ui.SpecOblom.position), 0f, 120f);

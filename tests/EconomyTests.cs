@@ -184,17 +184,6 @@ public class EconomyTests : IDisposable
 		Assert.Equal(money, t.ICmoney);
 	}
 
-	// a new game shows 1 Month_1 2100 from its start; midnight turns the date on.
-	[Fact]
-	public void CalendarStartsIn2100AndAdvancesAtMidnight()
-	{
-		NewGame();
-		string month = H_Localization.GetTextLang("Month_1", "wasas");
-		Assert.Equal("1 " + month + " 2100", Ui.DateOut.text);
-		RunFrom(23 * 60 + 59);
-		Assert.Equal("2 " + month + " 2100", Ui.DateOut.text);
-	}
-
 	// the last day of the year: a new year, normal speed and fireworks over the colonies
 	[Fact]
 	public void NewYearSetsOffFireworks()

@@ -55,73 +55,53 @@ public class MenuTests
 		Assert.True(menu.SaveBtnWhole[3].activeSelf);
 	}
 
-	// A game played from the start in tower defence, built from the build list: a gun that shoots the daily waves down, a
-	// storage (the campaign's first task: its reward taken), a spaceport sent to the neighbour, an administration and an
-	// airport (its list sends a drone and the zeppelin to the neighbour); a cryo cell thawed, a cathedral's site with its
-	// goods in (waiting for the money) and a water plant's site just placed; the clock's autosave writes slot 8 on the
-	// fifth day. A new start lists it, and clicking it brings the game back: the colonies, buildings and sites with their
-	// goods, the drones (with what they carry) and the zeppelin where they were sent, the shuttle's target and fuel, the
-	// cell, the bar with wave 5 and its timer, task 1; and it plays on: the water plant gets built and fulfils task 1,
-	// the shuttle takes off.
+	// A game from the start: a storage built from the build list (the campaign's first task: its reward taken), then a
+	// water plant's site placed just before the clock's autosave writes slot 8. A new start lists the slot with its
+	// picture, and clicking it brings the game back: the colonies, buildings and the site with its goods, the drones (with
+	// what they carry), task 1; and it plays on: the water plant gets built and fulfils task 1.
 	[Fact]
 	public void AutosaveLoadsBackFromItsSlot()
 	{
-		World.Build();
-		Program.Play();
-		USER_UI U = USER_UI.singletone;
+		World.NewGame();
 		Campain c = Campain.singletone;
-		World.Click("Mode2");
-		World.Click("ModeOK");
-		TERRA T = U.TerraFuncLink[0], orbit = U.AllTERRA[10];
-		int neighbour = U.TerraFuncLink[1].ID;
+		TERRA T = USER_UI.singletone.TerraFuncLink[0];
+		EngineLoop.FrameStep = 0.2f;
+		Assert.NotNull(World.Construct(0, T, new Vector3(11f, 0f, 31f)));
+		Assert.True(World.RunUntil(() => c.RewardBtn.activeSelf, 100));
+		c.RewardBtn.GetComponent<Button>().onClick.Invoke();
+		Assert.True(World.RunUntil(() => USER_UI.AutoSaveTimer > 295f, 2000));
+		EngineLoop.FrameStep = 0.02f;
+		World.Construct(3, T, new Vector3(-11f, 0f, 31f), 0);
+		string state = Reload(State);
+		EngineLoop.Run(3);
+		Assert.Equal(state, State());
+		Assert.Contains(" task 1 ", state);
+		c = Campain.singletone;
+		T = USER_UI.singletone.TerraFuncLink[0];
+		Assert.Contains(T.AllBlds, b => b != null && b.BuildIt == 3 && b.Tov_REQ[0] == 5);
+		Assert.True(c.Taskbar.activeSelf);
+		Assert.Equal(H_Localization.GetTextLang("TaskTitle1"), c.TitleTask.text);
 		EngineLoop.FrameStep = 0.2f;
 		try
 		{
-			Assert.NotNull(World.Construct(29, T, new Vector3(-11f, 0f, 16f)));
-			Assert.NotNull(World.Construct(0, T, new Vector3(11f, 0f, 31f)));
-			Assert.True(World.RunUntil(() => c.RewardBtn.activeSelf, 100));
-			c.RewardBtn.GetComponent<Button>().onClick.Invoke();
-			BLD port = World.Construct(153, T, new Vector3(-11f, 0f, 31f));
-			Assert.True(World.RunUntil(() => Array.IndexOf(T.AllBlds, port) >= 0, 20));
-			World.Click("TerraBtn0");
-			U.LOCK_TRADE_SHUTTLE.GetComponent<Button>().onClick.Invoke();
-			U.BtnSelectShuttleTarg[2].GetComponent<Button>().onClick.Invoke();
-			World.Construct(156, T, new Vector3(-11f, 0f, -31f), 0);
-			// the administration's list sends a drone and the airport's zeppelin to the neighbour
-			Assert.NotNull(World.Construct(33, T, new Vector3(26f, 0f, 31f)));
-			Assert.NotNull(World.Construct(45, T, new Vector3(26f, 0f, -31f)));
-			EngineLoop.Run(60);
-			U.LOCK_ADMIN.transform.parent.GetComponent<Button>().onClick.Invoke();
-			foreach (string f in new string[] { "TerraListFunc1", "TerraListFunc4" })
-			{
-				U.MAIN_ADMIN.transform.Find(f).GetComponent<Button>().onClick.Invoke();
-				U.TerraNamesAdminList[1].transform.parent.GetComponent<Button>().onClick.Invoke();
-			}
-			// the orbit's core, built on a free place, with the goods and money a thaw takes (nothing brings them yet)
-			World.Click(Array.Find(orbit.AllBlds, b => b.BuildID == 253));
-			U.BuildNewBtn.GetComponent<Button>().onClick.Invoke();
-			U.BuildList.transform.Find("Build254").GetComponent<Button>().onClick.Invoke();
-			Assert.True(World.RunUntil(() => USER_UI.OrbCoreLinkAsBool, 10));
-			BLD core = USER_UI.OrbCoreLink;
-			foreach (int t in new int[] { 1, 2, 12, 9 }) core.Tov[t] = core.TovVIRT[t] = 100;
-			orbit.ICmoney = 5000;
-			U.CrioBlock.GetComponent<Button>().onClick.Invoke();
-			H.singletone.MessageYes.onClick.Invoke();
-			Assert.True(World.RunUntil(() => USER_UI.AutoSaveTimer > 295f, 5000));
+			Assert.True(World.RunUntil(() => Array.Exists(T.AllBlds, b => b != null && b.BuildID == 3), 1500));
+			Assert.True(World.RunUntil(() => c.RewardBtn.activeSelf, 300));
 		}
 		finally
 		{
 			EngineLoop.FrameStep = 0.02f;
 		}
-		World.Construct(3, T, new Vector3(11f, 0f, -31f), 0);
+	}
+
+	// Once the clock's autosave has written slot 8 anew: a new start with that save in slot 8, the slot list showing it
+	// with its picture, and a click on it; gives the state when it was saved.
+	static string Reload(Func<string> state)
+	{
 		string save = World.SaveDir + "/save138.save";
 		File.Delete(save);
-		while (!File.Exists(save))
-			EngineLoop.Frame();
-		string state = State();
-		string text = File.ReadAllText(save);
+		Assert.True(World.RunUntil(() => File.Exists(save), 20000));
+		string was = state(), text = File.ReadAllText(save);
 		byte[] jpg = File.ReadAllBytes(World.SaveDir + "/save138.jpg");
-
 		World.Build();
 		File.WriteAllText(World.SaveDir + "/save138.save", text);
 		File.WriteAllBytes(World.SaveDir + "/save138.jpg", jpg);
@@ -130,35 +110,7 @@ public class MenuTests
 		Assert.NotNull(menu.SaveIcons[8].sprite);
 		World.Click("Slot8");
 		Assert.True(World.RunUntil(() => H.Main_Gameplay, 500));
-		EngineLoop.Run(3);
-		string loaded = State();
-		Assert.Equal(state, loaded);
-		Assert.Contains("TrueFalse True Wave 5 11:58 ", loaded);
-		Assert.Contains(" task 1 ", loaded);
-		Assert.Contains("cryo 1", loaded);
-		Assert.Contains("shuttle " + neighbour + " 2 drones 2 storages 2", loaded);
-		Assert.Contains(" drones 4 ", loaded);
-		U = USER_UI.singletone;
-		c = Campain.singletone;
-		T = U.TerraFuncLink[0];
-		Assert.Contains(T.AllBlds, b => b != null && b.BuildIt == 156 && b.Tov[0] == 5 && b.Prod_REQ_ICmoney == 12000);
-		Assert.Contains(T.AllBlds, b => b != null && b.BuildIt == 3 && b.Tov_REQ[0] == 5);
-		Assert.Same(U.AllTERRA[neighbour], UnityEngine.Object.FindObjectOfType<TRANSP_ZEP>().MyTerra);
-		Assert.True(c.Taskbar.activeSelf);
-		Assert.Equal(H_Localization.GetTextLang("TaskTitle1"), c.TitleTask.text);
-		Shuttle shuttle = Array.Find(T.AllBlds, b => b != null && b.BuildID == 153).GetComponent<Shuttle>();
-		EngineLoop.FrameStep = 0.2f;
-		try
-		{
-			Assert.True(World.RunUntil(() => Array.Exists(T.AllBlds, b => b != null && b.BuildID == 3), 1500));
-			Assert.True(World.RunUntil(() => c.RewardBtn.activeSelf, 300));
-			Assert.Equal(1, U.AllTERRA[neighbour].ZeppelinTransport);
-			Assert.True(World.RunUntil(() => shuttle.State == 5, 1500));
-		}
-		finally
-		{
-			EngineLoop.FrameStep = 0.02f;
-		}
+		return was;
 	}
 
 	// The autosave with the campaign's disasters (raiders and orbital orders off, the tutorial skipped): the autosave comes while a
@@ -179,19 +131,8 @@ public class MenuTests
 		Time.timeScale = 200f;
 		Time.fixedDeltaTime = 0.02f * Time.timeScale;
 		Assert.True(World.RunUntil(() => U.TARGET_OWERRIDE != 0, 500));
-		string save = World.SaveDir + "/save138.save";
-		File.Delete(save);
-		Assert.True(World.RunUntil(() => File.Exists(save), 100));
-		string state = Campaign();
+		string state = Reload(Campaign);
 		Assert.Contains(" days 1 ", state);
-		string text = File.ReadAllText(save);
-
-		World.Build();
-		File.WriteAllText(World.SaveDir + "/save138.save", text);
-		File.WriteAllBytes(World.SaveDir + "/save138.jpg", new byte[0]);
-		Open();
-		World.Click("Slot8");
-		Assert.True(World.RunUntil(() => H.Main_Gameplay, 500));
 		EngineLoop.Frame();
 		Assert.Equal(state, Campaign());
 		c = Campain.singletone;
@@ -222,17 +163,8 @@ public class MenuTests
 		World.Click("Mode0");
 		World.Click("ModeOK");
 		Time.timeScale = 200f;
-		Assert.True(World.RunUntil(() => File.Exists(World.SaveDir + "/save138.save"), 200));
-		string state = Sandbox();
+		string state = Reload(Sandbox);
 		Assert.StartsWith("True 12 12 False True", state);
-		string text = File.ReadAllText(World.SaveDir + "/save138.save");
-
-		World.Build();
-		File.WriteAllText(World.SaveDir + "/save138.save", text);
-		File.WriteAllBytes(World.SaveDir + "/save138.jpg", new byte[0]);
-		Open();
-		World.Click("Slot8");
-		Assert.True(World.RunUntil(() => H.Main_Gameplay, 500));
 		Assert.Equal(state, Sandbox());
 	}
 

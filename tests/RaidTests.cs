@@ -97,18 +97,6 @@ public class RaidTests : System.IDisposable
 		Assert.All(bombed, b => Assert.Equal(40, b.HP));
 	}
 
-	// DropOblomok lays a wreck on the ground below the cliffs (y < -148) and, asked to, points SpecOblom at it
-	[Fact]
-	public void DropOblomokLaysAWreckOnTheGround()
-	{
-		World.NewGame();
-		USER_UI ui = USER_UI.singletone;
-		ui.DropOblomok(true);
-		GameObject wreck = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Single(g => g.name.StartsWith("Oblomok") && g.name.EndsWith("(Clone)"));
-		Assert.True(wreck.transform.position.y < -148f);
-		Assert.Equal(wreck.transform.position, ui.SpecOblom.position);
-	}
-
 	// a new game in tower-defence mode (the mode window's preset 2, then OK)
 	static USER_UI TowerDefence()
 	{

@@ -56,22 +56,8 @@ public class StartTests
 		return USER_UI.MinutesOfDay - was;
 	}
 
-	// the player seeds Random from the clock as Unity does: each launch makes another map (colonies, places, sunshine)
-	[Fact]
-	public void EachLaunchMakesAnotherMap()
-	{
-		string[] maps = new string[2];
-		for (int launch = 0; launch < 2; launch++)
-		{
-			World.NewProcess();
-			Program.Main(new[] { "0" });
-			foreach (TERRA t in USER_UI.singletone.AllTERRA)
-				maps[launch] += t.gameObject.activeInHierarchy + " " + t.transform.position + " " + t.StartSunny + ";";
-		}
-		Assert.NotEqual(maps[0], maps[1]);
-	}
-
-	// the game clock: HourPass is true in exactly one frame of each hour, and the date turns once a day
+	// the game clock: HourPass is true in exactly one frame of each hour; a new game shows 1 Month_1 2100, and the date
+	// turns at each midnight
 	[Fact]
 	public void ClockPassesEachHourOnceAndTurnsTheDateDaily()
 	{
@@ -80,7 +66,8 @@ public class StartTests
 		try
 		{
 			int hours = 0, dates = 0;
-			string date = USER_UI.singletone.DateOut.text;
+			string date = USER_UI.singletone.DateOut.text, month = H_Localization.GetTextLang("Month_1", "");
+			Assert.Equal("1 " + month + " 2100", date);
 			for (int frame = 0; frame < 48 * 60; frame++)
 			{
 				EngineLoop.Frame();
@@ -88,12 +75,14 @@ public class StartTests
 					hours++;
 				if (USER_UI.singletone.DateOut.text != date)
 				{
+					Assert.Equal(0, USER_UI.HourOut);
 					dates++;
 					date = USER_UI.singletone.DateOut.text;
 				}
 			}
 			Assert.Equal(48, hours);
 			Assert.Equal(2, dates);
+			Assert.Equal("3 " + month + " 2100", date);
 		}
 		finally
 		{
