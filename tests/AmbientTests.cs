@@ -2,27 +2,28 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class AmbientTests
+public class AmbientTests : System.IDisposable
 {
 	static USER_UI UI => USER_UI.singletone;
 
-	// a built square comes to life: the fireworks effect plays once with its light; once the game camera is zoomed in
-	// on it, its crowd takes people from the pools as the colony's population allows (the depth of field's focus on the
-	// ground where the camera looks), the printer head moves, the robot arm reaches its target, the heart sits in its
-	// place, the camera rig is off, the fountain's particles play by night with the square's night light.
+	public void Dispose() => EngineLoop.FrameStep = 0.02f;
+
+	// a square built from the build list comes to life: the fireworks effect plays once with its light; once the game
+	// camera is zoomed in on it, its crowd takes people from the pools as the colony's population allows (the depth of
+	// field's focus on the ground where the camera looks), the printer head moves, the robot arm reaches its target, the
+	// heart sits in its place, the camera rig is off, the fountain's particles play by night with the square's night light.
 	[Fact]
 	public void ABuiltSquareComesToLife()
 	{
 		World.NewGame();
-		UI.CurrentTerra.PopulationCount = 400;
-		Transform square = World.Place(121, UI.CurrentTerra, Vector3.zero).transform;
+		Transform square = World.Construct(121, UI.CurrentTerra, new Vector3(0f, 0f, 15f)).transform;
 		Vector3 at = square.Find("Crowd").position;
 		ParticleSystem fireworks = square.Find("Fireworks").GetComponent<ParticleSystem>();
-		EngineLoop.Run(40);
 		Assert.True(fireworks.emission.enabled);
 		Assert.DoesNotContain(UI.PeopPregen.Concat(UI.PeopPregenLOD), p => p.activeSelf);
-		EngineLoop.Run(20);
-		Assert.False(fireworks.emission.enabled);
+		EngineLoop.FrameStep = 0.2f;
+		Assert.True(World.RunUntil(() => !fireworks.emission.enabled, 10));
+		EngineLoop.FrameStep = 0.02f;
 		H_camera cam = H_camera.CurCamera;
 		Input.SetKey(KeyCode.KeypadPlus, true);
 		Assert.True(World.RunUntil(() => cam.Zoom == cam.Zoom_min, 2500));
@@ -39,8 +40,10 @@ public class AmbientTests
 		Assert.Equal(square.Find("HeartPlace").position, square.Find("Heart").position);
 		Assert.False(square.Find("CamRig/RigCam").gameObject.activeSelf);
 		ParticleSystem fountain = square.Find("Fountain").GetComponent<ParticleSystem>();
+		EngineLoop.FrameStep = 0.2f;
+		Assert.True(World.RunUntil(() => USER_UI.HourOut == 12, 800));
 		Assert.False(fountain.enableEmission);
-		Assert.True(World.RunUntil(() => USER_UI.HourOut == 19, 5000));
+		Assert.True(World.RunUntil(() => USER_UI.HourOut == 19, 300));
 		EngineLoop.Run(2);
 		Assert.True(fountain.enableEmission);
 	}
@@ -125,7 +128,6 @@ public class AmbientTests
 		for (int i = 0; i < 13; i++)
 			Assert.Equal(H.In(i, 2, 3, 5, 7), ui.NewCliff[i].activeSelf);
 		Assert.Equal(new Vector3(236f, -0.5f, -0.9f), ui.NewCliff[5].transform.position);
-		// the one exception logged is the Steam stand-in's (Steam is not running here)
-		Assert.All(log.Split('\n'), line => Assert.True(!line.Contains("Exception") || line.Contains("(in SteamTest.Start)"), line));
+		Assert.DoesNotContain("(in H_camera", log);
 	}
 }

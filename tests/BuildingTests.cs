@@ -119,7 +119,7 @@ public class BuildingTests
 	public void GridRightClickSleepsAndHoverNamesTheBuilding()
 	{
 		TERRA t = Colony();
-		BLD b = World.Place(1, t, new Vector3(0f, 0f, 30f), 3);
+		BLD b = World.Construct(1, t, new Vector3(11f, 0f, 31f));
 		World.Click(b, 1);
 		Assert.True(b.Sleep);
 		Assert.True(b.MyZZZAsAllowSleep.activeSelf);
@@ -157,7 +157,7 @@ public class BuildingTests
 	public void PriorityButtonsOrderTheDeliveryTable()
 	{
 		TERRA t = Colony();
-		BLD storage = World.Place(0, t, new Vector3(-10f, 0f, 30f), 3);
+		BLD storage = World.Construct(0, t, new Vector3(-11f, 0f, 31f));
 		BLD first = Site(1, t, new Vector3(11f, 0f, -31f));
 		BLD second = Site(1, t, new Vector3(21f, 0f, -31f));
 		Assert.True(Pair(t, first, storage, 0) < Pair(t, second, storage, 0));
@@ -224,7 +224,7 @@ public class BuildingTests
 	{
 		TERRA t = Colony();
 		USER_UI ui = USER_UI.singletone;
-		BLD modular = World.Place(57, t, new Vector3(0f, 0f, 30f), 3), house = Array.Find(t.AllBlds, x => x.BuildID == 16);
+		BLD modular = World.Construct(57, t, new Vector3(11f, 0f, 31f)), house = Array.Find(t.AllBlds, x => x.BuildID == 16);
 		foreach ((BLD b, Button buy) in new[] { (World.FirstStorage(t), ui.Spec_GradeBtns[0].GetComponent<Button>()), (house, ui.Spec_CottageChange[3]), (modular, Module("ModularUp58")), (modular, Module("ModularRep59")) })
 		{
 			World.Click(b);
@@ -246,7 +246,7 @@ public class BuildingTests
 	public void ReplacedStorageLeavesTheColonysCountAndList()
 	{
 		TERRA t = Colony();
-		BLD modular = World.Place(57, t, new Vector3(0f, 0f, 30f), 3);
+		BLD modular = World.Construct(57, t, new Vector3(11f, 0f, 31f));
 		Assert.Equal(2, t.StorageCount);
 		World.Click(modular);
 		Module("ModularRep59").onClick.Invoke();
@@ -260,7 +260,7 @@ public class BuildingTests
 	public void SleepNeedsAllowSleepAndTheHintKnowsSites()
 	{
 		TERRA t = Colony();
-		BLD b = World.Place(1, t, new Vector3(0f, 0f, 30f), 3);
+		BLD b = World.Construct(1, t, new Vector3(11f, 0f, 31f));
 		b.AllowSleep = false;
 		World.Click(b, 1);
 		Assert.False(b.Sleep);
@@ -275,7 +275,7 @@ public class BuildingTests
 	{
 		TERRA t = Colony();
 		USER_UI ui = USER_UI.singletone;
-		BLD b = World.Place(57, t, new Vector3(0f, 0f, 30f), 3), house = Array.Find(t.AllBlds, x => x.BuildID == 16);
+		BLD b = World.Construct(57, t, new Vector3(11f, 0f, 31f)), house = Array.Find(t.AllBlds, x => x.BuildID == 16);
 		float roof = b.transform.position.y + 5f;
 		foreach ((BLD on, Button buy, int price) in new[] { (b, Module("ModularUp58"), 100), (b, Module("ModularRep59"), 100), (house, ui.Spec_CottageChange[3], 40) })
 		{
@@ -297,8 +297,8 @@ public class BuildingTests
 	public void GradersUpgradeAtTheirThresholds()
 	{
 		TERRA t = Colony();
-		BLD storage = World.Place(0, t, new Vector3(0f, 0f, 30f), 3);
-		BLD hub = World.Place(155, t, new Vector3(10f, 0f, 30f), 3);
+		BLD storage = World.Construct(0, t, new Vector3(11f, 0f, 31f));
+		BLD hub = World.Construct(155, t, new Vector3(-11f, 0f, 31f));
 		storage.Prior = 1;
 		storage.Tov_PROD[20] = -399;
 		EngineLoop.Run(110);
@@ -314,14 +314,18 @@ public class BuildingTests
 		Assert.Equal(3, t.DronesCnt);
 	}
 
-	// The dome's, the cathedral's and the drone hub's panels show their toggle: the dome's flips Prior and hides its child
-	// 0, the cathedral's flips Prior and pauses its bells, the drone hub's flips Seconds.
+	// The dome's, the cathedral's (paid with the unlimited money) and the drone hub's panels show their toggle: the dome's
+	// flips Prior and hides its child 0, the cathedral's flips Prior and pauses its bells, the drone hub's flips Seconds.
 	[Fact]
 	public void SpecialTogglesFlipTheirBuilding()
 	{
-		TERRA t = Colony();
+		World.Build();
+		Program.Play();
 		USER_UI ui = USER_UI.singletone;
-		BLD dome = World.Place(123, t, new Vector3(0f, 0f, 30f), 3);
+		ui.ModeParams[5].isOn = true;
+		World.Click("ModeOK");
+		TERRA t = ui.TerraFuncLink[0];
+		BLD dome = World.Construct(123, t, new Vector3(11f, 0f, 31f));
 		World.Click(dome);
 		Assert.True(ui.Spec_DomeTOGL.gameObject.activeInHierarchy);
 		Assert.False(ui.Spec_NorteDameTOGL.gameObject.activeInHierarchy);
@@ -330,7 +334,7 @@ public class BuildingTests
 		Assert.False(dome.transform.GetChild(0).gameObject.activeSelf);
 		ui.Spec_DomeTOGL.onClick.Invoke();
 		Assert.True(dome.transform.GetChild(0).gameObject.activeSelf);
-		BLD church = World.Place(156, t, new Vector3(10f, 0f, 30f), 3);
+		BLD church = World.Construct(156, t, new Vector3(-11f, 0f, 31f));
 		Assert.True(church.GetComponent<AudioSource>().isPlaying);
 		World.Click(church);
 		ui.Spec_NorteDameTOGL.onClick.Invoke();
@@ -338,7 +342,7 @@ public class BuildingTests
 		Assert.False(church.GetComponent<AudioSource>().isPlaying);
 		ui.Spec_NorteDameTOGL.onClick.Invoke();
 		Assert.True(church.GetComponent<AudioSource>().isPlaying);
-		BLD hub = World.Place(155, t, new Vector3(20f, 0f, 30f), 3);
+		BLD hub = World.Construct(155, t, new Vector3(11f, 0f, -31f));
 		World.Click(hub);
 		Assert.False(ui.Spec_DomeTOGL.gameObject.activeInHierarchy);
 		ui.Spec_DronesStationTOGL.onClick.Invoke();
@@ -353,9 +357,9 @@ public class BuildingTests
 	public void RotateOnTurnsTheHubAndItsBridges()
 	{
 		TERRA t = Colony();
-		BLD hub = World.Place(108, t, new Vector3(0f, 0f, 30f), 3);
+		BLD hub = World.Construct(108, t, new Vector3(11f, 0f, 31f));
 		World.Click(hub);
-		BLD bridge = World.Place(109, t, new Vector3(1f, 0f, 30f), 3);
+		BLD bridge = World.Place(109, t, hub.transform.position - t.transform.position + Vector3.right, 3);
 		USER_UI.singletone.Rot90.GetComponent<Button>().onClick.Invoke();
 		Assert.Equal(90f, hub.transform.rotation.eulerAngles.y, 2);
 		Assert.Equal(hub.transform.position.z - 1f, bridge.transform.position.z, 2);
@@ -368,26 +372,25 @@ public class BuildingTests
 	public void BuildingBehaviours()
 	{
 		TERRA t = Colony();
-		FabricCup cup = World.Place(79, t, new Vector3(0f, 0f, 30f), 3).GetComponentInChildren<FabricCup>();
+		FabricCup cup = World.Construct(79, t, new Vector3(11f, 0f, 31f)).GetComponentInChildren<FabricCup>();
 		EngineLoop.Run(50);
 		Assert.True(cup.Open > 0.05f);
 		cup.MyBlled.Tov[24] = 1;
-		EngineLoop.Run(60);
-		Assert.Equal(0f, cup.Open);
-		BLD reactor = World.Place(13, t, new Vector3(10f, 0f, 30f), 3);
-		World.Place(43, t, new Vector3(20f, 0f, 30f), 3);
+		Assert.True(World.RunUntil(() => cup.Open == 0f, 600));
+		BLD reactor = World.Construct(13, t, new Vector3(-11f, 0f, 31f));
+		Assert.NotNull(World.Construct(43, t, new Vector3(11f, 0f, -31f)));
 		CountHighlighter count = USER_UI.singletone.transform.Find("Panels/ReactorsCount").GetComponent<CountHighlighter>();
 		USER_UI.singletone.transform.Find("Panels/ReactorsCountBtn").GetComponent<Toggle>().isOn = true;
 		Assert.Equal("2", count.GetComponentInChildren<Text>().text);
 		count.transform.Find("HighlightBtn").GetComponent<Button>().onClick.Invoke();
 		Assert.NotNull(reactor.HLholder);
-		for (int i = 0; i < 3; i++) World.Place(1, t, new Vector3(30f + i * 10f, 0f, 30f), 3);
+		for (int i = 0; i < 3; i++) World.Construct(1, t, new Vector3(-11f - i * 11f, 0f, -31f));
 		subbridgeConnector sub = t.GetComponent<subbridgeConnector>();
 		sub.enabled = false;
 		sub.enabled = true;
 		EngineLoop.Frame();
 		Assert.True(sub.transform.Find("SubBridge0").gameObject.activeSelf);
-		H_RotationWind rotor = World.Place(12, t, new Vector3(60f, 0f, 30f), 3).GetComponentInChildren<H_RotationWind>();
+		H_RotationWind rotor = World.Construct(12, t, new Vector3(26f, 0f, 31f)).GetComponentInChildren<H_RotationWind>();
 		Assert.Same(t, rotor._Ter);
 		rotor._Ter.WindPower = 1f;
 		Choose(12);

@@ -142,8 +142,9 @@ public class CameraTests
 		Assert.Same(cam, H_camera.CurCamera);
 	}
 
-	// the day's light and its colours follow the clock, a put light fades back, a fire's light flickers around its
-	// colour (the weather and its lightning: CampaignTests.DisastersAreForecastBringTheirWeatherAndEnd).
+	// the day's light and its colours follow the clock, a put light fades back, the fire's light of a square built from
+	// the build list flickers around its colour (the weather and its lightning:
+	// CampaignTests.DisastersAreForecastBringTheirWeatherAndEnd).
 	[Fact]
 	public void LightFollowsTheClockAndLightsFade()
 	{
@@ -164,7 +165,7 @@ public class CameraTests
 		EngineLoop.Run(20);
 		Assert.False(put.enabled);
 
-		H_FireNoise fire = World.Place(121, UI.TerraFuncLink[0], new Vector3(10f, 0.5f, 10f)).GetComponentInChildren<H_FireNoise>();
+		H_FireNoise fire = World.Construct(121, UI.TerraFuncLink[0], new Vector3(0f, 0f, 15f)).GetComponentInChildren<H_FireNoise>();
 		EngineLoop.Run(50);
 		Color c = fire.GetComponent<Light>().color;
 		Assert.True(c.r > 0.3f && c.r <= 1f && Mathf.Abs(c.g - c.r * 0.5f) < 0.001f);
@@ -197,7 +198,7 @@ public class CameraTests
 		cam.PaningX = 495f;
 		Hold(KeyCode.D, 200);
 		Assert.Equal(cam.Pan_Limit_X_min_max.y, cam.PaningX);
-		UI.TerraCustomName[1].gameObject.SetActive(true);
+		UI.TerrasName[1].transform.parent.Find("Rename").GetComponent<Button>().onClick.Invoke();
 		Vector3 was = cam.transform.parent.position;
 		Hold(KeyCode.W, 20);
 		Assert.Equal(was, cam.transform.parent.position);

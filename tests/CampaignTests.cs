@@ -2,10 +2,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class CampaignTests
+public class CampaignTests : System.IDisposable
 {
-	// the first task shows its title, goal and outlook with progress; a storage built fulfils it, the reward button
-	// pays REVARD_COINS to the colony in view and the next task comes: a water plant, which the one built fulfils
+	public void Dispose() => EngineLoop.FrameStep = 0.02f;
+
+	// the first task shows its title, goal and outlook with progress; a storage built from the build list fulfils it, the
+	// reward button pays REVARD_COINS to the colony in view and the next task comes: a water plant, which the one built
+	// fulfils
 	[Fact]
 	public void TaskShowsProgressAndPaysItsReward()
 	{
@@ -19,13 +22,13 @@ public class CampaignTests
 		Assert.Equal("0 / 1", c.TaskProgressText[0].text);
 		Assert.All(new[] { c.TitleTask, c.TaskText[0], c.PrognozText }, t => Assert.NotEmpty(t.text));
 		Assert.False(c.RewardBtn.activeSelf);
-		World.Place(0, colony, Vector3.zero);
+		Assert.NotNull(World.Construct(0, colony, new Vector3(-11f, 0f, 31f)));
 		World.RunUntil(() => c.RewardBtn.activeSelf, 100);
 		Assert.Equal("1 / 1", c.TaskProgressText[0].text);
 		Assert.True(c.TaskDone[0].activeSelf);
 		Assert.Equal("+300¢", c.RewardCoins.text);
 		int money = colony.ICmoney;
-		c.GetRevard(true);
+		c.RewardBtn.GetComponent<Button>().onClick.Invoke();
 		Assert.Equal(money + 300, colony.ICmoney);
 		Assert.Equal(1, Campain.CurrentTaskID);
 		Assert.False(c.Taskbar.activeSelf);
@@ -49,11 +52,11 @@ public class CampaignTests
 		World.Click("TerraBtn1");
 		TERRA colony = ui.CurrentTerra;
 		EngineLoop.Frame();
-		c.SkipTutor();
+		c.SkipTutBtn.GetComponent<Button>().onClick.Invoke();
 		Assert.Equal("Skip the tutorial?", H.singletone.MessageText.text);
 		H.singletone.MessageNo.onClick.Invoke();
 		Assert.Equal(0, Campain.CurrentTaskID);
-		c.SkipTutor();
+		c.SkipTutBtn.GetComponent<Button>().onClick.Invoke();
 		H.singletone.MessageYes.onClick.Invoke();
 		Assert.InRange(Campain.CurrentTaskID, 35, 40);
 		Assert.False(c.Taskbar.activeSelf);
@@ -67,7 +70,7 @@ public class CampaignTests
 		Assert.True(c.TaskFail[0].activeSelf && c.TaskFail[1].activeSelf);
 		Assert.Equal("-262¢", c.ShtrafCoins.text);
 		int money = colony.ICmoney;
-		c.GetRevard(false);
+		c.ShtrafBtn.GetComponent<Button>().onClick.Invoke();
 		Assert.Equal(money - 262, colony.ICmoney);
 	}
 
@@ -187,32 +190,32 @@ public class CampaignTests
 		Assert.InRange(c.GetFromPool(true), 35, 40);
 	}
 
-	// at authority 15 the special task 0 (population of the three colonies, ReqCnt1 100) shows with its
-	// progress; reached, it raises authority to 16 (Honor_inc_spec: medal 16) and special task 1 follows.
-	// Honor_inc itself stops at 15
+	// every building ticked on the mode window gives authority 15: the special task 0 (population of the three colonies,
+	// ReqCnt1 100) shows with its progress; reached as the colonies grow, it raises authority to 16 (Honor_inc_spec:
+	// medal 16) and special task 1 follows.
 	[Fact]
 	public void SpecialTaskCompletesOnItsTarget()
 	{
-		World.NewGame();
+		World.Build();
+		Program.Play();
 		USER_UI ui = USER_UI.singletone;
 		SpecTaskManage spec = ui.SpecTaskLink;
-		for (int i = 0; i < 16; i++) ui.Honor_inc();
+		ui.ModeParams[0].isOn = true;
+		World.Click("ModeOK");
 		Assert.Equal(15, USER_UI.PointsOfAuthority);
 		Assert.True(spec.SpecQwestPanel.activeSelf);
 		Assert.Equal(H_Localization.GetTextLang("stask0"), spec.QwestTitle.text);
 		EngineLoop.Frame();
 		Assert.Equal("0 / 100", spec.FillTxt1.text);
-		ui.TerraFuncLink[0].PopulationCount = 60;
-		ui.TerraFuncLink[1].PopulationCount = 40;
-		World.RunUntil(() => USER_UI.PointsOfAuthority == 16, 30);
-		Assert.Equal(16, USER_UI.PointsOfAuthority);
+		EngineLoop.FrameStep = 0.2f;
+		Assert.True(World.RunUntil(() => USER_UI.PointsOfAuthority == 16, 2000));
 		Assert.Same(ui.ImagehonorList[16], ui.ImageForHonMsg.sprite);
 		Assert.Equal(1, SpecTaskManage.CurrSQwest);
 		Assert.Equal(H_Localization.GetTextLang("stask1"), spec.QwestTitle.text);
 	}
 
-	// Honor_refresh opens what authority unlocks (side buildings at 3, down buildings at 7) and Honor_Clear
-	// locks it all again
+	// Honor_refresh opens what authority unlocks (side buildings at 3, down buildings at 7), Honor_inc stops at 15 and
+	// Honor_Clear locks it all again
 	[Fact]
 	public void AuthorityUnlocksAndClearLocksAgain()
 	{
@@ -225,6 +228,8 @@ public class CampaignTests
 		Assert.True(ui.HonorLockDown.activeSelf);
 		for (int i = 0; i < 4; i++) ui.Honor_inc();
 		Assert.False(ui.HonorLockDown.activeSelf);
+		for (int i = 0; i < 9; i++) ui.Honor_inc();
+		Assert.Equal(15, USER_UI.PointsOfAuthority);
 		ui.Honor_Clear();
 		Assert.Equal(0, USER_UI.PointsOfAuthority);
 		Assert.True(ui.HonorLockSide.activeSelf && ui.HonorLockDown.activeSelf);

@@ -22,13 +22,6 @@ public class EconomyTests : IDisposable
 		EngineLoop.Frame();
 	}
 
-	// sets the clock to the given minute of the day and runs until the next full hour has passed
-	static void RunFrom(int minutes)
-	{
-		USER_UI.MinutesOfDay = minutes;
-		Hours(1);
-	}
-
 	static string Loca(string key) => H_Localization.GetTextLang(key, key);
 
 	// builds the building on the colony from the build list, then runs until the colonies' counters have taken it in
@@ -111,17 +104,31 @@ public class EconomyTests : IDisposable
 		Assert.True(USER_UI.Allow_Disaster);
 	}
 
-	// a colony of 300 (10 jobs): in the first working hour it pays the unemployed, eats and drinks from its storage,
-	// and its stock totals, water price and needs follow.
+	// from a new game the population wish moves people into the houses hour by hour; in the working hours (9..19) the
+	// colony takes their taxes and pays its unemployed, at 20 neither
 	[Fact]
 	public void ColonyEconomyTicksOnTheClock()
 	{
 		TERRA t = NewGame();
+		Hours(11);
+		Assert.Equal(19, USER_UI.HourOut);
+		Assert.True(t.PopulationCount > 0 && t.Stats_RESERVED1[10] > 0 && t.Stats_RESERVED1[3] > 0);
+		Assert.Equal(7000 + t.Stats_RESERVED1[10] - t.Stats_RESERVED1[3], t.ICmoney);
+		int money = t.ICmoney;
+		Hours(1);
+		Assert.Equal(20, USER_UI.HourOut);
+		Assert.Equal(money, t.ICmoney);
+	}
+
+	// a colony of 300 (10 jobs): in the first working hour it pays the unemployed a third each, eats and drinks from its
+	// storage, and its stock totals, water price and needs follow.
+	[Fact]
+	public void ColonyOf300EatsDrinksAndPaysItsUnemployed()
+	{
+		TERRA t = NewGame();
 		t.PopulationCount = t.PopulationCountVirt = 300;
 		Hours(1);
-		Assert.Equal(9, USER_UI.HourOut);
 		Assert.Equal(290 / 3, t.Stats_RESERVED1[3]);
-		Assert.Equal(7000 + t.Stats_RESERVED1[10] - t.Stats_RESERVED1[3], t.ICmoney);
 		Assert.True(t.Stats_TovConsumeHumans[1] > 0 && t.Stats_TovConsumeHumans[2] > 0);
 		Assert.Equal(50 - t.Stats_TovConsumeHumans[1], t.TovCntAll[1]);
 		Assert.Equal(8, t.TovPrice[1]);
@@ -168,22 +175,6 @@ public class EconomyTests : IDisposable
 		Assert.Equal(100, t.PopulationCount);
 	}
 
-	// taxes are paid at the hours 9..19, not at 20
-	[Fact]
-	public void TaxesOnlyInWorkingHours()
-	{
-		TERRA t = NewGame();
-		t.PopulationCount = t.PopulationCountVirt = 10;
-		EngineLoop.Run(10);
-		RunFrom(18 * 60 + 59);
-		Assert.True(t.Stats_RESERVED1[10] > 0);
-		Assert.Equal(7000 + t.Stats_RESERVED1[10] - t.Stats_RESERVED1[3], t.ICmoney);
-		int money = t.ICmoney;
-		Hours(1);
-		Assert.Equal(20, USER_UI.HourOut);
-		Assert.Equal(money, t.ICmoney);
-	}
-
 	// the last day of the year: a new year, normal speed and fireworks over the colonies
 	[Fact]
 	public void NewYearSetsOffFireworks()
@@ -192,31 +183,43 @@ public class EconomyTests : IDisposable
 		Ui.DayOfRule = 30;
 		Ui.MonOfRule = 12;
 		Time.timeScale = 3f;
-		RunFrom(23 * 60 + 59);
+		string date = Ui.DateOut.text;
+		Assert.True(World.RunUntil(() => Ui.DateOut.text != date, 400));
 		Assert.Equal("1 " + H_Localization.GetTextLang("Month_1", "wasas") + " 2101", Ui.DateOut.text);
 		Assert.Equal(1f, Time.timeScale);
 		EngineLoop.Run(20);
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType<Transform>(), f => f.name.StartsWith("Firework") && f.name.EndsWith("(Clone)"));
 	}
 
-	// at midnight a loan of 1000 repays 3 (paid double to the creditor), the finance history moves on a day;
-	// each hour the births counter gains a seventh of the population.
+	// a loan of 2500 given in the administration of a built capitol: at midnight it repays 8 (paid double to the
+	// creditor), the finance history moves on a day; each hour the births counter gains a seventh of the population.
 	[Fact]
 	public void LoanBirthsAndHistoryRunOnTheClock()
 	{
-		TERRA t = NewGame();
-		TERRA creditor = Ui.TerraFuncLink[1];
-		t.Credit = 1000;
-		t.CreditorTerra = creditor.ID;
-		t.PopulationCount = t.PopulationCountVirt = 70;
-		RunFrom(23 * 60 + 59);
-		Assert.Equal(997, t.Credit);
-		Assert.Equal(7000 - 6 - t.Stats_RESERVED1[25], t.ICmoney);
-		Assert.Equal(7000 + 6 - creditor.Stats_RESERVED1[25], creditor.ICmoney);
-		Assert.Equal("-6¢", Ui.DecCredit[0].MyText.text);
-		Assert.Equal(6, creditor.Stats_RESERVED1[18]);
-		Assert.Equal(10, t.Stats_Reserved2[0]);
-		Assert.Equal(7000, t.Stats_Finances[28]);
+		TERRA t = NewGame(), other = Ui.TerraFuncLink[1];
+		Build(39, t, 11f, 31f);
+		World.Click("TerraBtn0");
+		Open(Ui.LOCK_ADMIN);
+		Admin("TerraListFunc0");
+		Row(1);
+		int births = other.Stats_Reserved2[0], history = 0, money = 0, stolen = 0;
+		string date = Ui.DateOut.text;
+		for (int i = 0; i < 2000 && Ui.DateOut.text == date; i++)
+		{
+			int people = other.PopulationCount;
+			history = other.Stats_Finances[29];
+			money = other.ICmoney;
+			stolen = other.Stats_RESERVED1[25];
+			EngineLoop.Frame();
+			if (USER_UI.HourPass) births += people / 7;
+		}
+		Assert.Equal(2492, other.Credit);
+		Assert.Equal(money - 16 - other.Stats_RESERVED1[25] + stolen, other.ICmoney);
+		Assert.Equal("-16¢", Ui.DecCredit[1].MyText.text);
+		Assert.Equal(16, t.Stats_RESERVED1[18]);
+		Assert.True(births > 0);
+		Assert.Equal(births, other.Stats_Reserved2[0]);
+		Assert.Equal(history, other.Stats_Finances[28]);
 	}
 
 	// a small loan still repays 1 a day; theft takes 5% of riches over 10000 and 12.5% over 50000 where justice is missing
@@ -284,11 +287,11 @@ public class EconomyTests : IDisposable
 		Assert.Equal(Ui.DayOfRule, t.LSignDateD[14]);
 		Click(laws.BtnDeactivate.transform);
 		Assert.False(t.LActive[14] || laws.LawSign.activeSelf);
-		t.Stats_RESERVED1[3] = t.Stats_TovConsumeHumans[1] = 5;
+		Assert.True(t.Stats_RESERVED1[0] > 0 && t.Stats_TovProduced[0] > 0);
 		Admin("ResetOfficeStats");
 		Open(Ui.LOCK_STORAGE);
 		Click(Ui.MAIN_STORAGE.transform.Find("ResetStorageStats"));
-		Assert.Equal(0, t.Stats_RESERVED1[3] + t.Stats_TovConsumeHumans[1]);
+		Assert.Equal(0, t.Stats_RESERVED1[0] + t.Stats_TovProduced[0]);
 	}
 
 	// the administration's list sends drones to another colony for 200 each until the colony is down to its last one,

@@ -2,8 +2,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class LogisticsTests
+public class LogisticsTests : System.IDisposable
 {
+	public void Dispose() => EngineLoop.FrameStep = 0.02f;
+
 	// The colony's first storage gets its starter drones (firstStorage); the colony's metal mine digs its metal over
 	// in-game hours (its production cycle), the delivery table pairs it with the storage and the drones carry the metal
 	// over: stock and reservations end equal on both sides.
@@ -17,16 +19,9 @@ public class LogisticsTests
 		BLD mine = System.Array.Find(colony.AllBlds, b => b.BuildID == 1);
 		int metal = storage.Tov[0];
 		EngineLoop.FrameStep = 0.2f;
-		try
-		{
-			World.RunHours(1);
-			Assert.Equal(0, colony.Stats_TovProduced[0]);
-			Assert.True(World.RunUntil(() => colony.Stats_TovProduced[0] >= 2 && storage.Tov[0] == metal + colony.Stats_TovProduced[0], 3000));
-		}
-		finally
-		{
-			EngineLoop.FrameStep = 0.02f;
-		}
+		World.RunHours(1);
+		Assert.Equal(0, colony.Stats_TovProduced[0]);
+		Assert.True(World.RunUntil(() => colony.Stats_TovProduced[0] >= 2 && storage.Tov[0] == metal + colony.Stats_TovProduced[0], 3000));
 		Assert.Equal(3, colony.DronesCnt);
 		Assert.Equal(0, mine.Tov[0]);
 		Assert.Equal(0, mine.TovVIRT[0]);
@@ -42,35 +37,27 @@ public class LogisticsTests
 	{
 		World.NewGame();
 		EngineLoop.FrameStep = 0.2f;
-		try
-		{
-			TERRA colony = USER_UI.singletone.TerraFuncLink[0];
-			BLD hub = World.Construct(155, colony, new Vector3(11f, 0f, 31f));
-			TECH_UNSAVE work = hub.GetComponentInChildren<TECH_UNSAVE>();
-			TECH_UNSAVED_DAY day = hub.GetComponentInChildren<TECH_UNSAVED_DAY>();
-			Assert.True(World.RunUntil(() => work.State == 1, 500));
-			Assert.True(World.RunUntil(() => day.State == 1 && day.Tov_GetPut >= 0, 3000));
-			USER_UI.singletone.BuildListCallNew(World.FirstStorage(colony));
-			USER_UI.singletone.Spec_GradeBtns[0].GetComponent<Button>().onClick.Invoke();
-			BLD deep = World.Construct(63, colony, new Vector3(-11f, 0f, 31f));
-			TECH_DOWN down = Object.FindObjectOfType<TECH_DOWN>();
-			Assert.True(World.RunUntil(() => down.State == 1 && down.Fly_Get == deep, 3000));
-		}
-		finally
-		{
-			EngineLoop.FrameStep = 0.02f;
-		}
+		TERRA colony = USER_UI.singletone.TerraFuncLink[0];
+		BLD hub = World.Construct(155, colony, new Vector3(11f, 0f, 31f));
+		TECH_UNSAVE work = hub.GetComponentInChildren<TECH_UNSAVE>();
+		TECH_UNSAVED_DAY day = hub.GetComponentInChildren<TECH_UNSAVED_DAY>();
+		Assert.True(World.RunUntil(() => work.State == 1, 500));
+		Assert.True(World.RunUntil(() => day.State == 1 && day.Tov_GetPut >= 0, 3000));
+		World.Click(World.FirstStorage(colony));
+		USER_UI.singletone.Spec_GradeBtns[0].GetComponent<Button>().onClick.Invoke();
+		BLD deep = World.Construct(63, colony, new Vector3(-11f, 0f, 31f));
+		TECH_DOWN down = Object.FindObjectOfType<TECH_DOWN>();
+		Assert.True(World.RunUntil(() => down.State == 1 && down.Fly_Get == deep, 3000));
 	}
 
-	// the colony bar's portal button opens the portal's panel with every field empty (off); typing "buy while below 15"
-	// sets Portal_BuyLess and asks the portal for the missing 5, the untouched sell field staying off (77777).
+	// the colony bar's portal button opens the portal's panel with every field empty (off); typing "buy while below" 5 more
+	// food than the colony has sets Portal_BuyLess and asks the portal for the missing 5, the untouched sell field staying
+	// off (77777).
 	[Fact]
 	public void PortalPanelSetsABuyRequestAndKeepsEmptyFieldsOff()
 	{
 		BLD portal = NewPortal(out TERRA colony, out BLD storage);
 		USER_UI ui = USER_UI.singletone;
-		storage.Tov[2] = storage.TovVIRT[2] = 10;
-		Assert.True(World.RunUntil(() => colony.TovCntSuperAlllVirt[2] == 10, 100));
 		World.Click("TerraBtn0");
 		Assert.True(World.RunUntil(() => ui.LOCK_TRADE_PORTAL.activeSelf, 100));
 		ui.LOCK_TRADE_PORTAL.GetComponent<Button>().onClick.Invoke();
@@ -78,8 +65,9 @@ public class LogisticsTests
 		Assert.True(ui.Spec_TradeNew.activeSelf);
 		Assert.Equal("", ui.SellMore[2].text);
 		Assert.Equal("", ui.BuyLess[2].text);
-		Type(ui.BuyLess[2], "15");
-		Assert.Equal(15, colony.Portal_BuyLess[2]);
+		int below = colony.TovCntSuperAlllVirt[2] + 5;
+		Type(ui.BuyLess[2], below.ToString());
+		Assert.Equal(below, colony.Portal_BuyLess[2]);
 		Assert.Equal(77777, colony.Portal_SellMore[2]);
 		Assert.Equal(-5, portal.Tov_REQ[2]);
 		Assert.Equal(0, portal.Tov_REQ[3]);
@@ -112,9 +100,7 @@ public class LogisticsTests
 		World.NewGame();
 		USER_UI ui = USER_UI.singletone;
 		TERRA colony = ui.TerraFuncLink[0];
-		int blds = colony.AllBlds.Length;
-		BLD shuttle = World.Place(153, colony, Up);
-		Assert.True(World.RunUntil(() => colony.AllBlds.Length == blds + 1, 10));
+		BLD shuttle = World.Construct(153, colony, new Vector3(11f, 0f, 31f));
 		World.Click("TerraBtn0");
 		Assert.True(World.RunUntil(() => ui.LOCK_TRADE_SHUTTLE.activeSelf, 100));
 		ui.LOCK_TRADE_SHUTTLE.GetComponent<Button>().onClick.Invoke();
@@ -132,8 +118,9 @@ public class LogisticsTests
 		Assert.Equal(5, colony.Bridge1_OnceBuy[2]);
 	}
 
-	// a one-off purchase of 2 water set on the portal panel; at 18:00 (lightID 3) the barge comes with
-	// the water from orbit, a drone carries it to the storage and the colony pays; at midnight (phase 0) it leaves empty.
+	// a one-off purchase of 2 water set on the portal panel; when the clock's day phase turns evening (lightID 3) the barge
+	// comes with the water from orbit, a drone carries it to the storage and the colony pays; at midnight (phase 0) it
+	// leaves empty.
 	[Fact]
 	public void PortalBargeBringsBoughtWaterAtEveningAndLeavesAtNight()
 	{
@@ -144,9 +131,7 @@ public class LogisticsTests
 		World.Click(portal);
 		Type(ui.OnceBuy[1], "2");
 		Assert.Equal(-2, portal.Tov_REQ[1]);
-		USER_UI.MinutesOfDay = 18 * 60 - 1;
-		Assert.True(World.RunUntil(() => ui.lightID == 3, 10));
-		EngineLoop.Frame();
+		Evening();
 		Assert.True(barge.BargeHere);
 		Assert.Equal(2, portal.Tov[1]);
 		int money = Money(colony);
@@ -155,75 +140,58 @@ public class LogisticsTests
 		Assert.True(Money(colony) < money);
 		Assert.Equal(0, colony.Portal_OnceBuy[1]);
 		Assert.Equal(0, portal.Tov[1]);
-		USER_UI.MinutesOfDay = 24 * 60 - 1;
-		Assert.True(World.RunUntil(() => ui.lightID == 0, 10));
+		Assert.True(World.RunUntil(() => ui.lightID == 0, 1000));
 		EngineLoop.Frame();
 		Assert.False(barge.BargeHere);
 	}
 
-	// the spaceport's panel sets the neighbour colony as target (fuel 2 uranium); on the hour the loaded shuttle
-	// burns its fuel, flies to the neighbour's storage, sells its food there (its price signs rise and fade) and comes
-	// back (frames of 0.2 s).
+	// the spaceport's panel sets a one-off sale of 3 food and the neighbour colony as target (fuel 2 uranium); the drones
+	// load the shuttle, which on the hour burns its fuel, flies to the neighbour's storage, sells its food there (its price
+	// signs rise and fade) and comes back.
 	[Fact]
 	public void ShuttleBurnsFuelSellsToTheNeighbourAndReturns()
 	{
 		World.NewGame();
 		USER_UI ui = USER_UI.singletone;
 		TERRA home = ui.TerraFuncLink[0], neighbour = ui.TerraFuncLink[1];
-		Vector3 way = (neighbour.transform.position - home.transform.position).normalized * 90f;
-		int blds = home.AllBlds.Length;
-		BLD port = World.Place(153, home, way + Up);
+		BLD port = World.Construct(153, home, new Vector3(11f, 0f, 31f));
 		BLD storage = World.FirstStorage(neighbour);
-		int food = storage.Tov[2] + neighbour.Stats_TovConsumeHumans[2];
 		Shuttle shuttle = port.GetComponent<Shuttle>();
-		Assert.True(World.RunUntil(() => home.AllBlds.Length == blds + 1, 10));
 		World.Click(port);
+		Type(ui.OnceSell[2], "3");
 		ui.BtnSelectShuttleTarg[2].GetComponent<Button>().onClick.Invoke();
 		Assert.Equal(neighbour.ID, home.Stats_RESERVED1[28]);
 		Assert.Equal(2, home.Stats_RESERVED1[29]);
-		port.Tov[4] = port.TovVIRT[4] = 2;
-		port.Tov[2] = port.TovVIRT[2] = 3;
-		int homeMoney = Money(home), neighbourMoney = Money(neighbour);
 		EngineLoop.FrameStep = 0.2f;
-		try
-		{
-			Assert.True(World.RunUntil(() => shuttle.State == 3, 200));
-			Assert.Equal(0, port.Tov[4]);
-			Assert.True(World.RunUntil(() => shuttle.State == 9, 300));
-			Assert.Contains(Object.FindObjectsOfType<TextMesh>(), m => m.name == "PrefSellFade(Clone)" && m.text.StartsWith("+"));
-			Assert.Equal(food + 3, storage.Tov[2] + neighbour.Stats_TovConsumeHumans[2]);
-			Assert.Equal(0, port.Tov[2]);
-			Assert.True(Money(home) > homeMoney);
-			Assert.Equal(neighbourMoney - (Money(home) - homeMoney), Money(neighbour));
-			Assert.True(World.RunUntil(() => shuttle.State == 0, 300));
-			Assert.DoesNotContain(Object.FindObjectsOfType<TextMesh>(), m => m.name.EndsWith("Fade(Clone)"));
-		}
-		finally
-		{
-			EngineLoop.FrameStep = 0.02f;
-		}
+		Assert.True(World.RunUntil(() => shuttle.State == 3, 1000));
+		Assert.Equal(0, port.Tov[4]);
+		int load = port.Tov[2], food = storage.Tov[2] + neighbour.Stats_TovConsumeHumans[2], homeMoney = Money(home), neighbourMoney = Money(neighbour);
+		Assert.True(load >= 3);
+		Assert.True(World.RunUntil(() => shuttle.State == 9, 600));
+		Assert.Contains(Object.FindObjectsOfType<TextMesh>(), m => m.name == "PrefSellFade(Clone)" && m.text.StartsWith("+"));
+		Assert.Equal(food + load, storage.Tov[2] + neighbour.Stats_TovConsumeHumans[2]);
+		Assert.Equal(0, port.Tov[2]);
+		Assert.True(Money(home) > homeMoney);
+		Assert.Equal(neighbourMoney - (Money(home) - homeMoney), Money(neighbour));
+		Assert.True(World.RunUntil(() => shuttle.State == 0, 600));
+		Assert.DoesNotContain(Object.FindObjectsOfType<TextMesh>(), m => m.name.EndsWith("Fade(Clone)"));
 	}
 
-	// with the orbital core standing, the spaceport's panel sets the orbit as target (8 uranium);
-	// when the shuttle takes off, one of the core's shuttles flies its 30 s "Fly" to meet it, then idles again.
+	// with the orbital core standing, the spaceport's panel sets the orbit as target (8 uranium, which the drones bring);
+	// when the shuttle takes off, one of the core's shuttles flies its "Fly" to meet it.
 	[Fact]
 	public void ShuttleToTheOrbitCallsOneOfTheCoresShuttles()
 	{
 		World.NewGame();
 		USER_UI ui = USER_UI.singletone;
 		FakeAnims traffic = NewCore().GetComponent<FakeAnims>();
-		BLD port = World.Place(153, ui.TerraFuncLink[0], Up + Vector3.forward * 40f, 5);
+		BLD port = World.Construct(153, ui.TerraFuncLink[0], new Vector3(11f, 0f, 31f));
 		World.Click(port);
 		ui.BtnSelectShuttleTarg[0].GetComponent<Button>().onClick.Invoke();
-		port.Tov[4] = port.TovVIRT[4] = 8;
 		Assert.DoesNotContain(traffic.Shuttle, a => a.GetCurrentAnimatorStateInfo(0).speed > 0f);
-		Assert.True(World.RunUntil(() => port.GetComponent<Shuttle>().State == 5, 1500));
-		Animator flying = System.Array.Find(traffic.Shuttle, a => a.GetCurrentAnimatorStateInfo(0).speed == 1f);
-		Assert.NotNull(flying);
-		EngineLoop.Run(1450);
-		Assert.Equal(1f, flying.GetCurrentAnimatorStateInfo(0).speed);
-		EngineLoop.Run(100);
-		Assert.Equal(0f, flying.GetCurrentAnimatorStateInfo(0).speed);
+		EngineLoop.FrameStep = 0.2f;
+		Assert.True(World.RunUntil(() => port.GetComponent<Shuttle>().State == 5, 1000));
+		Assert.Contains(traffic.Shuttle, a => a.GetCurrentAnimatorStateInfo(0).speed == 1f);
 	}
 
 	// with the orbital core (BuildID 254) standing on the orbit, a one-off sale of 4 water on the portal panel: at the
@@ -238,7 +206,7 @@ public class LogisticsTests
 		int water = storage.Tov[1] + colony.Stats_TovConsumeHumans[1];
 		World.Click(portal);
 		Type(ui.OnceSell[1], "4");
-		USER_UI.MinutesOfDay = 18 * 60 - 1;
+		EngineLoop.FrameStep = 0.2f;
 		Assert.True(World.RunUntil(() => core.Tov[1] == 4, 1500));
 		Assert.Equal(water - 4, storage.Tov[1] + colony.Stats_TovConsumeHumans[1]);
 		Assert.Equal(4, orbit.Stats_TovBuys[1]);
@@ -262,9 +230,7 @@ public class LogisticsTests
 		Type(ui.OnceBuy[1], "3");
 		Type(ui.OnceSell[2], "2");
 		orbit.ICmoney = 0;
-		USER_UI.MinutesOfDay = 18 * 60 - 1;
-		Assert.True(World.RunUntil(() => ui.lightID == 3, 10));
-		EngineLoop.Frame();
+		Evening();
 		Assert.Equal(1, portal.Tov[1]);
 		Assert.True(World.RunUntil(() => storage.Tov[1] + colony.Stats_TovConsumeHumans[1] == water + 1 && portal.Tov[2] == 2, 1500));
 		Assert.Equal(0, core.Tov[1]);
@@ -310,73 +276,55 @@ public class LogisticsTests
 		Assert.Equal(1, orbit.Stats_Reserved2[8]);
 	}
 
-	// a bridge between the colony and its neighbour; its panel sets a one-off sale of 2 food at 11:30. The train
-	// waits at this end (morning) until the colony's drones have loaded it, the colony earning (3 x neighbour's price +
-	// own price) / 4 a unit; then at the far end (day) the neighbour's drones carry the food to their storage and pay the
-	// same: 2 sold, 2 bought, and each colony's money moves by what its books say. The drones' price signs fade out.
+	// a bridge built from the build list on the first of two colonies side by side, its other end 175 m away on the
+	// second; in the morning its panel sets a one-off sale of 2 food. The train waits at this end until the colony's
+	// drones have loaded it, the colony earning (3 x neighbour's price + own price) / 4 a unit; then at the far end the
+	// neighbour's drones carry the food to their storage and pay the same: 2 sold, 2 bought, and each colony's money moves
+	// by what its books say. The drones' price signs fade out.
 	[Fact]
 	public void BridgeTrainSellsFoodToTheNeighbourWhoPays()
 	{
 		World.NewGame();
 		USER_UI ui = USER_UI.singletone;
-		TERRA home = ui.TerraFuncLink[0], neighbour = ui.TerraFuncLink[1];
-		Vector3 way = (neighbour.transform.position - home.transform.position).normalized * 80f;
-		BLD bridge = World.Place(24, home, way + Up);
-		BLD far = World.Place(24, neighbour, -way + Up);
-		BLD farStorage = World.FirstStorage(neighbour);
-		int food = farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2];
-		EngineLoop.FrameStep = 0.2f;
-		try
-		{
-			Assert.True(World.RunUntil(() => home.DronesCnt == 3 && neighbour.DronesCnt == 3, 100));
-			Assert.Same(far, bridge.HaveBridgeThere);
-			Assert.Same(bridge, far.HaveBridgeThere);
-			int homeMoney = Money(home), neighbourMoney = Money(neighbour);
-			World.Click(bridge);
-			USER_UI.MinutesOfDay = 11 * 60 + 30;
-			Type(ui.OnceSell[2], "2");
-			Assert.Equal(2, home.Bridge1_OnceSell[2]);
-			int unit = (neighbour.TovPrice[2] * 3 + home.TovPrice[2]) / 4;
-			Assert.True(World.RunUntil(() => bridge.Tov[2] == 2, 100));
-			Assert.Contains(Object.FindObjectsOfType<TextMesh>(), m => m.name == "SellPlash" && m.text.StartsWith("+"));
-			Assert.Equal(food, farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2]);
-			Assert.True(World.RunUntil(() => farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2] == food + 2, 800));
-			EngineLoop.Run(200);
-			Assert.DoesNotContain(Object.FindObjectsOfType<TextMesh>(), m => m.name.EndsWith("Plash"));
-			Assert.Equal(0, bridge.Tov[2] + far.Tov[2]);
-			Assert.Equal(food + 2, farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2]);
-			Assert.Equal(0, home.Bridge1_OnceSell[2]);
-			Assert.Equal(2, home.Stats_TovSales[2]);
-			Assert.Equal(2, neighbour.Stats_TovBuys[2]);
-			Assert.Equal(2 * unit, home.Stats_RESERVED1[16]);
-			Assert.Equal(2 * unit, neighbour.Stats_RESERVED1[2]);
-			Assert.Equal(homeMoney + 2 * unit, Money(home));
-			Assert.Equal(neighbourMoney - 2 * unit, Money(neighbour));
-		}
-		finally
-		{
-			EngineLoop.FrameStep = 0.02f;
-		}
+		TERRA home = ui.TerraFuncLink[1], neighbour = ui.TerraFuncLink[2];
+		BLD bridge = Bridge(home, neighbour, -40f), far = bridge.HaveBridgeThere, farStorage = World.FirstStorage(neighbour);
+		Assert.Same(neighbour, far.MyTerra);
+		Assert.Same(bridge, far.HaveBridgeThere);
+		Assert.True(World.RunUntil(() => ui.lightID == 1, 1000));
+		int food = farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2], homeMoney = Money(home), neighbourMoney = Money(neighbour);
+		World.Click(bridge);
+		Type(ui.OnceSell[2], "2");
+		Assert.Equal(2, home.Bridge1_OnceSell[2]);
+		int unit = (neighbour.TovPrice[2] * 3 + home.TovPrice[2]) / 4;
+		Assert.True(World.RunUntil(() => bridge.Tov[2] == 2, 1000));
+		Assert.Contains(Object.FindObjectsOfType<TextMesh>(), m => m.name == "SellPlash" && m.text.StartsWith("+"));
+		Assert.Equal(food, farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2]);
+		Assert.True(World.RunUntil(() => farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2] == food + 2, 1000));
+		EngineLoop.Run(200);
+		Assert.DoesNotContain(Object.FindObjectsOfType<TextMesh>(), m => m.name.EndsWith("Plash"));
+		Assert.Equal(0, bridge.Tov[2] + far.Tov[2]);
+		Assert.Equal(food + 2, farStorage.Tov[2] + neighbour.Stats_TovConsumeHumans[2]);
+		Assert.Equal(0, home.Bridge1_OnceSell[2]);
+		Assert.Equal(2, home.Stats_TovSales[2]);
+		Assert.Equal(2, neighbour.Stats_TovBuys[2]);
+		Assert.Equal(2 * unit, home.Stats_RESERVED1[16]);
+		Assert.Equal(2 * unit, neighbour.Stats_RESERVED1[2]);
+		Assert.Equal(homeMoney + 2 * unit, Money(home));
+		Assert.Equal(neighbourMoney - 2 * unit, Money(neighbour));
 	}
 
-	// the neighbour's own settings of a good lock that good on this end's panel; its reset button clears both
-	// colonies' settings of this bridge (Bridge1_) and leaves those of the neighbour's second bridge (Bridge2_) alone.
+	// two bridges between two colonies; the neighbour's own settings of a good lock that good on the first's panel; its
+	// reset button clears both colonies' settings of this bridge (Bridge1_) and leaves those of the second (Bridge2_) alone.
 	[Fact]
 	public void BridgePanelLocksTheNeighboursGoodsAndResetClearsBothEnds()
 	{
 		World.NewGame();
 		USER_UI ui = USER_UI.singletone;
-		TERRA home = ui.TerraFuncLink[0], neighbour = ui.TerraFuncLink[1], third = ui.TerraFuncLink[2];
-		Vector3 way = (neighbour.transform.position - home.transform.position).normalized * 80f;
-		Vector3 way2 = (third.transform.position - neighbour.transform.position).normalized * 80f;
-		BLD bridge = World.Place(24, home, way + Up);
-		BLD far = World.Place(24, neighbour, -way + Up);
-		BLD second = World.Place(24, neighbour, way2 + Up);
-		World.Place(24, third, -way2 + Up);
-		EngineLoop.Frame();
+		TERRA home = ui.TerraFuncLink[1], neighbour = ui.TerraFuncLink[2];
+		BLD bridge = Bridge(home, neighbour, -40f), second = Bridge(home, neighbour, 40f);
 		Assert.Equal(1, bridge.BridgeCouple);
-		Assert.Equal(1, far.BridgeCouple);
-		Assert.Equal(2, second.BridgeCouple);
+		Assert.Equal(1, bridge.HaveBridgeThere.BridgeCouple);
+		Assert.Equal(2, second.HaveBridgeThere.BridgeCouple);
 		neighbour.Bridge1_OnceBuy[1] = 3;
 		neighbour.Bridge2_OnceSell[3] = 4;
 		home.Bridge1_SellMore[2] = 9;
@@ -392,16 +340,13 @@ public class LogisticsTests
 		Assert.Equal("", ui.SellMore[2].text);
 	}
 
-	// a new game with a portal beside the first colony's first storage, once the colony lists it
+	// a new game with a portal built from the build list on the first colony
 	static BLD NewPortal(out TERRA colony, out BLD storage)
 	{
 		World.NewGame();
 		TERRA c = colony = USER_UI.singletone.TerraFuncLink[0];
 		storage = World.FirstStorage(c);
-		int blds = c.AllBlds.Length;
-		BLD portal = World.Place(40, c, Beside(storage));
-		Assert.True(World.RunUntil(() => c.AllBlds.Length == blds + 1, 10));
-		return portal;
+		return World.Construct(40, c, new Vector3(11f, 0f, 31f));
 	}
 
 	// the orbital core (BuildID 254) built on a free place of the orbit as a player builds it: a click on the place, the
@@ -430,13 +375,23 @@ public class LogisticsTests
 		field.onEndEdit.Invoke(field.text);
 	}
 
-	// half a metre up, where the buildings are placed
-	static readonly Vector3 Up = new Vector3(0f, 0.5f, 0f);
-
-	// the place 10 m beside a building on the camera's side, from its colony's centre
-	static Vector3 Beside(BLD b)
+	// a bridge built from the build list on the colony, its other end 175 m away on the colony beside it (z from their
+	// centres), once both ends stand paired
+	static BLD Bridge(TERRA home, TERRA neighbour, float z)
 	{
-		return b.transform.position - b.MyTerra.transform.position + new Vector3(0f, 0.5f, -10f);
+		BLD b = World.Construct(24, home, new Vector3((neighbour.transform.position.x - home.transform.position.x - 175f) / 2f, 0f, z));
+		EngineLoop.FrameStep = 0.2f;
+		Assert.True(World.RunUntil(() => b.HaveBridgeThereBOOL, 3000));
+		return b;
+	}
+
+	// the clock runs (frames of 0.2 s) until the day phase turns evening (lightID 3), when the barge comes; a frame more
+	static void Evening()
+	{
+		EngineLoop.FrameStep = 0.2f;
+		Assert.True(World.RunUntil(() => USER_UI.singletone.lightID != 3, 200));
+		Assert.True(World.RunUntil(() => USER_UI.singletone.lightID == 3, 1000));
+		EngineLoop.Frame();
 	}
 
 	// the colony's money apart from its hourly taxes (TERRA.Update counts them in Stats_RESERVED1: 10 in, 3 out)

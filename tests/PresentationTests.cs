@@ -54,24 +54,24 @@ public class PresentationTests
 		Assert.Equal(new[] { -1, -1, -1, -1, -1 }, USER_UI.singletone.SpeecHwomanQueue);
 	}
 
-	// with the dialog shown, Enter answers its Yes and Escape its No; with it hidden the keys do nothing.
+	// with the dialog shown (the campaign's skip button asks) Escape answers its No and Enter its Yes; with it hidden the
+	// keys do nothing, nor does Escape on a dialog with only its OK (the locked bank's).
 	[Fact]
 	public void EnterAndEscapeAnswerTheDialog()
 	{
-		World.Build();
-		string answer = null;
-		World.Press(KeyCode.Return);
-		H.Message_Show("ReallyDelete", "yes", "no", () => answer = "yes", () => answer = "no");
-		World.Press(KeyCode.Return);
-		Assert.Equal("yes", answer);
+		World.NewGame();
+		Button skip = Campain.singletone.SkipTutBtn.GetComponent<Button>();
+		skip.onClick.Invoke();
+		World.Press(KeyCode.Escape);
 		Assert.False(H.singletone.MessageWindow.activeSelf);
-		H.Message_Show("ReallyDelete", "yes", "no", () => answer = "yes", () => answer = "no");
+		World.Press(KeyCode.Return);
+		Assert.Equal(0, Campain.CurrentTaskID);
+		skip.onClick.Invoke();
+		World.Press(KeyCode.Return);
+		Assert.InRange(Campain.CurrentTaskID, 35, 40);
+		Assert.False(H.singletone.MessageWindow.activeSelf);
+		USER_UI.singletone.LOCK_BANK.transform.parent.GetComponent<Button>().onClick.Invoke();
 		World.Press(KeyCode.Escape);
-		Assert.Equal("no", answer);
-		answer = null;
-		H.Message_Show("nomoney", "ok", null, () => answer = "ok");
-		World.Press(KeyCode.Escape);
-		Assert.Null(answer);
 		Assert.True(H.singletone.MessageWindow.activeSelf);
 	}
 
@@ -115,19 +115,18 @@ public class PresentationTests
 	{
 		World.NewGame();
 		USER_UI ui = USER_UI.singletone;
-		BLD bld = World.Place(1, ui.TerraFuncLink[0], Vector3.zero, 1);
-		ui.SetLastEvent(new Vector3(10f, 0f, 10f));
-		ui.BuildSleepToggle(bld);
+		BLD bld = World.Construct(1, ui.TerraFuncLink[0], new Vector3(11f, 0f, 31f));
+		World.Click(bld, 1);
+		EngineLoop.Run(10);
+		Assert.Equal(0.695f, bld.MyZZZAsAllowSleep.GetComponent<SpriteRenderer>().color.a, 2);
 		BLD first = World.FirstStorage(ui.TerraFuncLink[0]);
-		Input.SetMouseButton(1, true);
-		first.Grid.GetComponent<EventTrigger>().OnPointerUp(null);
-		Input.SetMouseButton(1, false);
+		World.Click(first, 1);
+		ui.SetLastEvent(new Vector3(10f, 0f, 10f));
 		ui.UnderAttCliff[0].SetActive(true);
 		Image blink = ui.UnderAttCliff[0].GetComponent<Image>();
 		EngineLoop.Run(10);
 		float blink1 = blink.color.a;
 		Assert.Equal(0.695f, ui.EventButtonNew.GetComponent<Image>().color.a, 2);
-		Assert.Equal(0.695f, bld.MyZZZAsAllowSleep.GetComponent<SpriteRenderer>().color.a, 2);
 		Assert.Equal(0.695f, first.MyZZZAsAllowSleep.GetComponent<SpriteRenderer>().color.a, 2);
 		EngineLoop.Run(20);
 		Assert.True(blink.color.a < blink1);

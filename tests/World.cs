@@ -87,8 +87,9 @@ public static class World
 	}
 
 	// Builds the building on the surface colony as a player does: the colony's button, the build list's button for it, the
-	// pointer on the place (offset from the colony's centre), a left click, Escape; then runs the clock (at most max frames)
-	// until the drones have brought its goods and it stands finished there. Null if it doesn't.
+	// pointer on the place (offset from the colony's centre), a left click, Escape; then runs the clock (at most max frames
+	// of at least 0.2 s) until the drones have brought its goods and it stands finished there in its colony's list. Null if
+	// it doesn't.
 	public static BLD Construct(int id, TERRA colony, Vector3 offset, int max = 20000)
 	{
 		USER_UI ui = USER_UI.singletone;
@@ -108,7 +109,10 @@ public static class World
 		}
 		Press(KeyCode.Escape);
 		BLD built = null;
-		RunUntil(() => (built = Array.Find(UnityEngine.Object.FindObjectsOfType<BLD>(), b => b.BuildID == id && (b.transform.position - at).magnitude < 5f)) != null, max);
+		float step = EngineLoop.FrameStep;
+		EngineLoop.FrameStep = Mathf.Max(step, 0.2f);
+		RunUntil(() => (built = Array.Find(UnityEngine.Object.FindObjectsOfType<BLD>(), b => b.BuildID == id && (b.transform.position - at).magnitude < 5f && b.MyTerra != null && Array.IndexOf(b.MyTerra.AllBlds, b) >= 0)) != null, max);
+		EngineLoop.FrameStep = step;
 		return built;
 	}
 
