@@ -21,9 +21,7 @@ public class AmbientTests : System.IDisposable
 		ParticleSystem fireworks = square.Find("Fireworks").GetComponent<ParticleSystem>();
 		Assert.True(fireworks.emission.enabled);
 		Assert.DoesNotContain(UI.PeopPregen.Concat(UI.PeopPregenLOD), p => p.activeSelf);
-		EngineLoop.FrameStep = 0.2f;
-		Assert.True(World.RunUntil(() => !fireworks.emission.enabled, 10));
-		EngineLoop.FrameStep = 0.02f;
+		Assert.True(World.RunUntil(() => !fireworks.emission.enabled, 100));
 		H_camera cam = H_camera.CurCamera;
 		Input.SetKey(KeyCode.KeypadPlus, true);
 		Assert.True(World.RunUntil(() => cam.Zoom == cam.Zoom_min, 2500));

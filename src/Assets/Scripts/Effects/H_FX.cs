@@ -152,7 +152,7 @@ public class H_FX : MonoBehaviour
             {
                 H_camera.ShakeRegular(CameraShake_Regular);
             }
-            if (seconds < 0)
+            if (seconds <= 0)
             {
                 ParticleSystem.EmissionModule em = GetComponent<ParticleSystem>().emission;
                 em.enabled = false;
