@@ -667,11 +667,7 @@ public static class Scene
 		}
 		Wire(ui, panels, "GhostOfPrebuild");
 		// the mode window, the map's regenerate button, speed, pause, the authority and medal buttons
-		for (int i = 0; i < 3; i++)
-		{
-			int mode = i;
-			Add<Button>("Mode" + i, ui.ModeWindow.transform).onClick.AddListener(() => ui.SetMode(mode));
-		}
+		Buttons("Mode", 3, ui.ModeWindow.transform, ui.SetMode);
 		Add<Button>("ModeOK", ui.ModeWindow.transform).onClick.AddListener(ui.OkMode);
 		ui.LocaRegenBTN.AddComponent<Button>().onClick.AddListener(ui.RegenLocation);
 		Add<Button>("SpeedBtn", panels).onClick.AddListener(ui.ToggleSpeedUp);
@@ -689,10 +685,10 @@ public static class Scene
 		ui.Spec_DomeTOGL.transform.SetParent(ui.Spec_Dome.transform);
 		ui.Spec_NorteDameTOGL.transform.SetParent(ui.Spec_NorteDame.transform);
 		ui.Spec_DronesStationTOGL.transform.SetParent(ui.Spec_DronesStation.transform);
-		ui.Spec_GardenChange = Variants(ui, ui.Spec_GradeGardenSmall, 199);
-		ui.Spec_CottageChange = Variants(ui, ui.Spec_GradeCottegeSmall, 16);
-		ui.Spec_RomanChange = Variants(ui, ui.Spec_GradeRoman, 129);
-		ui.Spec_EuropChange = Variants(ui, ui.Spec_GradeEurope, 193);
+		ui.Spec_GardenChange = Buttons("Variant", 6, ui.Spec_GradeGardenSmall.transform, i => ui.GradeGardenTo(199 + i));
+		ui.Spec_CottageChange = Buttons("Variant", 6, ui.Spec_GradeCottegeSmall.transform, i => ui.GradeGardenTo(16 + i));
+		ui.Spec_RomanChange = Buttons("Variant", 6, ui.Spec_GradeRoman.transform, i => ui.GradeGardenTo(129 + i));
+		ui.Spec_EuropChange = Buttons("Variant", 6, ui.Spec_GradeEurope.transform, i => ui.GradeGardenTo(193 + i));
 		Add<Button>("ModularUp58", ui.Spec_MODULAR.transform).onClick.AddListener(() => ui.ModularUp(58));
 		Add<Button>("ModularRep59", ui.Spec_MODULAR.transform).onClick.AddListener(() => ui.ModularRep(59));
 		Add<Button>("ResetBridge", ui.Spec_Bridge.transform).onClick.AddListener(ui.ResetBridgeSettings);
@@ -725,11 +721,7 @@ public static class Scene
 			ui.Admin_OnFlag[i] = Obj("Admin_OnFlag", group.transform, false);
 			group.onClick.AddListener(() => ui.MassOnOff(grp));
 		}
-		for (int i = 0; i <= 5; i++)
-		{
-			int f = i;
-			Add<Button>("TerraListFunc" + i, ui.MAIN_ADMIN.transform).onClick.AddListener(() => ui.SetTerraListFunc(f));
-		}
+		Buttons("TerraListFunc", 6, ui.MAIN_ADMIN.transform, ui.SetTerraListFunc);
 		ui.TerraNamesAdminList = new Text[5];
 		for (int i = 0; i < 5; i++)
 		{
@@ -738,11 +730,7 @@ public static class Scene
 			ui.TerraNamesAdminList[i] = Add<Text>("TerraNamesAdminList", row.transform);
 			row.onClick.AddListener(() => ui.TerraFunction(to));
 		}
-		for (int i = 0; i < 3; i++)
-		{
-			int n = i;
-			Add<Button>("HighlightStats" + i, ui.MAIN_ADMIN.transform).onClick.AddListener(() => ui.SetHighlightStats(n));
-		}
+		Buttons("HighlightStats", 3, ui.MAIN_ADMIN.transform, ui.SetHighlightStats);
 		Add<Button>("ResetOfficeStats", ui.MAIN_ADMIN.transform).onClick.AddListener(ui.ResetOfficeStats);
 		Add<Button>("CreditBack", ui.MAIN_ADMIN.transform).onClick.AddListener(ui.CreditBack);
 		Add<Button>("ResetStorageStats", ui.MAIN_STORAGE.transform).onClick.AddListener(ui.ResetStorageStats);
@@ -1003,14 +991,14 @@ public static class Scene
 		return t;
 	}
 
-	// a house part's six variant buttons
-	static Button[] Variants(USER_UI ui, GameObject part, int first)
+	// buttons that call the handler with their index
+	static Button[] Buttons(string name, int n, Transform parent, Action<int> click)
 	{
-		Button[] a = Many<Button>("Variant", 6, part.transform);
-		for (int i = 0; i < a.Length; i++)
+		Button[] a = Many<Button>(name, n, parent);
+		for (int i = 0; i < n; i++)
 		{
-			int id = first + i;
-			a[i].onClick.AddListener(() => ui.GradeGardenTo(id));
+			int k = i;
+			a[i].onClick.AddListener(() => click(k));
 		}
 		return a;
 	}
