@@ -19,6 +19,7 @@ public static class Scene
 		h.Menu = Obj("Menu", canvas);
 		h.Menu_Play = Obj("Menu_Play", h.Menu.transform);
 		h.Menu_Resume = Obj("Menu_Resume", h.Menu.transform, false);
+		h.Menu_Resume.AddComponent<Button>().onClick.AddListener(() => h.Menu.SetActive(false));
 		h.Menu_ExitGame = Add<Button>("Menu_ExitGame", h.Menu.transform).gameObject;
 		h.Menu_ExitGame.GetComponent<Button>().onClick.AddListener(h.AppExit);
 		h.Menu_ExitToMenu = Obj("Menu_ExitToMenu", h.Menu.transform, false);
@@ -405,7 +406,8 @@ public static class Scene
 				b.gameObject.tag = terra[i].tag;
 				b.MyTerra = terra[i];
 				for (int t = 0; t < 15 && k == 0; t++) b.Tov[t] = b.TovVIRT[t] = t == 1 || t == 2 ? 50 : 20;
-				if (k == 0) b.gameObject.AddComponent<firstStorage>();
+				// its timers start with the game
+				if (k == 0) b.gameObject.AddComponent<firstStorage>().enabled = false;
 			}
 		}
 		// the orbital station's eight free places, two rows of four
@@ -474,8 +476,8 @@ public static class Scene
 
 		// USER_UI (inactive until a game starts)
 		GameObject uiObj = Obj("UserUI", canvas, false);
-		Obj("GameUI", uiObj.transform, false);
-		Transform panels = Obj("Panels", uiObj.transform).transform;
+		// the game's UI, shown as play begins
+		Transform panels = Obj("GameUI", uiObj.transform, false).transform;
 		USER_UI ui = uiObj.AddComponent<USER_UI>();
 		h.UserUI = uiObj;
 		h.SetSingletone = ui;
@@ -508,11 +510,7 @@ public static class Scene
 		bloomControl bloom = normal.gameObject.AddComponent<bloomControl>();
 		bloom.CtrlIt = normal.gameObject.AddComponent<UnityStandardAssets.ImageEffects.Bloom>();
 		bloom.MyCam = normal.GetComponent<Camera>();
-		Toggle[] cliffs = Many<Toggle>("SelectCliffForGen", 9, panels);
-		foreach (Toggle t in cliffs) t.isOn = true;
-		Set(ui, "SelectCliffForGen", cliffs);
 		Set(ui, "MegapRefl", Add<ReflectionProbe>("MegapRefl", null));
-		ui.ModeParams = Many<Toggle>("ModeParams", 9, panels);
 		ui.UnivDone = new bool[74];
 		ui.UnivIcons = new GameObject[74];
 		for (int i = 0; i < 74; i++)
@@ -666,6 +664,12 @@ public static class Scene
 			ui.Spec_GradeBtns[i].gameObject.AddComponent<Button>().onClick.AddListener(() => ui.GradeTo(up));
 		}
 		Wire(ui, panels, "GhostOfPrebuild");
+		ui.CinamaticUI.transform.SetParent(uiObj.transform);
+		// the mode window's toggles
+		Toggle[] cliffs = Many<Toggle>("SelectCliffForGen", 9, ui.ModeWindow.transform);
+		foreach (Toggle t in cliffs) t.isOn = true;
+		Set(ui, "SelectCliffForGen", cliffs);
+		ui.ModeParams = Many<Toggle>("ModeParams", 9, ui.ModeWindow.transform);
 		// the mode window, the map's regenerate button, speed, pause, the authority and medal buttons
 		Buttons("Mode", 3, ui.ModeWindow.transform, ui.SetMode);
 		Add<Button>("ModeOK", ui.ModeWindow.transform).onClick.AddListener(ui.OkMode);
@@ -811,6 +815,7 @@ public static class Scene
 		campain.TaskProgressText = Many<Text>("TaskProgressText", 3, campain.transform);
 		Wire(campain, campain.transform);
 		campain.TitleTask.text = "TaskTitle0";
+		campain.SkipTutBtn.SetActive(true);
 		campain.SkipTutBtn.AddComponent<Button>().onClick.AddListener(campain.SkipTutor);
 		campain.RewardBtn.AddComponent<Button>().onClick.AddListener(() => campain.GetRevard(true));
 		campain.ShtrafBtn.AddComponent<Button>().onClick.AddListener(() => campain.GetRevard(false));
@@ -876,7 +881,12 @@ public static class Scene
 		Wire(cinema, cinematic.transform);
 		ui.EnablerCinemLink = cinema;
 
-		// UI effects and keys
+		// UI effects and keys; the game's menu button, which Escape presses once the dialog and the build panel are closed
+		Button menu = Add<Button>("MenuBtn", panels);
+		menu.onClick.AddListener(() => h.Menu.SetActive(true));
+		H_Escape_key escape = menu.gameObject.AddComponent<H_Escape_key>();
+		escape.CheckIfHided = new GameObject[] { h.MessageWindow, ui.BuildPanel };
+		escape.ReactOnRMB = false;
 		h.MessageYes.transform.SetParent(h.MessageWindow.transform);
 		h.MessageNo.transform.SetParent(h.MessageWindow.transform);
 		h.MessageYes.gameObject.AddComponent<H_Enter_key>();

@@ -17,6 +17,7 @@ public class BuildingTests
 		TERRA t = Colony();
 		USER_UI ui = USER_UI.singletone;
 		Assert.DoesNotContain("Exception", World.Log(() => { Choose(40); World.Press(KeyCode.Escape); }));
+		Assert.False(H.singletone.Menu.activeSelf);
 		Choose(3);
 		Assert.False(ui.BuildList.activeSelf);
 		Point(t, new Vector3(11f, 0f, 31f));
@@ -159,15 +160,16 @@ public class BuildingTests
 		TERRA t = Colony();
 		BLD storage = World.Construct(0, t, new Vector3(-11f, 0f, 31f));
 		BLD first = Site(1, t, new Vector3(11f, 0f, -31f));
+		World.Press(KeyCode.Escape);
 		BLD second = Site(1, t, new Vector3(21f, 0f, -31f));
 		Assert.True(Pair(t, first, storage, 0) < Pair(t, second, storage, 0));
 		World.Press(KeyCode.Escape);
 		World.Click(second);
-		USER_UI.singletone.Prior.GetComponent<Button>().onClick.Invoke();
+		World.Click(USER_UI.singletone.Prior.GetComponent<Button>());
 		Assert.Equal(3, second.Prior);
 		Assert.Equal("I", USER_UI.singletone.PriorVal.text);
 		Assert.True(Pair(t, second, storage, 0) < Pair(t, first, storage, 0));
-		USER_UI.singletone.BuildProperties.transform.Find("ResetPrior").GetComponent<Button>().onClick.Invoke();
+		World.Click(USER_UI.singletone.BuildProperties.transform.Find("ResetPrior").GetComponent<Button>());
 		Assert.Equal(0, second.Prior);
 		Assert.True(Pair(t, first, storage, 0) < Pair(t, second, storage, 0));
 	}
@@ -184,11 +186,11 @@ public class BuildingTests
 		World.Click(old);
 		Assert.True(ui.Spec_GradeBtns[0].gameObject.activeInHierarchy);
 		Assert.Equal("-", ui.PriorVal.text);
-		ui.Prior.GetComponent<Button>().onClick.Invoke();
-		ui.Prior.GetComponent<Button>().onClick.Invoke();
+		World.Click(ui.Prior.GetComponent<Button>());
+		World.Click(ui.Prior.GetComponent<Button>());
 		Assert.Equal("II", ui.PriorVal.text);
 		int food = old.Tov[2], money = t.ICmoney;
-		ui.Spec_GradeBtns[0].GetComponent<Button>().onClick.Invoke();
+		World.Click(ui.Spec_GradeBtns[0].GetComponent<Button>());
 		EngineLoop.Run(3);
 		Assert.Equal(money - 100, t.ICmoney);
 		Assert.True(old == null);
@@ -201,16 +203,21 @@ public class BuildingTests
 		Assert.True(Pair(t, site, mine, (int)ResType.Metall) >= 0);
 	}
 
-	// After 13.5 s the colony's first storage sends out three drones at its parking place; a storage built from the
-	// build list sends none, as its colony has some.
+	// 13.5 s into the game, however long the menu showed before (quietly), each colony's first storage sends out three
+	// drones at its parking place; a storage built from the build list sends none, as its colony has some.
 	[Fact]
 	public void FirstStorageSendsThreeDrones()
 	{
-		TERRA t = Colony();
+		World.Build();
+		EngineLoop.Frame();
+		Assert.DoesNotContain("Exception", World.Log(() => EngineLoop.Run(1000)));
+		Program.NewGame();
+		TERRA t = USER_UI.singletone.CurrentTerra;
 		BLD storage = World.FirstStorage(t);
 		Time.timeScale = 10f;
 		EngineLoop.Run(70);
-		Assert.Equal(3, t.DronesCnt);
+		for (int i = 0; i < 3; i++)
+			Assert.Equal(3, USER_UI.singletone.TerraFuncLink[i].DronesCnt);
 		Assert.Contains(Object.FindObjectsOfType<TECH>(), d => d.MyTerra == t && (d.transform.position - storage.ParkingPlace.position).magnitude < 5f);
 		Time.timeScale = 1f;
 		Assert.NotNull(World.Construct(0, t, new Vector3(0f, 0f, 30f)));
@@ -230,7 +237,7 @@ public class BuildingTests
 			World.Click(b);
 			t.ICmoney = 30;
 			H.singletone.MessageWindow.SetActive(false);
-			buy.onClick.Invoke();
+			World.Click(buy);
 			Assert.True(H.singletone.MessageWindow.activeSelf);
 			Assert.Equal("Not enough money", H.singletone.MessageText.text);
 			Assert.Equal(30, t.ICmoney);
@@ -249,7 +256,7 @@ public class BuildingTests
 		BLD modular = World.Construct(57, t, new Vector3(11f, 0f, 31f));
 		Assert.Equal(2, t.StorageCount);
 		World.Click(modular);
-		Module("ModularRep59").onClick.Invoke();
+		World.Click(Module("ModularRep59"));
 		EngineLoop.Run(4);
 		Assert.Equal(1, t.StorageCount);
 		Assert.DoesNotContain(t.AllBlds, b => b.BuildID == 57);
@@ -281,7 +288,7 @@ public class BuildingTests
 		{
 			World.Click(on);
 			int money = t.ICmoney;
-			buy.onClick.Invoke();
+			World.Click(buy);
 			Assert.Equal(money - price, t.ICmoney);
 		}
 		EngineLoop.Run(3);
@@ -322,32 +329,32 @@ public class BuildingTests
 		World.Build();
 		Program.Play();
 		USER_UI ui = USER_UI.singletone;
-		ui.ModeParams[5].isOn = true;
+		World.Click(ui.ModeParams[5]);
 		World.Click("ModeOK");
 		TERRA t = ui.TerraFuncLink[0];
 		BLD dome = World.Construct(123, t, new Vector3(11f, 0f, 31f));
 		World.Click(dome);
 		Assert.True(ui.Spec_DomeTOGL.gameObject.activeInHierarchy);
 		Assert.False(ui.Spec_NorteDameTOGL.gameObject.activeInHierarchy);
-		ui.Spec_DomeTOGL.onClick.Invoke();
+		World.Click(ui.Spec_DomeTOGL);
 		Assert.Equal(1, dome.Prior);
 		Assert.False(dome.transform.GetChild(0).gameObject.activeSelf);
-		ui.Spec_DomeTOGL.onClick.Invoke();
+		World.Click(ui.Spec_DomeTOGL);
 		Assert.True(dome.transform.GetChild(0).gameObject.activeSelf);
 		BLD church = World.Construct(156, t, new Vector3(-11f, 0f, 31f));
 		Assert.True(church.GetComponent<AudioSource>().isPlaying);
 		World.Click(church);
-		ui.Spec_NorteDameTOGL.onClick.Invoke();
+		World.Click(ui.Spec_NorteDameTOGL);
 		Assert.Equal(1, church.Prior);
 		Assert.False(church.GetComponent<AudioSource>().isPlaying);
-		ui.Spec_NorteDameTOGL.onClick.Invoke();
+		World.Click(ui.Spec_NorteDameTOGL);
 		Assert.True(church.GetComponent<AudioSource>().isPlaying);
 		BLD hub = World.Construct(155, t, new Vector3(11f, 0f, -31f));
 		World.Click(hub);
 		Assert.False(ui.Spec_DomeTOGL.gameObject.activeInHierarchy);
-		ui.Spec_DronesStationTOGL.onClick.Invoke();
+		World.Click(ui.Spec_DronesStationTOGL);
 		Assert.Equal(1f, hub.Seconds);
-		ui.Spec_DronesStationTOGL.onClick.Invoke();
+		World.Click(ui.Spec_DronesStationTOGL);
 		Assert.Equal(0f, hub.Seconds);
 	}
 
@@ -360,7 +367,7 @@ public class BuildingTests
 		BLD hub = World.Construct(108, t, new Vector3(11f, 0f, 31f));
 		World.Click(hub);
 		BLD bridge = World.Place(109, t, hub.transform.position - t.transform.position + Vector3.right, 3);
-		USER_UI.singletone.Rot90.GetComponent<Button>().onClick.Invoke();
+		World.Click(USER_UI.singletone.Rot90.GetComponent<Button>());
 		Assert.Equal(90f, hub.transform.rotation.eulerAngles.y, 2);
 		Assert.Equal(hub.transform.position.z - 1f, bridge.transform.position.z, 2);
 	}
@@ -379,10 +386,10 @@ public class BuildingTests
 		Assert.True(World.RunUntil(() => cup.Open == 0f, 600));
 		BLD reactor = World.Construct(13, t, new Vector3(-11f, 0f, 31f));
 		Assert.NotNull(World.Construct(43, t, new Vector3(11f, 0f, -31f)));
-		CountHighlighter count = USER_UI.singletone.transform.Find("Panels/ReactorsCount").GetComponent<CountHighlighter>();
-		USER_UI.singletone.transform.Find("Panels/ReactorsCountBtn").GetComponent<Toggle>().isOn = true;
+		CountHighlighter count = USER_UI.singletone.transform.Find("GameUI/ReactorsCount").GetComponent<CountHighlighter>();
+		World.Click(USER_UI.singletone.transform.Find("GameUI/ReactorsCountBtn").GetComponent<Toggle>());
 		Assert.Equal("2", count.GetComponentInChildren<Text>().text);
-		count.transform.Find("HighlightBtn").GetComponent<Button>().onClick.Invoke();
+		World.Click(count.transform.Find("HighlightBtn").GetComponent<Button>());
 		Assert.NotNull(reactor.HLholder);
 		for (int i = 0; i < 3; i++) World.Construct(1, t, new Vector3(-11f - i * 11f, 0f, -31f));
 		subbridgeConnector sub = t.GetComponent<subbridgeConnector>();
@@ -419,8 +426,8 @@ public class BuildingTests
 	// BuildNewBtn opens the build list, the building's button there puts up its ghost
 	static void Choose(int id)
 	{
-		USER_UI.singletone.BuildNewBtn.GetComponent<Button>().onClick.Invoke();
-		USER_UI.singletone.BuildList.transform.Find("Build" + id).GetComponent<Button>().onClick.Invoke();
+		World.Click(USER_UI.singletone.BuildNewBtn.GetComponent<Button>());
+		World.Click(USER_UI.singletone.BuildList.transform.Find("Build" + id).GetComponent<Button>());
 	}
 
 	// the pointer on the colony's ground, offset from its centre, while the camera settles

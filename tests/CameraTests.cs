@@ -56,16 +56,18 @@ public class CameraTests
 		Assert.True(cam.transform.localPosition.z > -150f + 5f);
 	}
 
-	// with cutscenes on, a new game opens with cinematic 0: the cinematic camera flies shots 0-4 with subtitles,
-	// then the black screen returns the game camera.
+	// with cutscenes on, a new game opens with cinematic 0: the cinematic camera flies shots 0-4 with subtitles while the
+	// game's UI is hidden, then the black screen returns the game camera and the mode window, whose toggles go with it.
 	[Fact]
 	public void NewGameIntroFliesTheShotsThenReturnsTheGameCamera()
 	{
 		World.Build();
-		H.singletone.Settings_Cutscenes.isOn = true;
-		Program.NewGame();
+		World.Click(H.singletone.Settings_Cutscenes);
+		Program.Play();
+		EngineLoop.Frame();
 		Assert.Same(UI.CINEMATIC.GetComponent<H_camera>(), H_camera.CurCamera);
 		Assert.True(UI.CinamaticUI.activeSelf);
+		Assert.Null(GameObject.Find("TerraBtn0"));
 		Cinema cinema = UI.EnablerCinemLink;
 		Assert.NotEmpty(cinema.SubtitlTxt.text);
 		Vector3 a = cinema.From[1].position, b = cinema.To[1].position;
@@ -74,6 +76,9 @@ public class CameraTests
 		Assert.Same(UI.NORMAL.GetComponent<H_camera>(), H_camera.CurCamera);
 		Assert.False(cinema.enabled);
 		Assert.False(UI.CinamaticUI.activeSelf);
+		World.Click("ModeOK");
+		Assert.Null(GameObject.Find("ModeParams0"));
+		World.Click("TerraBtn0");
 	}
 
 	// the camera-mode button puts the tourist at walking height where the camera looked on the colony: walked to the
@@ -86,7 +91,7 @@ public class CameraTests
 		World.NewGame();
 		Transform tower = World.Construct(120, UI.CurrentTerra, new Vector3(0f, 0f, 15f)).transform;
 		Toggle mode = GameObject.Find("TuristMode").GetComponent<Toggle>();
-		mode.isOn = true;
+		World.Click(mode);
 		H_camera cam = H_camera.CurCamera;
 		Assert.Same(UI.TURIST.GetComponent<H_camera>(), cam);
 		Elevator lift = tower.GetComponentInChildren<Elevator>();
@@ -117,29 +122,33 @@ public class CameraTests
 		World.Press(KeyCode.Return);
 		Assert.False(PersTransp.InsideVehicle || car.EngineWork.isPlaying);
 		Assert.Equal(start, car.transform.position);
-		H.singletone.Settings_Cutscenes.isOn = true;
+		World.Setting(H.singletone.Settings_Cutscenes);
 		Vector2 at = new Vector2(cam.PaningX, cam.PaningZ);
 		UI.RunCinematic(2);
 		Assert.True(World.RunUntil(() => H_camera.CurCamera != cam, 200));
 		Hold(KeyCode.Escape, 1);
 		Assert.True(World.RunUntil(() => H_camera.CurCamera == cam, 200));
 		Assert.Equal(at, new Vector2(cam.PaningX, cam.PaningZ));
-		mode.isOn = false;
+		World.Click(mode);
 		Assert.Same(UI.NORMAL.GetComponent<H_camera>(), H_camera.CurCamera);
 	}
 
-	// the isometric view's button gives the isometric camera, looking where the game camera looked; again the game camera
+	// the isometric view's button gives the isometric camera, looking where the game camera looked; moved to another
+	// colony, the button again gives the game camera looking there
 	[Fact]
 	public void IsometricButtonGivesTheIsometricView()
 	{
 		World.NewGame();
 		H_camera cam = H_camera.CurCamera;
 		Toggle mode = GameObject.Find("IsometricMode").GetComponent<Toggle>();
-		mode.isOn = true;
+		World.Click(mode);
 		Assert.Same(UI.ISOMETRIC.GetComponent<H_camera>(), H_camera.CurCamera);
 		Assert.Equal(new Vector2(cam.PaningX, cam.PaningZ), new Vector2(H_camera.CurCamera.PaningX, H_camera.CurCamera.PaningZ));
-		mode.isOn = false;
+		World.Click("TerraBtn1");
+		World.Click(mode);
 		Assert.Same(cam, H_camera.CurCamera);
+		Vector3 colony = UI.TerraFuncLink[1].transform.position;
+		Assert.Equal(new Vector2(colony.x, colony.z), new Vector2(cam.PaningX, cam.PaningZ));
 	}
 
 	// the day's light and its colours follow the clock, a put light fades back, the fire's light of a square built from
@@ -177,8 +186,8 @@ public class CameraTests
 	{
 		World.NewGame();
 		H_camera cam = H_camera.CurCamera;
-		H.singletone.Settings_InvX.isOn = true;
-		H.singletone.Settings_InvZoom.isOn = true;
+		World.Setting(H.singletone.Settings_InvX);
+		World.Setting(H.singletone.Settings_InvZoom);
 		float rot = cam.Rot_Z, zoom = cam.Zoom;
 		Drag(1, new Vector3(200f, 0f, 0f));
 		Assert.InRange(Mathf.Repeat(rot - cam.Rot_Z, 360f), 5f, 180f);
@@ -198,7 +207,7 @@ public class CameraTests
 		cam.PaningX = 495f;
 		Hold(KeyCode.D, 200);
 		Assert.Equal(cam.Pan_Limit_X_min_max.y, cam.PaningX);
-		UI.TerrasName[1].transform.parent.Find("Rename").GetComponent<Button>().onClick.Invoke();
+		World.Click(UI.TerrasName[1].transform.parent.Find("Rename").GetComponent<Button>());
 		Vector3 was = cam.transform.parent.position;
 		Hold(KeyCode.W, 20);
 		Assert.Equal(was, cam.transform.parent.position);
@@ -229,18 +238,24 @@ public class CameraTests
 		Assert.True(Mathf.Abs(Quaternion.Dot(still, cam.transform.localRotation)) > 0.99999f);
 	}
 
-	// Escape cuts a cinematic short
+	// in play Escape opens the menu, where the settings are changed, and its Resume closes it; Escape cuts a cinematic
+	// short and opens no menu
 	[Fact]
-	public void EscapeSkipsTheCinematic()
+	public void EscapeOpensTheMenuAndSkipsTheCinematic()
 	{
 		World.NewGame();
-		H.singletone.Settings_Cutscenes.isOn = true;
+		World.Press(KeyCode.Escape);
+		Assert.True(H.singletone.Menu.activeSelf);
+		World.Click(H.singletone.Settings_Cutscenes);
+		World.Click("Menu_Resume");
+		Assert.False(H.singletone.Menu.activeSelf);
 		UI.RunCinematic(2);
 		EngineLoop.Run(60);
 		Assert.Same(UI.CINEMATIC.GetComponent<H_camera>(), H_camera.CurCamera);
 		Hold(KeyCode.Escape, 1);
 		EngineLoop.Run(60);
 		Assert.Same(UI.NORMAL.GetComponent<H_camera>(), H_camera.CurCamera);
+		Assert.False(H.singletone.Menu.activeSelf);
 	}
 
 	// H_UI_resizer: the canvas is 1000 - the UI-size setting wide at the screen's aspect, and follows a new
@@ -260,7 +275,7 @@ public class CameraTests
 		size.value = 900f;
 		EngineLoop.Frame();
 		Assert.Equal(new Vector2(500f, 500f), r.GetComponent<RectTransform>().sizeDelta);
-		H.singletone.Settings_TV3D.isOn = true;
+		World.Click(H.singletone.Settings_TV3D);
 		Assert.Equal(new Rect(0f, 0f, 1f, 0.5f), H_camera.CurCamera.SecondEyeCamera.GetComponent<Camera>().rect);
 		Input.mousePosition = new Vector3(500f, 100f, 0f);
 		EngineLoop.Frame();
@@ -268,7 +283,7 @@ public class CameraTests
 		Input.mousePosition = new Vector3(500f, 900f, 0f);
 		EngineLoop.Frame();
 		Assert.Same(r.CameraUI, r.GetComponent<Canvas>().worldCamera);
-		H.singletone.Settings_TV3D.isOn = false;
+		World.Click(H.singletone.Settings_TV3D);
 		Assert.True(H_camera.CurCamera.FirstEyeCamera == null);
 	}
 }

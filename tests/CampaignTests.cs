@@ -28,7 +28,7 @@ public class CampaignTests : System.IDisposable
 		Assert.True(c.TaskDone[0].activeSelf);
 		Assert.Equal("+300¢", c.RewardCoins.text);
 		int money = colony.ICmoney;
-		c.RewardBtn.GetComponent<Button>().onClick.Invoke();
+		World.Click(c.RewardBtn.GetComponent<Button>());
 		Assert.Equal(money + 300, colony.ICmoney);
 		Assert.Equal(1, Campain.CurrentTaskID);
 		Assert.False(c.Taskbar.activeSelf);
@@ -52,12 +52,12 @@ public class CampaignTests : System.IDisposable
 		World.Click("TerraBtn1");
 		TERRA colony = ui.CurrentTerra;
 		EngineLoop.Frame();
-		c.SkipTutBtn.GetComponent<Button>().onClick.Invoke();
+		World.Click(c.SkipTutBtn.GetComponent<Button>());
 		Assert.Equal("Skip the tutorial?", H.singletone.MessageText.text);
-		H.singletone.MessageNo.onClick.Invoke();
+		World.Click(H.singletone.MessageNo);
 		Assert.Equal(0, Campain.CurrentTaskID);
-		c.SkipTutBtn.GetComponent<Button>().onClick.Invoke();
-		H.singletone.MessageYes.onClick.Invoke();
+		World.Click(c.SkipTutBtn.GetComponent<Button>());
+		World.Click(H.singletone.MessageYes);
 		Assert.InRange(Campain.CurrentTaskID, 35, 40);
 		Assert.False(c.Taskbar.activeSelf);
 		Time.timeScale = 100f;
@@ -70,7 +70,7 @@ public class CampaignTests : System.IDisposable
 		Assert.True(c.TaskFail[0].activeSelf && c.TaskFail[1].activeSelf);
 		Assert.Equal("-262¢", c.ShtrafCoins.text);
 		int money = colony.ICmoney;
-		c.ShtrafBtn.GetComponent<Button>().onClick.Invoke();
+		World.Click(c.ShtrafBtn.GetComponent<Button>());
 		Assert.Equal(money - 262, colony.ICmoney);
 	}
 
@@ -85,12 +85,12 @@ public class CampaignTests : System.IDisposable
 		Program.Play();
 		USER_UI ui = USER_UI.singletone;
 		Campain c = Campain.singletone;
-		ui.ModeParams[1].isOn = false;
+		World.Click(ui.ModeParams[1]);
 		World.Click("ModeOK");
-		H.singletone.Settings_Cutscenes.isOn = true;
+		World.Setting(H.singletone.Settings_Cutscenes);
 		World.Click("TerraBtn1");
-		c.SkipTutBtn.GetComponent<Button>().onClick.Invoke();
-		H.singletone.MessageYes.onClick.Invoke();
+		World.Click(c.SkipTutBtn.GetComponent<Button>());
+		World.Click(H.singletone.MessageYes);
 		AudioSource rainSound = ui.WaetherFX[1].GetComponent<AudioSource>();
 		Assert.False(System.Array.Exists(ui.WaetherFX, p => p.enableEmission) || rainSound.enabled);
 		bool rain = false, wreck = false;
@@ -136,7 +136,7 @@ public class CampaignTests : System.IDisposable
 			}
 			Assert.True(World.RunUntil(() => c.RewardBtn.activeSelf || c.ShtrafBtn.activeSelf, 500));
 			Assert.Equal("2 / 2", c.TaskProgressText[2].text);
-			(c.RewardBtn.activeSelf ? c.RewardBtn : c.ShtrafBtn).GetComponent<Button>().onClick.Invoke();
+			World.Click((c.RewardBtn.activeSelf ? c.RewardBtn : c.ShtrafBtn).GetComponent<Button>());
 			Assert.True(World.RunUntil(() => ui.OWERRIDEID == 0, 100));
 			Assert.False(System.Array.Exists(ui.WaetherFX, p => p.enableEmission) || rainSound.enabled);
 			float phase = (USER_UI.MinutesOfDay % 360) / 360f;
@@ -200,7 +200,7 @@ public class CampaignTests : System.IDisposable
 		Program.Play();
 		USER_UI ui = USER_UI.singletone;
 		SpecTaskManage spec = ui.SpecTaskLink;
-		ui.ModeParams[0].isOn = true;
+		World.Click(ui.ModeParams[0]);
 		World.Click("ModeOK");
 		Assert.Equal(15, USER_UI.PointsOfAuthority);
 		Assert.True(spec.SpecQwestPanel.activeSelf);

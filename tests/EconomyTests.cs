@@ -31,7 +31,7 @@ public class EconomyTests : IDisposable
 		Assert.True(World.RunUntil(() => USER_UI.TerraCheck == 0f, 100));
 	}
 
-	static void Click(Transform button) => button.GetComponent<Button>().onClick.Invoke();
+	static void Click(Transform button) => World.Click(button.GetComponent<Button>());
 
 	// the colony bar's window button under the lock
 	static void Open(GameObject windowLock) => Click(windowLock.transform.parent);
@@ -81,7 +81,7 @@ public class EconomyTests : IDisposable
 	{
 		World.Build();
 		Program.Play();
-		Ui.ModeParams[5].isOn = true;
+		World.Click(Ui.ModeParams[5]);
 		World.Click("ModeOK");
 		EngineLoop.FrameStep = Time.fixedDeltaTime = 0.1f;
 		TERRA t = Ui.TerraFuncLink[0];
@@ -97,7 +97,7 @@ public class EconomyTests : IDisposable
 	{
 		World.Build();
 		Program.Play();
-		Ui.ModeParams[4].isOn = true;
+		World.Click(Ui.ModeParams[4]);
 		World.Click("ModeOK");
 		Assert.True(USER_UI.Allow_TOWER_DEFENCE_MODE);
 		Assert.False(USER_UI.Allow_DisasterMaradeurs);
@@ -399,14 +399,16 @@ public class EconomyTests : IDisposable
 		Assert.Equal(H_Localization.GetTextLang("TerraName" + t.ID, ""), Ui.TerrasName[0].text);
 	}
 
-	// a university built from the build list: the research chosen on its icon fills in a day and is done, and the
-	// colonies' drone limit grows with research 35
+	// a university built from the build list: a research's icon shows its text (the last one's too), the research chosen
+	// fills in a day and is done, and the colonies' drone limit grows with research 35
 	[Fact]
 	public void UniversityResearchIsChosenFilledAndDone()
 	{
 		TERRA t = NewGame();
 		Build(35, t, 11f, 31f);
 		Open(Ui.LOCK_UNIVER);
+		Click(Ui.UnivIcons[73].transform);
+		Assert.Equal("Research 73", Ui.UniverDescribeCurrent.text);
 		Click(Ui.UnivIcons[35].transform);
 		Assert.Same(Ui.UnivIcons[35].transform, Ui.UnivSelected.transform.parent);
 		Hours(12);

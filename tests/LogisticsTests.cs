@@ -44,7 +44,7 @@ public class LogisticsTests : System.IDisposable
 		Assert.True(World.RunUntil(() => work.State == 1, 500));
 		Assert.True(World.RunUntil(() => day.State == 1 && day.Tov_GetPut >= 0, 3000));
 		World.Click(World.FirstStorage(colony));
-		USER_UI.singletone.Spec_GradeBtns[0].GetComponent<Button>().onClick.Invoke();
+		World.Click(USER_UI.singletone.Spec_GradeBtns[0].GetComponent<Button>());
 		BLD deep = World.Construct(63, colony, new Vector3(-11f, 0f, 31f));
 		TECH_DOWN down = Object.FindObjectOfType<TECH_DOWN>();
 		Assert.True(World.RunUntil(() => down.State == 1 && down.Fly_Get == deep, 3000));
@@ -60,7 +60,7 @@ public class LogisticsTests : System.IDisposable
 		USER_UI ui = USER_UI.singletone;
 		World.Click("TerraBtn0");
 		Assert.True(World.RunUntil(() => ui.LOCK_TRADE_PORTAL.activeSelf, 100));
-		ui.LOCK_TRADE_PORTAL.GetComponent<Button>().onClick.Invoke();
+		World.Click(ui.LOCK_TRADE_PORTAL.GetComponent<Button>());
 		Assert.Same(portal, ui.BuildHere);
 		Assert.True(ui.Spec_TradeNew.activeSelf);
 		Assert.Equal("", ui.SellMore[2].text);
@@ -103,10 +103,10 @@ public class LogisticsTests : System.IDisposable
 		BLD shuttle = World.Construct(153, colony, new Vector3(11f, 0f, 31f));
 		World.Click("TerraBtn0");
 		Assert.True(World.RunUntil(() => ui.LOCK_TRADE_SHUTTLE.activeSelf, 100));
-		ui.LOCK_TRADE_SHUTTLE.GetComponent<Button>().onClick.Invoke();
+		World.Click(ui.LOCK_TRADE_SHUTTLE.GetComponent<Button>());
 		Assert.Same(shuttle, ui.BuildHere);
 		// the spaceport asks for the 15 goods it trades: ranked first, the drones' searches go through it without an error
-		ui.Prior.GetComponent<Button>().onClick.Invoke();
+		World.Click(ui.Prior.GetComponent<Button>());
 		Assert.DoesNotContain("Exception", World.Log(() => EngineLoop.Run(800)));
 		colony.Bridge1_BuyLess[1] = colony.Bridge2_OnceSell[1] = colony.Bridge1_OnceBuy[2] = 5;
 		ui.BridgeClearByGrade(colony);
@@ -159,7 +159,7 @@ public class LogisticsTests : System.IDisposable
 		Shuttle shuttle = port.GetComponent<Shuttle>();
 		World.Click(port);
 		Type(ui.OnceSell[2], "3");
-		ui.BtnSelectShuttleTarg[2].GetComponent<Button>().onClick.Invoke();
+		World.Click(ui.BtnSelectShuttleTarg[2].GetComponent<Button>());
 		Assert.Equal(neighbour.ID, home.Stats_RESERVED1[28]);
 		Assert.Equal(2, home.Stats_RESERVED1[29]);
 		EngineLoop.FrameStep = 0.2f;
@@ -187,7 +187,7 @@ public class LogisticsTests : System.IDisposable
 		FakeAnims traffic = NewCore().GetComponent<FakeAnims>();
 		BLD port = World.Construct(153, ui.TerraFuncLink[0], new Vector3(11f, 0f, 31f));
 		World.Click(port);
-		ui.BtnSelectShuttleTarg[0].GetComponent<Button>().onClick.Invoke();
+		World.Click(ui.BtnSelectShuttleTarg[0].GetComponent<Button>());
 		Assert.DoesNotContain(traffic.Shuttle, a => a.GetCurrentAnimatorStateInfo(0).speed > 0f);
 		EngineLoop.FrameStep = 0.2f;
 		Assert.True(World.RunUntil(() => port.GetComponent<Shuttle>().State == 5, 1000));
@@ -252,6 +252,9 @@ public class LogisticsTests : System.IDisposable
 		H h = H.singletone;
 		TERRA orbit = ui.AllTERRA[10];
 		BLD core = NewCore();
+		// the thaw button shows from authority 21, as the special tasks' honours raise it; their notes fade in 5 s
+		while (USER_UI.PointsOfAuthority < 21) ui.Honor_inc_spec();
+		EngineLoop.Run(300);
 		foreach (int t in new int[] { 1, 2, 12, 9 })
 			core.Tov[t] = core.TovVIRT[t] = t < 3 ? 100 : 50;
 		core.Tov[9] = 49;
@@ -332,7 +335,7 @@ public class LogisticsTests : System.IDisposable
 		Assert.False(ui.OnceSell[1].interactable);
 		Assert.True(ui.OnceSell[2].interactable);
 		Assert.Equal("9", ui.SellMore[2].text);
-		ui.Spec_Bridge.transform.Find("ResetBridge").GetComponent<Button>().onClick.Invoke();
+		World.Click(ui.Spec_Bridge.transform.Find("ResetBridge").GetComponent<Button>());
 		Assert.Equal(0, neighbour.Bridge1_OnceBuy[1]);
 		Assert.Equal(77777, home.Bridge1_SellMore[2]);
 		Assert.Equal(4, neighbour.Bridge2_OnceSell[3]);
@@ -355,8 +358,8 @@ public class LogisticsTests : System.IDisposable
 	{
 		USER_UI ui = USER_UI.singletone;
 		World.Click(System.Array.Find(ui.AllTERRA[10].AllBlds, b => b.BuildID == 253));
-		ui.BuildNewBtn.GetComponent<Button>().onClick.Invoke();
-		ui.BuildList.transform.Find("Build254").GetComponent<Button>().onClick.Invoke();
+		World.Click(ui.BuildNewBtn.GetComponent<Button>());
+		World.Click(ui.BuildList.transform.Find("Build254").GetComponent<Button>());
 		Assert.True(World.RunUntil(() => USER_UI.OrbCoreLinkAsBool, 10));
 		return USER_UI.OrbCoreLink;
 	}
@@ -364,8 +367,8 @@ public class LogisticsTests : System.IDisposable
 	// the orbit's cryo thaw button, its question answered yes
 	static void Thaw()
 	{
-		USER_UI.singletone.CrioBlock.GetComponent<Button>().onClick.Invoke();
-		H.singletone.MessageYes.onClick.Invoke();
+		World.Click(USER_UI.singletone.CrioBlock.GetComponent<Button>());
+		World.Click(H.singletone.MessageYes);
 	}
 
 	// a trade field typed in and left

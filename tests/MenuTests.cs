@@ -44,13 +44,13 @@ public class MenuTests
 		World.Click("SaveDelete1");
 		Assert.True(H.singletone.MessageWindow.activeSelf);
 		Assert.Equal(H_Localization.GetTextLang("ReallyDelete", "ReallyDelete"), H.singletone.MessageText.text);
-		H.singletone.MessageYes.onClick.Invoke();
+		World.Click(H.singletone.MessageYes);
 		Assert.False(File.Exists(World.SaveDir + "/save131.jpg") || File.Exists(World.SaveDir + "/save131.save"));
 		Assert.False(menu.SaveBtnWhole[1].activeSelf);
 		Assert.False(menu.SaveDeleteBtns[1].activeSelf);
 		Assert.Same(menu.SaveIconEmpty, menu.SaveIcons[1].sprite);
 		World.Click("SaveDelete3");
-		H.singletone.MessageNo.onClick.Invoke();
+		World.Click(H.singletone.MessageNo);
 		Assert.True(File.Exists(World.SaveDir + "/save133.jpg") && File.Exists(World.SaveDir + "/save133.save"));
 		Assert.True(menu.SaveBtnWhole[3].activeSelf);
 	}
@@ -68,7 +68,7 @@ public class MenuTests
 		EngineLoop.FrameStep = 0.2f;
 		Assert.NotNull(World.Construct(0, T, new Vector3(11f, 0f, 31f)));
 		Assert.True(World.RunUntil(() => c.RewardBtn.activeSelf, 100));
-		c.RewardBtn.GetComponent<Button>().onClick.Invoke();
+		World.Click(c.RewardBtn.GetComponent<Button>());
 		Assert.True(World.RunUntil(() => USER_UI.AutoSaveTimer > 295f, 2000));
 		EngineLoop.FrameStep = 0.02f;
 		World.Construct(3, T, new Vector3(-11f, 0f, 31f), 0);
@@ -123,11 +123,12 @@ public class MenuTests
 		Program.Play();
 		USER_UI U = USER_UI.singletone;
 		Campain c = Campain.singletone;
-		U.ModeParams[1].isOn = U.ModeParams[3].isOn = false;
+		World.Click(U.ModeParams[1]);
+		World.Click(U.ModeParams[3]);
 		World.Click("ModeOK");
 		World.Click("TerraBtn1");
-		c.SkipTutBtn.GetComponent<Button>().onClick.Invoke();
-		H.singletone.MessageYes.onClick.Invoke();
+		World.Click(c.SkipTutBtn.GetComponent<Button>());
+		World.Click(H.singletone.MessageYes);
 		Time.timeScale = 200f;
 		Time.fixedDeltaTime = 0.02f * Time.timeScale;
 		Assert.True(World.RunUntil(() => U.TARGET_OWERRIDE != 0, 500));

@@ -73,7 +73,7 @@ public class PlatformTests
 			Assert.Null(ui.AssetBunldMOD[i]);
 			Assert.Equal(100, ui.BuildPrefabs[220 + i].GetComponent<BLD>().BuildPrice_ICmoney);
 		}
-		H.singletone.Menu_ExitGame.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		World.Click(H.singletone.Menu_ExitGame.GetComponent<UnityEngine.UI.Button>());
 		Assert.True(EngineLoop.Quit);
 	}
 

@@ -48,7 +48,7 @@ public class PresentationTests
 	public void NarrationOffSaysNothing()
 	{
 		World.NewGame();
-		H.singletone.Settings_Narrat.isOn = false;
+		World.Setting(H.singletone.Settings_Narrat);
 		USER_UI.singletone.CallWomanSpeech(0);
 		Assert.Empty(Speaking());
 		Assert.Equal(new[] { -1, -1, -1, -1, -1 }, USER_UI.singletone.SpeecHwomanQueue);
@@ -61,16 +61,16 @@ public class PresentationTests
 	{
 		World.NewGame();
 		Button skip = Campain.singletone.SkipTutBtn.GetComponent<Button>();
-		skip.onClick.Invoke();
+		World.Click(skip);
 		World.Press(KeyCode.Escape);
 		Assert.False(H.singletone.MessageWindow.activeSelf);
 		World.Press(KeyCode.Return);
 		Assert.Equal(0, Campain.CurrentTaskID);
-		skip.onClick.Invoke();
+		World.Click(skip);
 		World.Press(KeyCode.Return);
 		Assert.InRange(Campain.CurrentTaskID, 35, 40);
 		Assert.False(H.singletone.MessageWindow.activeSelf);
-		USER_UI.singletone.LOCK_BANK.transform.parent.GetComponent<Button>().onClick.Invoke();
+		World.Click(USER_UI.singletone.LOCK_BANK.transform.parent.GetComponent<Button>());
 		World.Press(KeyCode.Escape);
 		Assert.True(H.singletone.MessageWindow.activeSelf);
 	}
@@ -188,14 +188,14 @@ public class PresentationTests
 		Assert.Equal(raw.x < border, mark.SlideArrowLeft.activeSelf);
 		Assert.Equal(raw.x > Screen.width - border, mark.SlideArrowRight.activeSelf);
 
-		H.singletone.Settings_TV3D.isOn = true;
+		World.Setting(H.singletone.Settings_TV3D);
 		Assert.False(Cursor.visible);
 		Input.mousePosition = new Vector3(Screen.width / 2f, 100f, 0f);
 		EngineLoop.Frame();
 		CursorIn3d cursor = Object.FindObjectOfType<CursorIn3d>();
 		Assert.Equal(cursor.MainCanvas.sizeDelta.x / 2f, cursor.My.anchoredPosition.x, 2);
 		Assert.Equal(200f / Screen.width * cursor.MainCanvas.sizeDelta.x, cursor.My.anchoredPosition.y, 2);
-		H.singletone.Settings_TV3D.isOn = false;
+		World.Setting(H.singletone.Settings_TV3D);
 		Assert.True(Cursor.visible);
 	}
 }

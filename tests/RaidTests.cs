@@ -24,7 +24,7 @@ public class RaidTests : System.IDisposable
 		Assert.StartsWith("23:", ui.TD_WaveTimer.text);
 		Assert.Equal(5, Raiders().Count(r => r.MyTerra == colony));
 		Assert.True(ui.UnderAttCliff[1].activeSelf);
-		ui.EventButton.GetComponent<Button>().onClick.Invoke();
+		World.Click(ui.EventButton.GetComponent<Button>());
 		Assert.Equal(new Vector2(ui.SpecFleet.position.x, ui.SpecFleet.position.z), new Vector2(H_camera.CurCamera.PaningX, H_camera.CurCamera.PaningZ));
 		int money = colony.ICmoney;
 		Speed(0.02f, 10f);
@@ -51,19 +51,19 @@ public class RaidTests : System.IDisposable
 		World.Build();
 		Program.Play();
 		USER_UI ui = USER_UI.singletone;
-		ui.ModeParams[0].isOn = true;
-		ui.ModeParams[1].isOn = false;
+		World.Click(ui.ModeParams[0]);
+		World.Click(ui.ModeParams[1]);
 		World.Click("ModeOK");
 		World.Click("TerraBtn1");
 		Campain c = Campain.singletone;
-		c.SkipTutBtn.GetComponent<Button>().onClick.Invoke();
-		H.singletone.MessageYes.onClick.Invoke();
+		World.Click(c.SkipTutBtn.GetComponent<Button>());
+		World.Click(H.singletone.MessageYes);
 		Speed(2f, 16f);
 		for (int i = 0; i < 3000 && !(Campain.CurrentTaskID == 33 && c.Taskbar.activeSelf); i++)
 		{
 			EngineLoop.Frame();
 			foreach (GameObject settle in new[] { c.RewardBtn, c.ShtrafBtn })
-				if (settle.activeSelf) settle.GetComponent<Button>().onClick.Invoke();
+				if (settle.activeSelf) World.Click(settle.GetComponent<Button>());
 		}
 		Assert.True(Campain.CurrentTaskID == 33 && c.Taskbar.activeSelf);
 		BLD main = Raiders().Single(r => r.BuildID == 102);
@@ -72,7 +72,7 @@ public class RaidTests : System.IDisposable
 		GameObject mark = ui.UnderAttCliff[System.Array.IndexOf(ui.TerraFuncLink, main.MyTerra)];
 		Assert.True(mark.activeSelf);
 		Assert.Contains(H_Sound_Music.singletone.Music.clip, H_Sound_Music.singletone.Tracks.Skip(18));
-		ui.EventButton.GetComponent<Button>().onClick.Invoke();
+		World.Click(ui.EventButton.GetComponent<Button>());
 		Assert.Equal(new Vector2(ui.SpecFleet.position.x, ui.SpecFleet.position.z), new Vector2(H_camera.CurCamera.PaningX, H_camera.CurCamera.PaningZ));
 		Speed(0.02f, 10f);
 		Assert.True(World.RunUntil(() => storage == null, 1000));

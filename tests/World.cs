@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -94,8 +95,8 @@ public static class World
 	{
 		USER_UI ui = USER_UI.singletone;
 		Click("TerraBtn" + Array.IndexOf(ui.TerraFuncLink, colony));
-		ui.BuildNewBtn.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-		ui.BuildList.transform.Find("Build" + id).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Click(ui.BuildNewBtn.GetComponent<Button>());
+		Click(ui.BuildList.transform.Find("Build" + id).GetComponent<Button>());
 		Vector3 at = colony.transform.position + offset;
 		for (int i = 0; i < 4; i++)
 		{
@@ -138,7 +139,25 @@ public static class World
 	// a click on the shown button of that name (the colonies' TerraBtn0-4, the mode window's Mode0-2 and ModeOK, ...)
 	public static void Click(string name)
 	{
-		GameObject.Find(name).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		GameObject shown = GameObject.Find(name);
+		Assert.True(shown != null, name + " is not shown");
+		Click(shown.GetComponent<Selectable>());
+	}
+
+	// a player's click on a button or a toggle: only while it is shown and interactable
+	public static void Click(Selectable control)
+	{
+		Assert.True(control.gameObject.activeInHierarchy && control.interactable, control.name + " is hidden or not interactable");
+		if (control is Toggle toggle) toggle.isOn = !toggle.isOn;
+		else ((Button)control).onClick.Invoke();
+	}
+
+	// a setting changed in play: the game's menu button, the setting, the menu's Resume
+	public static void Setting(Toggle setting)
+	{
+		Click("MenuBtn");
+		Click(setting);
+		Click("Menu_Resume");
 	}
 
 	// a key pressed for one frame

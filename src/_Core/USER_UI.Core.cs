@@ -75,12 +75,14 @@ public partial class USER_UI : MonoBehaviour
         singletone = this;
     }
 
-    // a game starts on 1 January 2100 with the startup cameras; shown again once the mode is chosen, it keeps them
+    // a game starts on 1 January 2100 with the startup cameras, and the first storages' timers start; shown again once
+    // the mode is chosen, it keeps them
     void OnEnable()
     {
         if (Mode_Selected) return;
         ResetDate();
         SetStartupCamera();
+        foreach (firstStorage f in FindObjectsOfType(typeof(firstStorage), true)) f.enabled = true;
     }
 
     void Update()
@@ -384,10 +386,10 @@ public partial class USER_UI : MonoBehaviour
         else if (IsometricON.activeSelf)
             SetViewCamera(ISOMETRIC);
         else
-            H_camera.ChangeCamera(NORMAL);
+            SetViewCamera(NORMAL);
     }
 
-    // the tourist or isometric view looks where the last camera looked; back from a cinematic it is where it was
+    // a view looks where the last camera looked; back from a cinematic it is where it was
     void SetViewCamera(Camera view)
     {
         H_camera cam = view.GetComponent<H_camera>();
