@@ -665,8 +665,8 @@ public static class Scene
 		}
 		Wire(ui, panels, "GhostOfPrebuild");
 		ui.CinamaticUI.transform.SetParent(uiObj.transform);
-		// the mode window's toggles
-		Toggle[] cliffs = Many<Toggle>("SelectCliffForGen", 9, ui.ModeWindow.transform);
+		// the cliffs a regeneration may use, on the regenerate button; the mode window's toggles
+		Toggle[] cliffs = Many<Toggle>("SelectCliffForGen", 9, ui.LocaRegenBTN.transform);
 		foreach (Toggle t in cliffs) t.isOn = true;
 		Set(ui, "SelectCliffForGen", cliffs);
 		ui.ModeParams = Many<Toggle>("ModeParams", 9, ui.ModeWindow.transform);

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class AmbientTests : System.IDisposable
@@ -87,7 +88,9 @@ public class AmbientTests : System.IDisposable
 
 	// a new game's map: three surface colonies linked to the colony buttons, centred on the origin, with the
 	// resource budget split among them; the orbital station and the megapolis on, the simulation map off.
-	// Regenerating makes other such maps; the double cliff 8 brings its second colony 9 along as the third colony.
+	// Regenerating makes other such maps; the double cliff 8 brings its second colony 9 along as the third colony. The
+	// regenerate button's cliff toggles choose the cliffs: with none ticked the first three are ticked and used; the
+	// double cliff 8 alone gets one more.
 	[Fact]
 	public void NewGameAndRegenerationPlaceThreeColoniesAndSplitTheResources()
 	{
@@ -103,6 +106,17 @@ public class AmbientTests : System.IDisposable
 			eight |= System.Array.IndexOf(UI.TerraFuncLink, UI.AllTERRA[9]) >= 0 && UI.NewCliff[8].activeSelf;
 		}
 		Assert.True(other && eight);
+		Toggle[] cliffs = Enumerable.Range(0, 9).Select(i => GameObject.Find("SelectCliffForGen" + i).GetComponent<Toggle>()).ToArray();
+		foreach (Toggle t in cliffs) World.Click(t);
+		World.Click("LocaRegenBTN");
+		AssertMap();
+		Assert.Equal(new[] { 0, 1, 2 }, Enumerable.Range(0, 9).Where(i => cliffs[i].isOn));
+		Assert.Equal(new[] { 0, 1, 2 }, UI.TerraFuncLink.Take(3).Select(t => t.ID).OrderBy(i => i));
+		foreach (int i in new[] { 0, 1, 2, 8 }) World.Click(cliffs[i]);
+		World.Click("LocaRegenBTN");
+		AssertMap();
+		Assert.Equal(new[] { 0, 8 }, Enumerable.Range(0, 9).Where(i => cliffs[i].isOn));
+		Assert.Equal(new[] { 0, 8, 9 }, UI.TerraFuncLink.Take(3).Select(t => t.ID).OrderBy(i => i));
 	}
 
 	static string Map()
