@@ -30,7 +30,10 @@ public static class Program
 	{
 		Click("Menu_Play");
 		ShowSaveGames menu = UnityEngine.Object.FindObjectOfType<ShowSaveGames>();
-		Click("Slot" + Array.FindIndex(menu.SaveBtnWhole, b => !b.activeSelf));
+		int slot = Array.FindIndex(menu.SaveBtnWhole, b => !b.activeSelf);
+		if (slot < 0)
+			throw new InvalidOperationException("every save slot is taken: delete one in the game's menu first");
+		Click("Slot" + slot);
 		for (int i = 0; i < 500 && !H.Main_Gameplay; i++)
 			EngineLoop.Frame();
 	}

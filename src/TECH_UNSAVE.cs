@@ -130,6 +130,7 @@ public class TECH_UNSAVE : MonoBehaviour
             {
                 SrchReq = UnityEngine.Random.Range(0.3f, 1f);
                 bool HaveWork = false;
+                CurrCapacity = Capacity;
                 for (int R = 0; R < MyTerra.DRN_Req.Length; R++)
                 {
                     if (MyTerra.DRN_Req[R].Sleep == false && MyTerra.DRN_Req[R].ImDownBuilding == false && MyTerra.DRN_From[R].ImDownBuilding == false)

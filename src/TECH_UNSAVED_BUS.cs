@@ -95,7 +95,7 @@ public class TECH_UNSAVED_BUS : MonoBehaviour
                                         MyWorkHeight = -100f;
                                         //начиниам в водичку поднимать - а то чё то разбитые окна экран отвлекают
                                         if (MyWorkHeight < DockStation.ParkingPlace.position.y + 6) MyWorkHeight = DockStation.ParkingPlace.position.y + 0.5f;
-                                        if (MyWorkHeight < FlyTo.ParkingPlace.position.y + 6) MyWorkHeight = FlyTo.ParkingPlace.position.y + 0.5f;
+                                        if (MyWorkHeight < FlyTo.ParkingPlace.position.y + 0.5f) MyWorkHeight = FlyTo.ParkingPlace.position.y + 0.5f;
                                         MyWorkHeight += UnityEngine.Random.Range(0.5f, 3f);//и учитываем рандом, типа трансп на разных высотах ездят, а то ровный ряд
 
 

@@ -153,7 +153,8 @@ public class BuildingTests
 	}
 
 	// the priority button cycles 0 -> 3 (shown "I") and the delivery table serves higher priorities first;
-	// the reset button sets every priority back to 0.
+	// the reset button sets every priority back to 0, on the sandbox's simulation map too, where a building of the level
+	// below stands.
 	[Fact]
 	public void PriorityButtonsOrderTheDeliveryTable()
 	{
@@ -172,6 +173,15 @@ public class BuildingTests
 		World.Click(USER_UI.singletone.BuildProperties.transform.Find("ResetPrior").GetComponent<Button>());
 		Assert.Equal(0, second.Prior);
 		Assert.True(Pair(t, first, storage, 0) < Pair(t, second, storage, 0));
+		World.Build();
+		Program.Play();
+		World.Click("Mode0");
+		World.Click("ModeOK");
+		BLD deep = World.Construct(63, USER_UI.singletone.TerraFuncLink[2], new Vector3(11f, 0f, 31f));
+		World.Click(deep);
+		World.Click(USER_UI.singletone.Prior.GetComponent<Button>());
+		World.Click(USER_UI.singletone.BuildProperties.transform.Find("ResetPrior").GetComponent<Button>());
+		Assert.Equal(0, deep.Prior);
 	}
 
 	// A click on the storage opens its panel with its grade buttons; priority II and the first grade button: GradeTo pays

@@ -29,7 +29,8 @@ public class CameraTests
 	}
 
 	// in a new game the main camera, set up as at startup (its layers), pans with a left-button drag and the move
-	// keys, turns with a right-button drag and the rotate keys, and zooms with the zoom keys.
+	// keys, turns with a right-button drag and the rotate keys, and zooms with the zoom keys; given an object to follow,
+	// it turns toward it.
 	[Fact]
 	public void MouseAndKeysMoveTheGameCamera()
 	{
@@ -54,6 +55,10 @@ public class CameraTests
 		Hold(KeyCode.KeypadPlus, 100);
 		Assert.True(cam.Zoom < 150f - 5f);
 		Assert.True(cam.transform.localPosition.z > -150f + 5f);
+		Transform storage = World.FirstStorage(UI.TerraFuncLink[0]).transform;
+		cam.Rot_As_Fallow_object = storage;
+		Assert.DoesNotContain("Exception", World.Log(() => EngineLoop.Run(2)));
+		Assert.Equal(Quaternion.LookRotation(storage.position - cam.transform.parent.position).eulerAngles.y, cam.Rot_Z, 0);
 	}
 
 	// with cutscenes on, a new game opens with cinematic 0: the cinematic camera flies shots 0-4 with subtitles while the

@@ -156,8 +156,8 @@ public class CampaignTests : System.IDisposable
 		Time.fixedDeltaTime = 0.02f * Time.timeScale;
 	}
 
-	// the task bar's tutorial button shows the current task's page; its arrows step through the 39 blocks and stop at
-	// the last; pages past 24 keep text Tutor24
+	// the task bar's tutorial button shows the current task's page; its arrows step through the 39 blocks, the next
+	// arrow going at the last; pages past 24 keep text Tutor24
 	[Fact]
 	public void TutorPagesStepWithinTheBlocks()
 	{
@@ -168,7 +168,8 @@ public class CampaignTests : System.IDisposable
 		Assert.True(c.TutorsBlocks[0].activeSelf);
 		Assert.False(c.TutBack.activeSelf);
 		Assert.Equal(H_Localization.GetTextLang("Tutor0"), c.TutorText.text);
-		for (int i = 0; i < 40; i++) World.Click("TutNext");
+		for (int i = 0; i < 38; i++) World.Click("TutNext");
+		Assert.False(c.TutNext.activeSelf);
 		Assert.True(c.TutorsBlocks[38].activeSelf);
 		Assert.False(c.TutorsBlocks[0].activeSelf);
 		Assert.Equal(H_Localization.GetTextLang("Tutor24"), c.TutorText.text);

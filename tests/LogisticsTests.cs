@@ -31,7 +31,8 @@ public class LogisticsTests : System.IDisposable
 	// The drone hub's own carriers work by the colony's delivery table like its drones: its work drones (TECH_UNSAVE) from the
 	// start, its day drones (TECH_UNSAVED_DAY) once an accumulator of the hub's stock, which the drones bring, fuels them.
 	// So does the storage upgrade's drone to the level under the colonies (TECH_DOWN), fuelled by a uranium of the
-	// upgrade's stock: it takes an underground mine's metal up.
+	// upgrade's stock: it takes an underground mine's metal up, and the mine gone on its way there, it gives the metal's
+	// place back.
 	[Fact]
 	public void DroneHubsCarriersTakeGoods()
 	{
@@ -48,6 +49,12 @@ public class LogisticsTests : System.IDisposable
 		BLD deep = World.Construct(63, colony, new Vector3(-11f, 0f, 31f));
 		TECH_DOWN down = Object.FindObjectOfType<TECH_DOWN>();
 		Assert.True(World.RunUntil(() => down.State == 1 && down.Fly_Get == deep, 3000));
+		BLD put = down.Fly_Put;
+		int reserved = put.TovVIRT[0];
+		deep.BuildDestroy(false);
+		EngineLoop.Frame();
+		Assert.Equal(0, down.State);
+		Assert.Equal(reserved - 1, put.TovVIRT[0]);
 	}
 
 	// the colony bar's portal button opens the portal's panel with every field empty (off); typing "buy while below" 5 more
@@ -73,8 +80,8 @@ public class LogisticsTests : System.IDisposable
 		Assert.Equal(0, portal.Tov_REQ[3]);
 	}
 
-	// a sell threshold asks the portal for the stock above it, clearing the field turns it off again;
-	// a one-off sale takes precedence and is capped at the portal's room.
+	// a sell threshold asks the portal for the stock above it, a minus sign typed in it is dropped, clearing the field
+	// turns it off again; a one-off sale takes precedence and is capped at the portal's room.
 	[Fact]
 	public void PortalSellThresholdAndOneOffSale()
 	{
@@ -84,6 +91,9 @@ public class LogisticsTests : System.IDisposable
 		Assert.True(World.RunUntil(() => colony.TovCntSuperAlllVirt[2] == 10, 100));
 		World.Click(portal);
 		Type(ui.SellMore[2], "4");
+		Assert.Equal(6, portal.Tov_REQ[2]);
+		Type(ui.SellMore[2], "-4");
+		Assert.Equal("4", ui.SellMore[2].text);
 		Assert.Equal(6, portal.Tov_REQ[2]);
 		Type(ui.SellMore[2], "");
 		Assert.Equal(77777, colony.Portal_SellMore[2]);

@@ -9,7 +9,7 @@ public class RaidTests : System.IDisposable
 
 	// Tower defence from a new game, a gun built on a colony: as the day begins wave 1 comes for that colony (now the most
 	// built), the bar shows wave 2 and a day to go, the event button takes the camera to the fleet; the gun shoots every
-	// raider down before the storage is taken, each kill paying its reward; the raid over, the mark goes off and the main
+	// raider down before the storage is taken, each shot flying to its raider, each kill paying its reward; the raid over, the mark goes off and the main
 	// music plays again; the next day brings wave 2
 	[Fact]
 	public void TowerDefenceWavesComeEachDayAndTheGunShootsThemDown()
@@ -17,7 +17,7 @@ public class RaidTests : System.IDisposable
 		USER_UI ui = TowerDefence();
 		TERRA colony = ui.TerraFuncLink[1];
 		BLD storage = World.FirstStorage(colony);
-		Assert.NotNull(World.Construct(29, colony, new Vector3(20f, 0f, 10f)));
+		bullet shot = World.Construct(29, colony, new Vector3(20f, 0f, 10f)).GetComponentInChildren<bullet>();
 		Speed(1f, 4f);
 		World.RunUntil(() => ui.TOWERDEF_WAVE == 1, 100);
 		Assert.Equal(Wave(2), ui.TD_WaveNumOut.text);
@@ -28,7 +28,25 @@ public class RaidTests : System.IDisposable
 		Assert.Equal(new Vector2(ui.SpecFleet.position.x, ui.SpecFleet.position.z), new Vector2(H_camera.CurCamera.PaningX, H_camera.CurCamera.PaningZ));
 		int money = colony.ICmoney;
 		Speed(0.02f, 10f);
-		Assert.True(World.RunUntil(() => Raiders().Length == 0, 500));
+		Vector3 seen = Vector3.zero, aim = Vector3.zero;
+		float miss = 0f;
+		int flights = 0;
+		Assert.True(World.RunUntil(() =>
+		{
+			if (shot.myself.enabled && shot.Target != null)
+			{
+				seen = shot.transform.position;
+				aim = shot.Target.transform.GetChild(0).position;
+			}
+			else if (seen != Vector3.zero)
+			{
+				miss = Mathf.Max(miss, (seen - aim).magnitude);
+				seen = Vector3.zero;
+				flights++;
+			}
+			return Raiders().Length == 0;
+		}, 500));
+		Assert.True(flights > 0 && miss < 35f);
 		Assert.Equal(money + 200 + 100 + 3 * 50, colony.ICmoney);
 		Assert.True(storage != null);
 		World.RunUntil(() => USER_UI.EnemySignal == 0f, 200);

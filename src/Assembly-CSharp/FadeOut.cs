@@ -12,6 +12,7 @@ public class fadeout : MonoBehaviour
 	private void OnEnable()
 	{
 		this.StartVis = 1f;
+		this.FadeOutSpd = 0f;
 	}
 
 	private void Update()

@@ -549,10 +549,10 @@ public partial class USER_UI : MonoBehaviour
     {
         for (int i = 0; i < 15; i++)
         {
-            SellMore[i].text.Replace("-", "");
-            BuyLess[i].text.Replace("-", "");
-            OnceSell[i].text.Replace("-", "");
-            OnceBuy[i].text.Replace("-", "");
+            SellMore[i].text = SellMore[i].text.Replace("-", "");
+            BuyLess[i].text = BuyLess[i].text.Replace("-", "");
+            OnceSell[i].text = OnceSell[i].text.Replace("-", "");
+            OnceBuy[i].text = OnceBuy[i].text.Replace("-", "");
             BuyLess[i].text.Replace("0", "");
             OnceSell[i].text.Replace("0", "");
             OnceBuy[i].text.Replace("0", "");

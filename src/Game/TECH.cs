@@ -618,7 +618,7 @@ public class TECH : MonoBehaviour
                                                         {
                                                             MaxHeight = Fly_Get.ParkingPlace.position.y + 3.5f;
                                                         }
-                                                        if (MaxHeight < Fly_Put.ParkingPlace.position.y + 6f)
+                                                        if (MaxHeight < Fly_Put.ParkingPlace.position.y + 3.5f)
                                                         {
                                                             MaxHeight = Fly_Put.ParkingPlace.position.y + 3.5f;
                                                         }

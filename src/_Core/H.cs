@@ -324,6 +324,7 @@ public class H : MonoBehaviour
     {
         GameObject n = Instantiate(singletone.NotifyPrefab, singletone.NotifyHolder);
         n.SetActive(true);
+        if (AtWorldPos) n.transform.position = WorldToScreenPos(WorldPos);
         n.GetComponentInChildren<Image>().sprite = Icon;
         n.GetComponentInChildren<Text>().text = Msg;
         Destroy(n, ShowTime);
@@ -335,5 +336,6 @@ public class H : MonoBehaviour
     {
         BlackAction = action;
         BlackScreenImg.gameObject.SetActive(true);
+        if (Instant) BlackScreenImg.color = new Color(BlackScreenImg.color.r, BlackScreenImg.color.g, BlackScreenImg.color.b, 1f);
     }
 }

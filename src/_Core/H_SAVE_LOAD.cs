@@ -116,7 +116,7 @@ public class H_SAVE_LOAD : MonoBehaviour
         USER_UI U = USER_UI.singletone;
         // the game UI comes up as for a new game, then the save sets the rest
         H.singletone.UserUI.SetActive(true);
-        StreamReader sav = new StreamReader(Application.persistentDataPath + "/save13" + SAVESLOT + ".save");
+        using StreamReader sav = new StreamReader(Application.persistentDataPath + "/save13" + SAVESLOT + ".save");
         //date
         U.DayOfRule = int.Parse(sav.ReadLine());
         U.MonOfRule = int.Parse(sav.ReadLine());

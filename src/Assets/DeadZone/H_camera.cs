@@ -290,7 +290,7 @@ public class H_camera : MonoBehaviour
             }
             else if (CurCamera.GetComponent<UnityStandardAssets.ImageEffects.TiltShift>() != null)
             {
-                CurCamera.GetComponent<UnityStandardAssets.ImageEffects.TiltShift>().enabled = H.DOF == 2;
+                CurCamera.GetComponent<UnityStandardAssets.ImageEffects.TiltShift>().enabled = H.DOF == 1 || H.DOF == 2;
             }
             CurCamera.enabled = true;
             if (CurCamera.FirstEyeCamera != null)
@@ -917,7 +917,7 @@ public class H_camera : MonoBehaviour
         {
             Quaternion rot = Quaternion.LookRotation(Rot_As_Fallow_object.position - transform.parent.position);
             Rot_X = rot.eulerAngles.x;
-            Rot_Z = rot.eulerAngles.y - transform.parent.parent.rotation.eulerAngles.y;
+            Rot_Z = rot.eulerAngles.y - (transform.parent.parent == null ? 0f : transform.parent.parent.rotation.eulerAngles.y);
         }
 
 

@@ -343,7 +343,7 @@ public partial class USER_UI : MonoBehaviour
                 {
                     if (BuildHere.MyTerra.AllBlds[i].BuildID == 61 || BuildHere.MyTerra.AllBlds[i].BuildID == 140)
                     {
-                        if ((this.transform.position - BuildHere.MyTerra.AllBlds[i].transform.position).sqrMagnitude < 120) // 10 шагов - важная защита
+                        if ((BuildHere.transform.position - BuildHere.MyTerra.AllBlds[i].transform.position).sqrMagnitude < 120) // 10 шагов - важная защита
                         { 
                             // угловые крестовины
                             int iiii = 4;

@@ -303,7 +303,7 @@ public class Shuttle : MonoBehaviour
 											{
 												if (USER_UI.singletone.AllTERRA[i3].AllBldsBOOL[l] && USER_UI.singletone.AllTERRA[i3].AllBlds[l].Storage)
 												{													
-													if (USER_UI.singletone.AllTERRA[i3].AllBlds[l].TovVIRT[i4] - P5 <= USER_UI.singletone.AllTERRA[i3].AllBlds[l].TovMax[i4])
+													if (USER_UI.singletone.AllTERRA[i3].AllBlds[l].TovVIRT[i4] + P5 <= USER_UI.singletone.AllTERRA[i3].AllBlds[l].TovMax[i4])
 													{
 														USER_UI.singletone.AllTERRA[i3].AllBlds[l].TovVIRT[i4] += P5;
 														USER_UI.singletone.AllTERRA[i3].AllBlds[l].Tov[i4] += P5;

@@ -15,7 +15,7 @@ public class DeliveryNode : MonoBehaviour
     private TERRA MyTerra;
     private float SrchReq=0.1f;
 
-    private int CurrCapacity=0;
+    private int CurrCapacity=1;
     public int State=0;//0-wait 1-flygo 
     [SerializeField]
     private DeliveryNode MyConveyer2;

@@ -58,7 +58,7 @@ public class H_FX : MonoBehaviour
         }
 
         //Sound
-        if (mySFX != null && mySFX.Length > 0 && Random.Range(0, 100) <= FxPercentWithSound)
+        if (mySFX != null && mySFX.Length > 0 && Random.Range(0, 100) < FxPercentWithSound)
         {
             int _sfx = Random.Range(0, mySFX.Length);
             mySFX[_sfx].loop = SndLoop;
@@ -104,7 +104,7 @@ public class H_FX : MonoBehaviour
         }
 
         //Sound
-        if (mySFX != null && mySFX.Length > 0 && Random.Range(0, 100) <= FxPercentWithSound)
+        if (mySFX != null && mySFX.Length > 0 && Random.Range(0, 100) < FxPercentWithSound)
         {
             int _sfx = Random.Range(0, mySFX.Length);
             mySFX[_sfx].loop = SndLoop;

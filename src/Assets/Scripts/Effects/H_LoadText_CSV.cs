@@ -63,7 +63,7 @@ public class H_LoadText_CSV : MonoBehaviour
 				} else {
 					splitCSV = asset.text.Split('\n');
 				}
-			for (int i = 0; i < splitCSV.Length; i++)
+			for (int i = 0; splitCSV != null && i < splitCSV.Length; i++)
 			{
 				if(splitCSV[i].Length > 0)
                     splitCSV[i] = splitCSV[i].Remove(splitCSV[i].Length - 1, 1);

@@ -7,7 +7,7 @@ public class H_light : MonoBehaviour
     public static void PutLight(Vector3 _position, float _Radius, float _Intens, Color _color)
     {
         int id = -1;
-        float oldest = 100f;
+        float oldest = 0f;
         for (int ii = 0; ii < PointLight.Length; ii++)
         {
             if (LightAge[ii] == 0)
@@ -17,7 +17,7 @@ public class H_light : MonoBehaviour
             }
             else
             {
-                if(LightAge[ii] < oldest)
+                if(LightAge[ii] > oldest)
                 {
                     oldest = LightAge[ii];
                     id = ii;

@@ -61,7 +61,7 @@ public class PeopSquare : MonoBehaviour{
 			//current terrain factor
 			int needCount = 0;
 			if(USER_UI.singletone.CurrentTerra != null){
-				needCount = Mathf.Clamp(Mathf.RoundToInt (mlt / 500f *  USER_UI.singletone.CurrentTerra.PopulationCount  +  USER_UI.singletone.CurrentTerra.PopulationMIGRANT   ), 1, CountP / 2);
+				needCount = Mathf.Clamp(Mathf.RoundToInt (mlt / 500f *  (USER_UI.singletone.CurrentTerra.PopulationCount  +  USER_UI.singletone.CurrentTerra.PopulationMIGRANT)   ), 1, CountP / 2);
 				if (USER_UI.singletone.CurrentTerra.PopulationCount + USER_UI.singletone.CurrentTerra.PopulationMIGRANT == 0){
 					needCount = 0;
 				}
@@ -122,7 +122,7 @@ public class PeopSquare : MonoBehaviour{
 				for (int i = 0; i < CountP; i++) {
 					
 					bool Readyshow = false;
-					if (i > CountP / 2 && (i - CountP / 2) < needCount ||
+					if (i >= CountP / 2 && (i - CountP / 2) < needCount ||
 						i < CountP / 2 && i < needCount) {
 						Readyshow = true;
 					}
@@ -205,8 +205,6 @@ public class PeopSquare : MonoBehaviour{
 			}
 		}
 
-		InvokeLodMechanic();
-
 
 		if (!Sit){
 			for (int i = 0; i < CountP; i++) {
@@ -226,6 +224,8 @@ public class PeopSquare : MonoBehaviour{
 				}
 			}
 		}
+
+		InvokeLodMechanic();
 	}
 
 

@@ -88,7 +88,7 @@ public class PersTransp : MonoBehaviour {
 					}
 				}
 			}
-			else if (((transform.position) - H_camera.CurCamera.transform.position).sqrMagnitude < DstToEnter)
+			else if (!InsideVehicle && ((transform.position) - H_camera.CurCamera.transform.position).sqrMagnitude < DstToEnter)
 			{
 				USER_UI.singletone.EnterExitVehicle.SetActive(true);
 				USER_UI.singletone.EnterExitVehicle.GetComponent<Image>().color = new Color(1f, 1f, 1f, 0.69f);

@@ -451,7 +451,7 @@ public class TECH_UNSAVED_DAY : MonoBehaviour {
 												}
 												MyWorkHeight = -100;
 												if (MyWorkHeight < Fly_Get.ParkingPlace.position.y + 6) {MyWorkHeight = Fly_Get.ParkingPlace.position.y + 3.5F;}
-												if (MyWorkHeight < Fly_Put.ParkingPlace.position.y + 6) {MyWorkHeight = Fly_Put.ParkingPlace.position.y + 3.5F;}
+												if (MyWorkHeight < Fly_Put.ParkingPlace.position.y + 3.5F) {MyWorkHeight = Fly_Put.ParkingPlace.position.y + 3.5F;}
 
 												MyWorkHeight += Random.Range (1F, 6F);
 

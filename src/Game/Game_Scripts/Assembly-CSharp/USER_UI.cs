@@ -151,7 +151,7 @@ public void SetGammaColor (float _Hour)
     if (H_camera.CurCamera.Pan_Limit_X_min_max.x < -600f)
     {
         SunLight.color = this.GammaLight[0] + Color.white * 0.1F;
-        ISOMETRIC.backgroundColor = TURIST.backgroundColor = (RenderSettings.fogColor = NORMAL.backgroundColor = Color.black);
+        CINEMATIC.backgroundColor = ISOMETRIC.backgroundColor = TURIST.backgroundColor = (RenderSettings.fogColor = NORMAL.backgroundColor = Color.black);
         RenderSettings.ambientLight = this.GammaShadow[2];
         RenderSettings.reflectionIntensity = MegapRefl.intensity = this.GammaReflectIntens[0];
     }

@@ -291,7 +291,7 @@ public class Campain : MonoBehaviour {
         if (LastTutorID >= TutorsBlocks.Length - 1) LastTutorID = TutorsBlocks.Length - 1;
 
         TutBack.SetActive(LastTutorID >= 1);
-        TutNext.SetActive(LastTutorID <= TutorsBlocks.Length - 1);
+        TutNext.SetActive(LastTutorID < TutorsBlocks.Length - 1);
         if (LastTutorID >= 0) {
             int TutorIDv = LastTutorID;
             if (TutorIDv > 24) TutorIDv = 24;
@@ -705,11 +705,6 @@ public class Campain : MonoBehaviour {
             if (rest == 0)
                 return BuildUniverCnt;
         }
-        if (TASKS[CurrentTaskID].BuildBridge != 0) {
-            rest--;
-            if (rest == 0)
-                return BuildBridge;
-        }
         if (TASKS[CurrentTaskID].BuildReciver != 0) {
             rest--;
             if (rest == 0)
@@ -720,6 +715,26 @@ public class Campain : MonoBehaviour {
             if (rest == 0)
                 return BuildPeopelPlace;
         }
+        if (TASKS[CurrentTaskID].GainPopulation != 0) {
+            rest--;
+            if (rest == 0)
+                return GainPopulation;
+        }
+        if (TASKS[CurrentTaskID].BuildBridge != 0) {
+            rest--;
+            if (rest == 0)
+                return BuildBridge;
+        }
+        if (TASKS[CurrentTaskID].GainPopulationBoth != 0) {
+            rest--;
+            if (rest == 0)
+                return GainPopulationBoth;
+        }
+        if (TASKS[CurrentTaskID].GainTrainCOINS != 0) {
+            rest--;
+            if (rest == 0)
+                return GainTrainCOINS;
+        }
         if (TASKS[CurrentTaskID].DisableAeroport != 0) {
             rest--;
             if (rest == 0)
@@ -729,16 +744,6 @@ public class Campain : MonoBehaviour {
             rest--;
             if (rest == 0)
                 return EnableAeroport;
-        }
-        if (TASKS[CurrentTaskID].GainPopulation != 0) {
-            rest--;
-            if (rest == 0)
-                return GainPopulation;
-        }
-        if (TASKS[CurrentTaskID].GainPopulationBoth != 0) {
-            rest--;
-            if (rest == 0)
-                return GainPopulationBoth;
         }
         if (TASKS[CurrentTaskID].GainEstetic != 0) {
             rest--;
@@ -811,11 +816,6 @@ public class Campain : MonoBehaviour {
             rest--;
             if (rest == 0)
                 return GainOfficeCOINS;
-        }
-        if (TASKS[CurrentTaskID].GainTrainCOINS != 0) {
-            rest--;
-            if (rest == 0)
-                return GainTrainCOINS;
         }
         if (TASKS[CurrentTaskID].GainTurismCOINS != 0) {
             rest--;
@@ -1346,7 +1346,7 @@ public class Campain : MonoBehaviour {
 
                         TimeToDone++;
                         if (USER_UI.singletone.CurrentTerra != null) {
-                            GainEnergyPercent = Mathf.RoundToInt((float)100 / (float)USER_UI.singletone.CurrentTerra.EnergyRequire * (float)USER_UI.singletone.CurrentTerra.EnergyProduce);
+                            GainEnergyPercent = USER_UI.singletone.CurrentTerra.EnergyRequire == 0 ? 100 : Mathf.RoundToInt((float)100 / (float)USER_UI.singletone.CurrentTerra.EnergyRequire * (float)USER_UI.singletone.CurrentTerra.EnergyProduce);
                             if (USER_UI.singletone.CurrentTerra.PopulationCount > 0)
                                 GainEstetic = Mathf.RoundToInt((float)(USER_UI.singletone.CurrentTerra.Beaut / 10));
                             else
@@ -1358,7 +1358,6 @@ public class Campain : MonoBehaviour {
                                     if (i != USER_UI.singletone.CurrentTerra.ID)
                                         if (USER_UI.singletone.AllTERRA[i].PopulationCount > GainPopulation) {
                                             GainPopulation = USER_UI.singletone.AllTERRA[i].PopulationCount;
-                                            break;
                                         }
                             }
 

@@ -36,6 +36,7 @@ public class Img2Sprite : MonoBehaviour
             Texture2D Tex2D = new Texture2D (2, 2);
             if (Tex2D.LoadImage (FileData))
                 return Tex2D;
+            Destroy(Tex2D);
         }
         return null;
     }

@@ -19,9 +19,12 @@ public class H_Weather : MonoBehaviour
     static float FlashFadingAndRandomizing = 0;
     public static void FlashLight(float PowerMin, float PowerMax)
     {
-        Was_LightGamma = singletone.GetComponent<Light>().color;
-        Was_FogGamma = RenderSettings.fogColor;
-        Was_ShadowsGamma = RenderSettings.ambientLight;
+        if (Flashlight <= 0)
+        {
+            Was_LightGamma = singletone.GetComponent<Light>().color;
+            Was_FogGamma = RenderSettings.fogColor;
+            Was_ShadowsGamma = RenderSettings.ambientLight;
+        }
 
         singletone.enabled = true;
         Flashlight = Random.Range(PowerMin, PowerMax);

@@ -318,7 +318,7 @@ public partial class USER_UI : MonoBehaviour {
 		for(int i=0; i<CurrentTerra.AllBlds.Length; i++) if(CurrentTerra.AllBldsBOOL[i]){ CurrentTerra.AllBlds[i].Prior=0;
 			if(CurrentTerra.AllBlds[i].ImDownBuilding) bInDelivParts = true;
 		}
-		if(bInDelivParts) { TerraFuncLink[0].FormateTable(false); TerraFuncLink[1].FormateTable(false); TerraFuncLink[2].FormateTable(false); }
+		if(bInDelivParts) { if(!SIMULATION){ TerraFuncLink[0].FormateTable(false); TerraFuncLink[1].FormateTable(false); } TerraFuncLink[2].FormateTable(false); }
 		CurrentTerra.FormateTable(false);
 	}
 		

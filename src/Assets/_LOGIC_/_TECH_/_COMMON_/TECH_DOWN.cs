@@ -296,6 +296,7 @@ public class TECH_DOWN : MonoBehaviour
         {
             if (this.Fly_Get == null)
             {
+                this.Fly_Put.TovVIRT[this.Tov_GetPut] -= this.CurrCapacity;
                 this.Fly_Put = null;
                 this.State = 0;
                 this.TovVis[this.Tov_GetPut].SetActive(false);
