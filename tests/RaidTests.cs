@@ -9,8 +9,8 @@ public class RaidTests : System.IDisposable
 
 	// Tower defence from a new game, a gun built on a colony: as the day begins wave 1 comes for that colony (now the most
 	// built), the bar shows wave 2 and a day to go, the event button takes the camera to the fleet; the gun shoots every
-	// raider down before the storage is taken, each shot flying to its raider, each kill paying its reward; the raid over, the mark goes off and the main
-	// music plays again; the next day brings wave 2
+	// raider down before the storage is taken, each shot flying to its raider, each kill paying its reward; the raid
+	// over, the mark goes off and the main music plays again; the next day brings wave 2
 	[Fact]
 	public void TowerDefenceWavesComeEachDayAndTheGunShootsThemDown()
 	{
