@@ -198,20 +198,20 @@ public class SpecTaskManage : MonoBehaviour
 			this.FillCnt1[SpecTaskManage.CurrSQwest] = TERRA.BeaconGlobal;
 			break;
 		}
-		bool flag = false;
+		bool done = false;
 		if (this.FillCnt1[SpecTaskManage.CurrSQwest] >= this.ReqCnt1[SpecTaskManage.CurrSQwest] && this.ReqCnt2[SpecTaskManage.CurrSQwest] <= 0 && this.ReqCnt3[SpecTaskManage.CurrSQwest] <= 0)
 		{
-			flag = true;
+			done = true;
 		}
 		else if (this.FillCnt1[SpecTaskManage.CurrSQwest] >= this.ReqCnt1[SpecTaskManage.CurrSQwest] && this.FillCnt2[SpecTaskManage.CurrSQwest] >= this.ReqCnt2[SpecTaskManage.CurrSQwest] && this.ReqCnt3[SpecTaskManage.CurrSQwest] <= 0)
 		{
-			flag = true;
+			done = true;
 		}
 		else if (this.FillCnt1[SpecTaskManage.CurrSQwest] >= this.ReqCnt1[SpecTaskManage.CurrSQwest] && this.FillCnt2[SpecTaskManage.CurrSQwest] >= this.ReqCnt2[SpecTaskManage.CurrSQwest] && this.FillCnt3[SpecTaskManage.CurrSQwest] >= this.ReqCnt3[SpecTaskManage.CurrSQwest])
 		{
-			flag = true;
+			done = true;
 		}
-		if (flag)
+		if (done)
 		{
 			USER_UI.singletone.Honor_inc_spec();
 			USER_UI.singletone.CallWomanSpeech(0);
