@@ -613,14 +613,14 @@ public class Campain : MonoBehaviour {
             rest--;
             if (rest == 0) {
                 ItsOwerride = true;
-                int GONDON = TASKS[CurrentTaskID].SPEC_OWERRIDE_DAYS;
+                int OwerrideDays = TASKS[CurrentTaskID].SPEC_OWERRIDE_DAYS;
 
                 if (USER_UI.PointsOfAuthority >= 11) {
-                    GONDON = Mathf.RoundToInt(TASKS[CurrentTaskID].SPEC_OWERRIDE_DAYS * 1.4f);
+                    OwerrideDays = Mathf.RoundToInt(TASKS[CurrentTaskID].SPEC_OWERRIDE_DAYS * 1.4f);
                 }
 
 
-                return GONDON;
+                return OwerrideDays;
             }
         }
 
