@@ -1096,10 +1096,10 @@ public class Campain : MonoBehaviour {
 
                     } else
                     if (ItsTime) {
-                        int inner = (ToWin - CurrentWin);
-                        int innerAdd = inner / 60;
-                        inner -= (innerAdd * 60);
-                        TaskProgressText[i].text = innerAdd.ToString("0") + ":" + inner.ToString("00");
+                        int SecondsLeft = (ToWin - CurrentWin);
+                        int MinutesLeft = SecondsLeft / 60;
+                        SecondsLeft -= (MinutesLeft * 60);
+                        TaskProgressText[i].text = MinutesLeft.ToString("0") + ":" + SecondsLeft.ToString("00");
                         TaskProgress[i].fillAmount = (((float)(ToWin - (float)CurrentWin)) / (float)ToWin);
                         if (i == 0) {
                             TaskFail[i].SetActive(false);
