@@ -1056,7 +1056,7 @@ public class Campain : MonoBehaviour {
             TitleTask.text = H_Localization.GetTextLang(TASKS[CurrentTaskID].TITLE);
 
             bool win = true;
-            bool LetShowHonor = false;
+            bool LetShowShtraf = false;
             for (int i = 0; i < TaskText.Length; i++) {
                 TaskText[i].text = "";
             }
@@ -1085,7 +1085,7 @@ public class Campain : MonoBehaviour {
 
                         bool FailVar = (!win && !(CurrentWin < ToWin));
                         if (FailVar)
-                            LetShowHonor = true;
+                            LetShowShtraf = true;
 
                         if (FailVar && i - 1 >= 0)
                             TaskFail[i - 1].SetActive(true);
@@ -1114,7 +1114,7 @@ public class Campain : MonoBehaviour {
                                 TaskFail[i - 2].SetActive(true);
                             TaskDone[i].SetActive((win));
                             if (!win && CurrentWin >= ToWin)
-                                LetShowHonor = true;
+                                LetShowShtraf = true;
                         }
                     }
                     else {
@@ -1125,7 +1125,7 @@ public class Campain : MonoBehaviour {
                     }
                     if (!ItsTime && CurrentWin < ToWin) win = false;
                 }
-            RewardBtn.SetActive(win && !LetShowHonor);
+            RewardBtn.SetActive(win && !LetShowShtraf);
             if (win) {
                 if (TASKS[CurrentTaskID].REVARD_HONOR && USER_UI.PointsOfAuthority < 15) USER_UI.singletone.HonorShowPlusOne.SetActive(true);
                 TASKS[CurrentTaskID].REVARD_COINS_Adapted = TASKS[CurrentTaskID].REVARD_COINS;
@@ -1151,8 +1151,8 @@ public class Campain : MonoBehaviour {
                 USER_UI.singletone.CallWomanSpeech(0);
                 AutoPayTimer = 0;
             }
-            ShtrafBtn.SetActive(LetShowHonor);
-            if (LetShowHonor) {
+            ShtrafBtn.SetActive(LetShowShtraf);
+            if (LetShowShtraf) {
 
                 SummarPopulation = 0;
                 for (int i = 0; i < 5; i++) {
