@@ -1140,12 +1140,12 @@ public class Campain : MonoBehaviour {
                     }
 
 
-                    int SummarPopIn = ((SummarPopulation - 200) / 40);
-                    if (SummarPopIn < 0) SummarPopIn = 0;
-                    if (SummarPopIn > 70) SummarPopIn = 70;
-                    SummarPopIn = SummarPopIn * 30;
+                    int PopulationBonus = ((SummarPopulation - 200) / 40);
+                    if (PopulationBonus < 0) PopulationBonus = 0;
+                    if (PopulationBonus > 70) PopulationBonus = 70;
+                    PopulationBonus = PopulationBonus * 30;
 
-                    TASKS[CurrentTaskID].REVARD_COINS_Adapted += SummarPopIn;
+                    TASKS[CurrentTaskID].REVARD_COINS_Adapted += PopulationBonus;
                 }
                 RewardCoins.text = "+" + (TASKS[CurrentTaskID].REVARD_COINS_Adapted).ToString() + "¢";
                 USER_UI.singletone.CallWomanSpeech(0);
@@ -1163,15 +1163,15 @@ public class Campain : MonoBehaviour {
                 }
 
 
-                int SummarPopIn = ((SummarPopulation - 200) / 40);
-                if (SummarPopIn < 0) SummarPopIn = 0;
-                if (SummarPopIn > 150) SummarPopIn = 150;
-                SummarPopIn = SummarPopIn * 50;
+                int PopulationBonus = ((SummarPopulation - 200) / 40);
+                if (PopulationBonus < 0) PopulationBonus = 0;
+                if (PopulationBonus > 150) PopulationBonus = 150;
+                PopulationBonus = PopulationBonus * 50;
 
 
                 TASKS[CurrentTaskID].REVARD_COINS_Adapted = Mathf.RoundToInt((float)TASKS[CurrentTaskID].REVARD_COINS * 1.75f);
                 if (TASKS[CurrentTaskID].REVARD_ADAPT) {
-                    TASKS[CurrentTaskID].REVARD_COINS_Adapted += SummarPopIn;
+                    TASKS[CurrentTaskID].REVARD_COINS_Adapted += PopulationBonus;
                 }
                 ShtrafCoins.text = "-" + (TASKS[CurrentTaskID].REVARD_COINS_Adapted / 2).ToString() + "¢";
                 USER_UI.singletone.CallWomanSpeech(6);
