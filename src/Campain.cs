@@ -1100,7 +1100,7 @@ public class Campain : MonoBehaviour {
                         int MinutesLeft = SecondsLeft / 60;
                         SecondsLeft -= (MinutesLeft * 60);
                         TaskProgressText[i].text = MinutesLeft.ToString("0") + ":" + SecondsLeft.ToString("00");
-                        TaskProgress[i].fillAmount = (((float)(ToWin - (float)CurrentWin)) / (float)ToWin);
+                        TaskProgress[i].fillAmount = ((ToWin - (float)CurrentWin) / (float)ToWin);
                         if (i == 0) {
                             TaskFail[i].SetActive(false);
                             win = (CurrentWin >= ToWin);
@@ -1346,7 +1346,7 @@ public class Campain : MonoBehaviour {
 
                         TimeToDone++;
                         if (USER_UI.singletone.CurrentTerra != null) {
-                            GainEnergyPercent = USER_UI.singletone.CurrentTerra.EnergyRequire == 0 ? 100 : Mathf.RoundToInt((float)100 / (float)USER_UI.singletone.CurrentTerra.EnergyRequire * (float)USER_UI.singletone.CurrentTerra.EnergyProduce);
+                            GainEnergyPercent = USER_UI.singletone.CurrentTerra.EnergyRequire == 0 ? 100 : Mathf.RoundToInt(100f / USER_UI.singletone.CurrentTerra.EnergyRequire * USER_UI.singletone.CurrentTerra.EnergyProduce);
                             if (USER_UI.singletone.CurrentTerra.PopulationCount > 0)
                                 GainEstetic = Mathf.RoundToInt((float)(USER_UI.singletone.CurrentTerra.Beaut / 10));
                             else
