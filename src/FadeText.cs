@@ -28,13 +28,13 @@ public class FadeText : MonoBehaviour
 	{
 		base.transform.Translate(0f, this.SpeedMoveUp * Time.deltaTime, 0f);
 		base.transform.rotation = Quaternion.Euler(0f, H_camera.CurCamera.Rot_Z, 0f);
-		Color color = this.MyText.color;
-		color.a -= this.FadeSpeed * Time.deltaTime;
-		this.MyText.color = color;
-		Color color2 = this.MySprite.color;
-		color2.a -= this.FadeSpeed * 0.8f * Time.deltaTime;
-		this.MySprite.color = color2;
-		if (color.a <= 0f && color2.a <= 0f)
+		Color textColor = this.MyText.color;
+		textColor.a -= this.FadeSpeed * Time.deltaTime;
+		this.MyText.color = textColor;
+		Color spriteColor = this.MySprite.color;
+		spriteColor.a -= this.FadeSpeed * 0.8f * Time.deltaTime;
+		this.MySprite.color = spriteColor;
+		if (textColor.a <= 0f && spriteColor.a <= 0f)
 		{
 			if (this.OwnedByDrone)
 			{
