@@ -10,8 +10,8 @@ public class FadeText : MonoBehaviour
 		{
 			this.MyText = base.GetComponent<TextMesh>();
 			this.MySprite = base.transform.GetChild(0).GetComponent<SpriteRenderer>();
-			this.StartC1 = this.MyText.color;
-			this.StartC2 = this.MySprite.color;
+			this.StartColorText = this.MyText.color;
+			this.StartColorSprite = this.MySprite.color;
 		}
 	}
 
@@ -19,8 +19,8 @@ public class FadeText : MonoBehaviour
 	{
 		if (this.MyText != null)
 		{
-			this.MyText.color = this.StartC1;
-			this.MySprite.color = this.StartC2;
+			this.MyText.color = this.StartColorText;
+			this.MySprite.color = this.StartColorSprite;
 		}
 	}
 
@@ -49,9 +49,9 @@ public class FadeText : MonoBehaviour
 
 	private SpriteRenderer MySprite;
 
-	private Color StartC1;
+	private Color StartColorText;
 
-	private Color StartC2;
+	private Color StartColorSprite;
 
 	public float SpeedMoveUp;
 
