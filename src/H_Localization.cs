@@ -30,28 +30,28 @@ public class H_Localization : MonoBehaviour
 
         if (FirstInit)
         {
-            H_HolderLoca[] texts = (H_HolderLoca[])Resources.FindObjectsOfTypeAll(typeof(H_HolderLoca));
-            for (int i = 0; i < texts.Length; i++)
+            H_HolderLoca[] holders = (H_HolderLoca[])Resources.FindObjectsOfTypeAll(typeof(H_HolderLoca));
+            for (int i = 0; i < holders.Length; i++)
             {
-                DestroyImmediate(texts[i], true);
+                DestroyImmediate(holders[i], true);
             }
         }
 
-        Text[] texts2 = (Text[])Resources.FindObjectsOfTypeAll(typeof(Text));
-        for (int i = 0; i < texts2.Length; i++)
+        Text[] texts = (Text[])Resources.FindObjectsOfTypeAll(typeof(Text));
+        for (int i = 0; i < texts.Length; i++)
         {
-            if (texts2[i].text.Length > 0)
+            if (texts[i].text.Length > 0)
             {
-                if (FirstInit && texts2[i].GetComponent<H_HolderLoca>() == null)
+                if (FirstInit && texts[i].GetComponent<H_HolderLoca>() == null)
                 {
-                    texts2[i].gameObject.AddComponent<H_HolderLoca>();
-                    texts2[i].GetComponent<H_HolderLoca>().LocaLink = texts2[i].text;
+                    texts[i].gameObject.AddComponent<H_HolderLoca>();
+                    texts[i].GetComponent<H_HolderLoca>().LocaLink = texts[i].text;
                 }
 
-                var Holder = texts2[i].GetComponent<H_HolderLoca>();
+                var Holder = texts[i].GetComponent<H_HolderLoca>();
                 if (Holder != null && Holder.LocaLink.Length > 0)
                 {
-                    texts2[i].text = GetTextLang(Holder.LocaLink, texts2[i].text);
+                    texts[i].text = GetTextLang(Holder.LocaLink, texts[i].text);
                 }
             }
         }
