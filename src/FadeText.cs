@@ -10,8 +10,8 @@ public class FadeText : MonoBehaviour
 		{
 			this.MyText = base.GetComponent<TextMesh>();
 			this.MySprite = base.transform.GetChild(0).GetComponent<SpriteRenderer>();
-			this.StartC1 = this.MyText.color;
-			this.StartC2 = this.MySprite.color;
+			this.StartColorText = this.MyText.color;
+			this.StartColorSprite = this.MySprite.color;
 		}
 	}
 
@@ -19,8 +19,8 @@ public class FadeText : MonoBehaviour
 	{
 		if (this.MyText != null)
 		{
-			this.MyText.color = this.StartC1;
-			this.MySprite.color = this.StartC2;
+			this.MyText.color = this.StartColorText;
+			this.MySprite.color = this.StartColorSprite;
 		}
 	}
 
@@ -28,13 +28,13 @@ public class FadeText : MonoBehaviour
 	{
 		base.transform.Translate(0f, this.SpeedMoveUp * Time.deltaTime, 0f);
 		base.transform.rotation = Quaternion.Euler(0f, H_camera.CurCamera.Rot_Z, 0f);
-		Color color = this.MyText.color;
-		color.a -= this.FadeSpeed * Time.deltaTime;
-		this.MyText.color = color;
-		Color color2 = this.MySprite.color;
-		color2.a -= this.FadeSpeed * 0.8f * Time.deltaTime;
-		this.MySprite.color = color2;
-		if (color.a <= 0f && color2.a <= 0f)
+		Color textColor = this.MyText.color;
+		textColor.a -= this.FadeSpeed * Time.deltaTime;
+		this.MyText.color = textColor;
+		Color spriteColor = this.MySprite.color;
+		spriteColor.a -= this.FadeSpeed * 0.8f * Time.deltaTime;
+		this.MySprite.color = spriteColor;
+		if (textColor.a <= 0f && spriteColor.a <= 0f)
 		{
 			if (this.OwnedByDrone)
 			{
@@ -49,9 +49,9 @@ public class FadeText : MonoBehaviour
 
 	private SpriteRenderer MySprite;
 
-	private Color StartC1;
+	private Color StartColorText;
 
-	private Color StartC2;
+	private Color StartColorSprite;
 
 	public float SpeedMoveUp;
 
