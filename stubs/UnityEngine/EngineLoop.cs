@@ -189,11 +189,10 @@ namespace UnityEngine
 		internal static void EndScene()
 		{
 			s_Loading = false;
-			foreach (Object o in Find(typeof(AudioSource), false))
-				if (((AudioSource)o).enabled && ((AudioSource)o).playOnAwake) ((AudioSource)o).Play();
-			List<MonoBehaviour> list = new List<MonoBehaviour>();
+			foreach (AudioSource a in Find(typeof(AudioSource), false))
+				if (a.enabled && a.playOnAwake) a.Play();
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
-				if (!mb.m_Destroyed && !mb.m_Awoken && mb.m_GameObject.activeInHierarchy) { mb.m_Awoken = true; list.Add(mb); Call(mb, Msg.Awake); }
+				if (!mb.m_Destroyed && !mb.m_Awoken && mb.m_GameObject.activeInHierarchy) { mb.m_Awoken = true; Call(mb, Msg.Awake); }
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
 				if (!mb.m_Destroyed && mb.m_Awoken && mb.m_Enabled && !mb.m_OnEnableCalled && mb.m_GameObject.activeInHierarchy) { mb.m_OnEnableCalled = true; Call(mb, Msg.OnEnable); }
 		}
