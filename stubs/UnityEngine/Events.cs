@@ -38,5 +38,5 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.SceneManagement
 {
-	internal static class SceneManagementStandIn { }
+	internal static class SceneManager { }
 }
