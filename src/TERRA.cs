@@ -15,11 +15,11 @@ public class TERRA : MonoBehaviour
 					{
 						if (i != j && this.AllBldsBOOL[j] && !this.AllBlds[j].ImUndeConstruct && this.AllBlds[j].TakePartInDelivery)
 						{
-							if ((!this.AllBlds[i].Storage || this.AllBlds[i].BuildID == 0xD8 || this.AllBlds[i].BuildID == 0xD9 || this.AllBlds[i].BuildID == 0xDA || !this.AllBlds[j].Storage) && (this.AllBlds[i].BuildID != this.AllBlds[j].BuildID || this.AllBlds[j].BuildIt != -1 || this.AllBlds[i].BuildIt != -1))
+							if ((!this.AllBlds[i].Storage || this.AllBlds[i].BuildID == 216 || this.AllBlds[i].BuildID == 217 || this.AllBlds[i].BuildID == 218 || !this.AllBlds[j].Storage) && (this.AllBlds[i].BuildID != this.AllBlds[j].BuildID || this.AllBlds[j].BuildIt != -1 || this.AllBlds[i].BuildIt != -1))
 							{
 								for (int k = 0; k < this.AllBlds[i].Tov_REQVIRT.Length; k++)
 								{
-									if ((this.AllBlds[i].BuildID != 0x99 || this.AllBlds[j].BuildID != 0x99 || k != 4) && (this.AllBlds[i].Tov_REQVIRT[k] && this.AllBlds[j].TovMax[k] > 0 && (!this.AllBlds[j].Tov_REQVIRT[k] || (this.AllBlds[j].Tov_REQVIRT[k] && this.AllBlds[j].BuildID != 0xD8 && this.AllBlds[j].BuildID != 0xD9 && this.AllBlds[j].BuildID != 0xDA && (this.AllBlds[j].BuildID == 0x18 || this.AllBlds[j].BuildID == 0x99 || this.AllBlds[j].BuildID == 0x28 || this.AllBlds[j].Storage)))))
+									if ((this.AllBlds[i].BuildID != 153 || this.AllBlds[j].BuildID != 153 || k != 4) && (this.AllBlds[i].Tov_REQVIRT[k] && this.AllBlds[j].TovMax[k] > 0 && (!this.AllBlds[j].Tov_REQVIRT[k] || (this.AllBlds[j].Tov_REQVIRT[k] && this.AllBlds[j].BuildID != 216 && this.AllBlds[j].BuildID != 217 && this.AllBlds[j].BuildID != 218 && (this.AllBlds[j].BuildID == 24 || this.AllBlds[j].BuildID == 153 || this.AllBlds[j].BuildID == 40 || this.AllBlds[j].Storage)))))
 									{
 										count++;
 									}
@@ -46,11 +46,11 @@ public class TERRA : MonoBehaviour
 						{
 							if (j != m && this.AllBldsBOOL[j] && this.AllBlds[j].Prior == n && !this.AllBlds[j].ImUndeConstruct && this.AllBlds[j].TakePartInDelivery)
 							{
-								if ((!this.AllBlds[m].Storage || this.AllBlds[m].BuildID == 0xD8 || this.AllBlds[m].BuildID == 0xD9 || this.AllBlds[m].BuildID == 0xDA || !this.AllBlds[j].Storage) && (this.AllBlds[m].BuildID != this.AllBlds[j].BuildID || this.AllBlds[j].BuildIt != -1 || this.AllBlds[m].BuildIt != -1))
+								if ((!this.AllBlds[m].Storage || this.AllBlds[m].BuildID == 216 || this.AllBlds[m].BuildID == 217 || this.AllBlds[m].BuildID == 218 || !this.AllBlds[j].Storage) && (this.AllBlds[m].BuildID != this.AllBlds[j].BuildID || this.AllBlds[j].BuildIt != -1 || this.AllBlds[m].BuildIt != -1))
 								{
 									for (int k = 0; k < this.AllBlds[m].Tov_REQVIRT.Length; k++)
 									{
-										if ((this.AllBlds[m].BuildID != 0x99 || this.AllBlds[j].BuildID != 0x99 || k != 4) && (this.AllBlds[m].Tov_REQVIRT[k] && this.AllBlds[j].TovMax[k] > 0 && (!this.AllBlds[j].Tov_REQVIRT[k] || (this.AllBlds[j].Tov_REQVIRT[k] && this.AllBlds[j].BuildID != 0xD8 && this.AllBlds[j].BuildID != 0xD9 && this.AllBlds[j].BuildID != 0xDA && (this.AllBlds[j].BuildID == 0x18 || this.AllBlds[j].BuildID == 0x99 || this.AllBlds[j].BuildID == 0x28 || this.AllBlds[j].Storage)))))
+										if ((this.AllBlds[m].BuildID != 153 || this.AllBlds[j].BuildID != 153 || k != 4) && (this.AllBlds[m].Tov_REQVIRT[k] && this.AllBlds[j].TovMax[k] > 0 && (!this.AllBlds[j].Tov_REQVIRT[k] || (this.AllBlds[j].Tov_REQVIRT[k] && this.AllBlds[j].BuildID != 216 && this.AllBlds[j].BuildID != 217 && this.AllBlds[j].BuildID != 218 && (this.AllBlds[j].BuildID == 24 || this.AllBlds[j].BuildID == 153 || this.AllBlds[j].BuildID == 40 || this.AllBlds[j].Storage)))))
 										{
 											this.DRN_Req[index] = this.AllBlds[m];
 											this.DRN_From[index] = this.AllBlds[j];
@@ -89,7 +89,7 @@ public class TERRA : MonoBehaviour
 				if (this.AllBldsBOOL[j])
 				{
 					BLD bld = this.AllBlds[j];
-					if (bld.BuildID == 0x28)
+					if (bld.BuildID == 40)
 					{
 						bool isFirst = portalIndex == 0;
 						portalIndex++;
@@ -194,7 +194,7 @@ public class TERRA : MonoBehaviour
 		{
 			stolen += Mathf.RoundToInt((float)this.ICmoney * 0.05f * Mathf.Clamp01(1f - this.Prestige[5]));
 		}
-		if (this.ID == 0xA)
+		if (this.ID == 10)
 		{
 			stolen /= 15;
 		}
@@ -258,7 +258,7 @@ public class TERRA : MonoBehaviour
 	{
 		int downCount = 0;
 		int ownDownCount = 0;
-		if (this.ID != 0xA && this.ID != 0xB && this.ID != 0xC)
+		if (this.ID != 10 && this.ID != 11 && this.ID != 12)
 		{
 			for (int i = 0; i < 3; i++)
 			{
@@ -302,7 +302,7 @@ public class TERRA : MonoBehaviour
 		int strgIndex = 0;
 		int shldIndex = 0;
 		int deflectIndex = 0;
-		if (this.ID != 0xB && this.ID != 0xC)
+		if (this.ID != 11 && this.ID != 12)
 		{
 			for (int n = 0; n < this.GOBldOnTerra.Length; n++)
 			{
@@ -310,19 +310,19 @@ public class TERRA : MonoBehaviour
 				{
 					this.AllBlds[bldIndex] = this.GOBldOnTerra[n].GetComponent<BLD>();
 					this.AllBldsBOOL[bldIndex] = true;
-					if (strgIndex < this.AllStrg.Length && (this.AllBlds[bldIndex].Storage || this.AllBlds[bldIndex].BuildID == 0xD8 || this.AllBlds[bldIndex].BuildID == 0xD9 || this.AllBlds[bldIndex].BuildID == 0xDA))
+					if (strgIndex < this.AllStrg.Length && (this.AllBlds[bldIndex].Storage || this.AllBlds[bldIndex].BuildID == 216 || this.AllBlds[bldIndex].BuildID == 217 || this.AllBlds[bldIndex].BuildID == 218))
 					{
 						this.AllStrg[strgIndex] = this.AllBlds[bldIndex];
 						this.AllStrgBOOL[strgIndex] = true;
 						strgIndex++;
 					}
-					if (shldIndex < this.AllShld.Length && this.AllBlds[bldIndex].BuildID == 0xD5)
+					if (shldIndex < this.AllShld.Length && this.AllBlds[bldIndex].BuildID == 213)
 					{
 						this.AllShld[shldIndex] = this.AllBlds[bldIndex];
 						this.AllShldBOOL[shldIndex] = true;
 						shldIndex++;
 					}
-					if (deflectIndex < this.AllDeflect.Length && this.AllBlds[bldIndex].BuildID == 0x105)
+					if (deflectIndex < this.AllDeflect.Length && this.AllBlds[bldIndex].BuildID == 261)
 					{
 						this.AllDeflect[deflectIndex] = this.AllBlds[bldIndex];
 						this.AllDeflectBOOL[deflectIndex] = true;
@@ -346,7 +346,7 @@ public class TERRA : MonoBehaviour
 						this.AllStrgBOOL[strgIndex] = true;
 						strgIndex++;
 					}
-					if (shldIndex < 30 && this.AllBlds[bldIndex].BuildID == 0xD5)
+					if (shldIndex < 30 && this.AllBlds[bldIndex].BuildID == 213)
 					{
 						this.AllShld[shldIndex] = this.AllBlds[bldIndex];
 						this.AllShldBOOL[shldIndex] = true;
@@ -356,7 +356,7 @@ public class TERRA : MonoBehaviour
 				}
 			}
 		}
-		if (this.ID != 0xA && this.ID != 0xB && this.ID != 0xC)
+		if (this.ID != 10 && this.ID != 11 && this.ID != 12)
 		{
 			for (int q = 0; q < 3; q++)
 			{
@@ -443,7 +443,7 @@ public class TERRA : MonoBehaviour
 			}
 		}
 		this.AtLeastOneRefresh = true;
-		if (this.ID != 0xA)
+		if (this.ID != 10)
 		{
 			this.MyCitySound.volume = Mathf.Clamp((float)this.PopulationCount / 400f, 0f, 0.74f);
 		}
@@ -471,11 +471,11 @@ public class TERRA : MonoBehaviour
 		this.PopulationPlaceECO = 0;
 		this.EnergyRequire = 0f;
 		this.Ecol = TERRA.GlobDownEcology;
-		if (this.ID == 0xA)
+		if (this.ID == 10)
 		{
 			this.Ecol = 100;
 		}
-		if (this.ID == 0xB)
+		if (this.ID == 11)
 		{
 			this.Ecol = 5;
 		}
@@ -542,11 +542,11 @@ public class TERRA : MonoBehaviour
 		{
 			for (int m = 0; m < this.AllBlds.Length; m++)
 			{
-				if (this.AllBldsBOOL[m] && (this.AllBlds[m].Storage || this.AllBlds[m].BuildID == 0xD8 || this.AllBlds[m].BuildID == 0xD9 || this.AllBlds[m].BuildID == 0xDA))
+				if (this.AllBldsBOOL[m] && (this.AllBlds[m].Storage || this.AllBlds[m].BuildID == 216 || this.AllBlds[m].BuildID == 217 || this.AllBlds[m].BuildID == 218))
 				{
 					for (int n = 0; n < this.TovCntAll.Length; n++)
 					{
-						if (n != 0 || (n == 0 && this.AllBlds[m].BuildID != 0xD8 && this.AllBlds[m].BuildID != 0xD9 && this.AllBlds[m].BuildID != 0xDA))
+						if (n != 0 || (n == 0 && this.AllBlds[m].BuildID != 216 && this.AllBlds[m].BuildID != 217 && this.AllBlds[m].BuildID != 218))
 						{
 							this.TovCntAll[n] += this.AllBlds[m].Tov[n];
 							this.TovCntSuperAlllVirt[n] += this.AllBlds[m].TovVIRT[n];
@@ -567,7 +567,7 @@ public class TERRA : MonoBehaviour
 						if (bld3.Humans < 0)
 						{
 							int workers = bld3.Humans;
-							if (this.LActive[13] && (bld3.BuildID == 1 || (bld3.BuildID >= 63 && bld3.BuildID <= 68) || bld3.BuildID == 9 || bld3.BuildID == 27 || bld3.BuildID == 0xA2 || bld3.BuildID == 0x94))
+							if (this.LActive[13] && (bld3.BuildID == 1 || (bld3.BuildID >= 63 && bld3.BuildID <= 68) || bld3.BuildID == 9 || bld3.BuildID == 27 || bld3.BuildID == 162 || bld3.BuildID == 148))
 							{
 								workers = Mathf.RoundToInt((float)workers * 1.4f);
 							}
@@ -576,12 +576,12 @@ public class TERRA : MonoBehaviour
 						else
 						{
 							this.PopulationPlaceMax += bld3.Humans;
-							if (bld3.BuildID == 0xBD)
+							if (bld3.BuildID == 189)
 							{
 								this.PopulationPlaceECO += bld3.Humans;
 							}
 						}
-						if (USER_UI.singletone.UnivDone[0x34])
+						if (USER_UI.singletone.UnivDone[52])
 						{
 							this.Fish += (float)bld3.Cliff_mod_Fish * 0.005f;
 						}
@@ -606,7 +606,7 @@ public class TERRA : MonoBehaviour
 									}
 								}
 							}
-							if (this.LActive[13] && (bld3.BuildID == 1 || (bld3.BuildID >= 63 && bld3.BuildID <= 68) || bld3.BuildID == 9 || bld3.BuildID == 27 || bld3.BuildID == 0xA2 || bld3.BuildID == 0x94))
+							if (this.LActive[13] && (bld3.BuildID == 1 || (bld3.BuildID >= 63 && bld3.BuildID <= 68) || bld3.BuildID == 9 || bld3.BuildID == 27 || bld3.BuildID == 162 || bld3.BuildID == 148))
 							{
 								energy *= 1.4f;
 							}
@@ -624,9 +624,9 @@ public class TERRA : MonoBehaviour
 								energyFactor += 0.03f;
 							}
 							energy *= energyFactor;
-							if ((USER_UI.singletone.OWERRIDEID == 7 && this.ID != 0xA) || this.ID == 0xB)
+							if ((USER_UI.singletone.OWERRIDEID == 7 && this.ID != 10) || this.ID == 11)
 							{
-								if (this.ID == 0xB)
+								if (this.ID == 11)
 								{
 									if (USER_UI.singletone.OWERRIDEID == 2 || USER_UI.singletone.OWERRIDEID == 5 || this.DomeCountLocal > 0)
 									{
@@ -651,9 +651,9 @@ public class TERRA : MonoBehaviour
 						this.Entert += bld3.EntertainmentPoint;
 						this.Just += bld3.JusticePoint;
 						this.Safe += bld3.SafetyPoints;
-						if (bld3.FireBurning.Length != 0 && bld3.BuildID != 4 && bld3.BuildID != 0x1E && !bld3.ImDownBuilding && bld3.Humans <= 0)
+						if (bld3.FireBurning.Length != 0 && bld3.BuildID != 4 && bld3.BuildID != 30 && !bld3.ImDownBuilding && bld3.Humans <= 0)
 						{
-							if (this.LActive[13] && (bld3.BuildID == 1 || (bld3.BuildID >= 63 && bld3.BuildID <= 68) || bld3.BuildID == 9 || bld3.BuildID == 27 || bld3.BuildID == 0xA2 || bld3.BuildID == 0x94))
+							if (this.LActive[13] && (bld3.BuildID == 1 || (bld3.BuildID >= 63 && bld3.BuildID <= 68) || bld3.BuildID == 9 || bld3.BuildID == 27 || bld3.BuildID == 162 || bld3.BuildID == 148))
 							{
 								this.SafeNeed++;
 							}
@@ -682,7 +682,7 @@ public class TERRA : MonoBehaviour
 		{
 			foreach (BLD bld4 in this.AllBlds)
 			{
-				if (bld4 != null && !bld4.Storage && bld4.BuildID != 0x28 && bld4.BuildID != 0x18 && bld4.BuildID != 0x99)
+				if (bld4 != null && !bld4.Storage && bld4.BuildID != 40 && bld4.BuildID != 24 && bld4.BuildID != 153)
 				{
 					for (int tov = 0; tov < this.TovCntAll.Length; tov++)
 					{
@@ -696,7 +696,7 @@ public class TERRA : MonoBehaviour
 			}
 		}
 		float priceFactor = 1f;
-		if (this.ID == 0xA)
+		if (this.ID == 10)
 		{
 			priceFactor = 0.35f;
 		}
@@ -715,7 +715,7 @@ public class TERRA : MonoBehaviour
 		this.TovPrice[6] = Mathf.Clamp(27 - Mathf.RoundToInt((float)(this.TovCntIndelivered[6] + this.TovCntAll[6]) * 0.2f * priceFactor), 4, 26);
 		this.TovPrice[7] = Mathf.Clamp(27 - Mathf.RoundToInt((float)(this.TovCntIndelivered[7] + this.TovCntAll[7]) * 0.2f * priceFactor), 4, 26);
 		this.TovPrice[14] = Mathf.Clamp(32 - Mathf.RoundToInt((float)(this.TovCntIndelivered[14] + this.TovCntAll[14]) * 0.2f * priceFactor), 5, 31);
-		if (this.ID == 0xA && (!USER_UI.OrbCoreLinkAsBool || USER_UI.SIMULATION))
+		if (this.ID == 10 && (!USER_UI.OrbCoreLinkAsBool || USER_UI.SIMULATION))
 		{
 			this.TovPrice[10] = 1;
 			this.TovPrice[1] = 8;
@@ -733,13 +733,13 @@ public class TERRA : MonoBehaviour
 			this.TovPrice[7] = 5;
 			this.TovPrice[14] = 7;
 		}
-		if (SpecTaskManage.CurrSQwest == 3 && this.ID == 0xA)
+		if (SpecTaskManage.CurrSQwest == 3 && this.ID == 10)
 		{
 			this.TovPrice[1] = 0;
 			this.TovPrice[2] = 0;
 			this.TovPrice[0] = 0;
 		}
-		if (SpecTaskManage.CurrSQwest == 5 && this.ID == 0xA)
+		if (SpecTaskManage.CurrSQwest == 5 && this.ID == 10)
 		{
 			this.TovPrice[6] = 0;
 			this.TovPrice[5] = 0;
@@ -817,8 +817,8 @@ public class TERRA : MonoBehaviour
 		}
 		else
 		{
-			this.Prestige[0] = Mathf.Clamp01(1f / (float)(Mathf.RoundToInt((float)this.PopulationCount * this.EcoMultiplyer) + 1) * (float)(this.TovCntAll[1] * 0x19));
-			this.Prestige[1] = Mathf.Clamp01(1f / (float)(Mathf.RoundToInt((float)this.PopulationCount * this.EcoMultiplyer) + 1) * (float)(this.TovCntAll[2] * 0x12));
+			this.Prestige[0] = Mathf.Clamp01(1f / (float)(Mathf.RoundToInt((float)this.PopulationCount * this.EcoMultiplyer) + 1) * (float)(this.TovCntAll[1] * 25));
+			this.Prestige[1] = Mathf.Clamp01(1f / (float)(Mathf.RoundToInt((float)this.PopulationCount * this.EcoMultiplyer) + 1) * (float)(this.TovCntAll[2] * 18));
 			this.Prestige[17] = 1f / (float)(Mathf.RoundToInt((float)this.PopulationCount * this.EcoMultiplyer) + 1) * (float)(this.TovCntAll[12] * 20);
 			this.Prestige[19] = 1f / (float)(Mathf.RoundToInt((float)this.PopulationCount * this.EcoMultiplyer) + 1) * (float)(this.TovCntAll[11] * 20);
 		}
@@ -851,7 +851,7 @@ public class TERRA : MonoBehaviour
 			this.Prestige[19] = this.Prestige[3];
 		}
 		this.Prestige[10] = 1f / ((float)this.PopulationCount / 25f + 1f) * ((float)this.SocialTransport + (float)Mathf.RoundToInt(this.SocialTransportAddon));
-		if (this.ID == 0xA)
+		if (this.ID == 10)
 		{
 			if (USER_UI.PointsOfAuthority == 23)
 			{
@@ -870,7 +870,7 @@ public class TERRA : MonoBehaviour
 		this.Prestige[12] = 1f / ((float)this.PopulationCount + 1f) * (float)(this.TovCntAll[7] * 60);
 		this.Prestige[13] = 1f / ((float)this.PopulationCount + 1f) * (float)(this.TovCntAll[9] * 40);
 		this.PopulationCountTotalTourism = 0;
-		if (this.ID == 0xB)
+		if (this.ID == 11)
 		{
 			this.PopulationCountTotalTourism += this.PopulationCount / 7;
 		}
@@ -878,7 +878,7 @@ public class TERRA : MonoBehaviour
 		{
 			foreach (TERRA terra in USER_UI.singletone.AllTERRA)
 			{
-				if (terra.ID != 0xA && terra.ID != 0xB)
+				if (terra.ID != 10 && terra.ID != 11)
 				{
 					this.PopulationCountTotalTourism += terra.PopulationCount / 10;
 				}
@@ -890,7 +890,7 @@ public class TERRA : MonoBehaviour
 			this.PopulationCountTotalTourism = 0;
 		}
 		this.Prestige[14] = 1f / ((float)this.PopulationCountTotalTourism + 1f) * (float)this.GlobalTouristsPlace;
-		if (this.ID == 0xA)
+		if (this.ID == 10)
 		{
 			if (this.ReqSattelitePoints == 0)
 			{
@@ -913,7 +913,7 @@ public class TERRA : MonoBehaviour
 			}
 		}
 		this.HealthWeatherAffect = 1f;
-		if (this.ID != 0xA)
+		if (this.ID != 10)
 		{
 			if (USER_UI.singletone.OWERRIDEID == 7)
 			{
@@ -927,7 +927,7 @@ public class TERRA : MonoBehaviour
 			{
 				this.HealthWeatherAffect = 0.5f;
 			}
-			if (this.ID == 0xB)
+			if (this.ID == 11)
 			{
 				if (USER_UI.singletone.OWERRIDEID == 2 || USER_UI.singletone.OWERRIDEID == 5 || this.DomeCountLocal > 0)
 				{
