@@ -24,10 +24,10 @@ public class Shuttle : MonoBehaviour
 					this.State = 1;
 					break;					
 				case 1: //ROUTE TOWARD BLD
-					float a = this.Shutl.transform.rotation.eulerAngles.y * 0.017453292f;
-					float b = base.transform.rotation.eulerAngles.y * 0.017453292f;
+					float a = this.Shutl.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
+					float b = base.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
 					H.AngularFlow_RAD(ref a, b, 29, 30);
-					this.Shutl.transform.rotation = Quaternion.Euler(0, a * 57.29578f, -Mathf.Clamp(this.Shutl.transform.localPosition.y - 10, 0, 65));
+					this.Shutl.transform.rotation = Quaternion.Euler(0, a * Mathf.Rad2Deg, -Mathf.Clamp(this.Shutl.transform.localPosition.y - 10, 0, 65));
 
 					if(!this.MyBld.BargeCanInteract)
                     {
@@ -139,13 +139,13 @@ public class Shuttle : MonoBehaviour
 						this.Shutl.transform.position += (-this.Shutl.transform.right) * this.MoovSpeed * Time.deltaTime;
 						if (this.Shutl.transform.position.y < this.TargHeight + 3) { this.Shutl.transform.localPosition += (Vector3.up * 2f) * Time.deltaTime; }
 						if (this.Shutl.transform.position.y > this.TargHeight + 3) { this.Shutl.transform.localPosition -= (Vector3.up * 2f) * Time.deltaTime; }
-						float c = this.Shutl.transform.rotation.eulerAngles.y * 0.017453292f;
+						float c = this.Shutl.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
 						float d = H.GetAngle2D((float)this.Shutl.transform.position.x, (float)this.Shutl.transform.position.z, (float)this.TargX, (float)this.TargZ) - H.PI05;
 						H.AngularFlow_RAD(ref c, d, 29, 30);
                         if (this.OnOrbit)
-                        { this.Shutl.transform.rotation = Quaternion.Euler(0, c * 57.29578f, -Mathf.Clamp(this.Shutl.transform.localPosition.y - 10, 0, 65)); }
+                        { this.Shutl.transform.rotation = Quaternion.Euler(0, c * Mathf.Rad2Deg, -Mathf.Clamp(this.Shutl.transform.localPosition.y - 10, 0, 65)); }
                         else
-                        { this.Shutl.transform.rotation = Quaternion.Euler(0, c * 57.29578f, 0); }
+                        { this.Shutl.transform.rotation = Quaternion.Euler(0, c * Mathf.Rad2Deg, 0); }
 
 
 						if (UnityEngine.Vector2.Distance(new Vector2(this.Shutl.transform.position.x, this.Shutl.transform.position.z), new Vector2( this.TargX, this.TargZ)) <= 20 || this.Shutl.transform.position.y > 600) //MinimalFadeWhereHeWas
@@ -163,7 +163,7 @@ public class Shuttle : MonoBehaviour
 
 					if (this.MoovSpeed <= 3f) //ADJUST PRECISE ROTATION
 					{
-                        float rot = this.Shutl.transform.rotation.eulerAngles.y * 0.017453292f;
+                        float rot = this.Shutl.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
                         //ADJUST LANDING POINT!!!
                         float dif1 = Mathf.Abs(this.Shutl.transform.position.x - this.TargX);
                         float dif2 = Mathf.Abs(this.Shutl.transform.position.z - this.TargZ);
@@ -171,9 +171,9 @@ public class Shuttle : MonoBehaviour
                         if (dif1 > dif2) { target2 = H.PI05; } else { target2 = 0f; }
                         H.AngularFlow_RAD(ref rot, target2, 29, 30);
                         if (OnOrbit) 
-						{ this.Shutl.transform.rotation = Quaternion.Euler(0, rot * 57.29578f, -Mathf.Clamp(this.Shutl.transform.localPosition.y - 10, 0, 65)); }
+						{ this.Shutl.transform.rotation = Quaternion.Euler(0, rot * Mathf.Rad2Deg, -Mathf.Clamp(this.Shutl.transform.localPosition.y - 10, 0, 65)); }
                         else 
-						{ this.Shutl.transform.rotation = Quaternion.Euler(0, rot * 57.29578f, 0); }
+						{ this.Shutl.transform.rotation = Quaternion.Euler(0, rot * Mathf.Rad2Deg, 0); }
 					}					
 
 					if (this.MoovSpeed == 0) //SET ANIMATION
@@ -198,12 +198,12 @@ public class Shuttle : MonoBehaviour
 					float dif01 = Mathf.Abs(this.Shutl.transform.position.z - this.TargZ);
 					float target0 = 0f; //on x bigger dif
 					if (dif0 > dif01) { target0 = H.PI05; } else { target0 = 0f; }
-					float a1 = this.Shutl.transform.rotation.eulerAngles.y * 0.017453292f;
+					float a1 = this.Shutl.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
 					H.AngularFlow_RAD(ref a1, target0, 29, 30);
 					if (OnOrbit)
-					{ this.Shutl.transform.rotation = Quaternion.Euler(0, a1 * 57.29578f, -Mathf.Clamp(this.Shutl.transform.localPosition.y - 10, 0, 65)); }
+					{ this.Shutl.transform.rotation = Quaternion.Euler(0, a1 * Mathf.Rad2Deg, -Mathf.Clamp(this.Shutl.transform.localPosition.y - 10, 0, 65)); }
 					else
-					{ this.Shutl.transform.rotation = Quaternion.Euler(0, a1 * 57.29578f, 0); }
+					{ this.Shutl.transform.rotation = Quaternion.Euler(0, a1 * Mathf.Rad2Deg, 0); }
 
 					if (this.ShuttleFlyAnim["ShuttleFly"].time <= 0f)
 					{						
@@ -521,13 +521,13 @@ public class Shuttle : MonoBehaviour
 						this.Shutl.transform.position += (-this.Shutl.transform.right) * this.MoovSpeed * Time.deltaTime;
 						if (this.Shutl.transform.position.y > this.TargHeight + 3) { this.Shutl.transform.localPosition -= (Vector3.up * 2f) * Time.deltaTime; }
 						if (this.Shutl.transform.position.y < this.TargHeight + 3) { this.Shutl.transform.localPosition += (Vector3.up * 2f) * Time.deltaTime; }						
-						float c = this.Shutl.transform.rotation.eulerAngles.y * 0.017453292f;
+						float c = this.Shutl.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
 						float d = H.GetAngle2D((float)this.Shutl.transform.position.x, (float)this.Shutl.transform.position.z, (float)this.TargX, (float)this.TargZ) - H.PI05;
 						H.AngularFlow_RAD(ref c, d, 29, 30);
 						if (OnOrbit)
-						{ this.Shutl.transform.rotation = Quaternion.Euler(0, c * 57.29578f, Mathf.Clamp(this.Shutl.transform.localPosition.y - 10, 0, 65)); }
+						{ this.Shutl.transform.rotation = Quaternion.Euler(0, c * Mathf.Rad2Deg, Mathf.Clamp(this.Shutl.transform.localPosition.y - 10, 0, 65)); }
 						else
-						{ this.Shutl.transform.rotation = Quaternion.Euler(0, c * 57.29578f, 0); }
+						{ this.Shutl.transform.rotation = Quaternion.Euler(0, c * Mathf.Rad2Deg, 0); }
 
 						if (UnityEngine.Vector2.Distance(new Vector2(this.Shutl.transform.position.x, this.Shutl.transform.position.z), new Vector2(this.TargX, this.TargZ)) <= 20) //MinimalFadeWhereHeWas
 						{
@@ -544,14 +544,14 @@ public class Shuttle : MonoBehaviour
 
 					if (this.MoovSpeed <= 3f) //ADJUST PRECISE ROTATION
 					{
-						float rot2 = this.Shutl.transform.rotation.eulerAngles.y * 0.017453292f;
-						float bldRot = base.transform.rotation.eulerAngles.y * 0.017453292f;
+						float rot2 = this.Shutl.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
+						float bldRot = base.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
 						H.AngularFlow_RAD(ref rot2, bldRot, 29, 30);
 
 						if (OnOrbit)
-						{ this.Shutl.transform.rotation = Quaternion.Euler(0, rot2 * 57.29578f, Mathf.Clamp(this.Shutl.transform.localPosition.y - 10, 0, 65)); }
+						{ this.Shutl.transform.rotation = Quaternion.Euler(0, rot2 * Mathf.Rad2Deg, Mathf.Clamp(this.Shutl.transform.localPosition.y - 10, 0, 65)); }
 						else
-						{ this.Shutl.transform.rotation = Quaternion.Euler(0, rot2 * 57.29578f, 0); }
+						{ this.Shutl.transform.rotation = Quaternion.Euler(0, rot2 * Mathf.Rad2Deg, 0); }
 
 					}					
 					
@@ -575,13 +575,13 @@ public class Shuttle : MonoBehaviour
 					H.Flow(ref a0, (float)this.TargX, 7, 8);
 					H.Flow(ref a3, (float)this.TargZ, 7, 8);
 					base.transform.position = new Vector3(a0, a2, a3);
-					float c1 = this.Shutl.transform.rotation.eulerAngles.y * 0.017453292f;
-					float d1 = base.transform.rotation.eulerAngles.y * 0.017453292f;
+					float c1 = this.Shutl.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
+					float d1 = base.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
 					H.AngularFlow_RAD(ref c1, d1, 29, 30);
 					if (OnOrbit)
-					{ this.Shutl.transform.rotation = Quaternion.Euler(0, c1 * 57.29578f, Mathf.Clamp(this.Shutl.transform.localPosition.y - 10, 0, 65)); }
+					{ this.Shutl.transform.rotation = Quaternion.Euler(0, c1 * Mathf.Rad2Deg, Mathf.Clamp(this.Shutl.transform.localPosition.y - 10, 0, 65)); }
 					else
-					{ this.Shutl.transform.rotation = Quaternion.Euler(0, c1 * 57.29578f, 0); }
+					{ this.Shutl.transform.rotation = Quaternion.Euler(0, c1 * Mathf.Rad2Deg, 0); }
 
 					if (this.ShuttleFlyAnim["ShuttleFly"].time <= 0f)
 					{
