@@ -140,7 +140,7 @@ public class Shuttle : MonoBehaviour
 						if (this.Shutl.transform.position.y < this.TargHeight + 3) { this.Shutl.transform.localPosition += (Vector3.up * 2f) * Time.deltaTime; }
 						if (this.Shutl.transform.position.y > this.TargHeight + 3) { this.Shutl.transform.localPosition -= (Vector3.up * 2f) * Time.deltaTime; }
 						float c = this.Shutl.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
-						float d = H.GetAngle2D((float)this.Shutl.transform.position.x, (float)this.Shutl.transform.position.z, (float)this.TargX, (float)this.TargZ) - H.PI05;
+						float d = H.GetAngle2D(this.Shutl.transform.position.x, this.Shutl.transform.position.z, this.TargX, this.TargZ) - H.PI05;
 						H.AngularFlow_RAD(ref c, d, 29, 30);
                         if (this.OnOrbit)
                         { this.Shutl.transform.rotation = Quaternion.Euler(0, c * Mathf.Rad2Deg, -Mathf.Clamp(this.Shutl.transform.localPosition.y - 10, 0, 65)); }
@@ -522,7 +522,7 @@ public class Shuttle : MonoBehaviour
 						if (this.Shutl.transform.position.y > this.TargHeight + 3) { this.Shutl.transform.localPosition -= (Vector3.up * 2f) * Time.deltaTime; }
 						if (this.Shutl.transform.position.y < this.TargHeight + 3) { this.Shutl.transform.localPosition += (Vector3.up * 2f) * Time.deltaTime; }						
 						float c = this.Shutl.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
-						float d = H.GetAngle2D((float)this.Shutl.transform.position.x, (float)this.Shutl.transform.position.z, (float)this.TargX, (float)this.TargZ) - H.PI05;
+						float d = H.GetAngle2D(this.Shutl.transform.position.x, this.Shutl.transform.position.z, this.TargX, this.TargZ) - H.PI05;
 						H.AngularFlow_RAD(ref c, d, 29, 30);
 						if (OnOrbit)
 						{ this.Shutl.transform.rotation = Quaternion.Euler(0, c * Mathf.Rad2Deg, Mathf.Clamp(this.Shutl.transform.localPosition.y - 10, 0, 65)); }
@@ -572,8 +572,8 @@ public class Shuttle : MonoBehaviour
 					float a0 = base.transform.position.x;
 					float a2 = base.transform.position.y;
 					float a3 = base.transform.position.z;
-					H.Flow(ref a0, (float)this.TargX, 7, 8);
-					H.Flow(ref a3, (float)this.TargZ, 7, 8);
+					H.Flow(ref a0, this.TargX, 7, 8);
+					H.Flow(ref a3, this.TargZ, 7, 8);
 					base.transform.position = new Vector3(a0, a2, a3);
 					float c1 = this.Shutl.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
 					float d1 = base.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
