@@ -216,14 +216,14 @@ public class Shuttle : MonoBehaviour
 					if (this.FillTimer > 0.5f)
 					{
 						this.FillTimer = 0f;
-						int i3 = this.MyBld.MyTerra.Stats_RESERVED1[28]; //ORBITOID
+						int TargTerra = this.MyBld.MyTerra.Stats_RESERVED1[28]; //ORBITOID
 						bool ToSell = false;
 						bool ToCustomSell = false;
 						for (int i4 = 0; i4 < 15; i4++)
 						{							
 							if (i4 != 4) //NO URAN
 							{
-								if (i3 == 10) //FILL ORBIT
+								if (TargTerra == 10) //FILL ORBIT
 								{
 									int Pri = USER_UI.singletone.AllTERRA[10].TovPrice[i4];
 									if (USER_UI.singletone.AllTERRA[10].LActive[11]) { if (i4 == 0 || i4 == 1 || i4 == 2 || i4 == 5) { Pri = 0; } }
@@ -289,46 +289,46 @@ public class Shuttle : MonoBehaviour
 								else //FILL PLANET
 								{
 									//PLANET PRICE
-									int P4 = (USER_UI.singletone.AllTERRA[i3].TovPrice[i4] * 3 + this.MyBld.MyTerra.TovPrice[i4]) / 4;
-									if (USER_UI.singletone.AllTERRA[i3].LActive[11]) { if (i4 == 0 || i4 == 1 || i4 == 2 || i4 == 5) { P4 = 0; } }
-									int P5 = this.MyBld.Tov[i4] / 3;
-									if (P5 < 1) { P5 = 1; }
-									if (P5 > 5) { P5 = 5; }
+									int Pri = (USER_UI.singletone.AllTERRA[TargTerra].TovPrice[i4] * 3 + this.MyBld.MyTerra.TovPrice[i4]) / 4;
+									if (USER_UI.singletone.AllTERRA[TargTerra].LActive[11]) { if (i4 == 0 || i4 == 1 || i4 == 2 || i4 == 5) { Pri = 0; } }
+									int amount = this.MyBld.Tov[i4] / 3;
+									if (amount < 1) { amount = 1; }
+									if (amount > 5) { amount = 5; }
 									if (this.MyBld.Tov[i4] > 0)
 									{
-										if (USER_UI.singletone.AllTERRA[i3].ICmoney >= P4 * P5 || P4 == 0)
+										if (USER_UI.singletone.AllTERRA[TargTerra].ICmoney >= Pri * amount || Pri == 0)
 										{
 											//FIND STORAGE AND TRNANSFER TOVAR																						
-											for (int l = 0; l < USER_UI.singletone.AllTERRA[i3].AllBlds.Length; l++)
+											for (int l = 0; l < USER_UI.singletone.AllTERRA[TargTerra].AllBlds.Length; l++)
 											{
-												if (USER_UI.singletone.AllTERRA[i3].AllBldsBOOL[l] && USER_UI.singletone.AllTERRA[i3].AllBlds[l].Storage)
+												if (USER_UI.singletone.AllTERRA[TargTerra].AllBldsBOOL[l] && USER_UI.singletone.AllTERRA[TargTerra].AllBlds[l].Storage)
 												{													
-													if (USER_UI.singletone.AllTERRA[i3].AllBlds[l].TovVIRT[i4] + P5 <= USER_UI.singletone.AllTERRA[i3].AllBlds[l].TovMax[i4])
+													if (USER_UI.singletone.AllTERRA[TargTerra].AllBlds[l].TovVIRT[i4] + amount <= USER_UI.singletone.AllTERRA[TargTerra].AllBlds[l].TovMax[i4])
 													{
-														USER_UI.singletone.AllTERRA[i3].AllBlds[l].TovVIRT[i4] += P5;
-														USER_UI.singletone.AllTERRA[i3].AllBlds[l].Tov[i4] += P5;
-														this.MyBld.Tov[i4] -= P5;
-														this.MyBld.TovVIRT[i4] -= P5;
+														USER_UI.singletone.AllTERRA[TargTerra].AllBlds[l].TovVIRT[i4] += amount;
+														USER_UI.singletone.AllTERRA[TargTerra].AllBlds[l].Tov[i4] += amount;
+														this.MyBld.Tov[i4] -= amount;
+														this.MyBld.TovVIRT[i4] -= amount;
 														this.MyBld.RefreshStorageVis();
-														USER_UI.singletone.AllTERRA[i3].AllBlds[l].RefreshStorageVis();
-														USER_UI.singletone.AllTERRA[i3].Stats_TovBuys[i4] += P5;
-														USER_UI.singletone.AllTERRA[i3].Stats_RESERVED1[26] += P4 * P5;
-														USER_UI.singletone.AllTERRA[i3].ICmoney -= P4 * P5;
-														this.MyBld.IncTradeStats_SELL(P4 * P5);
+														USER_UI.singletone.AllTERRA[TargTerra].AllBlds[l].RefreshStorageVis();
+														USER_UI.singletone.AllTERRA[TargTerra].Stats_TovBuys[i4] += amount;
+														USER_UI.singletone.AllTERRA[TargTerra].Stats_RESERVED1[26] += Pri * amount;
+														USER_UI.singletone.AllTERRA[TargTerra].ICmoney -= Pri * amount;
+														this.MyBld.IncTradeStats_SELL(Pri * amount);
 														GameObject G2 = UnityEngine.Object.Instantiate<GameObject>(USER_UI.singletone.PrefBuyFade, this.MyBld.ParkingPlace.position + new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(0.3f, 1.7f), UnityEngine.Random.Range(-1f, 1f)), H.ZeroAngle);
 														TextMesh T2 = G2.GetComponent<TextMesh>();
-														T2.text = "-" + (P4 * P5).ToString() + "¢";
+														T2.text = "-" + (Pri * amount).ToString() + "¢";
 
 														USER_UI.TerraCheck = 50f; //LIMITED ALREADT
 
 														//MY STATS
-														this.MyBld.MyTerra.Stats_TovSales[i4] += P5;
-														this.MyBld.MyTerra.Stats_RESERVED1[27] += P4 * P5;
-														this.MyBld.MyTerra.ICmoney += P4 * P5;
+														this.MyBld.MyTerra.Stats_TovSales[i4] += amount;
+														this.MyBld.MyTerra.Stats_RESERVED1[27] += Pri * amount;
+														this.MyBld.MyTerra.ICmoney += Pri * amount;
 
 														GameObject G = UnityEngine.Object.Instantiate<GameObject>(USER_UI.singletone.PrefSellFade, base.transform.position + new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(0.3f, 1.7f), UnityEngine.Random.Range(-1f, 1f)), H.ZeroAngle);
 														TextMesh T = G.GetComponent<TextMesh>();
-														T.text = "+" + (P4 * P5).ToString() + "¢";
+														T.text = "+" + (Pri * amount).ToString() + "¢";
 														
 														ToCustomSell = true;
 														ToSell = true;
@@ -357,15 +357,15 @@ public class Shuttle : MonoBehaviour
 					if (this.FillTimer > 0.5f)
 					{
 						this.FillTimer = 0f;
-						int i3 = this.MyBld.MyTerra.Stats_RESERVED1[28]; //ORBITOID
+						int TargTerra = this.MyBld.MyTerra.Stats_RESERVED1[28]; //ORBITOID
 						bool ToBuy = false;
 						bool ToCustomBuy = false;
 						for (int i4 = 0; i4 < 15; i4++)
 						{
-							if (i3 == 10) //FILL ORBIT
+							if (TargTerra == 10) //FILL ORBIT
 							{
-								int P0 = this.MyBld.MyTerra.TovPrice[i4];	
-								if (this.MyBld.Tov[i4] < this.MyBld.TovMax[0] && (this.MyBld.MyTerra.ICmoney >= P0 || P0 == 0))
+								int Pri = this.MyBld.MyTerra.TovPrice[i4];	
+								if (this.MyBld.Tov[i4] < this.MyBld.TovMax[0] && (this.MyBld.MyTerra.ICmoney >= Pri || Pri == 0))
 								{
 									int MaxStore = this.MyBld.MyTerra.Space_OnceBuy[i4];
 									if (this.MyBld.MyTerra.Space_BuyLess[i4] > this.MyBld.MyTerra.TovCntAll[i4])
@@ -380,7 +380,7 @@ public class Shuttle : MonoBehaviour
 										{
 											this.MyBld.Tov[i4]++;
 											this.MyBld.TovVIRT[i4]++;
-											USER_UI.BuyFromOrbit(i4, 1, true, P0);
+											USER_UI.BuyFromOrbit(i4, 1, true, Pri);
 											this.MyBld.Tov_REQ[i4] = -1;
 											if (this.MyBld.MyTerra.Space_OnceBuy[i4] > 0)
 											{
@@ -391,14 +391,14 @@ public class Shuttle : MonoBehaviour
 											this.MyBld.RefreshStorageVis();
 
 											//TRADE STATS
-											this.MyBld.IncTradeStats_BUY(P0);
+											this.MyBld.IncTradeStats_BUY(Pri);
 											this.MyBld.MyTerra.Stats_TovBuys[i4]++;
-											this.MyBld.MyTerra.Stats_RESERVED1[26] += P0;
-											this.MyBld.MyTerra.ICmoney -= P0;
+											this.MyBld.MyTerra.Stats_RESERVED1[26] += Pri;
+											this.MyBld.MyTerra.ICmoney -= Pri;
 
 											GameObject G = UnityEngine.Object.Instantiate<GameObject>(USER_UI.singletone.PrefBuyFade, base.transform.position + new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(0.3f, 1.7f), UnityEngine.Random.Range(-1f, 1f)), H.ZeroAngle);
 											TextMesh T = G.GetComponent<TextMesh>();
-											T.text = "-" + P0.ToString() + "¢";
+											T.text = "-" + Pri.ToString() + "¢";
 											ToCustomBuy = true;
 											ToBuy = true;
 											break;
@@ -408,9 +408,9 @@ public class Shuttle : MonoBehaviour
 							}
 							else //FILL PLANET
 							{
-								int P = (this.MyBld.MyTerra.TovPrice[i4] * 3 + USER_UI.singletone.AllTERRA[i3].TovPrice[i4]) / 4;
-								if (this.MyBld.MyTerra.LActive[11]) { if (i4 == 0 || i4 == 1 || i4 == 2 || i4 == 5) { P = 0; } }
-								if (this.MyBld.Tov[i4] < this.MyBld.TovMax[0] && (this.MyBld.MyTerra.ICmoney >= P || P == 0))
+								int Pri = (this.MyBld.MyTerra.TovPrice[i4] * 3 + USER_UI.singletone.AllTERRA[TargTerra].TovPrice[i4]) / 4;
+								if (this.MyBld.MyTerra.LActive[11]) { if (i4 == 0 || i4 == 1 || i4 == 2 || i4 == 5) { Pri = 0; } }
+								if (this.MyBld.Tov[i4] < this.MyBld.TovMax[0] && (this.MyBld.MyTerra.ICmoney >= Pri || Pri == 0))
 								{
 									int MaxStore = this.MyBld.MyTerra.Space_OnceBuy[i4];
 									if (this.MyBld.MyTerra.Space_BuyLess[i4] > this.MyBld.MyTerra.TovCntAll[i4])
@@ -423,14 +423,14 @@ public class Shuttle : MonoBehaviour
 									{
 										//CHECK TOVAR AND PRICE
 										//FIND STORAGE
-										for (int l = 0; l < USER_UI.singletone.AllTERRA[i3].AllBlds.Length; l++)
+										for (int l = 0; l < USER_UI.singletone.AllTERRA[TargTerra].AllBlds.Length; l++)
 										{
-											if (USER_UI.singletone.AllTERRA[i3].AllBldsBOOL[l] && USER_UI.singletone.AllTERRA[i3].AllBlds[l].Storage)
+											if (USER_UI.singletone.AllTERRA[TargTerra].AllBldsBOOL[l] && USER_UI.singletone.AllTERRA[TargTerra].AllBlds[l].Storage)
 											{
-												if (USER_UI.singletone.AllTERRA[i3].AllBlds[l].TovVIRT[i4] > 0 && USER_UI.singletone.AllTERRA[i3].AllBlds[l].Tov[i4] > 0)
+												if (USER_UI.singletone.AllTERRA[TargTerra].AllBlds[l].TovVIRT[i4] > 0 && USER_UI.singletone.AllTERRA[TargTerra].AllBlds[l].Tov[i4] > 0)
 												{
-													USER_UI.singletone.AllTERRA[i3].AllBlds[l].TovVIRT[i4]--;
-													USER_UI.singletone.AllTERRA[i3].AllBlds[l].Tov[i4]--;
+													USER_UI.singletone.AllTERRA[TargTerra].AllBlds[l].TovVIRT[i4]--;
+													USER_UI.singletone.AllTERRA[TargTerra].AllBlds[l].Tov[i4]--;
 													this.MyBld.Tov[i4]++;
 													this.MyBld.TovVIRT[i4]++;
 													this.MyBld.Tov_REQ[i4] = -1;
@@ -441,26 +441,26 @@ public class Shuttle : MonoBehaviour
 														if (USER_UI.singletone.Spec_TradeNew.activeInHierarchy && USER_UI.singletone.BuildHere.MyTerra.ID == this.MyBld.MyTerra.ID) { USER_UI.singletone.SetBuySellSettingsAsText(); } //REFRESH SETTINGS
 													}
 													this.MyBld.RefreshStorageVis();
-													USER_UI.singletone.AllTERRA[i3].AllBlds[l].RefreshStorageVis();
-													USER_UI.singletone.AllTERRA[i3].Stats_TovSales[i4]++;
-													USER_UI.singletone.AllTERRA[i3].Stats_RESERVED1[27] += P;
-													USER_UI.singletone.AllTERRA[i3].ICmoney += P;
-													this.MyBld.IncTradeStats_BUY(P);
+													USER_UI.singletone.AllTERRA[TargTerra].AllBlds[l].RefreshStorageVis();
+													USER_UI.singletone.AllTERRA[TargTerra].Stats_TovSales[i4]++;
+													USER_UI.singletone.AllTERRA[TargTerra].Stats_RESERVED1[27] += Pri;
+													USER_UI.singletone.AllTERRA[TargTerra].ICmoney += Pri;
+													this.MyBld.IncTradeStats_BUY(Pri);
 
 													GameObject G2 = UnityEngine.Object.Instantiate<GameObject>(USER_UI.singletone.PrefSellFade, this.MyBld.ParkingPlace.position + new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(0.3f, 1.7f), UnityEngine.Random.Range(-1f, 1f)), H.ZeroAngle);
 													TextMesh T2 = G2.GetComponent<TextMesh>();
-													T2.text = "+" + P.ToString() + "¢";
+													T2.text = "+" + Pri.ToString() + "¢";
 
 													USER_UI.TerraCheck = 50f; //LIMITED ALREADT
 
 													//MY STATS
 													this.MyBld.MyTerra.Stats_TovBuys[i4]++;
-													this.MyBld.MyTerra.Stats_RESERVED1[26] += P;
-													this.MyBld.MyTerra.ICmoney -= P;
+													this.MyBld.MyTerra.Stats_RESERVED1[26] += Pri;
+													this.MyBld.MyTerra.ICmoney -= Pri;
 
 													GameObject G = UnityEngine.Object.Instantiate<GameObject>(USER_UI.singletone.PrefBuyFade, base.transform.position + new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(0.3f, 1.7f), UnityEngine.Random.Range(-1f, 1f)), H.ZeroAngle);
 													TextMesh T = G.GetComponent<TextMesh>();
-													T.text = "-" + P.ToString() + "¢";
+													T.text = "-" + Pri.ToString() + "¢";
 
 													ToCustomBuy = true;
 													ToBuy = true;
