@@ -569,12 +569,12 @@ public class Shuttle : MonoBehaviour
 					this.EngineSound.volume = eng4;
 					if (this.Shutl.transform.position.y > this.TargHeight) { this.Shutl.transform.localPosition -= (Vector3.up * 2f) * Time.deltaTime; }
 					if (this.Shutl.transform.position.y < this.TargHeight) { this.Shutl.transform.localPosition += (Vector3.up * 2f) * Time.deltaTime; }
-					float a0 = base.transform.position.x;
-					float a2 = base.transform.position.y;
-					float a3 = base.transform.position.z;
-					H.Flow(ref a0, this.TargX, 7, 8);
-					H.Flow(ref a3, this.TargZ, 7, 8);
-					base.transform.position = new Vector3(a0, a2, a3);
+					float x = base.transform.position.x;
+					float y = base.transform.position.y;
+					float z = base.transform.position.z;
+					H.Flow(ref x, this.TargX, 7, 8);
+					H.Flow(ref z, this.TargZ, 7, 8);
+					base.transform.position = new Vector3(x, y, z);
 					float c1 = this.Shutl.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
 					float d1 = base.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
 					H.AngularFlow_RAD(ref c1, d1, 29, 30);
