@@ -47,12 +47,12 @@ public class Enemy : MonoBehaviour
 		USER_UI.EnemySignal = 3f;
 		if (this.asBLD != null)
 		{
-			float magnitude = (this.asBLD.transform.position - this.asBLD.MyTerra.transform.position).magnitude;
-			float distanceFactor = Mathf.Clamp(magnitude, 40f, 140f) / 140f;
+			float distance = (this.asBLD.transform.position - this.asBLD.MyTerra.transform.position).magnitude;
+			float distanceFactor = Mathf.Clamp(distance, 40f, 140f) / 140f;
 			this.asBLD.transform.position -= this.asBLD.transform.forward * this.speed * 2f * distanceFactor * Time.deltaTime;
 			if (this.asBLD.MyTerra.ID == 11)
 			{
-				base.transform.localPosition = new Vector3(0f, magnitude * 0.01f * (magnitude * 0.01f) * 8f, 0f);
+				base.transform.localPosition = new Vector3(0f, distance * 0.01f * (distance * 0.01f) * 8f, 0f);
 			}
 		}
 		if (this.Bomber != null)
@@ -65,10 +65,10 @@ public class Enemy : MonoBehaviour
 				{
 					if (bld != null && bld.HP > 40 && UnityEngine.Random.value > 0.92f && !bld.isRuin && bld.BuildIt == -1 && (bld.BuildID < 99 || bld.BuildID > 102) && !bld.Storage)
 					{
-						float sqrMagnitude = (base.transform.position - bld.transform.position).sqrMagnitude;
-						if (sqrMagnitude < closestSqr)
+						float sqrDist = (base.transform.position - bld.transform.position).sqrMagnitude;
+						if (sqrDist < closestSqr)
 						{
-							closestSqr = sqrMagnitude;
+							closestSqr = sqrDist;
 							this.BomberTarget = bld;
 						}
 					}
@@ -158,9 +158,9 @@ public class Enemy : MonoBehaviour
 			}
 			else
 			{
-				Vector3 vector = base.transform.position - this.StorageStealLink.transform.position;
-				vector.y = 0f;
-				if (vector.sqrMagnitude < 24f && !this.Hooks.activeSelf)
+				Vector3 toStorage = base.transform.position - this.StorageStealLink.transform.position;
+				toStorage.y = 0f;
+				if (toStorage.sqrMagnitude < 24f && !this.Hooks.activeSelf)
 				{
 					this.Hooks.SetActive(true);
 					this.StorageStealLink.MyTerra.StorageCount--;
@@ -173,8 +173,8 @@ public class Enemy : MonoBehaviour
 				{
 					if (this.asBLD != null)
 					{
-						float magnitude2 = (this.asBLD.transform.position - this.asBLD.MyTerra.transform.position).magnitude;
-						float slowFactor = Mathf.Clamp(magnitude2, 40f, 140f) / 140f;
+						float distance = (this.asBLD.transform.position - this.asBLD.MyTerra.transform.position).magnitude;
+						float slowFactor = Mathf.Clamp(distance, 40f, 140f) / 140f;
 						this.asBLD.transform.position -= this.asBLD.transform.forward * this.speed * 0.5f * slowFactor * Time.deltaTime;
 					}
 					this.StorageStealLink.transform.position = base.transform.position - Vector3.up * 9.36f;
@@ -190,11 +190,11 @@ public class Enemy : MonoBehaviour
 					H.Fade(ref position.y, 25f, 0.5f);
 					base.transform.position = position;
 				}
-				else if (vector.sqrMagnitude < 300f)
+				else if (toStorage.sqrMagnitude < 300f)
 				{
-					Vector3 position2 = base.transform.position;
-					H.Fade(ref position2.y, 9.46f, 0.5f);
-					base.transform.position = position2;
+					Vector3 position = base.transform.position;
+					H.Fade(ref position.y, 9.46f, 0.5f);
+					base.transform.position = position;
 				}
 			}
 		}
