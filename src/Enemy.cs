@@ -88,8 +88,7 @@ public class Enemy : MonoBehaviour
 				}
 				if (this.Bomb.activeSelf)
 				{
-					Transform transform = this.Bomb.transform;
-					transform.position += (this.Bomber.transform.position - this.Bomb.transform.position).normalized * 10f * Time.deltaTime;
+					this.Bomb.transform.position += (this.Bomber.transform.position - this.Bomb.transform.position).normalized * 10f * Time.deltaTime;
 					if ((this.Bomber.transform.position - this.Bomb.transform.position).sqrMagnitude < 5f)
 					{
 						this.Bomb.SetActive(false);
