@@ -28,11 +28,11 @@ public class grader : MonoBehaviour
 			}
 			if (this.BuildHere.Tov_PROD[21] <= -450)
 			{
-				float y2 = this.BuildHere.transform.rotation.eulerAngles.y;
-				Vector3 position2 = this.BuildHere.transform.position;
-				int prior2 = this.BuildHere.Prior;
+				float y = this.BuildHere.transform.rotation.eulerAngles.y;
+				Vector3 position = this.BuildHere.transform.position;
+				int prior = this.BuildHere.Prior;
 				USER_UI.TerraCheck = 50f;
-				UnityEngine.Object.Instantiate<GameObject>(USER_UI.singletone.BuildPrefabs[217], position2, Quaternion.Euler(0f, y2, 0f)).GetComponent<global::BLD>().Prior = prior2;
+				UnityEngine.Object.Instantiate<GameObject>(USER_UI.singletone.BuildPrefabs[217], position, Quaternion.Euler(0f, y, 0f)).GetComponent<global::BLD>().Prior = prior;
 				USER_UI.singletone.BuildProperties.SetActive(false);
 				USER_UI.NeedRefresh = true;
 				this.BuildHere.BuildDestroy(false, false, false, false);
@@ -40,11 +40,11 @@ public class grader : MonoBehaviour
 			}
 			if (this.BuildHere.Tov_PROD[22] <= -500)
 			{
-				float y3 = this.BuildHere.transform.rotation.eulerAngles.y;
-				Vector3 position3 = this.BuildHere.transform.position;
-				int prior3 = this.BuildHere.Prior;
+				float y = this.BuildHere.transform.rotation.eulerAngles.y;
+				Vector3 position = this.BuildHere.transform.position;
+				int prior = this.BuildHere.Prior;
 				USER_UI.TerraCheck = 50f;
-				UnityEngine.Object.Instantiate<GameObject>(USER_UI.singletone.BuildPrefabs[218], position3, Quaternion.Euler(0f, y3, 0f)).GetComponent<global::BLD>().Prior = prior3;
+				UnityEngine.Object.Instantiate<GameObject>(USER_UI.singletone.BuildPrefabs[218], position, Quaternion.Euler(0f, y, 0f)).GetComponent<global::BLD>().Prior = prior;
 				USER_UI.singletone.BuildProperties.SetActive(false);
 				USER_UI.NeedRefresh = true;
 				this.BuildHere.BuildDestroy(false, false, false, false);
