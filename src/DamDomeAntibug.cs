@@ -5,8 +5,8 @@ public class DamDomeAntibug : MonoBehaviour
     void Start()
     {
         bool First = false;
-        DamDomeAntibug[] DamAntibug = FindObjectsOfType<DamDomeAntibug>();
-        foreach(DamDomeAntibug d in DamAntibug)
+        DamDomeAntibug[] All = FindObjectsOfType<DamDomeAntibug>();
+        foreach(DamDomeAntibug d in All)
         {
             if (!First) { First = true; } else { Destroy(d.gameObject); }
         }
