@@ -594,9 +594,9 @@ public class Shuttle : MonoBehaviour
 			//VISIBILITY CONTROL
 			if (this.Shutl.transform.position.x > 819f && !this.LayerMegap)
             {
-				Vector3 oodd = this.Shutl.transform.localPosition;
-				oodd.y = 20;
-				this.Shutl.transform.localPosition = oodd;
+				Vector3 pos = this.Shutl.transform.localPosition;
+				pos.y = 20;
+				this.Shutl.transform.localPosition = pos;
 
 				if (this.MyBld.MyTerra.ID == 11)
                 {
@@ -614,9 +614,9 @@ public class Shuttle : MonoBehaviour
 			}
 			else if (this.Shutl.transform.position.x <= 819f && this.LayerMegap)
             {
-				Vector3 oodd = this.Shutl.transform.position;
-				oodd.y = 20;
-				this.Shutl.transform.position = oodd;
+				Vector3 pos = this.Shutl.transform.position;
+				pos.y = 20;
+				this.Shutl.transform.position = pos;
 
 
 				this.LayerMegap = false;
