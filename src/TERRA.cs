@@ -34,25 +34,25 @@ public class TERRA : MonoBehaviour
 			this.DRN_Tov = new int[count];
 		}
 		int index = 0;
-		for (int l = 3; l >= 0; l--)
+		for (int reqPrior = 3; reqPrior >= 0; reqPrior--)
 		{
-			for (int m = 0; m < this.AllBlds.Length; m++)
+			for (int i = 0; i < this.AllBlds.Length; i++)
 			{
-				if (this.AllBldsBOOL[m] && this.AllBlds[m].TakePartInDelivery && this.AllBlds[m].Prior == l)
+				if (this.AllBldsBOOL[i] && this.AllBlds[i].TakePartInDelivery && this.AllBlds[i].Prior == reqPrior)
 				{
-					for (int n = 3; n >= 0; n--)
+					for (int fromPrior = 3; fromPrior >= 0; fromPrior--)
 					{
 						for (int j = 0; j < this.AllBlds.Length; j++)
 						{
-							if (j != m && this.AllBldsBOOL[j] && this.AllBlds[j].Prior == n && !this.AllBlds[j].ImUndeConstruct && this.AllBlds[j].TakePartInDelivery)
+							if (j != i && this.AllBldsBOOL[j] && this.AllBlds[j].Prior == fromPrior && !this.AllBlds[j].ImUndeConstruct && this.AllBlds[j].TakePartInDelivery)
 							{
-								if ((!this.AllBlds[m].Storage || this.AllBlds[m].BuildID == 216 || this.AllBlds[m].BuildID == 217 || this.AllBlds[m].BuildID == 218 || !this.AllBlds[j].Storage) && (this.AllBlds[m].BuildID != this.AllBlds[j].BuildID || this.AllBlds[j].BuildIt != -1 || this.AllBlds[m].BuildIt != -1))
+								if ((!this.AllBlds[i].Storage || this.AllBlds[i].BuildID == 216 || this.AllBlds[i].BuildID == 217 || this.AllBlds[i].BuildID == 218 || !this.AllBlds[j].Storage) && (this.AllBlds[i].BuildID != this.AllBlds[j].BuildID || this.AllBlds[j].BuildIt != -1 || this.AllBlds[i].BuildIt != -1))
 								{
-									for (int k = 0; k < this.AllBlds[m].Tov_REQVIRT.Length; k++)
+									for (int k = 0; k < this.AllBlds[i].Tov_REQVIRT.Length; k++)
 									{
-										if ((this.AllBlds[m].BuildID != 153 || this.AllBlds[j].BuildID != 153 || k != 4) && (this.AllBlds[m].Tov_REQVIRT[k] && this.AllBlds[j].TovMax[k] > 0 && (!this.AllBlds[j].Tov_REQVIRT[k] || (this.AllBlds[j].Tov_REQVIRT[k] && this.AllBlds[j].BuildID != 216 && this.AllBlds[j].BuildID != 217 && this.AllBlds[j].BuildID != 218 && (this.AllBlds[j].BuildID == 24 || this.AllBlds[j].BuildID == 153 || this.AllBlds[j].BuildID == 40 || this.AllBlds[j].Storage)))))
+										if ((this.AllBlds[i].BuildID != 153 || this.AllBlds[j].BuildID != 153 || k != 4) && (this.AllBlds[i].Tov_REQVIRT[k] && this.AllBlds[j].TovMax[k] > 0 && (!this.AllBlds[j].Tov_REQVIRT[k] || (this.AllBlds[j].Tov_REQVIRT[k] && this.AllBlds[j].BuildID != 216 && this.AllBlds[j].BuildID != 217 && this.AllBlds[j].BuildID != 218 && (this.AllBlds[j].BuildID == 24 || this.AllBlds[j].BuildID == 153 || this.AllBlds[j].BuildID == 40 || this.AllBlds[j].Storage)))))
 										{
-											this.DRN_Req[index] = this.AllBlds[m];
+											this.DRN_Req[index] = this.AllBlds[i];
 											this.DRN_From[index] = this.AllBlds[j];
 											this.DRN_Tov[index] = k;
 											index++;
