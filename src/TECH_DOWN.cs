@@ -119,9 +119,9 @@ public class TECH_DOWN : MonoBehaviour
         this.OffsetStabilize = new Vector3(H.RADcos(this.Sin1), H.RADsin(this.Sin2), H.RADsin(this.Sin1 + 0.4f));
         if (this.Tov_GetPut == 29)
         {
-            float num = Mathf.Clamp01(-(this.SmoothCoord.y + 10f) / 110f);
-            float num2 = Mathf.Clamp01(-(this.SmoothCoord.y + 50f) / 110f);
-            this.MyMaterial.SetColor("_TintColor", this.Up * (1f - num) + this.Down * num2);
+            float fadeUp = Mathf.Clamp01(-(this.SmoothCoord.y + 10f) / 110f);
+            float fadeDown = Mathf.Clamp01(-(this.SmoothCoord.y + 50f) / 110f);
+            this.MyMaterial.SetColor("_TintColor", this.Up * (1f - fadeUp) + this.Down * fadeDown);
         }
 
         if (this.State == 0)
@@ -156,35 +156,35 @@ public class TECH_DOWN : MonoBehaviour
                         {
                             if (!myTerra.DRN_Req[i].Sleep && (myTerra.DRN_Req[i].BuildIt != -1 || (myTerra.DRN_Req[i].BuildID != 24 && myTerra.DRN_Req[i].BuildID != 40 && myTerra.DRN_Req[i].BuildID != 153)) && (myTerra.DRN_Req[i].ImDownBuilding || myTerra.DRN_From[i].ImDownBuilding) && Random.value > 0.6f)
                             {
-                                int num = myTerra.DRN_Tov[i];
-                                bool flag = myTerra.DRN_Req[i].BuildIt != -1 && myTerra.DRN_Req[i].Tov_REQ[num] != 0 && myTerra.DRN_Req[i].Tov_REQ[num] - myTerra.DRN_Req[i].TovVIRT[num] > 0;
-                                bool flag2 = !flag && myTerra.DRN_Req[i].BuildIt == -1 && myTerra.DRN_Req[i].Tov_REQ[num] != 0 && myTerra.DRN_Req[i].TovMax[num] - myTerra.DRN_Req[i].TovVIRT[num] > 0;
-                                int num2 = 1;
-                                if (num == 4 || num == 10)
+                                int tov = myTerra.DRN_Tov[i];
+                                bool reqBuild = myTerra.DRN_Req[i].BuildIt != -1 && myTerra.DRN_Req[i].Tov_REQ[tov] != 0 && myTerra.DRN_Req[i].Tov_REQ[tov] - myTerra.DRN_Req[i].TovVIRT[tov] > 0;
+                                bool reqFill = !reqBuild && myTerra.DRN_Req[i].BuildIt == -1 && myTerra.DRN_Req[i].Tov_REQ[tov] != 0 && myTerra.DRN_Req[i].TovMax[tov] - myTerra.DRN_Req[i].TovVIRT[tov] > 0;
+                                int maxLoad = 1;
+                                if (tov == 4 || tov == 10)
                                 {
-                                    num2 = 5;
+                                    maxLoad = 5;
                                 }
 
-                                this.CurrCapacity = myTerra.DRN_Req[i].Tov_REQ[num] - myTerra.DRN_Req[i].TovVIRT[num];
-                                if (flag2)
+                                this.CurrCapacity = myTerra.DRN_Req[i].Tov_REQ[tov] - myTerra.DRN_Req[i].TovVIRT[tov];
+                                if (reqFill)
                                 {
-                                    this.CurrCapacity = myTerra.DRN_Req[i].TovMax[num] - myTerra.DRN_Req[i].TovVIRT[num];
+                                    this.CurrCapacity = myTerra.DRN_Req[i].TovMax[tov] - myTerra.DRN_Req[i].TovVIRT[tov];
                                 }
 
-                                if (this.CurrCapacity > num2)
+                                if (this.CurrCapacity > maxLoad)
                                 {
-                                    this.CurrCapacity = num2;
+                                    this.CurrCapacity = maxLoad;
                                 }
 
-                                if (myTerra.DRN_Req[i].BuildIt == -1 && this.CurrCapacity < num2)
+                                if (myTerra.DRN_Req[i].BuildIt == -1 && this.CurrCapacity < maxLoad)
                                 {
                                     this.CurrCapacity = 0;
                                 }
 
-                                if (this.CurrCapacity > 0 && (flag | flag2) && myTerra.DRN_From[i].Tov[num] >= this.CurrCapacity && myTerra.DRN_From[i].TovVIRT[num] >= this.CurrCapacity && myTerra.DRN_From[i].Tov_REQ[num] == 0)
+                                if (this.CurrCapacity > 0 && (reqBuild | reqFill) && myTerra.DRN_From[i].Tov[tov] >= this.CurrCapacity && myTerra.DRN_From[i].TovVIRT[tov] >= this.CurrCapacity && myTerra.DRN_From[i].Tov_REQ[tov] == 0)
                                 {
                                     this.State = 1;
-                                    this.Tov_GetPut = num;
+                                    this.Tov_GetPut = tov;
                                     this.Fly_Get = myTerra.DRN_From[i];
                                     this.Fly_Put = myTerra.DRN_Req[i];
                                     this.NextPos = this.Fly_Put.ParkingPlace.position;
@@ -246,15 +246,15 @@ public class TECH_DOWN : MonoBehaviour
                                     this.NextPos += Vector3.up * 6f;
                                     if (this.Fly_Get.V_DET_1.Length != 0)
                                     {
-                                        Vector3 position = this.Fly_Get.V_DET_1[0].transform.position + Vector3.up * 4f + this.Fly_Get.V_DET_1[0].transform.up * 1.5f;
+                                        Vector3 pickupPoint = this.Fly_Get.V_DET_1[0].transform.position + Vector3.up * 4f + this.Fly_Get.V_DET_1[0].transform.up * 1.5f;
                                         this.TargRot1 = H.GetAngle2D(this.VirtualCoord.x, this.VirtualCoord.z, this.Fly_Get.ParkingPlace.position.x, this.Fly_Get.ParkingPlace.position.z);
-                                        this.TargRot2 = H.GetAngle2D(position.x, position.z, this.NextPos.x, this.NextPos.z);
+                                        this.TargRot2 = H.GetAngle2D(pickupPoint.x, pickupPoint.z, this.NextPos.x, this.NextPos.z);
                                     }
                                     else if (this.Fly_Get.V_ACCUM.Length != 0)
                                     {
-                                        Vector3 position2 = this.Fly_Get.V_ACCUM[0].transform.position + Vector3.up * 4f + this.Fly_Get.V_ACCUM[0].transform.up * 1.5f;
+                                        Vector3 pickupPoint = this.Fly_Get.V_ACCUM[0].transform.position + Vector3.up * 4f + this.Fly_Get.V_ACCUM[0].transform.up * 1.5f;
                                         this.TargRot1 = H.GetAngle2D(this.VirtualCoord.x, this.VirtualCoord.z, this.Fly_Get.ParkingPlace.position.x, this.Fly_Get.ParkingPlace.position.z);
-                                        this.TargRot2 = H.GetAngle2D(position2.x, position2.z, this.NextPos.x, this.NextPos.z);
+                                        this.TargRot2 = H.GetAngle2D(pickupPoint.x, pickupPoint.z, this.NextPos.x, this.NextPos.z);
                                     }
 
                                     if (this.Tov_GetPut == 4 || this.Tov_GetPut == 10 || this.Tov_GetPut == 18)
@@ -263,8 +263,8 @@ public class TECH_DOWN : MonoBehaviour
                                         this.TargRot2 = H.GetAngle2D(this.Fly_Get.ParkingPlace.transform.position.x, this.Fly_Get.ParkingPlace.transform.position.z, this.NextPos.x, this.NextPos.z);
                                     }
 
-                                    this.Fly_Get.TovVIRT[num] -= this.CurrCapacity;
-                                    this.Fly_Put.TovVIRT[num] += this.CurrCapacity;
+                                    this.Fly_Get.TovVIRT[tov] -= this.CurrCapacity;
+                                    this.Fly_Put.TovVIRT[tov] += this.CurrCapacity;
                                     break;
                                 }
                             }
@@ -377,23 +377,23 @@ public class TECH_DOWN : MonoBehaviour
                 this.speed *= 1f - USER_UI.singletone.OWER_FADE * 0.45f;
             }
 
-            float num3 = this.MyWorkHeight;
+            float climbHeight = this.MyWorkHeight;
             if (this.Fly_Get != null && this.Fly_Put != null && this.Fly_Get.transform.position.y < -40f && this.Fly_Put.transform.position.y < -40f)
             {
-                num3 = this.Fly_Get.transform.position.y + 35f;
+                climbHeight = this.Fly_Get.transform.position.y + 35f;
             }
 
             if (this.Fly_Get == null && this.Fly_Put != null && this.Fly_Put.transform.position.y < -40f)
             {
-                num3 = this.Fly_Put.transform.position.y + 35f;
+                climbHeight = this.Fly_Put.transform.position.y + 35f;
             }
 
-            if (num3 < this.VirtualCoord.y && this.VirtualCoord.y > -10f)
+            if (climbHeight < this.VirtualCoord.y && this.VirtualCoord.y > -10f)
             {
-                num3 = this.MyWorkHeight;
+                climbHeight = this.MyWorkHeight;
             }
 
-            if (this.VirtualCoord.y < num3)
+            if (this.VirtualCoord.y < climbHeight)
             {
                 H.Fade(ref this.VirtualCoord.y, this.MyWorkHeight, 12f);
                 if (this.State == 1)
