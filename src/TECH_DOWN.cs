@@ -94,8 +94,7 @@ public class TECH_DOWN : MonoBehaviour
     private void Start()
     {
         this.FlightCoord = (this.SmoothCoord = (this.VirtualCoord = base.transform.position));
-        TECH_DOWN tECH_DOWN = this;
-        tECH_DOWN.Rot = base.transform.rotation.eulerAngles.y * 0.017453292f;
+        this.Rot = base.transform.rotation.eulerAngles.y * 0.017453292f;
         this.MyMaterial = this.MyColor.material;
         this.TargRot = (this.TargRot1 = (this.TargRot2 = this.Rot));
         this.Sin1 = Random.Range(0f, H.PI2);
