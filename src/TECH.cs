@@ -84,7 +84,7 @@ public class TECH : MonoBehaviour
     {
         Height = transform.position.y;
 
-        Rot = transform.rotation.eulerAngles.y * 0.017453292f;
+        Rot = transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
         if (MyTerra == null)
         {
             if (USER_UI.SIMULATION)
@@ -682,7 +682,7 @@ public class TECH : MonoBehaviour
             {
                 float NeedRot = H.GetAngle2D(transform.position.x, transform.position.z, Fly_Get.ParkingPlace.position.x, Fly_Get.ParkingPlace.position.z);
                 H.AngularFlow_RAD(ref Rot, NeedRot, 4, 5);
-                transform.rotation = Quaternion.Euler(0f, Rot * 57.29578f, 0f);
+                transform.rotation = Quaternion.Euler(0f, Rot * Mathf.Rad2Deg, 0f);
                 if ((new Vector2(transform.position.x, transform.position.z) - new Vector2(Fly_Get.ParkingPlace.position.x, Fly_Get.ParkingPlace.position.z)).sqrMagnitude <= DstStop)
                 {
                     H.Fade(ref Speed, 0, 9.5f);
@@ -818,7 +818,7 @@ public class TECH : MonoBehaviour
                 
                 float NeedRot = H.GetAngle2D(transform.position.x, transform.position.z, Fly_Put.ParkingPlace.position.x, Fly_Put.ParkingPlace.position.z);
                 H.AngularFlow_RAD(ref Rot, NeedRot, 4, 5);
-                transform.rotation = Quaternion.Euler(0f, Rot * 57.29578f, 0f);
+                transform.rotation = Quaternion.Euler(0f, Rot * Mathf.Rad2Deg, 0f);
                 if ((new Vector2(transform.position.x, transform.position.z) - new Vector2(Fly_Put.ParkingPlace.position.x, Fly_Put.ParkingPlace.position.z)).sqrMagnitude <= DstStop)
                 {
                     H.Fade(ref Speed, 0, 9.5f);

@@ -94,7 +94,7 @@ public class TECH_DOWN : MonoBehaviour
     private void Start()
     {
         this.FlightCoord = (this.SmoothCoord = (this.VirtualCoord = base.transform.position));
-        this.Rot = base.transform.rotation.eulerAngles.y * 0.017453292f;
+        this.Rot = base.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
         this.MyMaterial = this.MyColor.material;
         this.TargRot = (this.TargRot1 = (this.TargRot2 = this.Rot));
         this.Sin1 = Random.Range(0f, H.PI2);
@@ -428,12 +428,12 @@ public class TECH_DOWN : MonoBehaviour
                 H.Fade(ref this.VirtualCoord.y, this.FlightCoord.y, 12f);
                 if (this.State == 1)
                 {
-                    this.TargRot = this.Fly_Get.ParkingPlace.rotation.eulerAngles.y * 0.017453292f;
+                    this.TargRot = this.Fly_Get.ParkingPlace.rotation.eulerAngles.y * Mathf.Deg2Rad;
                 }
 
                 if (this.State == 2)
                 {
-                    this.TargRot = this.Fly_Put.ParkingPlace.rotation.eulerAngles.y * 0.017453292f;
+                    this.TargRot = this.Fly_Put.ParkingPlace.rotation.eulerAngles.y * Mathf.Deg2Rad;
                 }
             }
             else if (this.State == 1 || this.State == 2)
@@ -443,7 +443,7 @@ public class TECH_DOWN : MonoBehaviour
         }
 
         H.AngularFlow_RAD(ref this.Rot, this.TargRot, 9, 10);
-        base.transform.rotation = Quaternion.Euler((this.VirtualCoord.y - base.transform.position.y) * 1f, this.Rot * 57.29578f, 0f);
+        base.transform.rotation = Quaternion.Euler((this.VirtualCoord.y - base.transform.position.y) * 1f, this.Rot * Mathf.Rad2Deg, 0f);
         H.Flow(ref this.SmoothCoord, this.VirtualCoord, 22, 23);
         if (this.MyEngineSound != null)
         {
