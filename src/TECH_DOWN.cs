@@ -93,10 +93,10 @@ public class TECH_DOWN : MonoBehaviour
 
     private void Start()
     {
-        this.FlightCoord = (this.SmoothCoord = (this.VirtualCoord = base.transform.position));
+        this.FlightCoord = this.SmoothCoord = this.VirtualCoord = base.transform.position;
         this.Rot = base.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
         this.MyMaterial = this.MyColor.material;
-        this.TargRot = (this.TargRot1 = (this.TargRot2 = this.Rot));
+        this.TargRot = this.TargRot1 = this.TargRot2 = this.Rot;
         this.Sin1 = Random.Range(0f, H.PI2);
         this.Sin2 = Random.Range(0f, H.PI2);
     }
