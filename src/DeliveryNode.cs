@@ -92,68 +92,68 @@ public class DeliveryNode : MonoBehaviour
                             int GetPutCount = 0;
                             int GetGetCountOnce = 0;
                             int GetPutCountOnce = 0;
-                            int test = MyTerra.DRN_Tov[i];
-                            bool MIREQ = MyTerra.DRN_Req[i].BuildIt != -1 && MyTerra.DRN_Req[i].Tov_REQ[test] != 0 && MyTerra.DRN_Req[i].Tov_REQ[test] - MyTerra.DRN_Req[i].TovVIRT[test] > 0;
-                            bool PAYS_PLACE = MyTerra.DRN_Req[i].BuildIt == -1 && (MyTerra.DRN_Req[i].BuildID == 26 || MyTerra.DRN_Req[i].BuildID == 42) && MyTerra.DRN_Req[i].Tov_REQ[test] != 0 && MyTerra.DRN_Req[i].Tov_REQ[test] - MyTerra.DRN_Req[i].TovVIRT[test] > 0;
+                            int Tov = MyTerra.DRN_Tov[i];
+                            bool MIREQ = MyTerra.DRN_Req[i].BuildIt != -1 && MyTerra.DRN_Req[i].Tov_REQ[Tov] != 0 && MyTerra.DRN_Req[i].Tov_REQ[Tov] - MyTerra.DRN_Req[i].TovVIRT[Tov] > 0;
+                            bool PAYS_PLACE = MyTerra.DRN_Req[i].BuildIt == -1 && (MyTerra.DRN_Req[i].BuildID == 26 || MyTerra.DRN_Req[i].BuildID == 42) && MyTerra.DRN_Req[i].Tov_REQ[Tov] != 0 && MyTerra.DRN_Req[i].Tov_REQ[Tov] - MyTerra.DRN_Req[i].TovVIRT[Tov] > 0;
 
-                            bool MIBRIDGE_NoREQ = MyTerra.DRN_Req[i].BuildIt == -1 && MyTerra.DRN_Req[i].BuildID != 42 && MyTerra.DRN_Req[i].BuildID != 26 && MyTerra.DRN_Req[i].BuildID != 24 && MyTerra.DRN_Req[i].BuildID != 40 && MyTerra.DRN_Req[i].BuildID != 153 && MyTerra.DRN_Req[i].Tov_REQ[test] != 0 && MyTerra.DRN_Req[i].TovMax[test] - MyTerra.DRN_Req[i].TovVIRT[test] > 0;
-                            bool MIPORTAL = MyTerra.DRN_Req[i].BuildID == 40 && MyTerra.DRN_Req[i].BargeCanInteract && MyTerra.DRN_Req[i].Tov_REQ[test]!=0 && MyTerra.DRN_Req[i].Tov_REQ[test] - MyTerra.DRN_Req[i].TovVIRT[test] > 0;
+                            bool MIBRIDGE_NoREQ = MyTerra.DRN_Req[i].BuildIt == -1 && MyTerra.DRN_Req[i].BuildID != 42 && MyTerra.DRN_Req[i].BuildID != 26 && MyTerra.DRN_Req[i].BuildID != 24 && MyTerra.DRN_Req[i].BuildID != 40 && MyTerra.DRN_Req[i].BuildID != 153 && MyTerra.DRN_Req[i].Tov_REQ[Tov] != 0 && MyTerra.DRN_Req[i].TovMax[Tov] - MyTerra.DRN_Req[i].TovVIRT[Tov] > 0;
+                            bool MIPORTAL = MyTerra.DRN_Req[i].BuildID == 40 && MyTerra.DRN_Req[i].BargeCanInteract && MyTerra.DRN_Req[i].Tov_REQ[Tov]!=0 && MyTerra.DRN_Req[i].Tov_REQ[Tov] - MyTerra.DRN_Req[i].TovVIRT[Tov] > 0;
                             bool MIBRIDGE_ABLE = true;
                             int SELLUP_EXTRA = 0;
-                            if (MyTerra.DRN_Req[i].BuildID == 24) { SELLUP_EXTRA = MyTerra.DRN_Req[i].Tov[test]; if (MyTerra.DRN_Req[i].HaveBridgeThereBOOL){ SELLUP_EXTRA+=MyTerra.DRN_Req[i].HaveBridgeThere.Tov[test]; } if (MyTerra.DRN_Req[i].BridgeCouple == 1)
+                            if (MyTerra.DRN_Req[i].BuildID == 24) { SELLUP_EXTRA = MyTerra.DRN_Req[i].Tov[Tov]; if (MyTerra.DRN_Req[i].HaveBridgeThereBOOL){ SELLUP_EXTRA+=MyTerra.DRN_Req[i].HaveBridgeThere.Tov[Tov]; } if (MyTerra.DRN_Req[i].BridgeCouple == 1)
                                 {
-                                    if (MyTerra.Bridge1_SellMore[test] != 77777) { MIBRIDGE_ABLE = false; }
-                                    if (MyTerra.Bridge1_BuyLess[test] != 0) { MIBRIDGE_ABLE = false; }
-                                    if (MyTerra.Bridge1_OnceBuy[test] != 0) { MIBRIDGE_ABLE = false; }
-                                    if (MyTerra.Bridge1_OnceSell[test] != 0) { MIBRIDGE_ABLE = false; }
+                                    if (MyTerra.Bridge1_SellMore[Tov] != 77777) { MIBRIDGE_ABLE = false; }
+                                    if (MyTerra.Bridge1_BuyLess[Tov] != 0) { MIBRIDGE_ABLE = false; }
+                                    if (MyTerra.Bridge1_OnceBuy[Tov] != 0) { MIBRIDGE_ABLE = false; }
+                                    if (MyTerra.Bridge1_OnceSell[Tov] != 0) { MIBRIDGE_ABLE = false; }
                                     if (!MIBRIDGE_ABLE)
                                     {
-                                        GetPutCount = -(MyTerra.Bridge1_SellMore[test] - (MyTerra.TovCntSuperAlllVirt[test] + SELLUP_EXTRA));
-                                        GetPutCountOnce = MyTerra.Bridge1_OnceSell[test];
+                                        GetPutCount = -(MyTerra.Bridge1_SellMore[Tov] - (MyTerra.TovCntSuperAlllVirt[Tov] + SELLUP_EXTRA));
+                                        GetPutCountOnce = MyTerra.Bridge1_OnceSell[Tov];
                                         if (GetPutCount < 0) { GetPutCount = 0; }
                                         if (GetPutCountOnce < 0) { GetPutCountOnce = 0; }
                                     }
                                     else if (MyTerra.DRN_Req[i].HaveBridgeThereBOOL) {
-                                        GetGetCount = MyTerra.DRN_Req[i].HaveBridgeThere.MyTerra.Bridge1_BuyLess[test] - (MyTerra.DRN_Req[i].HaveBridgeThere.MyTerra.TovCntSuperAlllVirt[test] + SELLUP_EXTRA);
-                                        GetGetCountOnce = MyTerra.DRN_Req[i].HaveBridgeThere.MyTerra.Bridge1_OnceBuy[test];
+                                        GetGetCount = MyTerra.DRN_Req[i].HaveBridgeThere.MyTerra.Bridge1_BuyLess[Tov] - (MyTerra.DRN_Req[i].HaveBridgeThere.MyTerra.TovCntSuperAlllVirt[Tov] + SELLUP_EXTRA);
+                                        GetGetCountOnce = MyTerra.DRN_Req[i].HaveBridgeThere.MyTerra.Bridge1_OnceBuy[Tov];
                                         if (GetGetCount < 0) { GetGetCount = 0; }
                                         if (GetGetCountOnce < 0) { GetGetCountOnce = 0; }
                                     }
                                 }
                                 else if (MyTerra.DRN_Req[i].BridgeCouple == 2)
                                 {
-                                    if (MyTerra.Bridge2_SellMore[test] != 77777) { MIBRIDGE_ABLE = false; }
-                                    if (MyTerra.Bridge2_BuyLess[test] != 0) { MIBRIDGE_ABLE = false; }
-                                    if (MyTerra.Bridge2_OnceBuy[test] != 0) { MIBRIDGE_ABLE = false; }
-                                    if (MyTerra.Bridge2_OnceSell[test] != 0) { MIBRIDGE_ABLE = false; }
+                                    if (MyTerra.Bridge2_SellMore[Tov] != 77777) { MIBRIDGE_ABLE = false; }
+                                    if (MyTerra.Bridge2_BuyLess[Tov] != 0) { MIBRIDGE_ABLE = false; }
+                                    if (MyTerra.Bridge2_OnceBuy[Tov] != 0) { MIBRIDGE_ABLE = false; }
+                                    if (MyTerra.Bridge2_OnceSell[Tov] != 0) { MIBRIDGE_ABLE = false; }
                                     if (!MIBRIDGE_ABLE)
                                     {
-                                        GetPutCount = -(MyTerra.Bridge2_SellMore[test] - (MyTerra.TovCntSuperAlllVirt[test] + SELLUP_EXTRA));
-                                        GetPutCountOnce = MyTerra.Bridge2_OnceSell[test];
+                                        GetPutCount = -(MyTerra.Bridge2_SellMore[Tov] - (MyTerra.TovCntSuperAlllVirt[Tov] + SELLUP_EXTRA));
+                                        GetPutCountOnce = MyTerra.Bridge2_OnceSell[Tov];
                                         if (GetPutCount < 0) { GetPutCount = 0; }
                                         if (GetPutCountOnce < 0) { GetPutCountOnce = 0; }
                                     }
                                     else if (MyTerra.DRN_Req[i].HaveBridgeThereBOOL)
                                     {
-                                        GetGetCount = MyTerra.DRN_Req[i].HaveBridgeThere.MyTerra.Bridge2_BuyLess[test] - (MyTerra.DRN_Req[i].HaveBridgeThere.MyTerra.TovCntSuperAlllVirt[test] + SELLUP_EXTRA);
-                                        GetGetCountOnce = MyTerra.DRN_Req[i].HaveBridgeThere.MyTerra.Bridge2_OnceBuy[test];
+                                        GetGetCount = MyTerra.DRN_Req[i].HaveBridgeThere.MyTerra.Bridge2_BuyLess[Tov] - (MyTerra.DRN_Req[i].HaveBridgeThere.MyTerra.TovCntSuperAlllVirt[Tov] + SELLUP_EXTRA);
+                                        GetGetCountOnce = MyTerra.DRN_Req[i].HaveBridgeThere.MyTerra.Bridge2_OnceBuy[Tov];
                                         if (GetGetCount < 0) { GetGetCount = 0; }
                                         if (GetGetCountOnce < 0) { GetGetCountOnce = 0; }
                                     }
                                 }
                             }
 
-                            bool MIBRIDGE_SIDEA = !MyTerra.DRN_Req[i].RozgruzFirst && MyTerra.DRN_Req[i].BuildID == 24 && MyTerra.DRN_Req[i].Side_A_wait && MyTerra.DRN_Req[i].TovMax[test] - MyTerra.DRN_Req[i].TovVIRT[test] >= CurrCapacity && CurrCapacity != 0 && (!MIBRIDGE_ABLE && GetPutCount + GetPutCountOnce > 0 && MyTerra.DRN_Req[i].TovVIRT[test] < GetPutCount + GetPutCountOnce || GetGetCount + GetGetCountOnce > 0 && MyTerra.DRN_Req[i].TovVIRT[test] < GetGetCount + GetGetCountOnce);
-                            bool MIBRIDGE_SIDEB = MyTerra.DRN_Req[i].BuildID == 24 && MyTerra.DRN_Req[i].HaveBridgeThereBOOL && MyTerra.DRN_Req[i].HaveBridgeThere.Side_B_wait && !MyTerra.DRN_Req[i].HaveBridgeThere.RozgruzFirst && MyTerra.DRN_Req[i].HaveBridgeThere.TovMax[test] - MyTerra.DRN_Req[i].HaveBridgeThere.TovVIRT[test] >= CurrCapacity && CurrCapacity != 0 && (!MIBRIDGE_ABLE && GetPutCount + GetPutCountOnce > 0 && MyTerra.DRN_Req[i].HaveBridgeThere.TovVIRT[test] < GetPutCount + GetPutCountOnce || GetGetCount + GetGetCountOnce > 0 && MyTerra.DRN_Req[i].HaveBridgeThere.TovVIRT[test] < GetGetCount + GetGetCountOnce);
+                            bool MIBRIDGE_SIDEA = !MyTerra.DRN_Req[i].RozgruzFirst && MyTerra.DRN_Req[i].BuildID == 24 && MyTerra.DRN_Req[i].Side_A_wait && MyTerra.DRN_Req[i].TovMax[Tov] - MyTerra.DRN_Req[i].TovVIRT[Tov] >= CurrCapacity && CurrCapacity != 0 && (!MIBRIDGE_ABLE && GetPutCount + GetPutCountOnce > 0 && MyTerra.DRN_Req[i].TovVIRT[Tov] < GetPutCount + GetPutCountOnce || GetGetCount + GetGetCountOnce > 0 && MyTerra.DRN_Req[i].TovVIRT[Tov] < GetGetCount + GetGetCountOnce);
+                            bool MIBRIDGE_SIDEB = MyTerra.DRN_Req[i].BuildID == 24 && MyTerra.DRN_Req[i].HaveBridgeThereBOOL && MyTerra.DRN_Req[i].HaveBridgeThere.Side_B_wait && !MyTerra.DRN_Req[i].HaveBridgeThere.RozgruzFirst && MyTerra.DRN_Req[i].HaveBridgeThere.TovMax[Tov] - MyTerra.DRN_Req[i].HaveBridgeThere.TovVIRT[Tov] >= CurrCapacity && CurrCapacity != 0 && (!MIBRIDGE_ABLE && GetPutCount + GetPutCountOnce > 0 && MyTerra.DRN_Req[i].HaveBridgeThere.TovVIRT[Tov] < GetPutCount + GetPutCountOnce || GetGetCount + GetGetCountOnce > 0 && MyTerra.DRN_Req[i].HaveBridgeThere.TovVIRT[Tov] < GetGetCount + GetGetCountOnce);
 
                                 if (MyTerra.DRN_Req[i].BuildID == 153) {
-                                GetPutCount = -(MyTerra.Space_SellMore[test] - (MyTerra.TovCntSuperAlllVirt[test] + MyTerra.DRN_Req[i].Tov[test]));
-                                GetPutCountOnce = MyTerra.Space_OnceSell[test];
+                                GetPutCount = -(MyTerra.Space_SellMore[Tov] - (MyTerra.TovCntSuperAlllVirt[Tov] + MyTerra.DRN_Req[i].Tov[Tov]));
+                                GetPutCountOnce = MyTerra.Space_OnceSell[Tov];
                                 if (GetPutCount < 0) { GetPutCount = 0; }
                                 if (GetPutCountOnce < 0) { GetPutCountOnce = 0; }
                             }
-                            bool MISPACE = MyTerra.DRN_Req[i].BargeCanInteract && MyTerra.DRN_Req[i].BuildID == 153 && MyTerra.DRN_Req[i].TovMax[test] - MyTerra.DRN_Req[i].TovVIRT[test] >= CurrCapacity && CurrCapacity != 0  && GetPutCount + GetPutCountOnce > 0 ;
-                            if (MyTerra.DRN_Req[i].TovMax[test] - MyTerra.DRN_Req[i].TovVIRT[test] >= CurrCapacity && MyTerra.DRN_Req[i].BargeCanInteract && CurrCapacity != 0 && MyTerra.DRN_Req[i].BuildID == 153 && test==4 && MyTerra.DRN_Req[i].TovVIRT[4]< MyTerra.DRN_Req[i].MyTerra.Stats_RESERVED1[29]) {
+                            bool MISPACE = MyTerra.DRN_Req[i].BargeCanInteract && MyTerra.DRN_Req[i].BuildID == 153 && MyTerra.DRN_Req[i].TovMax[Tov] - MyTerra.DRN_Req[i].TovVIRT[Tov] >= CurrCapacity && CurrCapacity != 0  && GetPutCount + GetPutCountOnce > 0 ;
+                            if (MyTerra.DRN_Req[i].TovMax[Tov] - MyTerra.DRN_Req[i].TovVIRT[Tov] >= CurrCapacity && MyTerra.DRN_Req[i].BargeCanInteract && CurrCapacity != 0 && MyTerra.DRN_Req[i].BuildID == 153 && Tov==4 && MyTerra.DRN_Req[i].TovVIRT[4]< MyTerra.DRN_Req[i].MyTerra.Stats_RESERVED1[29]) {
                                 MISPACE = false;
                                 MIBRIDGE_NoREQ = true;
                             }
@@ -169,10 +169,10 @@ public class DeliveryNode : MonoBehaviour
                             }
                             if (MIREQ || MIBRIDGE_SIDEA || MISPACE || MIBRIDGE_SIDEB || MIBRIDGE_NoREQ || PAYS_PLACE || MIPORTAL)
                             {
-                                CurrCapacity = MyTerra.DRN_Req[i].Tov_REQ[test] - MyTerra.DRN_Req[i].TovVIRT[test];
+                                CurrCapacity = MyTerra.DRN_Req[i].Tov_REQ[Tov] - MyTerra.DRN_Req[i].TovVIRT[Tov];
                                 if (MIBRIDGE_NoREQ)
                                 {
-                                    CurrCapacity = MyTerra.DRN_Req[i].TovMax[test] - MyTerra.DRN_Req[i].TovVIRT[test];
+                                    CurrCapacity = MyTerra.DRN_Req[i].TovMax[Tov] - MyTerra.DRN_Req[i].TovVIRT[Tov];
                                 }
                                 if (MIBRIDGE_ABLE)
                                 {
@@ -207,7 +207,7 @@ public class DeliveryNode : MonoBehaviour
                                 {
                                     if (MyTerra.DRN_From[i].BuildIt == -1)
                                     {
-                                        bool BUILDING_WillSell = MyTerra.DRN_From[i].BuildID == 40 && MyTerra.DRN_From[i].Tov_REQ[test] < 0 && MyTerra.DRN_From[i].Tov[test] >= CurrCapacity && MyTerra.DRN_From[i].TovVIRT[test] >= CurrCapacity && MyTerra.DRN_From[i].BargeCanInteract && !(MyTerra.DRN_From[i].MyTerra.TovPrice[test] * CurrCapacity > MyTerra.DRN_From[i].MyTerra.ICmoney);
+                                        bool BUILDING_WillSell = MyTerra.DRN_From[i].BuildID == 40 && MyTerra.DRN_From[i].Tov_REQ[Tov] < 0 && MyTerra.DRN_From[i].Tov[Tov] >= CurrCapacity && MyTerra.DRN_From[i].TovVIRT[Tov] >= CurrCapacity && MyTerra.DRN_From[i].BargeCanInteract && !(MyTerra.DRN_From[i].MyTerra.TovPrice[Tov] * CurrCapacity > MyTerra.DRN_From[i].MyTerra.ICmoney);
                                         bool MIBRIDGE_SIDEA_FIX = false;
                                         bool MIBRIDGE_SIDEB_FIX = false;
                                         bool MISPACE_FIX = false;
@@ -216,46 +216,46 @@ public class DeliveryNode : MonoBehaviour
                                             bool MIBRIDGE_ABLE_FIX = true;
                                             if (MyTerra.DRN_Req[i].BuildID == 24)
                                             {
-                                                if (MyTerra.Bridge1_SellMore[test] != 77777) { MIBRIDGE_ABLE_FIX = false; }
-                                                if (MyTerra.Bridge1_BuyLess[test] != 0) { MIBRIDGE_ABLE_FIX = false; }
-                                                if (MyTerra.Bridge1_OnceBuy[test] != 0) { MIBRIDGE_ABLE_FIX = false; }
-                                                if (MyTerra.Bridge1_OnceSell[test] != 0) { MIBRIDGE_ABLE_FIX = false; }
+                                                if (MyTerra.Bridge1_SellMore[Tov] != 77777) { MIBRIDGE_ABLE_FIX = false; }
+                                                if (MyTerra.Bridge1_BuyLess[Tov] != 0) { MIBRIDGE_ABLE_FIX = false; }
+                                                if (MyTerra.Bridge1_OnceBuy[Tov] != 0) { MIBRIDGE_ABLE_FIX = false; }
+                                                if (MyTerra.Bridge1_OnceSell[Tov] != 0) { MIBRIDGE_ABLE_FIX = false; }
                                             }
-                                            MIBRIDGE_SIDEA_FIX = MyTerra.DRN_From[i].BuildID == 24 && MyTerra.DRN_From[i].HaveBridgeThereBOOL && MyTerra.DRN_From[i].Side_A_wait && MyTerra.DRN_From[i].RozgruzFirst && MyTerra.DRN_From[i].Tov[test] >= CurrCapacity && MyTerra.DRN_From[i].TovVIRT[test] >= CurrCapacity && ((MyTerra.TovPrice[test] * CurrCapacity <= MyTerra.ICmoney || MyTerra.LActive[11] && (test == 0 || test == 1 || test == 2 || test == 5)) && ((MIBRIDGE_ABLE_FIX || MyTerra.Bridge1_OnceSell[test] != 0 || MyTerra.Bridge1_SellMore[test] != 77777 && MyTerra.TovCntAll[test] >= MyTerra.Bridge1_SellMore[test]) ? (MIBRIDGE_ABLE && MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge1_OnceBuy[test] == 0 ? MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge1_BuyLess[test] != 0 ? MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.TovCntAll[test] + SELLUP_EXTRA > MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge1_BuyLess[test] : true : false) : true));
+                                            MIBRIDGE_SIDEA_FIX = MyTerra.DRN_From[i].BuildID == 24 && MyTerra.DRN_From[i].HaveBridgeThereBOOL && MyTerra.DRN_From[i].Side_A_wait && MyTerra.DRN_From[i].RozgruzFirst && MyTerra.DRN_From[i].Tov[Tov] >= CurrCapacity && MyTerra.DRN_From[i].TovVIRT[Tov] >= CurrCapacity && ((MyTerra.TovPrice[Tov] * CurrCapacity <= MyTerra.ICmoney || MyTerra.LActive[11] && (Tov == 0 || Tov == 1 || Tov == 2 || Tov == 5)) && ((MIBRIDGE_ABLE_FIX || MyTerra.Bridge1_OnceSell[Tov] != 0 || MyTerra.Bridge1_SellMore[Tov] != 77777 && MyTerra.TovCntAll[Tov] >= MyTerra.Bridge1_SellMore[Tov]) ? (MIBRIDGE_ABLE && MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge1_OnceBuy[Tov] == 0 ? MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge1_BuyLess[Tov] != 0 ? MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.TovCntAll[Tov] + SELLUP_EXTRA > MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge1_BuyLess[Tov] : true : false) : true));
 
-                                            MIBRIDGE_SIDEB_FIX = MyTerra.DRN_From[i].BuildID == 24 && MyTerra.DRN_From[i].HaveBridgeThereBOOL && MyTerra.DRN_From[i].HaveBridgeThere.Side_B_wait && MyTerra.DRN_From[i].HaveBridgeThere.RozgruzFirst && MyTerra.DRN_From[i].HaveBridgeThere.Tov[test] >= CurrCapacity && MyTerra.DRN_From[i].HaveBridgeThere.TovVIRT[test] >= CurrCapacity && ((MyTerra.TovPrice[test] * CurrCapacity <= MyTerra.ICmoney || MyTerra.LActive[11] && (test == 0 || test == 1 || test == 2 || test == 5)) && ((MIBRIDGE_ABLE_FIX || MyTerra.Bridge1_OnceSell[test] != 0 || MyTerra.Bridge1_SellMore[test] != 77777 && MyTerra.TovCntAll[test] >= MyTerra.Bridge1_SellMore[test]) ? (MIBRIDGE_ABLE && MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge1_OnceBuy[test] == 0 ? MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge1_BuyLess[test] != 0 ? MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.TovCntAll[test] + SELLUP_EXTRA > MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge1_BuyLess[test] : true : false) : true));
+                                            MIBRIDGE_SIDEB_FIX = MyTerra.DRN_From[i].BuildID == 24 && MyTerra.DRN_From[i].HaveBridgeThereBOOL && MyTerra.DRN_From[i].HaveBridgeThere.Side_B_wait && MyTerra.DRN_From[i].HaveBridgeThere.RozgruzFirst && MyTerra.DRN_From[i].HaveBridgeThere.Tov[Tov] >= CurrCapacity && MyTerra.DRN_From[i].HaveBridgeThere.TovVIRT[Tov] >= CurrCapacity && ((MyTerra.TovPrice[Tov] * CurrCapacity <= MyTerra.ICmoney || MyTerra.LActive[11] && (Tov == 0 || Tov == 1 || Tov == 2 || Tov == 5)) && ((MIBRIDGE_ABLE_FIX || MyTerra.Bridge1_OnceSell[Tov] != 0 || MyTerra.Bridge1_SellMore[Tov] != 77777 && MyTerra.TovCntAll[Tov] >= MyTerra.Bridge1_SellMore[Tov]) ? (MIBRIDGE_ABLE && MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge1_OnceBuy[Tov] == 0 ? MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge1_BuyLess[Tov] != 0 ? MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.TovCntAll[Tov] + SELLUP_EXTRA > MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge1_BuyLess[Tov] : true : false) : true));
                                         }
                                         else if (MyTerra.DRN_From[i].BridgeCouple == 2)
                                         {
                                             bool MIBRIDGE_ABLE_FIX = true;
                                             if (MyTerra.DRN_Req[i].BuildID == 24)
                                             {
-                                                if (MyTerra.Bridge2_SellMore[test] != 77777) { MIBRIDGE_ABLE_FIX = false; }
-                                                if (MyTerra.Bridge2_BuyLess[test] != 0) { MIBRIDGE_ABLE_FIX = false; }
-                                                if (MyTerra.Bridge2_OnceBuy[test] != 0) { MIBRIDGE_ABLE_FIX = false; }
-                                                if (MyTerra.Bridge2_OnceSell[test] != 0) { MIBRIDGE_ABLE_FIX = false; }
+                                                if (MyTerra.Bridge2_SellMore[Tov] != 77777) { MIBRIDGE_ABLE_FIX = false; }
+                                                if (MyTerra.Bridge2_BuyLess[Tov] != 0) { MIBRIDGE_ABLE_FIX = false; }
+                                                if (MyTerra.Bridge2_OnceBuy[Tov] != 0) { MIBRIDGE_ABLE_FIX = false; }
+                                                if (MyTerra.Bridge2_OnceSell[Tov] != 0) { MIBRIDGE_ABLE_FIX = false; }
                                             }
-                                            MIBRIDGE_SIDEA_FIX = MyTerra.DRN_From[i].BuildID == 24 && MyTerra.DRN_From[i].HaveBridgeThereBOOL && MyTerra.DRN_From[i].Side_A_wait && MyTerra.DRN_From[i].RozgruzFirst && MyTerra.DRN_From[i].Tov[test] >= CurrCapacity && MyTerra.DRN_From[i].TovVIRT[test] >= CurrCapacity && ((MyTerra.TovPrice[test] * CurrCapacity <= MyTerra.ICmoney || MyTerra.LActive[11] && (test == 0 || test == 1 || test == 2 || test == 5)) && ((MIBRIDGE_ABLE_FIX || MyTerra.Bridge2_OnceSell[test] != 0 || MyTerra.Bridge2_SellMore[test] != 77777 && MyTerra.TovCntAll[test] >= MyTerra.Bridge2_SellMore[test]) ? (MIBRIDGE_ABLE && MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge2_OnceBuy[test] == 0 ? MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge2_BuyLess[test] != 0 ? MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.TovCntAll[test] + SELLUP_EXTRA > MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge2_BuyLess[test] : true : false) : true));
+                                            MIBRIDGE_SIDEA_FIX = MyTerra.DRN_From[i].BuildID == 24 && MyTerra.DRN_From[i].HaveBridgeThereBOOL && MyTerra.DRN_From[i].Side_A_wait && MyTerra.DRN_From[i].RozgruzFirst && MyTerra.DRN_From[i].Tov[Tov] >= CurrCapacity && MyTerra.DRN_From[i].TovVIRT[Tov] >= CurrCapacity && ((MyTerra.TovPrice[Tov] * CurrCapacity <= MyTerra.ICmoney || MyTerra.LActive[11] && (Tov == 0 || Tov == 1 || Tov == 2 || Tov == 5)) && ((MIBRIDGE_ABLE_FIX || MyTerra.Bridge2_OnceSell[Tov] != 0 || MyTerra.Bridge2_SellMore[Tov] != 77777 && MyTerra.TovCntAll[Tov] >= MyTerra.Bridge2_SellMore[Tov]) ? (MIBRIDGE_ABLE && MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge2_OnceBuy[Tov] == 0 ? MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge2_BuyLess[Tov] != 0 ? MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.TovCntAll[Tov] + SELLUP_EXTRA > MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge2_BuyLess[Tov] : true : false) : true));
 
-                                            MIBRIDGE_SIDEB_FIX = MyTerra.DRN_From[i].BuildID == 24 && MyTerra.DRN_From[i].HaveBridgeThereBOOL && MyTerra.DRN_From[i].HaveBridgeThere.Side_B_wait && MyTerra.DRN_From[i].HaveBridgeThere.RozgruzFirst && MyTerra.DRN_From[i].HaveBridgeThere.Tov[test] >= CurrCapacity && MyTerra.DRN_From[i].HaveBridgeThere.TovVIRT[test] >= CurrCapacity && ((MyTerra.TovPrice[test] * CurrCapacity <= MyTerra.ICmoney || MyTerra.LActive[11] && (test == 0 || test == 1 || test == 2 || test == 5)) && ((MIBRIDGE_ABLE_FIX || MyTerra.Bridge2_OnceSell[test] != 0 || MyTerra.Bridge2_SellMore[test] != 77777 && MyTerra.TovCntAll[test] >= MyTerra.Bridge2_SellMore[test]) ? (MIBRIDGE_ABLE && MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge2_OnceBuy[test] == 0 ? MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge2_BuyLess[test] != 0 ? MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.TovCntAll[test] + SELLUP_EXTRA > MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge2_BuyLess[test] : true : false) : true));
+                                            MIBRIDGE_SIDEB_FIX = MyTerra.DRN_From[i].BuildID == 24 && MyTerra.DRN_From[i].HaveBridgeThereBOOL && MyTerra.DRN_From[i].HaveBridgeThere.Side_B_wait && MyTerra.DRN_From[i].HaveBridgeThere.RozgruzFirst && MyTerra.DRN_From[i].HaveBridgeThere.Tov[Tov] >= CurrCapacity && MyTerra.DRN_From[i].HaveBridgeThere.TovVIRT[Tov] >= CurrCapacity && ((MyTerra.TovPrice[Tov] * CurrCapacity <= MyTerra.ICmoney || MyTerra.LActive[11] && (Tov == 0 || Tov == 1 || Tov == 2 || Tov == 5)) && ((MIBRIDGE_ABLE_FIX || MyTerra.Bridge2_OnceSell[Tov] != 0 || MyTerra.Bridge2_SellMore[Tov] != 77777 && MyTerra.TovCntAll[Tov] >= MyTerra.Bridge2_SellMore[Tov]) ? (MIBRIDGE_ABLE && MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge2_OnceBuy[Tov] == 0 ? MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge2_BuyLess[Tov] != 0 ? MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.TovCntAll[Tov] + SELLUP_EXTRA > MyTerra.DRN_From[i].HaveBridgeThere.MyTerra.Bridge2_BuyLess[Tov] : true : false) : true));
                                         }
                                         if (MIBRIDGE_SIDEA_FIX && MIBRIDGE_SIDEB_FIX) { MIBRIDGE_SIDEA_FIX = false; }
-                                        MISPACE_FIX = MyTerra.DRN_From[i].BuildID == 153 && MyTerra.DRN_From[i].BargeCanInteract && (MyTerra.DRN_From[i].Tov[test] >= CurrCapacity && MyTerra.DRN_From[i].TovVIRT[test] >= CurrCapacity && MyTerra.DRN_From[i].Tov_REQ[test] < 0 );
+                                        MISPACE_FIX = MyTerra.DRN_From[i].BuildID == 153 && MyTerra.DRN_From[i].BargeCanInteract && (MyTerra.DRN_From[i].Tov[Tov] >= CurrCapacity && MyTerra.DRN_From[i].TovVIRT[Tov] >= CurrCapacity && MyTerra.DRN_From[i].Tov_REQ[Tov] < 0 );
                                         bool MOVE1 = false;
-                                        if (!MIBRIDGE_SIDEA_FIX && !MIBRIDGE_SIDEB_FIX && !BUILDING_WillSell && !MISPACE_FIX && MyTerra.DRN_From[i].BuildID != 24 && MyTerra.DRN_From[i].BuildID != 153) { MOVE1 = MyTerra.DRN_From[i].Tov[test] >= CurrCapacity && MyTerra.DRN_From[i].TovVIRT[test] >= CurrCapacity && (MyTerra.DRN_From[i].Tov_REQ[test] == 0 || MyTerra.DRN_From[i].Storage);
-                                            if (MOVE1 && test == 10 && MyTerra.DRN_From[i].isRuin && MyTerra.DRN_From[i].Sleep) { MOVE1 = false; }
+                                        if (!MIBRIDGE_SIDEA_FIX && !MIBRIDGE_SIDEB_FIX && !BUILDING_WillSell && !MISPACE_FIX && MyTerra.DRN_From[i].BuildID != 24 && MyTerra.DRN_From[i].BuildID != 153) { MOVE1 = MyTerra.DRN_From[i].Tov[Tov] >= CurrCapacity && MyTerra.DRN_From[i].TovVIRT[Tov] >= CurrCapacity && (MyTerra.DRN_From[i].Tov_REQ[Tov] == 0 || MyTerra.DRN_From[i].Storage);
+                                            if (MOVE1 && Tov == 10 && MyTerra.DRN_From[i].isRuin && MyTerra.DRN_From[i].Sleep) { MOVE1 = false; }
                                                     }
 
                                         if (MOVE1 || MIBRIDGE_SIDEA_FIX || MIBRIDGE_SIDEB_FIX || BUILDING_WillSell || MISPACE_FIX)
                                         {
                                             State = 1;
-                                            Tov_GetPut = test;
+                                            Tov_GetPut = Tov;
                                             Fly_Get = MyTerra.DRN_From[i];
                                             if (MIBRIDGE_SIDEB_FIX) { Fly_Get = MyTerra.DRN_From[i].HaveBridgeThere; }
                                             Fly_Put = MyTerra.DRN_Req[i];
                                             if (MIBRIDGE_SIDEB) { Fly_Put = MyTerra.DRN_Req[i].HaveBridgeThere; }
-                                            Fly_Get.TovVIRT[test] -= CurrCapacity;
-                                            Fly_Put.TovVIRT[test] += CurrCapacity;
+                                            Fly_Get.TovVIRT[Tov] -= CurrCapacity;
+                                            Fly_Put.TovVIRT[Tov] += CurrCapacity;
                                             PutPut = true;
                                             return;
                                         }
