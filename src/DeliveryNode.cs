@@ -83,7 +83,7 @@ public class DeliveryNode : MonoBehaviour
                 if (SrchReq <= 0)
                 {
                     SrchReq = Random.Range(0.3f, 1.0f);
-                    bool PutPut = false;
+                    bool FindSome = false;
                     for (int i = 0; i < MyTerra.DRN_Req.Length; i++)
                     {
                         if (!MyTerra.DRN_Req[i].Sleep && !MyTerra.DRN_Req[i].ImDownBuilding && !MyTerra.DRN_From[i].ImDownBuilding && Random.value > 0.6f)
@@ -256,21 +256,21 @@ public class DeliveryNode : MonoBehaviour
                                             if (MIBRIDGE_SIDEB) { Fly_Put = MyTerra.DRN_Req[i].HaveBridgeThere; }
                                             Fly_Get.TovVIRT[Tov] -= CurrCapacity;
                                             Fly_Put.TovVIRT[Tov] += CurrCapacity;
-                                            PutPut = true;
+                                            FindSome = true;
                                             return;
                                         }
                                     }
-                                    if (PutPut) { break; }
+                                    if (FindSome) { break; }
 
                                 }
-                                if (PutPut) { break; }
+                                if (FindSome) { break; }
 
 
 
 
 
                             }
-                            if (PutPut) { break; }
+                            if (FindSome) { break; }
                         }
                     }
                 }

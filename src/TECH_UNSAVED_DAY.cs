@@ -143,7 +143,7 @@ public class TECH_UNSAVED_DAY : MonoBehaviour {
 					}
 
 					if (Filled == true) {
-						bool bol = false;
+						bool FindSome = false;
 
 						for (int i = 0; i < MyTerra.DRN_Req.Length; i++) {
 							if (MyTerra.DRN_Req [i].Sleep == false && 
@@ -463,15 +463,15 @@ public class TECH_UNSAVED_DAY : MonoBehaviour {
 												TargRot2 = H.GetAngle2D (Fly_Get.ParkingPlace.transform.position.x, Fly_Get.ParkingPlace.transform.position.z, NextPos.x, NextPos.z);
 												Fly_Get.TovVIRT [tov_id] -= CurrCapacity;
 												Fly_Put.TovVIRT [tov_id] += CurrCapacity;
-												bol = true;
+												FindSome = true;
 												break;
 											}
 										}
-										if (bol == true) {break;}
+										if (FindSome == true) {break;}
 									}
-									if (bol == true) {break;}
+									if (FindSome == true) {break;}
 								}
-								if (bol == true) {break;}
+								if (FindSome == true) {break;}
 							}
 
 						}
