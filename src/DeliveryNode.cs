@@ -340,17 +340,17 @@ public class DeliveryNode : MonoBehaviour
                 }
                 else if (State == 2)
                 {
-                    float ButtEfect = mybld.EfectSummar*0.3f;
+                    float ConvSpeed = mybld.EfectSummar*0.3f;
                     if (Brrrr < 1)
                     {
-                        Brrrr += Time.deltaTime* ButtEfect;
+                        Brrrr += Time.deltaTime* ConvSpeed;
                         if (Brrrr >= 1)
                         {
                             TovVis[Tov_GetPut].SetActive(false);
                             Brrrr = 1;
                         }
                     }
-                    InvisibleBrrrr += Time.deltaTime * ButtEfect;
+                    InvisibleBrrrr += Time.deltaTime * ConvSpeed;
                     transform.position = Vector3.Lerp(From.position, To.position, Brrrr);
                     if (InvisibleBrrrr > 3)
                     {
