@@ -120,7 +120,7 @@ public class TECH_UNSAVE : MonoBehaviour
 
     void Update()
     {
-        float A = Speed;
+        float OldSpeed = Speed;
         if (State == 0 && MyTerra.RequestBldReset == 0)
         {
             H.Fade(ref Speed, 0f, 9.5f);
@@ -527,14 +527,14 @@ public class TECH_UNSAVE : MonoBehaviour
             }
 
         }
-        if (WithSound && Speed != A)
+        if (WithSound && Speed != OldSpeed)
         {
             MyEngineSound.pitch = 0.4f + (Speed / MaxSpeed) * 0.8f;
         }
         transform.Translate(-transform.forward * Speed * Time.deltaTime, Space.World);
-        var ruudd = transform.position;
-        ruudd.y = Height;
-        transform.position = ruudd;
+        var Pos = transform.position;
+        Pos.y = Height;
+        transform.position = Pos;
 
 
     }
