@@ -818,10 +818,10 @@ public class TECH_UNSAVED_DAY : MonoBehaviour {
 				speed *= 1F - USER_UI.singletone.OWER_FADE * 0.45F;
 			}
 
-			float realy = MyWorkHeight;
-			if (realy < VirtualCoord.y && VirtualCoord.y > -10) {realy = MyWorkHeight;}
+			float climbHeight = MyWorkHeight;
+			if (climbHeight < VirtualCoord.y && VirtualCoord.y > -10) {climbHeight = MyWorkHeight;}
 
-			if (VirtualCoord.y < realy) {
+			if (VirtualCoord.y < climbHeight) {
 				H.Fade (ref VirtualCoord.y, MyWorkHeight, 12F);
 				if (State == 1) {TargRot = TargRot1;}
 				if (State == 2) {TargRot = TargRot2;}
