@@ -180,7 +180,7 @@ public class TECH_DOWN : MonoBehaviour
                                     this.CurrCapacity = 0;
                                 }
 
-                                if (this.CurrCapacity > 0 && (reqBuild | reqFill) && myTerra.DRN_From[i].Tov[tov] >= this.CurrCapacity && myTerra.DRN_From[i].TovVIRT[tov] >= this.CurrCapacity && myTerra.DRN_From[i].Tov_REQ[tov] == 0)
+                                if (this.CurrCapacity > 0 && (reqBuild || reqFill) && myTerra.DRN_From[i].Tov[tov] >= this.CurrCapacity && myTerra.DRN_From[i].TovVIRT[tov] >= this.CurrCapacity && myTerra.DRN_From[i].Tov_REQ[tov] == 0)
                                 {
                                     this.State = 1;
                                     this.Tov_GetPut = tov;
