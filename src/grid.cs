@@ -7,20 +7,20 @@ public class grid : MonoBehaviour
 {
 	private void Start()
 	{
-		EventTrigger component = base.GetComponent<EventTrigger>();
-		EventTrigger.Entry entry = new EventTrigger.Entry();
-		EventTrigger.Entry entry2 = new EventTrigger.Entry();
-		entry.eventID = EventTriggerType.PointerUp;
-		entry.callback.AddListener(delegate(BaseEventData eventData)
+		EventTrigger trigger = base.GetComponent<EventTrigger>();
+		EventTrigger.Entry upEntry = new EventTrigger.Entry();
+		EventTrigger.Entry enterEntry = new EventTrigger.Entry();
+		upEntry.eventID = EventTriggerType.PointerUp;
+		upEntry.callback.AddListener(delegate(BaseEventData eventData)
 		{
 			if (USER_UI.singletone.gameObject.activeSelf && (Input.GetMouseButton(1) || Input.GetMouseButtonUp(1)) && !H.Input_Moving[1] && this.BuildHere != null)
 			{
 				USER_UI.singletone.BuildSleepToggle(this.BuildHere);
 			}
 		});
-		component.triggers.Add(entry);
-		entry2.eventID = EventTriggerType.PointerEnter;
-		entry2.callback.AddListener(delegate(BaseEventData eventData)
+		trigger.triggers.Add(upEntry);
+		enterEntry.eventID = EventTriggerType.PointerEnter;
+		enterEntry.callback.AddListener(delegate(BaseEventData eventData)
 		{
 			if (this.BuildHere != null)
 			{
@@ -42,7 +42,7 @@ public class grid : MonoBehaviour
 				USER_UI.singletone.BldHint.SetActive(false);
 			}
 		});
-		component.triggers.Add(entry2);
+		trigger.triggers.Add(enterEntry);
 	}
 
 	public int sizeX = 1;
