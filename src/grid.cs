@@ -33,8 +33,7 @@ public class grid : MonoBehaviour
 				USER_UI.singletone.BldHintName.text = H_Localization.GetTextLang("Name" + this.BuildHere.BuildID.ToString(), "");
 				if (this.BuildHere.BuildWas >= 0)
 				{
-					Text bldHintName = USER_UI.singletone.BldHintName;
-					bldHintName.text = bldHintName.text + " (" + H_Localization.GetTextLang("Name" + this.BuildHere.BuildWas.ToString(), "") + ")";
+					USER_UI.singletone.BldHintName.text += " (" + H_Localization.GetTextLang("Name" + this.BuildHere.BuildWas.ToString(), "") + ")";
 				}
 			}
 			else
