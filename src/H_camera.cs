@@ -163,7 +163,7 @@ public class H_camera : MonoBehaviour
                 {
                     Destroy(SecondEyeCamera.transform.GetChild(i).gameObject);
                 }
-                GameObject harmony = SecondEyeCamera.transform.parent.gameObject;
+                GameObject secondEyeHolder = SecondEyeCamera.transform.parent.gameObject;
                 SecondEyeCamera.transform.parent = H_camera.CurCamera.transform;
                 SecondEyeCamera.GetComponent<Camera>().enabled = true;
                 if (H.singletone.Settings_TV3D.isOn)
@@ -186,7 +186,7 @@ public class H_camera : MonoBehaviour
                 SecondEyeCamera.transform.localScale = CurCamera.transform.localScale;
                 DestroyImmediate(SecondEyeCamera.GetComponent<H_camera>());
                 DestroyImmediate(SecondEyeCamera.GetComponent<AudioListener>());
-                DestroyImmediate(harmony);
+                DestroyImmediate(secondEyeHolder);
 
                 FirstEyeCamera = Instantiate<GameObject>(H_camera.CurCamera.gameObject);
                 for (int i = 0; i < FirstEyeCamera.transform.childCount; i++)
@@ -194,7 +194,7 @@ public class H_camera : MonoBehaviour
                     Destroy(FirstEyeCamera.transform.GetChild(i).gameObject);
                 }
 
-                GameObject harmony2 = FirstEyeCamera.transform.parent.gameObject;
+                GameObject firstEyeHolder = FirstEyeCamera.transform.parent.gameObject;
                 FirstEyeCamera.transform.parent = H_camera.CurCamera.transform;
                 FirstEyeCamera.GetComponent<Camera>().enabled = true;
                 if (H.singletone.Settings_TV3D.isOn)
@@ -217,7 +217,7 @@ public class H_camera : MonoBehaviour
                 FirstEyeCamera.transform.localScale = CurCamera.transform.localScale;
                 DestroyImmediate(FirstEyeCamera.GetComponent<H_camera>());
                 DestroyImmediate(FirstEyeCamera.GetComponent<AudioListener>());
-                DestroyImmediate(harmony2);
+                DestroyImmediate(firstEyeHolder);
 
                 SecondEyeCamera.GetComponent<Camera>().cullingMask = FirstEyeCamera.GetComponent<Camera>().cullingMask = CurCamera.GetComponent<Camera>().cullingMask;
                 CurCamera.GetComponent<Camera>().cullingMask = 0;
