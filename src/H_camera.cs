@@ -428,7 +428,7 @@ public class H_camera : MonoBehaviour
     public float PaningY_targ;
     public float PaningZ_targ;
 
-    float CalcValue = 0;
+    float InHandTimer = 0;
     float TARGposOfsX = 0;
     float TARGposOfsY = 0;
     float TARGposOfsZ = 0;
@@ -544,10 +544,10 @@ public class H_camera : MonoBehaviour
     {
         if (InHand_Mode)
         {
-            CalcValue -= Time.unscaledDeltaTime;
-            if (CalcValue < 0)
+            InHandTimer -= Time.unscaledDeltaTime;
+            if (InHandTimer < 0)
             {
-                CalcValue = Random.Range(0.2F, 0.7F);
+                InHandTimer = Random.Range(0.2F, 0.7F);
                 TARGposOfsX = Random.Range(-InHand_Amplituda, InHand_Amplituda);
                 TARGposOfsY = Random.Range(-InHand_Amplituda, InHand_Amplituda);
                 TARGposOfsZ = Random.Range(-InHand_Amplituda, InHand_Amplituda);
