@@ -70,7 +70,7 @@ public class CountHighlighter : MonoBehaviour
                                 if (USER_UI.singletone.CurrentTerra.AllBlds[i].ImDownBuilding)
                                 {
                                     USER_UI.singletone.CurrentTerra.AllBlds[i].HLholder = Instantiate(USER_UI.singletone.HighlighterPREFAB_DownLevel, 
-                                    USER_UI.singletone.CurrentTerra.AllBlds[i].transform.position, H.ZeroAngle) as GameObject;
+                                    USER_UI.singletone.CurrentTerra.AllBlds[i].transform.position, H.ZeroAngle);
                                     USER_UI.singletone.CurrentTerra.AllBlds[i].HLholder.layer = USER_UI.singletone.CurrentTerra.AllBlds[i].transform.GetChild(0).gameObject.layer;
                                     USER_UI.singletone.CurrentTerra.AllBlds[i].HLholder.transform.GetChild(0).gameObject.layer = USER_UI.singletone.CurrentTerra.AllBlds[i].HLholder.layer;
                                     USER_UI.singletone.CurrentTerra.AllBlds[i].HLholder.transform.GetChild(1).gameObject.layer = USER_UI.singletone.CurrentTerra.AllBlds[i].HLholder.layer;
@@ -78,7 +78,7 @@ public class CountHighlighter : MonoBehaviour
                                 else
                                 {
                                     USER_UI.singletone.CurrentTerra.AllBlds[i].HLholder = Instantiate(USER_UI.singletone.HighlighterPREFAB, 
-                                    USER_UI.singletone.CurrentTerra.AllBlds[i].transform.position, H.ZeroAngle) as GameObject;
+                                    USER_UI.singletone.CurrentTerra.AllBlds[i].transform.position, H.ZeroAngle);
                                     USER_UI.singletone.CurrentTerra.AllBlds[i].HLholder.layer = USER_UI.singletone.CurrentTerra.AllBlds[i].transform.GetChild(0).gameObject.layer;
                                     USER_UI.singletone.CurrentTerra.AllBlds[i].HLholder.transform.GetChild(0).gameObject.layer = USER_UI.singletone.CurrentTerra.AllBlds[i].HLholder.layer;
                                     USER_UI.singletone.CurrentTerra.AllBlds[i].HLholder.transform.GetChild(1).gameObject.layer = USER_UI.singletone.CurrentTerra.AllBlds[i].HLholder.layer;

@@ -178,7 +178,7 @@ public class H_camera : MonoBehaviour
                 }
 
                 Vector3 loc = SecondEyeCamera.transform.localPosition;
-                loc.x = (float)H.singletone.Settings_EyeDst.value;
+                loc.x = H.singletone.Settings_EyeDst.value;
                 loc.y = 0;
                 loc.z = 0;
                 SecondEyeCamera.transform.localPosition = loc;
