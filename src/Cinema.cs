@@ -183,7 +183,7 @@ public class Cinema : MonoBehaviour
 
     public void ExitCinema()
     {
-        H.H_delegate a = delegate ()
+        H.H_delegate action = delegate ()
         {
             USER_UI.singletone.SetGameCamera();
             H.Show_Cursor();
@@ -206,7 +206,7 @@ public class Cinema : MonoBehaviour
                 }
             }
         };
-        H.singletone.BlackScreen(a, false);
+        H.singletone.BlackScreen(action, false);
     }
 
     void Awake()
