@@ -49,23 +49,23 @@ public class Portal : MonoBehaviour {
 		wasLightID = USER_UI.singletone.lightID;
 
 		if (BargeHere){
-			float pvAp = Appear;
+			float wasAppear = Appear;
 			H.Fade(ref Appear, 4,  1);
-			if (Appear != pvAp){
+			if (Appear != wasAppear){
 				if (Appear > -1){
-					float lcVl = PortalSound.volume;
-					H.Fade(ref lcVl, 0.65f,  0.2f);
-					PortalSound.volume = lcVl;
+					float volume = PortalSound.volume;
+					H.Fade(ref volume, 0.65f,  0.2f);
+					PortalSound.volume = volume;
 				}
 			}
 		}else{
-			float pvAp = Appear;
+			float wasAppear = Appear;
 			H.Fade(ref Appear, -3,  1);
-			if (Appear != pvAp){
+			if (Appear != wasAppear){
 				if (Appear < 2){
-					float lcVl = PortalSound.volume;
-					H.Fade(ref lcVl, 0f,  0.2f);
-					PortalSound.volume = lcVl;
+					float volume = PortalSound.volume;
+					H.Fade(ref volume, 0f,  0.2f);
+					PortalSound.volume = volume;
 				}
 			}
 		}
