@@ -57,8 +57,8 @@ public class PersTransp : MonoBehaviour {
 					transform.position += (-transform.forward * SpeedForw + transform.right * SpeedSide + transform.up * Mathf.Abs(SpeedSide) * 0.65f) * Time.deltaTime;
 
 
-					float newX1 = Input.GetAxis("Mouse X") * 20;
-					H.Flow(ref DeltaSmth, newX1, 3, 4);
+					float mouseX = Input.GetAxis("Mouse X") * 20;
+					H.Flow(ref DeltaSmth, mouseX, 3, 4);
 
 					transform.rotation =  Quaternion.Lerp(transform.rotation, Quaternion.Euler(-H_camera.CurCamera.transform.rotation.eulerAngles.x, H_camera.CurCamera.transform.rotation.eulerAngles.y + 180, - SpeedSide * 5.0f + DeltaSmth), 0.5f);
 					H_camera.CurCamera.Rot_Y = (SpeedSide * 3.5f) - DeltaSmth;
@@ -106,9 +106,9 @@ public class PersTransp : MonoBehaviour {
 					H_camera.CurCamera.Smooth_Camera_Paning = false;
 					InsideVehicle = true;
 					InsideVehicleThis = true;
-					foreach (Elevator element in FindObjectsOfType<Elevator>())
+					foreach (Elevator elevator in FindObjectsOfType<Elevator>())
 					{
-						element.CatchTurist = false;
+						elevator.CatchTurist = false;
 					}
 					Debug.Log(Eyes);
 					Debug.Log(this.gameObject);
