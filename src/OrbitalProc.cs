@@ -14,11 +14,11 @@ public class OrbitalProc : MonoBehaviour {
 
 		if ((USER_UI.HourPass)&&(Random.value<0.3f))
 		{
-			int NegotiatedSpawnNum;
+			int SpawnCount;
 			//spawn
-			NegotiatedSpawnNum = Random.Range(0,3);
+			SpawnCount = Random.Range(0,3);
 
-			for (int TempSC = 0;TempSC<NegotiatedSpawnNum;TempSC++)
+			for (int i = 0;i<SpawnCount;i++)
 			{
 
 				Instantiate(AsterPrefabs[Random.Range(0,4)],new Vector3(-827+Random.Range(-50,50),Random.Range(-28,-58), 374+Random.Range(-50,50)), Quaternion.Euler(Random.Range(0,360),Random.Range(0,360),Random.Range(0,360)));
