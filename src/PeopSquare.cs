@@ -209,16 +209,16 @@ public class PeopSquare : MonoBehaviour{
 		if (!Sit){
 			for (int i = 0; i < CountP; i++) {
 				for (int j = i + 1; j < CountP; j++) {
-					Vector3 CurPos = MyPeops[i].position - MyPeops[j].position;
-					CurPos.y = 0;
-					if (CurPos.sqrMagnitude < 0.25f) {
-						float PushPow =  (0.5f - (CurPos.magnitude)) * 0.5f;
-						CurPos.Normalize();
+					Vector3 Offset = MyPeops[i].position - MyPeops[j].position;
+					Offset.y = 0;
+					if (Offset.sqrMagnitude < 0.25f) {
+						float PushPow =  (0.5f - (Offset.magnitude)) * 0.5f;
+						Offset.Normalize();
 						if (j < CountP / 2){
-							MyPeops[i].position += CurPos * PushPow;
-							MyPeops[j].position -= CurPos * PushPow;
+							MyPeops[i].position += Offset * PushPow;
+							MyPeops[j].position -= Offset * PushPow;
 						}else{
-							MyPeops[i].position += CurPos * (PushPow * 2);
+							MyPeops[i].position += Offset * (PushPow * 2);
 						}
 					}
 				}
@@ -240,18 +240,18 @@ public class PeopSquare : MonoBehaviour{
 						if (PeopLink[i] != null){
 							for (int j = i + 1; j < CountP; j++) {
 								if (PeopLink[j] != null){
-									Vector3 CurPos = MyPeops[i].position - MyPeops[j].position;
-									CurPos.y = 0;
-									if (CurPos.sqrMagnitude < 0.0289f) {
-										float PushPow =  (0.17f - (CurPos.magnitude)) * 0.5f;
-										CurPos.Normalize();
+									Vector3 Offset = MyPeops[i].position - MyPeops[j].position;
+									Offset.y = 0;
+									if (Offset.sqrMagnitude < 0.0289f) {
+										float PushPow =  (0.17f - (Offset.magnitude)) * 0.5f;
+										Offset.Normalize();
 										if (j < CountP / 2){
-											MyPeops[i].position += CurPos * PushPow;
-											MyPeops[j].position -= CurPos * PushPow;
+											MyPeops[i].position += Offset * PushPow;
+											MyPeops[j].position -= Offset * PushPow;
 											PeopLink[i].transform.position = MyPeops[i].position;
 											PeopLink[j].transform.position = MyPeops[j].position;
 										}else{
-											MyPeops[i].position += CurPos * (PushPow * 2);
+											MyPeops[i].position += Offset * (PushPow * 2);
 											PeopLink[i].transform.position = MyPeops[i].position;
 										}
 									}
