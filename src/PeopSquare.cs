@@ -57,11 +57,11 @@ public class PeopSquare : MonoBehaviour{
 				}
 			}
 
-			float mlt = CountP * 0.5f;
+			float HalfCount = CountP * 0.5f;
 			//current terrain factor
 			int needCount = 0;
 			if(USER_UI.singletone.CurrentTerra != null){
-				needCount = Mathf.Clamp(Mathf.RoundToInt (mlt / 500f *  (USER_UI.singletone.CurrentTerra.PopulationCount  +  USER_UI.singletone.CurrentTerra.PopulationMIGRANT)   ), 1, CountP / 2);
+				needCount = Mathf.Clamp(Mathf.RoundToInt (HalfCount / 500f *  (USER_UI.singletone.CurrentTerra.PopulationCount  +  USER_UI.singletone.CurrentTerra.PopulationMIGRANT)   ), 1, CountP / 2);
 				if (USER_UI.singletone.CurrentTerra.PopulationCount + USER_UI.singletone.CurrentTerra.PopulationMIGRANT == 0){
 					needCount = 0;
 				}
@@ -196,12 +196,12 @@ public class PeopSquare : MonoBehaviour{
 		if (!Sit){
 			for (int j = 0; j < CountP; j++) {
 				RotTrag[j] = Random.Range(0, 360);
-				float mx1 = Random.Range(-transform.localScale.x, transform.localScale.x) * 0.48f;
-				float mz1 = Random.Range(-transform.localScale.y, transform.localScale.y) * 0.48f;
-				H.RotPointInLocalSpace_optSinCos(ref mx1, ref mz1, transform.rotation.eulerAngles.y * Mathf.Deg2Rad);
-				var GetF = Instantiate(H.singletone.PeopVirtualPoint, new Vector3(transform.position.x + mx1, transform.position.y, transform.position.z + mz1),
+				float OfsX = Random.Range(-transform.localScale.x, transform.localScale.x) * 0.48f;
+				float OfsZ = Random.Range(-transform.localScale.y, transform.localScale.y) * 0.48f;
+				H.RotPointInLocalSpace_optSinCos(ref OfsX, ref OfsZ, transform.rotation.eulerAngles.y * Mathf.Deg2Rad);
+				var Point = Instantiate(H.singletone.PeopVirtualPoint, new Vector3(transform.position.x + OfsX, transform.position.y, transform.position.z + OfsZ),
 					Quaternion.Euler(0, RotTrag[j], 0), transform);
-				MyPeops[j] = GetF.transform;
+				MyPeops[j] = Point.transform;
 			}
 		}
 
@@ -267,17 +267,17 @@ public class PeopSquare : MonoBehaviour{
 				{
 					Timer = Random.Range(-2f, -0.5f);
 					for (int i = 0; i < CountP; i++) {
-						var Left_Right = Random.Range(0, CountP / 2);
-						if (PeopLink[Left_Right] != null) {
-							if (WalkTarg[Left_Right] == -1)
+						var Walker = Random.Range(0, CountP / 2);
+						if (PeopLink[Walker] != null) {
+							if (WalkTarg[Walker] == -1)
 							{
 								var FindRandTarg = Random.Range(CountP / 2, CountP);
-								WalkTarg[Left_Right] = FindRandTarg;
-								float FindAngleTarg = H.GetAngle2D(MyPeops[Left_Right].position.x, MyPeops[Left_Right].position.z, MyPeops[FindRandTarg].position.x, MyPeops[FindRandTarg].position.z) * Mathf.Rad2Deg;
-								RotTrag[Left_Right] = FindAngleTarg + 180;
+								WalkTarg[Walker] = FindRandTarg;
+								float FindAngleTarg = H.GetAngle2D(MyPeops[Walker].position.x, MyPeops[Walker].position.z, MyPeops[FindRandTarg].position.x, MyPeops[FindRandTarg].position.z) * Mathf.Rad2Deg;
+								RotTrag[Walker] = FindAngleTarg + 180;
 
 								if (CurrLOD == 0){
-									PeopLink[Left_Right].GetComponent<Animator>().Play("Wlk " + Random.Range(1, 3).ToString(), 0, Random.value);
+									PeopLink[Walker].GetComponent<Animator>().Play("Wlk " + Random.Range(1, 3).ToString(), 0, Random.value);
 								}
 								break;
 							}
