@@ -163,7 +163,7 @@ public class H_camera : MonoBehaviour
                 {
                     Destroy(SecondEyeCamera.transform.GetChild(i).gameObject);
                 }
-                GameObject harmony = SecondEyeCamera.transform.parent.gameObject;
+                GameObject secondEyeHolder = SecondEyeCamera.transform.parent.gameObject;
                 SecondEyeCamera.transform.parent = H_camera.CurCamera.transform;
                 SecondEyeCamera.GetComponent<Camera>().enabled = true;
                 if (H.singletone.Settings_TV3D.isOn)
@@ -178,7 +178,7 @@ public class H_camera : MonoBehaviour
                 }
 
                 Vector3 loc = SecondEyeCamera.transform.localPosition;
-                loc.x = (float)H.singletone.Settings_EyeDst.value;
+                loc.x = H.singletone.Settings_EyeDst.value;
                 loc.y = 0;
                 loc.z = 0;
                 SecondEyeCamera.transform.localPosition = loc;
@@ -186,7 +186,7 @@ public class H_camera : MonoBehaviour
                 SecondEyeCamera.transform.localScale = CurCamera.transform.localScale;
                 DestroyImmediate(SecondEyeCamera.GetComponent<H_camera>());
                 DestroyImmediate(SecondEyeCamera.GetComponent<AudioListener>());
-                DestroyImmediate(harmony);
+                DestroyImmediate(secondEyeHolder);
 
                 FirstEyeCamera = Instantiate<GameObject>(H_camera.CurCamera.gameObject);
                 for (int i = 0; i < FirstEyeCamera.transform.childCount; i++)
@@ -194,7 +194,7 @@ public class H_camera : MonoBehaviour
                     Destroy(FirstEyeCamera.transform.GetChild(i).gameObject);
                 }
 
-                GameObject harmony2 = FirstEyeCamera.transform.parent.gameObject;
+                GameObject firstEyeHolder = FirstEyeCamera.transform.parent.gameObject;
                 FirstEyeCamera.transform.parent = H_camera.CurCamera.transform;
                 FirstEyeCamera.GetComponent<Camera>().enabled = true;
                 if (H.singletone.Settings_TV3D.isOn)
@@ -217,7 +217,7 @@ public class H_camera : MonoBehaviour
                 FirstEyeCamera.transform.localScale = CurCamera.transform.localScale;
                 DestroyImmediate(FirstEyeCamera.GetComponent<H_camera>());
                 DestroyImmediate(FirstEyeCamera.GetComponent<AudioListener>());
-                DestroyImmediate(harmony2);
+                DestroyImmediate(firstEyeHolder);
 
                 SecondEyeCamera.GetComponent<Camera>().cullingMask = FirstEyeCamera.GetComponent<Camera>().cullingMask = CurCamera.GetComponent<Camera>().cullingMask;
                 CurCamera.GetComponent<Camera>().cullingMask = 0;
@@ -428,7 +428,7 @@ public class H_camera : MonoBehaviour
     public float PaningY_targ;
     public float PaningZ_targ;
 
-    float CalcValue = 0;
+    float InHandTimer = 0;
     float TARGposOfsX = 0;
     float TARGposOfsY = 0;
     float TARGposOfsZ = 0;
@@ -544,10 +544,10 @@ public class H_camera : MonoBehaviour
     {
         if (InHand_Mode)
         {
-            CalcValue -= Time.unscaledDeltaTime;
-            if (CalcValue < 0)
+            InHandTimer -= Time.unscaledDeltaTime;
+            if (InHandTimer < 0)
             {
-                CalcValue = Random.Range(0.2F, 0.7F);
+                InHandTimer = Random.Range(0.2F, 0.7F);
                 TARGposOfsX = Random.Range(-InHand_Amplituda, InHand_Amplituda);
                 TARGposOfsY = Random.Range(-InHand_Amplituda, InHand_Amplituda);
                 TARGposOfsZ = Random.Range(-InHand_Amplituda, InHand_Amplituda);
