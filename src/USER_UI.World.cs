@@ -444,7 +444,7 @@ private void SpunUnspouned (bool canBeTwice, bool RequireWconnect, bool RequireS
 
 public void SplitResources ()
 {
-    float num = 0f;
+    float totalCut = 0f;
     for (int i = 0; i < this.NewCliff.Length; i++)
     {
         if (this.NewCliff[i].activeSelf && i != 10 && i != 11 && i != 12)
@@ -455,13 +455,13 @@ public void SplitResources ()
                 case 4:
                 case 8:
                 {
-                    num += 0.07f;
+                    totalCut += 0.07f;
                     break;
                 }
             }
             if (i == 9)
             {
-                num += 0.07f;
+                totalCut += 0.07f;
             }
             this.AllTERRA[i].StartSunny = (this.AllTERRA[i].Sunny = 0f);
             this.AllTERRA[i].StartWindPower = (this.AllTERRA[i].WindPower = 0f);
@@ -471,135 +471,135 @@ public void SplitResources ()
             this.AllTERRA[i].Uran = 0f;
         }
     }
-    float num2 = 1.9f - num * 0.3f;
-    float num3 = 1.9f - num * 0.6f;
-    float num4 = 1.9f - num * 0.6f;
-    float num5 = 1.9f - num * 0.6f;
-    float num6 = 1.9f - num * 0.6f;
-    float num7 = 1.9f - num * 0.6f;
+    float metalLeft = 1.9f - totalCut * 0.3f;
+    float uranLeft = 1.9f - totalCut * 0.6f;
+    float groundLeft = 1.9f - totalCut * 0.6f;
+    float waterLeft = 1.9f - totalCut * 0.6f;
+    float sunnyLeft = 1.9f - totalCut * 0.6f;
+    float windLeft = 1.9f - totalCut * 0.6f;
     for (int j = 0; j < 3000; j++)
     {
-        float num8 = UnityEngine.Random.Range(0.4f, 0.55f);
-        int num9 = UnityEngine.Random.Range(0, this.NewCliff.Length);
-        if (num9 != 10 && num9 != 11 && num9 != 12 && this.NewCliff[num9].activeSelf && this.AllTERRA[num9].StartSunny == 0f && num6 > 0f)
+        float share = UnityEngine.Random.Range(0.4f, 0.55f);
+        int cliff = UnityEngine.Random.Range(0, this.NewCliff.Length);
+        if (cliff != 10 && cliff != 11 && cliff != 12 && this.NewCliff[cliff].activeSelf && this.AllTERRA[cliff].StartSunny == 0f && sunnyLeft > 0f)
         {
-            if (num6 > 1f)
+            if (sunnyLeft > 1f)
             {
-                this.AllTERRA[num9].StartSunny = (this.AllTERRA[num9].Sunny = 1f);
-                num6 -= 1f;
+                this.AllTERRA[cliff].StartSunny = (this.AllTERRA[cliff].Sunny = 1f);
+                sunnyLeft -= 1f;
             }
-            else if (num6 > 0.6f)
+            else if (sunnyLeft > 0.6f)
             {
-                this.AllTERRA[num9].StartSunny = (this.AllTERRA[num9].Sunny = num8);
-                num6 -= num8;
+                this.AllTERRA[cliff].StartSunny = (this.AllTERRA[cliff].Sunny = share);
+                sunnyLeft -= share;
             }
             else
             {
-                this.AllTERRA[num9].StartSunny = (this.AllTERRA[num9].Sunny = num6);
-                num6 = 0f;
+                this.AllTERRA[cliff].StartSunny = (this.AllTERRA[cliff].Sunny = sunnyLeft);
+                sunnyLeft = 0f;
             }
         }
-        num9 = UnityEngine.Random.Range(0, this.NewCliff.Length);
-        num8 = UnityEngine.Random.Range(0.4f, 0.55f);
-        if (num9 != 10 && num9 != 11 && num9 != 12 && this.NewCliff[num9].activeSelf && this.AllTERRA[num9].StartWindPower == 0f && num7 > 0f)
+        cliff = UnityEngine.Random.Range(0, this.NewCliff.Length);
+        share = UnityEngine.Random.Range(0.4f, 0.55f);
+        if (cliff != 10 && cliff != 11 && cliff != 12 && this.NewCliff[cliff].activeSelf && this.AllTERRA[cliff].StartWindPower == 0f && windLeft > 0f)
         {
-            if (num7 > 1f)
+            if (windLeft > 1f)
             {
-                this.AllTERRA[num9].StartWindPower = (this.AllTERRA[num9].WindPower = 1f);
-                num7 -= 1f;
+                this.AllTERRA[cliff].StartWindPower = (this.AllTERRA[cliff].WindPower = 1f);
+                windLeft -= 1f;
             }
-            else if (num7 > 0.6f)
+            else if (windLeft > 0.6f)
             {
-                this.AllTERRA[num9].StartWindPower = (this.AllTERRA[num9].WindPower = num8);
-                num7 -= num8;
+                this.AllTERRA[cliff].StartWindPower = (this.AllTERRA[cliff].WindPower = share);
+                windLeft -= share;
             }
             else
             {
-                this.AllTERRA[num9].StartWindPower = (this.AllTERRA[num9].WindPower = num7);
-                num7 = 0f;
+                this.AllTERRA[cliff].StartWindPower = (this.AllTERRA[cliff].WindPower = windLeft);
+                windLeft = 0f;
             }
         }
-        num9 = UnityEngine.Random.Range(0, this.NewCliff.Length);
-        num8 = UnityEngine.Random.Range(0.4f, 0.55f);
-        if (num9 != 10 && num9 != 11 && num9 != 12 && this.NewCliff[num9].activeSelf && this.AllTERRA[num9].StartWater == 0f && num5 > 0f)
+        cliff = UnityEngine.Random.Range(0, this.NewCliff.Length);
+        share = UnityEngine.Random.Range(0.4f, 0.55f);
+        if (cliff != 10 && cliff != 11 && cliff != 12 && this.NewCliff[cliff].activeSelf && this.AllTERRA[cliff].StartWater == 0f && waterLeft > 0f)
         {
-            if (num5 > 1f)
+            if (waterLeft > 1f)
             {
-                this.AllTERRA[num9].StartWater = (this.AllTERRA[num9].Water = 1f);
-                num5 -= 1f;
+                this.AllTERRA[cliff].StartWater = (this.AllTERRA[cliff].Water = 1f);
+                waterLeft -= 1f;
             }
-            else if (num5 > 0.6f)
+            else if (waterLeft > 0.6f)
             {
-                this.AllTERRA[num9].StartWater = (this.AllTERRA[num9].Water = num8);
-                num5 -= num8;
+                this.AllTERRA[cliff].StartWater = (this.AllTERRA[cliff].Water = share);
+                waterLeft -= share;
             }
             else
             {
-                this.AllTERRA[num9].StartWater = (this.AllTERRA[num9].Water = num5);
-                num5 = 0f;
+                this.AllTERRA[cliff].StartWater = (this.AllTERRA[cliff].Water = waterLeft);
+                waterLeft = 0f;
             }
         }
-        num9 = UnityEngine.Random.Range(0, this.NewCliff.Length);
-        num8 = UnityEngine.Random.Range(0.4f, 0.55f);
-        if (num9 != 10 && num9 != 11 && num9 != 12 && this.NewCliff[num9].activeSelf && this.AllTERRA[num9].StartGround == 0f && num4 > 0f)
+        cliff = UnityEngine.Random.Range(0, this.NewCliff.Length);
+        share = UnityEngine.Random.Range(0.4f, 0.55f);
+        if (cliff != 10 && cliff != 11 && cliff != 12 && this.NewCliff[cliff].activeSelf && this.AllTERRA[cliff].StartGround == 0f && groundLeft > 0f)
         {
-            if (num4 > 1f)
+            if (groundLeft > 1f)
             {
-                this.AllTERRA[num9].StartGround = (this.AllTERRA[num9].Ground = 1f);
-                num4 -= 1f;
+                this.AllTERRA[cliff].StartGround = (this.AllTERRA[cliff].Ground = 1f);
+                groundLeft -= 1f;
             }
-            else if (num4 > 0.6f)
+            else if (groundLeft > 0.6f)
             {
-                this.AllTERRA[num9].StartGround = (this.AllTERRA[num9].Ground = num8);
-                num4 -= num8;
+                this.AllTERRA[cliff].StartGround = (this.AllTERRA[cliff].Ground = share);
+                groundLeft -= share;
             }
             else
             {
-                this.AllTERRA[num9].StartGround = (this.AllTERRA[num9].Ground = num4);
-                num4 = 0f;
+                this.AllTERRA[cliff].StartGround = (this.AllTERRA[cliff].Ground = groundLeft);
+                groundLeft = 0f;
             }
         }
-        num9 = UnityEngine.Random.Range(0, this.NewCliff.Length);
-        num8 = UnityEngine.Random.Range(0.4f, 0.55f);
-        if (num9 != 10 && num9 != 11 && num9 != 12 && this.NewCliff[num9].activeSelf && this.AllTERRA[num9].Metal == 0f && num2 > 0f)
+        cliff = UnityEngine.Random.Range(0, this.NewCliff.Length);
+        share = UnityEngine.Random.Range(0.4f, 0.55f);
+        if (cliff != 10 && cliff != 11 && cliff != 12 && this.NewCliff[cliff].activeSelf && this.AllTERRA[cliff].Metal == 0f && metalLeft > 0f)
         {
-            if (num2 > 1f)
+            if (metalLeft > 1f)
             {
-                this.AllTERRA[num9].Metal = 1f;
-                num2 -= 1f;
+                this.AllTERRA[cliff].Metal = 1f;
+                metalLeft -= 1f;
             }
-            else if (num2 > 0.6f)
+            else if (metalLeft > 0.6f)
             {
-                this.AllTERRA[num9].Metal = num8;
-                num2 -= num8;
+                this.AllTERRA[cliff].Metal = share;
+                metalLeft -= share;
             }
             else
             {
-                this.AllTERRA[num9].Metal = num2;
-                num2 = 0f;
+                this.AllTERRA[cliff].Metal = metalLeft;
+                metalLeft = 0f;
             }
         }
-        num9 = UnityEngine.Random.Range(0, this.NewCliff.Length);
-        num8 = UnityEngine.Random.Range(0.4f, 0.55f);
-        if (num9 != 10 && num9 != 11 && num9 != 12 && this.NewCliff[num9].activeSelf && this.AllTERRA[num9].Uran == 0f && num3 > 0f)
+        cliff = UnityEngine.Random.Range(0, this.NewCliff.Length);
+        share = UnityEngine.Random.Range(0.4f, 0.55f);
+        if (cliff != 10 && cliff != 11 && cliff != 12 && this.NewCliff[cliff].activeSelf && this.AllTERRA[cliff].Uran == 0f && uranLeft > 0f)
         {
-            if (num3 > 1f)
+            if (uranLeft > 1f)
             {
-                this.AllTERRA[num9].Uran = 1f;
-                num3 -= 1f;
+                this.AllTERRA[cliff].Uran = 1f;
+                uranLeft -= 1f;
             }
-            else if (num3 > 0.6f)
+            else if (uranLeft > 0.6f)
             {
-                this.AllTERRA[num9].Uran = num8;
-                num3 -= num8;
+                this.AllTERRA[cliff].Uran = share;
+                uranLeft -= share;
             }
             else
             {
-                this.AllTERRA[num9].Uran = num3;
-                num3 = 0f;
+                this.AllTERRA[cliff].Uran = uranLeft;
+                uranLeft = 0f;
             }
         }
-        if (num2 + num3 + num4 + num5 + num6 + num7 <= 0f)
+        if (metalLeft + uranLeft + groundLeft + waterLeft + sunnyLeft + windLeft <= 0f)
         {
             return;
         }
