@@ -309,19 +309,19 @@ public void RunCinematic (int ID)
 
 private void SpunUnspouned (bool canBeTwice, bool RequireWconnect, bool RequireSconnect, bool RequireAconnect, bool RequireDconnect, bool AutoConect, Vector3 ConectToCrd)
 {
-    int num = 0;
+    int selectedCount = 0;
     for (int i = 0; i < this.SelectCliffForGen.Length; i++)
     {
         if (this.SelectCliffForGen[i].isOn)
         {
-            num++;
+            selectedCount++;
             if (i == 8)
             {
-                num++;
+                selectedCount++;
             }
         }
     }
-    if (this.SelectCliffForGen[8].isOn && num == 4)
+    if (this.SelectCliffForGen[8].isOn && selectedCount == 4)
     {
         for (int j = 0; j < this.SelectCliffForGen.Length; j++)
         {
@@ -332,7 +332,7 @@ private void SpunUnspouned (bool canBeTwice, bool RequireWconnect, bool RequireS
             }
         }
     }
-    for (int k = 0; k < 3 - num; k++)
+    for (int k = 0; k < 3 - selectedCount; k++)
     {
         for (int l = 0; l < this.SelectCliffForGen.Length; l++)
         {
@@ -346,55 +346,55 @@ private void SpunUnspouned (bool canBeTwice, bool RequireWconnect, bool RequireS
     for (int m = 0; m < 100; m++)
     {
         this.LastSpounedID = UnityEngine.Random.Range(0, this.NewCliff.Length);
-        int num2 = this.LastSpounedID;
-        if (num2 >= 9 && num2 <= 12)
+        int toggleID = this.LastSpounedID;
+        if (toggleID >= 9 && toggleID <= 12)
         {
-            num2 = 8;
+            toggleID = 8;
         }
-        if (num2 == 13)
+        if (toggleID == 13)
         {
-            num2 = 9;
+            toggleID = 9;
         }
-        if (num2 == 14)
+        if (toggleID == 14)
         {
-            num2 = 10;
+            toggleID = 10;
         }
-        if (num2 == 15)
+        if (toggleID == 15)
         {
-            num2 = 11;
+            toggleID = 11;
         }
-        if (this.SelectCliffForGen[num2].isOn && this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>() != null && this.LastSpounedID != 9 && !this.NewCliff[this.LastSpounedID].activeSelf && (canBeTwice || (!canBeTwice && this.LastSpounedID != 8)))
+        if (this.SelectCliffForGen[toggleID].isOn && this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>() != null && this.LastSpounedID != 9 && !this.NewCliff[this.LastSpounedID].activeSelf && (canBeTwice || (!canBeTwice && this.LastSpounedID != 8)))
         {
-            bool flag = true;
+            bool canConnect = true;
             if (RequireWconnect)
             {
                 if (this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>().Wlist == null || this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>().Wlist.Length == 0)
                 {
-                    flag = false;
+                    canConnect = false;
                 }
             }
             if (RequireAconnect)
             {
                 if (this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>().Alist == null || this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>().Alist.Length == 0)
                 {
-                    flag = false;
+                    canConnect = false;
                 }
             }
             if (RequireSconnect)
             {
                 if (this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>().Slist == null || this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>().Slist.Length == 0)
                 {
-                    flag = false;
+                    canConnect = false;
                 }
             }
             if (RequireDconnect)
             {
                 if (this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>().Dlist == null || this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>().Dlist.Length == 0)
                 {
-                    flag = false;
+                    canConnect = false;
                 }
             }
-            if (!flag)
+            if (!canConnect)
             {
                 continue;
             }
@@ -407,35 +407,35 @@ private void SpunUnspouned (bool canBeTwice, bool RequireWconnect, bool RequireS
             }
             if (RequireWconnect)
             {
-                ConnectZoneList component = this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>();
-                Vector3 vector = component.Wlist[UnityEngine.Random.Range(0, component.Wlist.Length)].position - this.NewCliff[this.LastSpounedID].transform.transform.position;
-                Vector3 position = ConectToCrd - vector;
+                ConnectZoneList zones = this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>();
+                Vector3 offset = zones.Wlist[UnityEngine.Random.Range(0, zones.Wlist.Length)].position - this.NewCliff[this.LastSpounedID].transform.transform.position;
+                Vector3 position = ConectToCrd - offset;
                 position.y = -0.5f;
                 this.NewCliff[this.LastSpounedID].transform.position = position;
             }
             if (RequireSconnect)
             {
-                ConnectZoneList component2 = this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>();
-                Vector3 vector2 = component2.Slist[UnityEngine.Random.Range(0, component2.Slist.Length)].position - this.NewCliff[this.LastSpounedID].transform.transform.position;
-                Vector3 position2 = ConectToCrd - vector2;
-                position2.y = -0.5f;
-                this.NewCliff[this.LastSpounedID].transform.position = position2;
+                ConnectZoneList zones = this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>();
+                Vector3 offset = zones.Slist[UnityEngine.Random.Range(0, zones.Slist.Length)].position - this.NewCliff[this.LastSpounedID].transform.transform.position;
+                Vector3 position = ConectToCrd - offset;
+                position.y = -0.5f;
+                this.NewCliff[this.LastSpounedID].transform.position = position;
             }
             if (RequireDconnect)
             {
-                ConnectZoneList component3 = this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>();
-                Vector3 vector3 = component3.Dlist[UnityEngine.Random.Range(0, component3.Dlist.Length)].position - this.NewCliff[this.LastSpounedID].transform.transform.position;
-                Vector3 position3 = ConectToCrd - vector3;
-                position3.y = -0.5f;
-                this.NewCliff[this.LastSpounedID].transform.position = position3;
+                ConnectZoneList zones = this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>();
+                Vector3 offset = zones.Dlist[UnityEngine.Random.Range(0, zones.Dlist.Length)].position - this.NewCliff[this.LastSpounedID].transform.transform.position;
+                Vector3 position = ConectToCrd - offset;
+                position.y = -0.5f;
+                this.NewCliff[this.LastSpounedID].transform.position = position;
             }
             if (RequireAconnect)
             {
-                ConnectZoneList component4 = this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>();
-                Vector3 vector4 = component4.Alist[UnityEngine.Random.Range(0, component4.Alist.Length)].position - this.NewCliff[this.LastSpounedID].transform.transform.position;
-                Vector3 position4 = ConectToCrd - vector4;
-                position4.y = -0.5f;
-                this.NewCliff[this.LastSpounedID].transform.position = position4;
+                ConnectZoneList zones = this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>();
+                Vector3 offset = zones.Alist[UnityEngine.Random.Range(0, zones.Alist.Length)].position - this.NewCliff[this.LastSpounedID].transform.transform.position;
+                Vector3 position = ConectToCrd - offset;
+                position.y = -0.5f;
+                this.NewCliff[this.LastSpounedID].transform.position = position;
             }
             break;
         }
