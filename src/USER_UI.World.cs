@@ -655,39 +655,39 @@ public void GenLocation ()
     this.CliffsCount = 0;
     this.SpunUnspouned(false, false, false, false, false, false, Vector3.zero);
     this.FirstInitedCliff = this.LastSpounedID;
-    ConnectZoneList component = this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>();
-    bool flag = false;
-    if (component.Alist.Length != 0 && this.CliffsCount < 3 && UnityEngine.Random.value > 0.5f)
+    ConnectZoneList zones = this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>();
+    bool triedA = false;
+    if (zones.Alist.Length != 0 && this.CliffsCount < 3 && UnityEngine.Random.value > 0.5f)
     {
-        this.NextConnectHere = component.Alist[UnityEngine.Random.Range(0, component.Alist.Length)].position + new Vector3(0f, 0f, -170f);
+        this.NextConnectHere = zones.Alist[UnityEngine.Random.Range(0, zones.Alist.Length)].position + new Vector3(0f, 0f, -170f);
         this.SpunUnspouned(this.CliffsCount <= 1, false, false, false, true, true, this.NextConnectHere);
-        flag = true;
+        triedA = true;
     }
-    bool flag2 = false;
-    if (component.Dlist.Length != 0 && this.CliffsCount < 3 && UnityEngine.Random.value > 0.5f)
+    bool triedD = false;
+    if (zones.Dlist.Length != 0 && this.CliffsCount < 3 && UnityEngine.Random.value > 0.5f)
     {
-        this.NextConnectHere = component.Dlist[UnityEngine.Random.Range(0, component.Dlist.Length)].position + new Vector3(0f, 0f, 170f);
+        this.NextConnectHere = zones.Dlist[UnityEngine.Random.Range(0, zones.Dlist.Length)].position + new Vector3(0f, 0f, 170f);
         this.SpunUnspouned(this.CliffsCount <= 1, false, false, true, false, true, this.NextConnectHere);
-        flag2 = true;
+        triedD = true;
     }
-    if (component.Wlist.Length != 0 && this.CliffsCount < 3)
+    if (zones.Wlist.Length != 0 && this.CliffsCount < 3)
     {
-        this.NextConnectHere = component.Wlist[UnityEngine.Random.Range(0, component.Wlist.Length)].position + new Vector3(-170f, 0f, 0f);
+        this.NextConnectHere = zones.Wlist[UnityEngine.Random.Range(0, zones.Wlist.Length)].position + new Vector3(-170f, 0f, 0f);
         this.SpunUnspouned(this.CliffsCount <= 1, false, true, false, false, true, this.NextConnectHere);
     }
-    if (component.Slist.Length != 0 && this.CliffsCount < 3)
+    if (zones.Slist.Length != 0 && this.CliffsCount < 3)
     {
-        this.NextConnectHere = component.Slist[UnityEngine.Random.Range(0, component.Slist.Length)].position + new Vector3(170f, 0f, 0f);
+        this.NextConnectHere = zones.Slist[UnityEngine.Random.Range(0, zones.Slist.Length)].position + new Vector3(170f, 0f, 0f);
         this.SpunUnspouned(this.CliffsCount <= 1, true, false, false, false, true, this.NextConnectHere);
     }
-    if (!flag && component.Alist.Length != 0 && this.CliffsCount < 3)
+    if (!triedA && zones.Alist.Length != 0 && this.CliffsCount < 3)
     {
-        this.NextConnectHere = component.Alist[UnityEngine.Random.Range(0, component.Alist.Length)].position + new Vector3(0f, 0f, -170f);
+        this.NextConnectHere = zones.Alist[UnityEngine.Random.Range(0, zones.Alist.Length)].position + new Vector3(0f, 0f, -170f);
         this.SpunUnspouned(this.CliffsCount <= 1, false, false, false, true, true, this.NextConnectHere);
     }
-    if (!flag2 && component.Dlist.Length != 0 && this.CliffsCount < 3)
+    if (!triedD && zones.Dlist.Length != 0 && this.CliffsCount < 3)
     {
-        this.NextConnectHere = component.Dlist[UnityEngine.Random.Range(0, component.Dlist.Length)].position + new Vector3(0f, 0f, 170f);
+        this.NextConnectHere = zones.Dlist[UnityEngine.Random.Range(0, zones.Dlist.Length)].position + new Vector3(0f, 0f, 170f);
         this.SpunUnspouned(this.CliffsCount <= 1, false, false, true, false, true, this.NextConnectHere);
     }
     this.RecenterAllLoca();
