@@ -608,28 +608,28 @@ public void SplitResources ()
 
 public void RecenterAllLoca ()
 {
-    Vector3 vector = Vector3.zero;
-    int num = 0;
+    Vector3 center = Vector3.zero;
+    int count = 0;
     for (int i = 0; i < this.NewCliff.Length; i++)
     {
         if (this.NewCliff[i].activeSelf && i != 9 && i != 10 && i != 11 && i != 12)
         {
-            vector += this.NewCliff[i].transform.position;
-            num++;
+            center += this.NewCliff[i].transform.position;
+            count++;
         }
     }
-    if (num != 0)
+    if (count != 0)
     {
-        vector /= (float)num;
+        center /= (float)count;
     }
-    vector.x = (float)(Mathf.RoundToInt(vector.x) / 5 * 5);
-    vector.z = (float)(Mathf.RoundToInt(vector.z) / 5 * 5);
-    vector.y = 0f;
+    center.x = (float)(Mathf.RoundToInt(center.x) / 5 * 5);
+    center.z = (float)(Mathf.RoundToInt(center.z) / 5 * 5);
+    center.y = 0f;
     for (int j = 0; j < this.NewCliff.Length; j++)
     {
         if (this.NewCliff[j].activeSelf && j != 9 && j != 10 && j != 11 && j != 12)
         {
-            this.NewCliff[j].transform.position -= vector;
+            this.NewCliff[j].transform.position -= center;
         }
     }
 }
