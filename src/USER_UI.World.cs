@@ -187,48 +187,48 @@ public void SetGammaColor (float _Hour)
         }
         if (this.OWERRIDEID == 1 || this.OWERRIDEID == 8)
         {
-            Color color2 = this.ISOMETRIC.backgroundColor;
-            this.ISOMETRIC.backgroundColor = (RenderSettings.fogColor = color2 * (1f - this.OWER_FADE * 0.5f) + Color.grey * 0.4f * this.OWER_FADE * 0.5f);
+            Color was = this.ISOMETRIC.backgroundColor;
+            this.ISOMETRIC.backgroundColor = (RenderSettings.fogColor = was * (1f - this.OWER_FADE * 0.5f) + Color.grey * 0.4f * this.OWER_FADE * 0.5f);
             this.TURIST.backgroundColor = (this.NORMAL.backgroundColor = (this.ISOMETRIC.backgroundColor = (RenderSettings.fogColor = this.ISOMETRIC.backgroundColor)));
             this.CINEMATIC.backgroundColor = (this.NORMAL.backgroundColor = (this.ISOMETRIC.backgroundColor = (RenderSettings.fogColor = this.ISOMETRIC.backgroundColor)));
-            color2 = this.SunLight.color;
-            this.SunLight.color = color2 * (1f - this.OWER_FADE * 0.5f) + Color.gray * 0.4f * this.OWER_FADE * 0.5f;
-            color2 = RenderSettings.ambientLight;
-            RenderSettings.ambientLight = color2 * (1f - this.OWER_FADE * 0.5f) + Color.gray * 0.2f * this.OWER_FADE * 0.5f;
-            color2 = this.CloudsLight.color;
-            this.CloudsLight.SetColor("_EmissionColor", color2 * (1f - this.OWER_FADE * 0.5f) + Color.gray * 0.4f * this.OWER_FADE * 0.5f);
-            this.WaterMegapolis.SetColor("_SpecColor", color2 * (1f - this.OWER_FADE * 0.5f) + Color.gray * 0.4f * this.OWER_FADE * 0.5f);
+            was = this.SunLight.color;
+            this.SunLight.color = was * (1f - this.OWER_FADE * 0.5f) + Color.gray * 0.4f * this.OWER_FADE * 0.5f;
+            was = RenderSettings.ambientLight;
+            RenderSettings.ambientLight = was * (1f - this.OWER_FADE * 0.5f) + Color.gray * 0.2f * this.OWER_FADE * 0.5f;
+            was = this.CloudsLight.color;
+            this.CloudsLight.SetColor("_EmissionColor", was * (1f - this.OWER_FADE * 0.5f) + Color.gray * 0.4f * this.OWER_FADE * 0.5f);
+            this.WaterMegapolis.SetColor("_SpecColor", was * (1f - this.OWER_FADE * 0.5f) + Color.gray * 0.4f * this.OWER_FADE * 0.5f);
         }
         if (this.OWERRIDEID == 2 || this.OWERRIDEID == 5)
         {
-            Color color3 = this.CloudsLight.color;
-            color3.a = 0.34f - this.OWER_FADE * 0.34f;
-            this.CloudsLight.SetColor("_Color", color3);
+            Color clouds = this.CloudsLight.color;
+            clouds.a = 0.34f - this.OWER_FADE * 0.34f;
+            this.CloudsLight.SetColor("_Color", clouds);
         }
         if (this.OWERRIDEID == 4)
         {
-            Color color4 = this.ISOMETRIC.backgroundColor;
-            this.ISOMETRIC.backgroundColor = (RenderSettings.fogColor = color4 * (1f - this.OWER_FADE * 0.3f) + Color.grey * this.OWER_FADE * 0.3f);
+            Color was = this.ISOMETRIC.backgroundColor;
+            this.ISOMETRIC.backgroundColor = (RenderSettings.fogColor = was * (1f - this.OWER_FADE * 0.3f) + Color.grey * this.OWER_FADE * 0.3f);
             this.TURIST.backgroundColor = (this.NORMAL.backgroundColor = (this.ISOMETRIC.backgroundColor = (RenderSettings.fogColor = this.ISOMETRIC.backgroundColor)));
             this.CINEMATIC.backgroundColor = (this.NORMAL.backgroundColor = (this.ISOMETRIC.backgroundColor = (RenderSettings.fogColor = this.ISOMETRIC.backgroundColor)));
-            color4 = this.SunLight.color;
-            this.SunLight.color = color4 * (1f - this.OWER_FADE * 0.3f) + Color.gray * this.OWER_FADE * 0.3f;
-            color4 = RenderSettings.ambientLight;
-            RenderSettings.ambientLight = color4 * (1f - this.OWER_FADE * 0.3f) + Color.gray * 0.3f * this.OWER_FADE * 0.3f;
+            was = this.SunLight.color;
+            this.SunLight.color = was * (1f - this.OWER_FADE * 0.3f) + Color.gray * this.OWER_FADE * 0.3f;
+            was = RenderSettings.ambientLight;
+            RenderSettings.ambientLight = was * (1f - this.OWER_FADE * 0.3f) + Color.gray * 0.3f * this.OWER_FADE * 0.3f;
             if (H_camera.CurCamera.Pan_Limit_X_min_max.x > -600f)
             {
-                float num = 0.0019f;
+                float fogBase = 0.0019f;
                 if (this.IsometricON.activeSelf)
                 {
-                    num = 0.0005f;
+                    fogBase = 0.0005f;
                 }
                 if (this.IsometricON.activeSelf)
                 {
-                    RenderSettings.fogDensity = num + this.OWER_FADE * num * 1f;
+                    RenderSettings.fogDensity = fogBase + this.OWER_FADE * fogBase * 1f;
                 }
                 else
                 {
-                    RenderSettings.fogDensity = num + this.OWER_FADE * num * 3.8f;
+                    RenderSettings.fogDensity = fogBase + this.OWER_FADE * fogBase * 3.8f;
                 }
             }
             else
@@ -236,10 +236,10 @@ public void SetGammaColor (float _Hour)
                 RenderSettings.fogDensity = 1E-05f;
             }
         }
-        float num2 = Mathf.Clamp01(RenderSettings.reflectionIntensity);
+        float flareFade = Mathf.Clamp01(RenderSettings.reflectionIntensity);
         for (int i = 0; i < this.SunFlares.Length; i++)
         {
-            this.SunFlares[i].color = this.StartColorSun[i] * num2;
+            this.SunFlares[i].color = this.StartColorSun[i] * flareFade;
         }
     }
     if (this.SunLight.intensity != 0.9f)
