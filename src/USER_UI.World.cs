@@ -108,10 +108,10 @@ public void SET_OWERRIDE_FX (int owerrideID)
         case 2:
         case 5:
         {
-            for (int m = 0; m < WaetherFX.Length; m++)
+            for (int i = 0; i < WaetherFX.Length; i++)
             {
-                WaetherFX[m].enableEmission = false;
-                if (m == 1)
+                WaetherFX[i].enableEmission = false;
+                if (i == 1)
                 {
                     WaetherFX[1].GetComponent<AudioSource>().enabled = false;
                 }
