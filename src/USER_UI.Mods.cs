@@ -21,8 +21,8 @@ public partial class USER_UI : MonoBehaviour
                 ModeBuildsList[i].SetActive(true);
                 BuildPrefabs[220+i].GetComponent<BLD>().BuildPrice_ICmoney = 777;
                 AssetBunldMOD[i] = AssetBundle.LoadFromFile(pathD + (i + 1).ToString());
-                var asdsf = AssetBunldMOD[i].GetAllAssetNames();
-                MODE_LOADED[i] = AssetBunldMOD[i].LoadAsset<GameObject>(asdsf[0]);
+                var assetNames = AssetBunldMOD[i].GetAllAssetNames();
+                MODE_LOADED[i] = AssetBunldMOD[i].LoadAsset<GameObject>(assetNames[0]);
                 BuildParams BParam = MODE_LOADED[i].GetComponent<BuildParams>();
                 ModeBuildsList[i].transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text = BParam.BuildName;
                 BLD AccessBuild = BuildPrefabs[220 + i].GetComponent<BLD>();
