@@ -294,7 +294,7 @@ public partial class USER_UI : MonoBehaviour
     {
         if (AllTERRA[10].Stats_Reserved2[8] < 40)
         {
-            var obj4 = new H.H_delegate(() =>
+            var onYes = new H.H_delegate(() =>
             {
                 if (AllTERRA[10].ICmoney >= 5000 && OrbCoreLink.Tov[2] >= 100 && OrbCoreLink.TovVIRT[2] >= 100 &&
                     OrbCoreLink.Tov[1] >= 100 && OrbCoreLink.TovVIRT[1] >= 100 && 
@@ -337,12 +337,12 @@ public partial class USER_UI : MonoBehaviour
                 }
                 PriceMessageAddon.SetActive(false);
             });
-            var obj5 = new H.H_delegate(() =>
+            var onNo = new H.H_delegate(() =>
             {
                 PriceMessageAddon.SetActive(false);
             });
             PriceMessageAddon.SetActive(true);
-            H.Message_Show("UnfrostAsk", "yes", "no", obj4, obj5);
+            H.Message_Show("UnfrostAsk", "yes", "no", onYes, onNo);
         }
     }
 
