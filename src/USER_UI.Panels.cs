@@ -10,13 +10,13 @@ public partial class USER_UI : MonoBehaviour {
 	public void DomeTOGL(){ if(BuildHere!=null){ if(BuildHere.Prior==0){ BuildHere.Prior=1; BuildHere.transform.GetChild(0).gameObject.SetActive(false); this.Spec_DomeTOGL.transform.GetChild(1).gameObject.SetActive(false);} else { BuildHere.Prior=0; BuildHere.transform.GetChild(0).gameObject.SetActive(true); this.Spec_DomeTOGL.transform.GetChild(1).gameObject.SetActive(true);} } }
 	//////////////////////////////////////////////////////
 	public void ModularUp(int BtnID){
-		int Bld_setID1 = singletone.BuildPrefabs[BtnID].GetComponent<BLD>().BuildPrice_ICmoney;
-		if(Bld_setID1<=BuildHere.MyTerra.ICmoney){ 
-			CurrentTerra.ICmoney-=Bld_setID1; 
+		int price = singletone.BuildPrefabs[BtnID].GetComponent<BLD>().BuildPrice_ICmoney;
+		if(price<=BuildHere.MyTerra.ICmoney){ 
+			CurrentTerra.ICmoney-=price; 
 			TerraCheck=50; 
-			CurrentTerra.Stats_RESERVED1[0]+=Bld_setID1;
+			CurrentTerra.Stats_RESERVED1[0]+=price;
 
-			H.Notify_add(false, Vector3.zero, singletone.ICmoneyIcon, 5f, false, "-"+Bld_setID1);
+			H.Notify_add(false, Vector3.zero, singletone.ICmoneyIcon, 5f, false, "-"+price);
 
 			Instantiate(singletone.BuildPrefabs[BtnID], BuildHere.transform.GetChild(0).position, BuildHere.transform.GetChild(0).rotation);
 			BuildProperties.SetActive(false);
@@ -24,13 +24,13 @@ public partial class USER_UI : MonoBehaviour {
 		} else H.Message_Show("nomoney", "ok", null);
 	}
 	public void ModularRep(int BtnID){
-		int Bld_setID1 = singletone.BuildPrefabs[BtnID].GetComponent<BLD>().BuildPrice_ICmoney;
-		if(Bld_setID1<=BuildHere.MyTerra.ICmoney){ 
-			CurrentTerra.ICmoney-=Bld_setID1; 
+		int price = singletone.BuildPrefabs[BtnID].GetComponent<BLD>().BuildPrice_ICmoney;
+		if(price<=BuildHere.MyTerra.ICmoney){ 
+			CurrentTerra.ICmoney-=price; 
 			TerraCheck=50; 
-			CurrentTerra.Stats_RESERVED1[0]+=Bld_setID1;
+			CurrentTerra.Stats_RESERVED1[0]+=price;
 
-			H.Notify_add(false, Vector3.zero, singletone.ICmoneyIcon, 5f, false, "-"+Bld_setID1);
+			H.Notify_add(false, Vector3.zero, singletone.ICmoneyIcon, 5f, false, "-"+price);
 
 			Instantiate(singletone.BuildPrefabs[BtnID], BuildHere.transform.position, BuildHere.transform.GetChild(0).rotation);
 			Destroy(BuildHere.gameObject);
@@ -41,13 +41,13 @@ public partial class USER_UI : MonoBehaviour {
 	public void GradeTo(int BtnID){
 		float yRot = BuildHere.transform.rotation.eulerAngles.y;
 		int SaveZeroPrior = BuildHere.Prior;
-		int Bld_setID1 = singletone.BuildPrefabs[Spec_GradeID[BtnID]].GetComponent<BLD>().BuildPrice_ICmoney;
-		if(Bld_setID1<=BuildHere.MyTerra.ICmoney){ 
-			CurrentTerra.ICmoney-=Bld_setID1; 
+		int price = singletone.BuildPrefabs[Spec_GradeID[BtnID]].GetComponent<BLD>().BuildPrice_ICmoney;
+		if(price<=BuildHere.MyTerra.ICmoney){ 
+			CurrentTerra.ICmoney-=price; 
 			TerraCheck=50; 
-			CurrentTerra.Stats_RESERVED1[0]+=Bld_setID1;
+			CurrentTerra.Stats_RESERVED1[0]+=price;
 
-			H.Notify_add(false, Vector3.zero, singletone.ICmoneyIcon, 5f, false, "-"+Bld_setID1);
+			H.Notify_add(false, Vector3.zero, singletone.ICmoneyIcon, 5f, false, "-"+price);
 
 			Vector3 BldPos = BuildHere.transform.position;
 			int[] SAVETov = new int[20];
@@ -68,13 +68,13 @@ public partial class USER_UI : MonoBehaviour {
 
 	public void GradeGardenTo(int BldID){
 		float yRot = BuildHere.transform.rotation.eulerAngles.y;
-		int Bld_setID1=40; //цена
-		if(Bld_setID1<=BuildHere.MyTerra.ICmoney){ 
-			CurrentTerra.ICmoney-=Bld_setID1; 
+		int price=40; //цена
+		if(price<=BuildHere.MyTerra.ICmoney){ 
+			CurrentTerra.ICmoney-=price; 
 			TerraCheck=50; 
-			CurrentTerra.Stats_RESERVED1[0]+=Bld_setID1;
+			CurrentTerra.Stats_RESERVED1[0]+=price;
 
-			H.Notify_add(false, Vector3.zero, singletone.ICmoneyIcon, 5f, false, "-"+Bld_setID1);
+			H.Notify_add(false, Vector3.zero, singletone.ICmoneyIcon, 5f, false, "-"+price);
 
 			Vector3 BldPos = BuildHere.transform.position; BuildHere.BuildDestroy(false);
 			Instantiate(singletone.BuildPrefabs[BldID], BldPos, Quaternion.Euler(0,yRot,0));
