@@ -57,7 +57,7 @@ public partial class USER_UI : MonoBehaviour {
 			}
 			BuildHere.BuildDestroy(false);
 			GameObject item = null;
-			item = Instantiate(singletone.BuildPrefabs[Spec_GradeID[BtnID]], BldPos, Quaternion.Euler(0,yRot,0)) as GameObject;
+			item = Instantiate(singletone.BuildPrefabs[Spec_GradeID[BtnID]], BldPos, Quaternion.Euler(0,yRot,0));
 			for(int i=0;i<SAVETov.Length;i++){ item.GetComponent<BLD>().Tov[i]=SAVETov[i]; item.GetComponent<BLD>().TovVIRT[i]=SAVETovVirt[i]; }
 			item.GetComponent<BLD>().RefreshStorageVis();
 			item.GetComponent<BLD>().Prior=SaveZeroPrior;
