@@ -346,9 +346,9 @@ public partial class USER_UI : MonoBehaviour
                         if ((BuildHere.transform.position - BuildHere.MyTerra.AllBlds[i].transform.position).sqrMagnitude < 120) // 10 шагов - важная защита
                         { 
                             // угловые крестовины
-                            int iiii = 4;
-                            if (BuildHere.MyTerra.AllBlds[i].BuildID == 140) iiii = 2;
-                            for (int ii = 0; ii < iiii; ii++)
+                            int otherCrosses = 4;
+                            if (BuildHere.MyTerra.AllBlds[i].BuildID == 140) otherCrosses = 2;
+                            for (int ii = 0; ii < otherCrosses; ii++)
                             {
                                 BuildHere.MyTerra.AllBlds[i].transform.GetChild(ii).GetComponent<AutoRoad>().rebuildRoads = UnityEngine.Random.Range(0.3f, 0.7f);
                             }
@@ -357,10 +357,10 @@ public partial class USER_UI : MonoBehaviour
                     }
                 }
             }
-            int iii = 4;
-            if (BuildHere.BuildID == 140) iii = 2;
+            int crosses = 4;
+            if (BuildHere.BuildID == 140) crosses = 2;
             // this - дочерние - угловые крестовины 
-            for (int ii = 0; ii < iii; ii++)
+            for (int ii = 0; ii < crosses; ii++)
             {
                 BuildHere.transform.GetChild(ii).GetComponent<AutoRoad>().rebuildRoads = UnityEngine.Random.Range(0.3f, 0.7f);
             }
