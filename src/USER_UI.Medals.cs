@@ -17,7 +17,7 @@ public partial class USER_UI : MonoBehaviour
                 SellMore[i].text = BuildHere.MyTerra.Space_SellMore[i].ToString();
                 OnceSell[i].text = BuildHere.MyTerra.Space_OnceSell[i].ToString();
                 OnceBuy[i].text = BuildHere.MyTerra.Space_OnceBuy[i].ToString();
-                bool Open = SellMore[i].interactable = BuyLess[i].interactable = OnceSell[i].interactable = OnceBuy[i].interactable = true;
+                SellMore[i].interactable = BuyLess[i].interactable = OnceSell[i].interactable = OnceBuy[i].interactable = true;
 
 
                 if (BuildHere.MyTerra.Space_SellMore[i] == 77777) SellMore[i].text = ""; // выручить
@@ -32,7 +32,7 @@ public partial class USER_UI : MonoBehaviour
                 SellMore[i].text = BuildHere.MyTerra.Portal_SellMore[i].ToString();
                 OnceSell[i].text = BuildHere.MyTerra.Portal_OnceSell[i].ToString();
                 OnceBuy[i].text = BuildHere.MyTerra.Portal_OnceBuy[i].ToString();
-                bool Open = SellMore[i].interactable = BuyLess[i].interactable = OnceSell[i].interactable = OnceBuy[i].interactable = true;
+                SellMore[i].interactable = BuyLess[i].interactable = OnceSell[i].interactable = OnceBuy[i].interactable = true;
 
 
                 if (BuildHere.MyTerra.Portal_SellMore[i] == 77777) SellMore[i].text = ""; // выручить
@@ -48,7 +48,7 @@ public partial class USER_UI : MonoBehaviour
                     SellMore[i].text = BuildHere.MyTerra.Bridge1_SellMore[i].ToString();
                     OnceSell[i].text = BuildHere.MyTerra.Bridge1_OnceSell[i].ToString();
                     OnceBuy[i].text = BuildHere.MyTerra.Bridge1_OnceBuy[i].ToString();
-                    bool Open = SellMore[i].interactable = BuyLess[i].interactable = OnceSell[i].interactable = OnceBuy[i].interactable = BuildHere.HaveBridgeThere.MyTerra.Bridge1_BuyLess[i] == 0 && BuildHere.HaveBridgeThere.MyTerra.Bridge1_SellMore[i] == 77777 && BuildHere.HaveBridgeThere.MyTerra.Bridge1_OnceSell[i] == 0 && BuildHere.HaveBridgeThere.MyTerra.Bridge1_OnceBuy[i] == 0;
+                    SellMore[i].interactable = BuyLess[i].interactable = OnceSell[i].interactable = OnceBuy[i].interactable = BuildHere.HaveBridgeThere.MyTerra.Bridge1_BuyLess[i] == 0 && BuildHere.HaveBridgeThere.MyTerra.Bridge1_SellMore[i] == 77777 && BuildHere.HaveBridgeThere.MyTerra.Bridge1_OnceSell[i] == 0 && BuildHere.HaveBridgeThere.MyTerra.Bridge1_OnceBuy[i] == 0;
 
                     if (BuildHere.MyTerra.Bridge1_SellMore[i] == 77777) SellMore[i].text = ""; // выручить
                     if (BuildHere.MyTerra.Bridge1_BuyLess[i] == 0) BuyLess[i].text = ""; // сэкономить
@@ -62,7 +62,7 @@ public partial class USER_UI : MonoBehaviour
                     SellMore[i].text = BuildHere.MyTerra.Bridge2_SellMore[i].ToString();
                     OnceSell[i].text = BuildHere.MyTerra.Bridge2_OnceSell[i].ToString();
                     OnceBuy[i].text = BuildHere.MyTerra.Bridge2_OnceBuy[i].ToString();
-                    bool Open = SellMore[i].interactable = BuyLess[i].interactable = OnceSell[i].interactable = OnceBuy[i].interactable = BuildHere.HaveBridgeThere.MyTerra.Bridge2_BuyLess[i] == 0 && BuildHere.HaveBridgeThere.MyTerra.Bridge2_SellMore[i] == 77777 && BuildHere.HaveBridgeThere.MyTerra.Bridge2_OnceSell[i] == 0 && BuildHere.HaveBridgeThere.MyTerra.Bridge2_OnceBuy[i] == 0;
+                    SellMore[i].interactable = BuyLess[i].interactable = OnceSell[i].interactable = OnceBuy[i].interactable = BuildHere.HaveBridgeThere.MyTerra.Bridge2_BuyLess[i] == 0 && BuildHere.HaveBridgeThere.MyTerra.Bridge2_SellMore[i] == 77777 && BuildHere.HaveBridgeThere.MyTerra.Bridge2_OnceSell[i] == 0 && BuildHere.HaveBridgeThere.MyTerra.Bridge2_OnceBuy[i] == 0;
 
 
                     if (BuildHere.MyTerra.Bridge2_SellMore[i] == 77777) SellMore[i].text = ""; // выручить
