@@ -290,7 +290,7 @@ public void RunCinematic (int ID)
             this.SpeedON.SetActive(false);
             this.PauseON.SetActive(false);
             H.Pause = false;
-            this.CINEMATIC.cullingMask = (int)this.CamDefault;
+            this.CINEMATIC.cullingMask = this.CamDefault;
             Cinema.ID = ID;
             H_camera.ChangeCamera("H_Camera_Cinematic");
             H.Hide_Cursor();
@@ -620,7 +620,7 @@ public void RecenterAllLoca ()
     }
     if (count != 0)
     {
-        center /= (float)count;
+        center /= count;
     }
     center.x = (float)(Mathf.RoundToInt(center.x) / 5 * 5);
     center.z = (float)(Mathf.RoundToInt(center.z) / 5 * 5);
