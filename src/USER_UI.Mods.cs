@@ -21,8 +21,8 @@ public partial class USER_UI : MonoBehaviour
                 ModeBuildsList[i].SetActive(true);
                 BuildPrefabs[220+i].GetComponent<BLD>().BuildPrice_ICmoney = 777;
                 AssetBunldMOD[i] = AssetBundle.LoadFromFile(pathD + (i + 1).ToString());
-                var asdsf = AssetBunldMOD[i].GetAllAssetNames();
-                MODE_LOADED[i] = AssetBunldMOD[i].LoadAsset<GameObject>(asdsf[0]);
+                var assetNames = AssetBunldMOD[i].GetAllAssetNames();
+                MODE_LOADED[i] = AssetBunldMOD[i].LoadAsset<GameObject>(assetNames[0]);
                 BuildParams BParam = MODE_LOADED[i].GetComponent<BuildParams>();
                 ModeBuildsList[i].transform.GetChild(0).GetComponent<UnityEngine.UI.Text>().text = BParam.BuildName;
                 BLD AccessBuild = BuildPrefabs[220 + i].GetComponent<BLD>();
@@ -294,7 +294,7 @@ public partial class USER_UI : MonoBehaviour
     {
         if (AllTERRA[10].Stats_Reserved2[8] < 40)
         {
-            var obj4 = new H.H_delegate(() =>
+            var onYes = new H.H_delegate(() =>
             {
                 if (AllTERRA[10].ICmoney >= 5000 && OrbCoreLink.Tov[2] >= 100 && OrbCoreLink.TovVIRT[2] >= 100 &&
                     OrbCoreLink.Tov[1] >= 100 && OrbCoreLink.TovVIRT[1] >= 100 && 
@@ -337,12 +337,12 @@ public partial class USER_UI : MonoBehaviour
                 }
                 PriceMessageAddon.SetActive(false);
             });
-            var obj5 = new H.H_delegate(() =>
+            var onNo = new H.H_delegate(() =>
             {
                 PriceMessageAddon.SetActive(false);
             });
             PriceMessageAddon.SetActive(true);
-            H.Message_Show("UnfrostAsk", "yes", "no", obj4, obj5);
+            H.Message_Show("UnfrostAsk", "yes", "no", onYes, onNo);
         }
     }
 

@@ -108,10 +108,10 @@ public void SET_OWERRIDE_FX (int owerrideID)
         case 2:
         case 5:
         {
-            for (int m = 0; m < WaetherFX.Length; m++)
+            for (int i = 0; i < WaetherFX.Length; i++)
             {
-                WaetherFX[m].enableEmission = false;
-                if (m == 1)
+                WaetherFX[i].enableEmission = false;
+                if (i == 1)
                 {
                     WaetherFX[1].GetComponent<AudioSource>().enabled = false;
                 }
@@ -187,48 +187,48 @@ public void SetGammaColor (float _Hour)
         }
         if (this.OWERRIDEID == 1 || this.OWERRIDEID == 8)
         {
-            Color color2 = this.ISOMETRIC.backgroundColor;
-            this.ISOMETRIC.backgroundColor = (RenderSettings.fogColor = color2 * (1f - this.OWER_FADE * 0.5f) + Color.grey * 0.4f * this.OWER_FADE * 0.5f);
+            Color was = this.ISOMETRIC.backgroundColor;
+            this.ISOMETRIC.backgroundColor = (RenderSettings.fogColor = was * (1f - this.OWER_FADE * 0.5f) + Color.grey * 0.4f * this.OWER_FADE * 0.5f);
             this.TURIST.backgroundColor = (this.NORMAL.backgroundColor = (this.ISOMETRIC.backgroundColor = (RenderSettings.fogColor = this.ISOMETRIC.backgroundColor)));
             this.CINEMATIC.backgroundColor = (this.NORMAL.backgroundColor = (this.ISOMETRIC.backgroundColor = (RenderSettings.fogColor = this.ISOMETRIC.backgroundColor)));
-            color2 = this.SunLight.color;
-            this.SunLight.color = color2 * (1f - this.OWER_FADE * 0.5f) + Color.gray * 0.4f * this.OWER_FADE * 0.5f;
-            color2 = RenderSettings.ambientLight;
-            RenderSettings.ambientLight = color2 * (1f - this.OWER_FADE * 0.5f) + Color.gray * 0.2f * this.OWER_FADE * 0.5f;
-            color2 = this.CloudsLight.color;
-            this.CloudsLight.SetColor("_EmissionColor", color2 * (1f - this.OWER_FADE * 0.5f) + Color.gray * 0.4f * this.OWER_FADE * 0.5f);
-            this.WaterMegapolis.SetColor("_SpecColor", color2 * (1f - this.OWER_FADE * 0.5f) + Color.gray * 0.4f * this.OWER_FADE * 0.5f);
+            was = this.SunLight.color;
+            this.SunLight.color = was * (1f - this.OWER_FADE * 0.5f) + Color.gray * 0.4f * this.OWER_FADE * 0.5f;
+            was = RenderSettings.ambientLight;
+            RenderSettings.ambientLight = was * (1f - this.OWER_FADE * 0.5f) + Color.gray * 0.2f * this.OWER_FADE * 0.5f;
+            was = this.CloudsLight.color;
+            this.CloudsLight.SetColor("_EmissionColor", was * (1f - this.OWER_FADE * 0.5f) + Color.gray * 0.4f * this.OWER_FADE * 0.5f);
+            this.WaterMegapolis.SetColor("_SpecColor", was * (1f - this.OWER_FADE * 0.5f) + Color.gray * 0.4f * this.OWER_FADE * 0.5f);
         }
         if (this.OWERRIDEID == 2 || this.OWERRIDEID == 5)
         {
-            Color color3 = this.CloudsLight.color;
-            color3.a = 0.34f - this.OWER_FADE * 0.34f;
-            this.CloudsLight.SetColor("_Color", color3);
+            Color clouds = this.CloudsLight.color;
+            clouds.a = 0.34f - this.OWER_FADE * 0.34f;
+            this.CloudsLight.SetColor("_Color", clouds);
         }
         if (this.OWERRIDEID == 4)
         {
-            Color color4 = this.ISOMETRIC.backgroundColor;
-            this.ISOMETRIC.backgroundColor = (RenderSettings.fogColor = color4 * (1f - this.OWER_FADE * 0.3f) + Color.grey * this.OWER_FADE * 0.3f);
+            Color was = this.ISOMETRIC.backgroundColor;
+            this.ISOMETRIC.backgroundColor = (RenderSettings.fogColor = was * (1f - this.OWER_FADE * 0.3f) + Color.grey * this.OWER_FADE * 0.3f);
             this.TURIST.backgroundColor = (this.NORMAL.backgroundColor = (this.ISOMETRIC.backgroundColor = (RenderSettings.fogColor = this.ISOMETRIC.backgroundColor)));
             this.CINEMATIC.backgroundColor = (this.NORMAL.backgroundColor = (this.ISOMETRIC.backgroundColor = (RenderSettings.fogColor = this.ISOMETRIC.backgroundColor)));
-            color4 = this.SunLight.color;
-            this.SunLight.color = color4 * (1f - this.OWER_FADE * 0.3f) + Color.gray * this.OWER_FADE * 0.3f;
-            color4 = RenderSettings.ambientLight;
-            RenderSettings.ambientLight = color4 * (1f - this.OWER_FADE * 0.3f) + Color.gray * 0.3f * this.OWER_FADE * 0.3f;
+            was = this.SunLight.color;
+            this.SunLight.color = was * (1f - this.OWER_FADE * 0.3f) + Color.gray * this.OWER_FADE * 0.3f;
+            was = RenderSettings.ambientLight;
+            RenderSettings.ambientLight = was * (1f - this.OWER_FADE * 0.3f) + Color.gray * 0.3f * this.OWER_FADE * 0.3f;
             if (H_camera.CurCamera.Pan_Limit_X_min_max.x > -600f)
             {
-                float num = 0.0019f;
+                float fogBase = 0.0019f;
                 if (this.IsometricON.activeSelf)
                 {
-                    num = 0.0005f;
+                    fogBase = 0.0005f;
                 }
                 if (this.IsometricON.activeSelf)
                 {
-                    RenderSettings.fogDensity = num + this.OWER_FADE * num * 1f;
+                    RenderSettings.fogDensity = fogBase + this.OWER_FADE * fogBase * 1f;
                 }
                 else
                 {
-                    RenderSettings.fogDensity = num + this.OWER_FADE * num * 3.8f;
+                    RenderSettings.fogDensity = fogBase + this.OWER_FADE * fogBase * 3.8f;
                 }
             }
             else
@@ -236,10 +236,10 @@ public void SetGammaColor (float _Hour)
                 RenderSettings.fogDensity = 1E-05f;
             }
         }
-        float num2 = Mathf.Clamp01(RenderSettings.reflectionIntensity);
+        float flareFade = Mathf.Clamp01(RenderSettings.reflectionIntensity);
         for (int i = 0; i < this.SunFlares.Length; i++)
         {
-            this.SunFlares[i].color = this.StartColorSun[i] * num2;
+            this.SunFlares[i].color = this.StartColorSun[i] * flareFade;
         }
     }
     if (this.SunLight.intensity != 0.9f)
@@ -290,7 +290,7 @@ public void RunCinematic (int ID)
             this.SpeedON.SetActive(false);
             this.PauseON.SetActive(false);
             H.Pause = false;
-            this.CINEMATIC.cullingMask = (int)this.CamDefault;
+            this.CINEMATIC.cullingMask = this.CamDefault;
             Cinema.ID = ID;
             H_camera.ChangeCamera("H_Camera_Cinematic");
             H.Hide_Cursor();
@@ -309,19 +309,19 @@ public void RunCinematic (int ID)
 
 private void SpunUnspouned (bool canBeTwice, bool RequireWconnect, bool RequireSconnect, bool RequireAconnect, bool RequireDconnect, bool AutoConect, Vector3 ConectToCrd)
 {
-    int num = 0;
+    int selectedCount = 0;
     for (int i = 0; i < this.SelectCliffForGen.Length; i++)
     {
         if (this.SelectCliffForGen[i].isOn)
         {
-            num++;
+            selectedCount++;
             if (i == 8)
             {
-                num++;
+                selectedCount++;
             }
         }
     }
-    if (this.SelectCliffForGen[8].isOn && num == 4)
+    if (this.SelectCliffForGen[8].isOn && selectedCount == 4)
     {
         for (int j = 0; j < this.SelectCliffForGen.Length; j++)
         {
@@ -332,7 +332,7 @@ private void SpunUnspouned (bool canBeTwice, bool RequireWconnect, bool RequireS
             }
         }
     }
-    for (int k = 0; k < 3 - num; k++)
+    for (int k = 0; k < 3 - selectedCount; k++)
     {
         for (int l = 0; l < this.SelectCliffForGen.Length; l++)
         {
@@ -346,55 +346,55 @@ private void SpunUnspouned (bool canBeTwice, bool RequireWconnect, bool RequireS
     for (int m = 0; m < 100; m++)
     {
         this.LastSpounedID = UnityEngine.Random.Range(0, this.NewCliff.Length);
-        int num2 = this.LastSpounedID;
-        if (num2 >= 9 && num2 <= 12)
+        int toggleID = this.LastSpounedID;
+        if (toggleID >= 9 && toggleID <= 12)
         {
-            num2 = 8;
+            toggleID = 8;
         }
-        if (num2 == 13)
+        if (toggleID == 13)
         {
-            num2 = 9;
+            toggleID = 9;
         }
-        if (num2 == 14)
+        if (toggleID == 14)
         {
-            num2 = 10;
+            toggleID = 10;
         }
-        if (num2 == 15)
+        if (toggleID == 15)
         {
-            num2 = 11;
+            toggleID = 11;
         }
-        if (this.SelectCliffForGen[num2].isOn && this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>() != null && this.LastSpounedID != 9 && !this.NewCliff[this.LastSpounedID].activeSelf && (canBeTwice || (!canBeTwice && this.LastSpounedID != 8)))
+        if (this.SelectCliffForGen[toggleID].isOn && this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>() != null && this.LastSpounedID != 9 && !this.NewCliff[this.LastSpounedID].activeSelf && (canBeTwice || (!canBeTwice && this.LastSpounedID != 8)))
         {
-            bool flag = true;
+            bool canConnect = true;
             if (RequireWconnect)
             {
                 if (this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>().Wlist == null || this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>().Wlist.Length == 0)
                 {
-                    flag = false;
+                    canConnect = false;
                 }
             }
             if (RequireAconnect)
             {
                 if (this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>().Alist == null || this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>().Alist.Length == 0)
                 {
-                    flag = false;
+                    canConnect = false;
                 }
             }
             if (RequireSconnect)
             {
                 if (this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>().Slist == null || this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>().Slist.Length == 0)
                 {
-                    flag = false;
+                    canConnect = false;
                 }
             }
             if (RequireDconnect)
             {
                 if (this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>().Dlist == null || this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>().Dlist.Length == 0)
                 {
-                    flag = false;
+                    canConnect = false;
                 }
             }
-            if (!flag)
+            if (!canConnect)
             {
                 continue;
             }
@@ -407,35 +407,35 @@ private void SpunUnspouned (bool canBeTwice, bool RequireWconnect, bool RequireS
             }
             if (RequireWconnect)
             {
-                ConnectZoneList component = this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>();
-                Vector3 vector = component.Wlist[UnityEngine.Random.Range(0, component.Wlist.Length)].position - this.NewCliff[this.LastSpounedID].transform.transform.position;
-                Vector3 position = ConectToCrd - vector;
+                ConnectZoneList zones = this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>();
+                Vector3 offset = zones.Wlist[UnityEngine.Random.Range(0, zones.Wlist.Length)].position - this.NewCliff[this.LastSpounedID].transform.transform.position;
+                Vector3 position = ConectToCrd - offset;
                 position.y = -0.5f;
                 this.NewCliff[this.LastSpounedID].transform.position = position;
             }
             if (RequireSconnect)
             {
-                ConnectZoneList component2 = this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>();
-                Vector3 vector2 = component2.Slist[UnityEngine.Random.Range(0, component2.Slist.Length)].position - this.NewCliff[this.LastSpounedID].transform.transform.position;
-                Vector3 position2 = ConectToCrd - vector2;
-                position2.y = -0.5f;
-                this.NewCliff[this.LastSpounedID].transform.position = position2;
+                ConnectZoneList zones = this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>();
+                Vector3 offset = zones.Slist[UnityEngine.Random.Range(0, zones.Slist.Length)].position - this.NewCliff[this.LastSpounedID].transform.transform.position;
+                Vector3 position = ConectToCrd - offset;
+                position.y = -0.5f;
+                this.NewCliff[this.LastSpounedID].transform.position = position;
             }
             if (RequireDconnect)
             {
-                ConnectZoneList component3 = this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>();
-                Vector3 vector3 = component3.Dlist[UnityEngine.Random.Range(0, component3.Dlist.Length)].position - this.NewCliff[this.LastSpounedID].transform.transform.position;
-                Vector3 position3 = ConectToCrd - vector3;
-                position3.y = -0.5f;
-                this.NewCliff[this.LastSpounedID].transform.position = position3;
+                ConnectZoneList zones = this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>();
+                Vector3 offset = zones.Dlist[UnityEngine.Random.Range(0, zones.Dlist.Length)].position - this.NewCliff[this.LastSpounedID].transform.transform.position;
+                Vector3 position = ConectToCrd - offset;
+                position.y = -0.5f;
+                this.NewCliff[this.LastSpounedID].transform.position = position;
             }
             if (RequireAconnect)
             {
-                ConnectZoneList component4 = this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>();
-                Vector3 vector4 = component4.Alist[UnityEngine.Random.Range(0, component4.Alist.Length)].position - this.NewCliff[this.LastSpounedID].transform.transform.position;
-                Vector3 position4 = ConectToCrd - vector4;
-                position4.y = -0.5f;
-                this.NewCliff[this.LastSpounedID].transform.position = position4;
+                ConnectZoneList zones = this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>();
+                Vector3 offset = zones.Alist[UnityEngine.Random.Range(0, zones.Alist.Length)].position - this.NewCliff[this.LastSpounedID].transform.transform.position;
+                Vector3 position = ConectToCrd - offset;
+                position.y = -0.5f;
+                this.NewCliff[this.LastSpounedID].transform.position = position;
             }
             break;
         }
@@ -444,7 +444,7 @@ private void SpunUnspouned (bool canBeTwice, bool RequireWconnect, bool RequireS
 
 public void SplitResources ()
 {
-    float num = 0f;
+    float totalCut = 0f;
     for (int i = 0; i < this.NewCliff.Length; i++)
     {
         if (this.NewCliff[i].activeSelf && i != 10 && i != 11 && i != 12)
@@ -455,13 +455,13 @@ public void SplitResources ()
                 case 4:
                 case 8:
                 {
-                    num += 0.07f;
+                    totalCut += 0.07f;
                     break;
                 }
             }
             if (i == 9)
             {
-                num += 0.07f;
+                totalCut += 0.07f;
             }
             this.AllTERRA[i].StartSunny = (this.AllTERRA[i].Sunny = 0f);
             this.AllTERRA[i].StartWindPower = (this.AllTERRA[i].WindPower = 0f);
@@ -471,135 +471,135 @@ public void SplitResources ()
             this.AllTERRA[i].Uran = 0f;
         }
     }
-    float num2 = 1.9f - num * 0.3f;
-    float num3 = 1.9f - num * 0.6f;
-    float num4 = 1.9f - num * 0.6f;
-    float num5 = 1.9f - num * 0.6f;
-    float num6 = 1.9f - num * 0.6f;
-    float num7 = 1.9f - num * 0.6f;
+    float metalLeft = 1.9f - totalCut * 0.3f;
+    float uranLeft = 1.9f - totalCut * 0.6f;
+    float groundLeft = 1.9f - totalCut * 0.6f;
+    float waterLeft = 1.9f - totalCut * 0.6f;
+    float sunnyLeft = 1.9f - totalCut * 0.6f;
+    float windLeft = 1.9f - totalCut * 0.6f;
     for (int j = 0; j < 3000; j++)
     {
-        float num8 = UnityEngine.Random.Range(0.4f, 0.55f);
-        int num9 = UnityEngine.Random.Range(0, this.NewCliff.Length);
-        if (num9 != 10 && num9 != 11 && num9 != 12 && this.NewCliff[num9].activeSelf && this.AllTERRA[num9].StartSunny == 0f && num6 > 0f)
+        float share = UnityEngine.Random.Range(0.4f, 0.55f);
+        int cliff = UnityEngine.Random.Range(0, this.NewCliff.Length);
+        if (cliff != 10 && cliff != 11 && cliff != 12 && this.NewCliff[cliff].activeSelf && this.AllTERRA[cliff].StartSunny == 0f && sunnyLeft > 0f)
         {
-            if (num6 > 1f)
+            if (sunnyLeft > 1f)
             {
-                this.AllTERRA[num9].StartSunny = (this.AllTERRA[num9].Sunny = 1f);
-                num6 -= 1f;
+                this.AllTERRA[cliff].StartSunny = (this.AllTERRA[cliff].Sunny = 1f);
+                sunnyLeft -= 1f;
             }
-            else if (num6 > 0.6f)
+            else if (sunnyLeft > 0.6f)
             {
-                this.AllTERRA[num9].StartSunny = (this.AllTERRA[num9].Sunny = num8);
-                num6 -= num8;
+                this.AllTERRA[cliff].StartSunny = (this.AllTERRA[cliff].Sunny = share);
+                sunnyLeft -= share;
             }
             else
             {
-                this.AllTERRA[num9].StartSunny = (this.AllTERRA[num9].Sunny = num6);
-                num6 = 0f;
+                this.AllTERRA[cliff].StartSunny = (this.AllTERRA[cliff].Sunny = sunnyLeft);
+                sunnyLeft = 0f;
             }
         }
-        num9 = UnityEngine.Random.Range(0, this.NewCliff.Length);
-        num8 = UnityEngine.Random.Range(0.4f, 0.55f);
-        if (num9 != 10 && num9 != 11 && num9 != 12 && this.NewCliff[num9].activeSelf && this.AllTERRA[num9].StartWindPower == 0f && num7 > 0f)
+        cliff = UnityEngine.Random.Range(0, this.NewCliff.Length);
+        share = UnityEngine.Random.Range(0.4f, 0.55f);
+        if (cliff != 10 && cliff != 11 && cliff != 12 && this.NewCliff[cliff].activeSelf && this.AllTERRA[cliff].StartWindPower == 0f && windLeft > 0f)
         {
-            if (num7 > 1f)
+            if (windLeft > 1f)
             {
-                this.AllTERRA[num9].StartWindPower = (this.AllTERRA[num9].WindPower = 1f);
-                num7 -= 1f;
+                this.AllTERRA[cliff].StartWindPower = (this.AllTERRA[cliff].WindPower = 1f);
+                windLeft -= 1f;
             }
-            else if (num7 > 0.6f)
+            else if (windLeft > 0.6f)
             {
-                this.AllTERRA[num9].StartWindPower = (this.AllTERRA[num9].WindPower = num8);
-                num7 -= num8;
+                this.AllTERRA[cliff].StartWindPower = (this.AllTERRA[cliff].WindPower = share);
+                windLeft -= share;
             }
             else
             {
-                this.AllTERRA[num9].StartWindPower = (this.AllTERRA[num9].WindPower = num7);
-                num7 = 0f;
+                this.AllTERRA[cliff].StartWindPower = (this.AllTERRA[cliff].WindPower = windLeft);
+                windLeft = 0f;
             }
         }
-        num9 = UnityEngine.Random.Range(0, this.NewCliff.Length);
-        num8 = UnityEngine.Random.Range(0.4f, 0.55f);
-        if (num9 != 10 && num9 != 11 && num9 != 12 && this.NewCliff[num9].activeSelf && this.AllTERRA[num9].StartWater == 0f && num5 > 0f)
+        cliff = UnityEngine.Random.Range(0, this.NewCliff.Length);
+        share = UnityEngine.Random.Range(0.4f, 0.55f);
+        if (cliff != 10 && cliff != 11 && cliff != 12 && this.NewCliff[cliff].activeSelf && this.AllTERRA[cliff].StartWater == 0f && waterLeft > 0f)
         {
-            if (num5 > 1f)
+            if (waterLeft > 1f)
             {
-                this.AllTERRA[num9].StartWater = (this.AllTERRA[num9].Water = 1f);
-                num5 -= 1f;
+                this.AllTERRA[cliff].StartWater = (this.AllTERRA[cliff].Water = 1f);
+                waterLeft -= 1f;
             }
-            else if (num5 > 0.6f)
+            else if (waterLeft > 0.6f)
             {
-                this.AllTERRA[num9].StartWater = (this.AllTERRA[num9].Water = num8);
-                num5 -= num8;
+                this.AllTERRA[cliff].StartWater = (this.AllTERRA[cliff].Water = share);
+                waterLeft -= share;
             }
             else
             {
-                this.AllTERRA[num9].StartWater = (this.AllTERRA[num9].Water = num5);
-                num5 = 0f;
+                this.AllTERRA[cliff].StartWater = (this.AllTERRA[cliff].Water = waterLeft);
+                waterLeft = 0f;
             }
         }
-        num9 = UnityEngine.Random.Range(0, this.NewCliff.Length);
-        num8 = UnityEngine.Random.Range(0.4f, 0.55f);
-        if (num9 != 10 && num9 != 11 && num9 != 12 && this.NewCliff[num9].activeSelf && this.AllTERRA[num9].StartGround == 0f && num4 > 0f)
+        cliff = UnityEngine.Random.Range(0, this.NewCliff.Length);
+        share = UnityEngine.Random.Range(0.4f, 0.55f);
+        if (cliff != 10 && cliff != 11 && cliff != 12 && this.NewCliff[cliff].activeSelf && this.AllTERRA[cliff].StartGround == 0f && groundLeft > 0f)
         {
-            if (num4 > 1f)
+            if (groundLeft > 1f)
             {
-                this.AllTERRA[num9].StartGround = (this.AllTERRA[num9].Ground = 1f);
-                num4 -= 1f;
+                this.AllTERRA[cliff].StartGround = (this.AllTERRA[cliff].Ground = 1f);
+                groundLeft -= 1f;
             }
-            else if (num4 > 0.6f)
+            else if (groundLeft > 0.6f)
             {
-                this.AllTERRA[num9].StartGround = (this.AllTERRA[num9].Ground = num8);
-                num4 -= num8;
+                this.AllTERRA[cliff].StartGround = (this.AllTERRA[cliff].Ground = share);
+                groundLeft -= share;
             }
             else
             {
-                this.AllTERRA[num9].StartGround = (this.AllTERRA[num9].Ground = num4);
-                num4 = 0f;
+                this.AllTERRA[cliff].StartGround = (this.AllTERRA[cliff].Ground = groundLeft);
+                groundLeft = 0f;
             }
         }
-        num9 = UnityEngine.Random.Range(0, this.NewCliff.Length);
-        num8 = UnityEngine.Random.Range(0.4f, 0.55f);
-        if (num9 != 10 && num9 != 11 && num9 != 12 && this.NewCliff[num9].activeSelf && this.AllTERRA[num9].Metal == 0f && num2 > 0f)
+        cliff = UnityEngine.Random.Range(0, this.NewCliff.Length);
+        share = UnityEngine.Random.Range(0.4f, 0.55f);
+        if (cliff != 10 && cliff != 11 && cliff != 12 && this.NewCliff[cliff].activeSelf && this.AllTERRA[cliff].Metal == 0f && metalLeft > 0f)
         {
-            if (num2 > 1f)
+            if (metalLeft > 1f)
             {
-                this.AllTERRA[num9].Metal = 1f;
-                num2 -= 1f;
+                this.AllTERRA[cliff].Metal = 1f;
+                metalLeft -= 1f;
             }
-            else if (num2 > 0.6f)
+            else if (metalLeft > 0.6f)
             {
-                this.AllTERRA[num9].Metal = num8;
-                num2 -= num8;
+                this.AllTERRA[cliff].Metal = share;
+                metalLeft -= share;
             }
             else
             {
-                this.AllTERRA[num9].Metal = num2;
-                num2 = 0f;
+                this.AllTERRA[cliff].Metal = metalLeft;
+                metalLeft = 0f;
             }
         }
-        num9 = UnityEngine.Random.Range(0, this.NewCliff.Length);
-        num8 = UnityEngine.Random.Range(0.4f, 0.55f);
-        if (num9 != 10 && num9 != 11 && num9 != 12 && this.NewCliff[num9].activeSelf && this.AllTERRA[num9].Uran == 0f && num3 > 0f)
+        cliff = UnityEngine.Random.Range(0, this.NewCliff.Length);
+        share = UnityEngine.Random.Range(0.4f, 0.55f);
+        if (cliff != 10 && cliff != 11 && cliff != 12 && this.NewCliff[cliff].activeSelf && this.AllTERRA[cliff].Uran == 0f && uranLeft > 0f)
         {
-            if (num3 > 1f)
+            if (uranLeft > 1f)
             {
-                this.AllTERRA[num9].Uran = 1f;
-                num3 -= 1f;
+                this.AllTERRA[cliff].Uran = 1f;
+                uranLeft -= 1f;
             }
-            else if (num3 > 0.6f)
+            else if (uranLeft > 0.6f)
             {
-                this.AllTERRA[num9].Uran = num8;
-                num3 -= num8;
+                this.AllTERRA[cliff].Uran = share;
+                uranLeft -= share;
             }
             else
             {
-                this.AllTERRA[num9].Uran = num3;
-                num3 = 0f;
+                this.AllTERRA[cliff].Uran = uranLeft;
+                uranLeft = 0f;
             }
         }
-        if (num2 + num3 + num4 + num5 + num6 + num7 <= 0f)
+        if (metalLeft + uranLeft + groundLeft + waterLeft + sunnyLeft + windLeft <= 0f)
         {
             return;
         }
@@ -608,28 +608,28 @@ public void SplitResources ()
 
 public void RecenterAllLoca ()
 {
-    Vector3 vector = Vector3.zero;
-    int num = 0;
+    Vector3 center = Vector3.zero;
+    int count = 0;
     for (int i = 0; i < this.NewCliff.Length; i++)
     {
         if (this.NewCliff[i].activeSelf && i != 9 && i != 10 && i != 11 && i != 12)
         {
-            vector += this.NewCliff[i].transform.position;
-            num++;
+            center += this.NewCliff[i].transform.position;
+            count++;
         }
     }
-    if (num != 0)
+    if (count != 0)
     {
-        vector /= (float)num;
+        center /= count;
     }
-    vector.x = (float)(Mathf.RoundToInt(vector.x) / 5 * 5);
-    vector.z = (float)(Mathf.RoundToInt(vector.z) / 5 * 5);
-    vector.y = 0f;
+    center.x = (float)(Mathf.RoundToInt(center.x) / 5 * 5);
+    center.z = (float)(Mathf.RoundToInt(center.z) / 5 * 5);
+    center.y = 0f;
     for (int j = 0; j < this.NewCliff.Length; j++)
     {
         if (this.NewCliff[j].activeSelf && j != 9 && j != 10 && j != 11 && j != 12)
         {
-            this.NewCliff[j].transform.position -= vector;
+            this.NewCliff[j].transform.position -= center;
         }
     }
 }
@@ -655,39 +655,39 @@ public void GenLocation ()
     this.CliffsCount = 0;
     this.SpunUnspouned(false, false, false, false, false, false, Vector3.zero);
     this.FirstInitedCliff = this.LastSpounedID;
-    ConnectZoneList component = this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>();
-    bool flag = false;
-    if (component.Alist.Length != 0 && this.CliffsCount < 3 && UnityEngine.Random.value > 0.5f)
+    ConnectZoneList zones = this.NewCliff[this.LastSpounedID].GetComponent<ConnectZoneList>();
+    bool triedA = false;
+    if (zones.Alist.Length != 0 && this.CliffsCount < 3 && UnityEngine.Random.value > 0.5f)
     {
-        this.NextConnectHere = component.Alist[UnityEngine.Random.Range(0, component.Alist.Length)].position + new Vector3(0f, 0f, -170f);
+        this.NextConnectHere = zones.Alist[UnityEngine.Random.Range(0, zones.Alist.Length)].position + new Vector3(0f, 0f, -170f);
         this.SpunUnspouned(this.CliffsCount <= 1, false, false, false, true, true, this.NextConnectHere);
-        flag = true;
+        triedA = true;
     }
-    bool flag2 = false;
-    if (component.Dlist.Length != 0 && this.CliffsCount < 3 && UnityEngine.Random.value > 0.5f)
+    bool triedD = false;
+    if (zones.Dlist.Length != 0 && this.CliffsCount < 3 && UnityEngine.Random.value > 0.5f)
     {
-        this.NextConnectHere = component.Dlist[UnityEngine.Random.Range(0, component.Dlist.Length)].position + new Vector3(0f, 0f, 170f);
+        this.NextConnectHere = zones.Dlist[UnityEngine.Random.Range(0, zones.Dlist.Length)].position + new Vector3(0f, 0f, 170f);
         this.SpunUnspouned(this.CliffsCount <= 1, false, false, true, false, true, this.NextConnectHere);
-        flag2 = true;
+        triedD = true;
     }
-    if (component.Wlist.Length != 0 && this.CliffsCount < 3)
+    if (zones.Wlist.Length != 0 && this.CliffsCount < 3)
     {
-        this.NextConnectHere = component.Wlist[UnityEngine.Random.Range(0, component.Wlist.Length)].position + new Vector3(-170f, 0f, 0f);
+        this.NextConnectHere = zones.Wlist[UnityEngine.Random.Range(0, zones.Wlist.Length)].position + new Vector3(-170f, 0f, 0f);
         this.SpunUnspouned(this.CliffsCount <= 1, false, true, false, false, true, this.NextConnectHere);
     }
-    if (component.Slist.Length != 0 && this.CliffsCount < 3)
+    if (zones.Slist.Length != 0 && this.CliffsCount < 3)
     {
-        this.NextConnectHere = component.Slist[UnityEngine.Random.Range(0, component.Slist.Length)].position + new Vector3(170f, 0f, 0f);
+        this.NextConnectHere = zones.Slist[UnityEngine.Random.Range(0, zones.Slist.Length)].position + new Vector3(170f, 0f, 0f);
         this.SpunUnspouned(this.CliffsCount <= 1, true, false, false, false, true, this.NextConnectHere);
     }
-    if (!flag && component.Alist.Length != 0 && this.CliffsCount < 3)
+    if (!triedA && zones.Alist.Length != 0 && this.CliffsCount < 3)
     {
-        this.NextConnectHere = component.Alist[UnityEngine.Random.Range(0, component.Alist.Length)].position + new Vector3(0f, 0f, -170f);
+        this.NextConnectHere = zones.Alist[UnityEngine.Random.Range(0, zones.Alist.Length)].position + new Vector3(0f, 0f, -170f);
         this.SpunUnspouned(this.CliffsCount <= 1, false, false, false, true, true, this.NextConnectHere);
     }
-    if (!flag2 && component.Dlist.Length != 0 && this.CliffsCount < 3)
+    if (!triedD && zones.Dlist.Length != 0 && this.CliffsCount < 3)
     {
-        this.NextConnectHere = component.Dlist[UnityEngine.Random.Range(0, component.Dlist.Length)].position + new Vector3(0f, 0f, 170f);
+        this.NextConnectHere = zones.Dlist[UnityEngine.Random.Range(0, zones.Dlist.Length)].position + new Vector3(0f, 0f, 170f);
         this.SpunUnspouned(this.CliffsCount <= 1, false, false, true, false, true, this.NextConnectHere);
     }
     this.RecenterAllLoca();
