@@ -52,7 +52,7 @@ public class bullet : MonoBehaviour {
 					}else{
 						transform.rotation = Quaternion.LookRotation(SL);
 					}
-					transform.Translate(-transform.forward*BulletSpeed*Time.deltaTime, Space.World);
+					transform.Translate(-transform.forward*BulletSpeed*Time.deltaTime, RocketMode ? Space.Self : Space.World);
 					SL = transform.position-Target.transform.GetChild(0).position+RandOffset;
 					if (SL.sqrMagnitude>mag){
 						if (!RocketMode || (RocketMode && SL.sqrMagnitude<20)){

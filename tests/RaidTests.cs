@@ -7,10 +7,11 @@ public class RaidTests : System.IDisposable
 {
 	public void Dispose() => EngineLoop.FrameStep = 0.02f;
 
-	// Tower defence from a new game, a gun built on a colony: as the day begins wave 1 comes for that colony (now the most
-	// built), the bar shows wave 2 and a day to go, the event button takes the camera to the fleet; the gun shoots every
-	// raider down before the storage is taken, each shot flying to its raider, each kill paying its reward; the raid
-	// over, the mark goes off and the main music plays again; the next day brings wave 2
+	// Tower defence from a new game, a gun and a rocket launcher built on a colony: as the day begins wave 1 comes for that
+	// colony (now the most built), the bar shows wave 2 and a day to go, the event button takes the camera to the fleet;
+	// the two shoot every raider down before the storage is taken, each shot flying to its raider, a rocket hitting a raider
+	// and taking its damage off, each kill paying its reward; the raid over, the mark goes off and the main music plays
+	// again; the next day brings wave 2
 	[Fact]
 	public void TowerDefenceWavesComeEachDayAndTheGunShootsThemDown()
 	{
@@ -18,6 +19,7 @@ public class RaidTests : System.IDisposable
 		TERRA colony = ui.TerraFuncLink[1];
 		BLD storage = World.FirstStorage(colony);
 		bullet shot = World.Construct(29, colony, new Vector3(20f, 0f, 10f)).GetComponentInChildren<bullet>();
+		bullet rocket = World.Construct(93, colony, new Vector3(10f, 0f, -10f)).GetComponentInChildren<bullet>();
 		Speed(1f, 4f);
 		World.RunUntil(() => ui.TOWERDEF_WAVE == 1, 100);
 		Assert.Equal(Wave(2), ui.TD_WaveNumOut.text);
@@ -27,12 +29,17 @@ public class RaidTests : System.IDisposable
 		World.Click(ui.EventButton.GetComponent<Button>());
 		Assert.Equal(new Vector2(ui.SpecFleet.position.x, ui.SpecFleet.position.z), new Vector2(H_camera.CurCamera.PaningX, H_camera.CurCamera.PaningZ));
 		int money = colony.ICmoney;
-		Speed(0.02f, 10f);
+		// the battle at the game's own pace, a rocket's steps short enough to meet its raider
+		Speed(0.02f, 1f);
 		Vector3 seen = Vector3.zero, aim = Vector3.zero;
 		float miss = 0f;
-		int flights = 0;
+		int flights = 0, rocketHits = 0, hp = 0;
+		BLD chased = null;
 		Assert.True(World.RunUntil(() =>
 		{
+			if (chased != null && !rocket.myself.enabled && hp - chased.HP >= rocket.DMGCNTR) rocketHits++;
+			chased = rocket.myself.enabled ? rocket.Target : null;
+			hp = chased != null ? chased.HP : 0;
 			if (shot.myself.enabled && shot.Target != null)
 			{
 				seen = shot.transform.position;
@@ -45,8 +52,10 @@ public class RaidTests : System.IDisposable
 				flights++;
 			}
 			return Raiders().Length == 0;
-		}, 500));
+		}, 5000));
+		Speed(0.02f, 10f);
 		Assert.True(flights > 0 && miss < 35f);
+		Assert.True(rocketHits > 0);
 		Assert.Equal(money + 200 + 100 + 3 * 50, colony.ICmoney);
 		Assert.True(storage != null);
 		World.RunUntil(() => USER_UI.EnemySignal == 0f, 200);
